@@ -1,0 +1,19 @@
+namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
+{
+	using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling;
+
+	/// <summary>
+	/// Pairs a type with its display text; ToString supplies the text the combo box shows.
+	/// </summary>
+	public class ActivityTypeFilterItem
+	{
+		public ActivityType Type;
+
+		public string Description;
+
+		public override string ToString()
+		{
+			return Description;
+		}
+	}
+}

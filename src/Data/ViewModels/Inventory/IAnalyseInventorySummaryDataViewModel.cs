@@ -1,0 +1,29 @@
+using VALNEVIK.Huxley.RF.API.Core.Dispose;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.API.Data;
+using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.DataViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
+using VALNEVIK.Huxley.RF.Services;
+using VALNEVIK.Huxley.UILibrary.Controls;
+
+namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
+{
+    /// <summary>
+    /// The i analyse inventory summary data view model.
+    /// </summary>
+    public interface IAnalyseInventorySummaryDataViewModel : IReportDataViewModel
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets the filter property provider.
+        /// </summary>
+        /// <value>
+        /// The filter property provider.
+        /// </value>
+        AnalyseInventorySummaryFilterProperties FilterPropertyProvider { get; }
+
+		#endregion
+	}
+}

@@ -1,0 +1,28 @@
+using VALNEVIK.Huxley.RF.API.Core.Dispose;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.DataViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
+using VALNEVIK.Huxley.RF.Services;
+using VALNEVIK.Huxley.UILibrary.Controls;
+
+namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
+{
+	/// <summary>
+	/// Data view model for the detailed price list report.
+	/// </summary>
+	public interface IPriceListDetailDataViewModel : IReportDataViewModel
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets the filter property provider.
+        /// </summary>
+        /// <value>
+        /// The filter property provider.
+        /// </value>
+        PriceListDetailFilterProperties FilterPropertyProvider { get; }
+
+		#endregion
+	}
+}

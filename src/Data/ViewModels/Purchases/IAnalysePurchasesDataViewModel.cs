@@ -1,0 +1,26 @@
+using VALNEVIK.Huxley.RF.API.Core.Dispose;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.API.Data;
+using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.DataViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
+using VALNEVIK.Huxley.RF.Services;
+using VALNEVIK.Huxley.UILibrary.Controls;
+
+namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
+{
+	/// <summary>
+	/// Interface IAnalysePurchasesDataViewModel
+	/// </summary>
+	public interface IAnalysePurchasesDataViewModel : IReportDataViewModel
+    {
+        #region Properties
+
+        /// <summary>
+        /// The filter settings for purchase analysis, given as an interface.
+        /// </summary>
+        IAnalysePurchasesBaseFilterProperties FilterPropertyProvider { get; }
+
+		#endregion
+	}
+}

@@ -1,0 +1,25 @@
+namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
+{
+    using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Summary:  This interface defines the properties required to specify the filter but doesn't specify 
+    ///           what each property means other than being a subset filter.  In the case of 
+    ///           ISalesPersonSaleFilterProperties, the SalesPersonFilters is the set of sales people to include.
+    /// </summary>
+    public interface ICustomerLedgerFilterProperties : IReportFilterProperties
+    {
+        /// <summary>
+        /// Identifier text, kept apart from the card id set.
+        /// </summary>
+        string Identifier { get; set; }
+
+        /// <summary>
+        /// Card ids of the customers to include in the ledger.
+        /// </summary>
+        IEnumerable<int> CardFilters { get; set; }
+        CardSummaryCardFilterGroup CardFilterGroup { get; }
+    }
+}

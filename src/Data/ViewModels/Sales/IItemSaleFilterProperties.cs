@@ -1,0 +1,20 @@
+namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
+{
+    using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Summary:  This interface defines the properties required to specify the filter but doesn't specify 
+    ///           what each property means other than being a subset filter.  In the case of 
+    ///           ISalesPersonSaleFilterProperties, the SalesPersonFilters is the set of sales people to include.
+    /// </summary>
+    public interface IItemSaleFilterProperties : IReportFilterProperties
+    {
+        /// <summary>
+        /// Item ids to include; the filter group below is read-only and comes from the
+        /// implementation.
+        /// </summary>
+        IEnumerable<int> ItemFilters { get; set; }
+        ItemFilterGroup ItemFilterGroup { get; }
+    }
+}

@@ -1,0 +1,50 @@
+using VALNEVIK.Huxley.RF.API.Core.Models;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs;
+using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
+using VALNEVIK.Huxley.RF.Reports.Views.Jobs;
+
+namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Jobs;
+
+/// <summary>
+/// Implementation of <see cref="ReportViewModelBase"/>.
+/// </summary>
+public class JobExceptionsCashWorkspaceViewModel
+	: ReportWorkspaceViewModelBase<JobExceptionsCashView, JobExceptionsCashDataViewModel>
+{
+	/// <summary>
+	/// Initializes a new instance of the <see cref="JobExceptionsCashWorkspaceViewModel"/>
+	/// class.
+	/// </summary>
+	public JobExceptionsCashWorkspaceViewModel()
+		: this(null, null)
+	{
+	}
+
+	/// <summary>
+	/// Initializes a new instance of the <see cref="JobExceptionsCashWorkspaceViewModel"/>
+	/// class.
+	/// </summary>
+	/// <param name="context">The <see cref="IRFServiceContext"/>.</param>
+	/// <param name="dataParams">The <see cref="RFDataParameterCollection"/>.</param>
+	public JobExceptionsCashWorkspaceViewModel(
+		IRFServiceContext context,
+		RFDataParameterCollection dataParams)
+		: base(context, dataParams)
+	{
+	}
+
+	/// <summary>
+	/// Gets the name of the view model.
+	/// </summary>
+	public override string Name =>
+		"Job Exceptions [Cash Transactions]";
+
+	/// <summary>
+	/// Gets the description of the view model.
+	/// </summary>
+	public override string Description =>
+		"This report displays a list of all Spend Money, Receive Money, Inventory and " +
+		"General Journal transaction lines that have not been assigned a job, " +
+		"for selected account within selected date range.";
+}

@@ -1,0 +1,51 @@
+using VALNEVIK.Huxley.RF.API.Core.Models;
+
+using VALNEVIK.Huxley.RF.API.Core.Presentation.Services;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
+using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
+using VALNEVIK.Huxley.RF.Reports.Views.Sales;
+using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
+
+namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Sales
+{
+    /// <summary>
+    /// A report on the items sold by each salesperson within a date range.
+    /// </summary>
+    public class SalesPersonSaleDetailWorkspaceViewModel : ReportWorkspaceViewModelBase<SalesPersonSaleDetailListView, SalesPersonSaleDetailDataViewModel>
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Parameterless constructor; null context and parameters go to the main constructor.
+        /// </summary>
+        public SalesPersonSaleDetailWorkspaceViewModel()
+            : this(null, null)
+        { }
+
+        /// <summary>
+        /// Creates a new instance of a SalesPersonSaleDetailWorkspaceViewModel with the specified parameters.
+        /// </summary>
+        public SalesPersonSaleDetailWorkspaceViewModel(IRFServiceContext context, RFDataParameterCollection dataParameters)
+           : base(context, dataParameters, null)
+        { }
+
+        #endregion
+
+        #region Properties
+
+        public override string Name
+        {
+            // Inline title, not localised.
+            get { return "Sales [Salesperson Detail]"; }
+        }
+
+        public override string Description
+        {
+            // One line per item sold, grouped by salesperson, within a date range.
+            get { return "For each salesperson, lists every item sold within a date range."; }
+        }
+        #endregion
+    }
+
+}

@@ -1,0 +1,73 @@
+using System.Windows.Controls;
+using System.Collections.Generic;
+using VALNEVIK.Huxley.RF.API.Core.General;
+using VALNEVIK.Huxley.RF.Reports.Resources;
+using VALNEVIK.Huxley.RF.Reports.Views.Base;
+using VALNEVIK.Huxley.RF.Reports.Resources.Headings;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Sorting;
+using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.SupportCode;
+using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Filtering.PropertyProviders;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases;
+using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+
+namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
+{
+    /// <summary>
+    /// Interaction logic for PurchaseHistoryBySupplierView.xaml
+    /// </summary>
+    public partial class PurchaseHistoryBySuppplierView : ReportView
+    {
+        /// <summary>
+        /// Key 13 covers a last fiscal month of 12, where the display range ends on a 13th period
+        /// instead of a calendar month.
+        /// </summary>
+        private static readonly Dictionary<int, string> _monthTextMap = new Dictionary<int, string>
+        {
+            { 1, "January" },
+            { 2, "February" },
+            { 3, "March" },
+            { 4, "April" },
+            { 5, "May" },
+            { 6, "June" },
+            { 7, "July" },
+            { 8, "August" },
+            { 9, "September" },
+            { 10, "October" },
+            { 11, "November" },
+            { 12, "December" },
+            { 13, "13th Period" }
+        };
+
+        protected PurchaseHistoryBySupplierDataViewModel DataViewModel
+        {
+            get { return base.DataViewModel as PurchaseHistoryBySupplierDataViewModel; }
+        }
+
+        public PurchaseHistoryBySuppplierView()
+        {
+            InitializeComponent();
+        }
+
+        protected override void SetBaseReportFields()
+        {
+            // One past the last fiscal month, which is the first month of the fiscal year; values
+            // from 1 to 13.
+            var __lastFiscalMonth = RFDataViewModelFactory.LastFiscalMonth + 1;
+            // For example, a last fiscal month of 6 gives 7, so the range starts in July; 12 gives
+            // 13, which wraps to January.
+            var __firstDisplayMonth = __lastFiscalMonth > 12 ? __lastFiscalMonth - 12 : __lastFiscalMonth;
+            var __month = _monthTextMap[__firstDisplayMonth];
+            // The range covers three fiscal years, starting two years before FiscalYear.
+            var __startYear = __month + " " + (DataViewModel.FiscalYear - 2).ToString();
+            // With a last fiscal month of 6 this ends in June; with 12 it ends at the "13th
+            // Period".
+            var __lastDisplayMonth = __lastFiscalMonth > 12 ? __lastFiscalMonth : __lastFiscalMonth - 1;
+            var __endmonth = _monthTextMap[__lastDisplayMonth];
+            var __endYear = __endmonth + " " + DataViewModel.FiscalYear.ToString();
+
+            // The results are display text such as "July" followed by the start year, not dates.
+            SetReportYearRangeField(__startYear, __endYear);
+        }
+    }
+}

@@ -1,0 +1,802 @@
+#pragma warning disable 1591
+
+namespace VALNEVIK.Huxley.RF.Reports.Views.Sales {
+    using System;
+    using System.Diagnostics;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
+    using System.Windows.Ink;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Effects;
+    using System.Windows.Media.Media3D;
+    using System.Windows.Media.TextFormatting;
+    using VALNEVIK.Huxley.RF.API.Core.General;
+    using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+    using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
+    
+    
+    /// <summary>
+    /// ReceivablesReconciliationSummaryView
+    /// </summary>
+    public class ReceivablesReconciliationSummaryView : VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView, System.Windows.Markup.IComponentConnector {
+        
+        #line 48 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colperiod1;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 51 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colperiod2;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 54 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colperiod3;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 57 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colperiod4;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 58 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colCustomList1;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 60 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colCustomList2;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 62 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colCustomList3;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 63 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colCustomField1;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 65 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colCustomField2;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 67 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn colCustomField3;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 68 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup groupOutOfBalance;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 70 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem footerOutOfBalance;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 71 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup groupAccountBalance;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 73 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem footerBalance;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 74 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup groupGrandPercent;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 76 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem PercentPeriod1;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 77 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem PercentPeriod2;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 78 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem PercentPeriod3;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 79 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem PercentPeriod4;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 80 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup groupGrandTotal;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 82 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem TotalAmount;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 83 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem TotalPeriod1;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 84 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem TotalPeriod2;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 85 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem TotalPeriod3;
+        
+        #line default
+        #line hidden
+        
+        
+        #line 86 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem TotalPeriod4;
+        
+        #line default
+        #line hidden
+        
+        private bool _contentLoaded;
+
+        private VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales.ReceivablesReconciliationSummaryDataViewModel ReceivablesDataViewModel
+        {
+            get
+            {
+                return DataViewModel as VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales.ReceivablesReconciliationSummaryDataViewModel;
+            }
+        }
+
+        public ReceivablesReconciliationSummaryView()
+        {
+            InitializeComponent();
+            ReportDataListView.LoadingRow += ReportDataListView_LoadingRow;
+            groupGrandTotal.GroupFooterVisiblity = !RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
+            groupGrandPercent.GroupFooterVisiblity = !RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
+            groupAccountBalance.GroupFooterVisiblity = !RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
+            groupOutOfBalance.GroupFooterVisiblity = !RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
+            TotalAmount.Calc += TotalAmount_Calc;
+            TotalPeriod1.Calc += TotalPeriod1_Calc;
+            TotalPeriod2.Calc += TotalPeriod2_Calc;
+            TotalPeriod3.Calc += TotalPeriod3_Calc;
+            TotalPeriod4.Calc += TotalPeriod4_Calc;
+            PercentPeriod1.Calc += PercentPeriod1_Calc;
+            PercentPeriod2.Calc += PercentPeriod2_Calc;
+            PercentPeriod3.Calc += PercentPeriod3_Calc;
+            PercentPeriod4.Calc += PercentPeriod4_Calc;
+            footerBalance.Calc += footerBalance_Calc;
+            footerOutOfBalance.Calc += footerOutOfBalance_Calc;
+        }
+
+        private void ReportDataListView_LoadingRow(object sender, DataGridRowEventArgs e)
+        {
+            var item = e.Row.Item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+            if (item == null) return;
+            item.IsUsingOriginalCurrency = false;
+        }
+
+        protected override void SetBaseReportFields()
+        {
+            if (ReceivablesDataViewModel != null)
+            {
+                #region Heading
+                if (ReceivablesDataViewModel.AsOf != null)
+                    SetReportDateField(ReceivablesDataViewModel.AsOf.Value);
+                #endregion
+
+                #region Columns title
+                this.colperiod1.GetColumn(this).Header = ReceivablesDataViewModel.GetPeriodTitle(0);
+                this.colperiod2.GetColumn(this).Header = ReceivablesDataViewModel.GetPeriodTitle(1);
+                this.colperiod3.GetColumn(this).Header = ReceivablesDataViewModel.GetPeriodTitle(2);
+                this.colperiod4.GetColumn(this).Header = ReceivablesDataViewModel.GetPeriodTitle(3);
+                this.colCustomList1.GetColumn(this).Header = ReceivablesDataViewModel.GetCustomListTitle(0);
+                this.colCustomList2.GetColumn(this).Header = ReceivablesDataViewModel.GetCustomListTitle(1);
+                this.colCustomList3.GetColumn(this).Header = ReceivablesDataViewModel.GetCustomListTitle(2);
+                this.colCustomField1.GetColumn(this).Header = ReceivablesDataViewModel.GetCustomFieldTitle(0);
+                this.colCustomField2.GetColumn(this).Header = ReceivablesDataViewModel.GetCustomFieldTitle(1);
+                this.colCustomField3.GetColumn(this).Header = ReceivablesDataViewModel.GetCustomFieldTitle(2);
+                #endregion
+            }
+        }
+
+        #region Footer Calcs
+        private void TotalAmount_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalCalc(e.Group);
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+
+        private void TotalPeriod1_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod1Calc(e.Group);
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+
+        private void TotalPeriod2_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod2Calc(e.Group);
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+
+        private void TotalPeriod3_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod3Calc(e.Group);
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+
+        private void TotalPeriod4_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod4Calc(e.Group);
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+
+        private void PercentPeriod1_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod1Calc(e.Group);
+            var total = TotalCalc(e.Group);
+            e.CalculationOutput = CalculationUtility.CalcPercentage(amount, total);
+        }
+
+        private void PercentPeriod2_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod2Calc(e.Group);
+            var total = TotalCalc(e.Group);
+            e.CalculationOutput = CalculationUtility.CalcPercentage(amount, total);
+        }
+
+        private void PercentPeriod3_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod3Calc(e.Group);
+            var total = TotalCalc(e.Group);
+            e.CalculationOutput = CalculationUtility.CalcPercentage(amount, total);
+        }
+
+        private void PercentPeriod4_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = TotalPeriod4Calc(e.Group);
+            var total = TotalCalc(e.Group);
+            e.CalculationOutput = CalculationUtility.CalcPercentage(amount, total);
+        }
+
+        private decimal TotalPeriod1Calc(System.Windows.Data.CollectionViewGroup group)
+        {
+            if (group == null || group.Items.Count == 0)
+                return 0;
+
+            decimal total = 0;
+            foreach (var item in group.Items)
+            {
+                if (item is System.Windows.Data.CollectionViewGroup)
+                    total += TotalPeriod1Calc(item as System.Windows.Data.CollectionViewGroup);
+                else if (item is VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel)
+                    total += (item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel).Period1;
+            }
+            return total;
+        }
+
+        private decimal TotalPeriod2Calc(System.Windows.Data.CollectionViewGroup group)
+        {
+            if (group == null || group.Items.Count == 0)
+                return 0;
+
+            decimal total = 0;
+            foreach (var item in group.Items)
+            {
+                if (item is System.Windows.Data.CollectionViewGroup)
+                    total += TotalPeriod2Calc(item as System.Windows.Data.CollectionViewGroup);
+                else if (item is VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel)
+                    total += (item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel).Period2;
+            }
+            return total;
+        }
+
+        private decimal TotalPeriod3Calc(System.Windows.Data.CollectionViewGroup group)
+        {
+            if (group == null || group.Items.Count == 0)
+                return 0;
+
+            decimal total = 0;
+            foreach (var item in group.Items)
+            {
+                if (item is System.Windows.Data.CollectionViewGroup)
+                    total += TotalPeriod3Calc(item as System.Windows.Data.CollectionViewGroup);
+                else if (item is VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel)
+                    total += (item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel).Period3;
+            }
+            return total;
+        }
+
+        private decimal TotalPeriod4Calc(System.Windows.Data.CollectionViewGroup group)
+        {
+            if (group == null || group.Items.Count == 0)
+                return 0;
+
+            decimal total = 0;
+            foreach (var item in group.Items)
+            {
+                if (item is System.Windows.Data.CollectionViewGroup)
+                    total += TotalPeriod4Calc(item as System.Windows.Data.CollectionViewGroup);
+                else if (item is VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel)
+                    total += (item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel).Period4;
+            }
+            return total;
+        }
+
+        private decimal TotalCalc(System.Windows.Data.CollectionViewGroup group)
+        {
+            if (group == null || group.Items.Count == 0)
+                return 0;
+
+            decimal total = 0;
+            foreach (var item in group.Items)
+            {
+                if (item is System.Windows.Data.CollectionViewGroup)
+                    total += TotalCalc(item as System.Windows.Data.CollectionViewGroup);
+                else if (item is VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel)
+                    total += (item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel).TotalAmountDue;
+            }
+            return total;
+        }
+
+        private decimal AmountBalanceCalc(System.Windows.Data.CollectionViewGroup group)
+        {
+            if (group == null || group.Items.Count == 0)
+                return 0;
+
+            decimal total = 0;
+            foreach (var item in group.Items)
+            {
+                if (item is System.Windows.Data.CollectionViewGroup)
+                    total = AmountBalanceCalc(item as System.Windows.Data.CollectionViewGroup);
+                else if (item is VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel)
+                {
+                    total = (item as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel).AccountBalance;
+                    return total;
+                }
+            }
+            return total;
+        }
+
+        private void footerBalance_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var amount = AmountBalanceCalc(e.Group);
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+
+        private void footerOutOfBalance_Calc(object sender, GroupFooterTextCalcEventArgs e)
+        {
+            var accountBalance = AmountBalanceCalc(e.Group);
+            var amount = TotalCalc(e.Group) - accountBalance;
+
+            e.CalculationOutput = amount.ToString("c");
+            if (RFDataViewModelFactory.UseMultiCurrency)
+            {
+                var item = e.Group.Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel
+                           ?? ((System.Windows.Data.CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+                if (item != null)
+                    e.CalculationOutput = item.IsUsingOriginalCurrency
+                        ? RFDataViewModelFactory.GetForeignCurrencyAmount(item.Currency, amount)
+                        : RFDataViewModelFactory.GetForeignCurrencyAmount(null, amount);
+            }
+        }
+        #endregion
+
+        protected override bool IsCellDrilldownEnable(string columnName, object dataModel)
+        {
+            var item = dataModel as VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel;
+            if (item == null)
+                return false;
+
+            switch (columnName)
+            {
+                case "TotalAmountDueString":
+                case "Period1String":
+                case "Period2String":
+                case "Period3String":
+                case "Period4String":
+                case "CardName":
+                case "VolumeDiscount":
+                case "AvgDaysToPay":
+                    return true;
+                case "CustomList1":
+                    return string.IsNullOrEmpty(item.CustomList1) == false;
+                case "CustomList2":
+                    return string.IsNullOrEmpty(item.CustomList2) == false;
+                case "CustomList3":
+                    return string.IsNullOrEmpty(item.CustomList3) == false;
+                case "CustomerSince":
+                    return item.CustomerSince.HasValue;
+                case "LastSaleDate":
+                    return item.LastSaleDate.HasValue;
+                case "LastPaymentDate":
+                    return item.LastPaymentDate.HasValue;
+                case "CardIdentifier":
+                    return string.IsNullOrEmpty(item.CardIdentifier) == false;
+                case "CustomField1":
+                    return string.IsNullOrEmpty(item.CustomField1) == false;
+                case "CustomField2":
+                    return string.IsNullOrEmpty(item.CustomField2) == false;
+                case "CustomField3":
+                    return string.IsNullOrEmpty(item.CustomField3) == false;
+                case "Address1Contact":
+                    return string.IsNullOrEmpty(item.Address1Contact) == false;
+                case "Address1Phone1":
+                    return string.IsNullOrEmpty(item.Address1Phone1) == false;
+                case "Address1Address":
+                    return string.IsNullOrEmpty(item.Address1Address) == false;
+                case "Address1Email":
+                    return string.IsNullOrEmpty(item.Address1Email) == false;
+                case "Address2Contact":
+                    return string.IsNullOrEmpty(item.Address2Contact) == false;
+                case "Address2Phone1":
+                    return string.IsNullOrEmpty(item.Address2Phone1) == false;
+                case "Address2Address":
+                    return string.IsNullOrEmpty(item.Address2Address) == false;
+                case "Address2Email":
+                    return string.IsNullOrEmpty(item.Address2Email) == false;
+                case "TaxIdNumber":
+                    return string.IsNullOrEmpty(item.TaxIdNumber) == false;
+                case "HighestInvoiceAmountString":
+                    return string.IsNullOrEmpty(item.HighestInvoiceAmountString) == false;
+                case "HighestReceivablesBalanceString":
+                    return string.IsNullOrEmpty(item.HighestReceivablesBalanceString) == false;
+                case "LastSaleIdentifier":
+                    return string.IsNullOrEmpty(item.LastSaleIdentifier) == false;
+                case "LastPaymentIdentifier":
+                    return string.IsNullOrEmpty(item.LastPaymentIdentifier) == false;
+                default:
+                    return false;
+            }
+        }
+
+        internal override void OnReportDrilldown(VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportDrilldownEventArgs drillDownArgs)
+        {
+            if (drillDownArgs.DrilldownType == VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.DrilldownType.DataRecord
+                && drillDownArgs is VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportDataRecordDrilldownEventArgs)
+            {
+                #region Valid for drilldown in datarecord
+                string cellName;
+                VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.RFReceivablesReconciliationSummaryDataModel dataModel = null;
+
+                if (!GetDrilldownCellDetails(drillDownArgs, out cellName, out dataModel))
+                    return;
+                if (!IsCellDrilldownEnable(cellName, dataModel))
+                    return;
+
+                var viewType = VALNEVIK.Huxley.UI.API.Base.UIViewType.CardDetailView;
+                object[] arguments = { VALNEVIK.Huxley.API.Entities.CardType.Customer, VALNEVIK.Huxley.UI.API.Enums.CardDetailType.Profile };
+                var cardType = dataModel.GetType();
+                var existingId = dataModel.CardId;
+
+                VALNEVIK.Huxley.UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter searchFilter;
+                searchFilter = new VALNEVIK.Huxley.UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter();
+
+                switch (cellName)
+                {
+                    case "LastSaleIdentifier":
+                        if (dataModel.LastSaleEventId != null)
+                        {
+                            VALNEVIK.Huxley.RF.Reports.App.RFDataViewModelFactory.ShowBusinessEventUIView(dataModel.LastSaleEventId.Value);
+                        }
+                        return;
+                    case "LastPaymentIdentifier":
+                        if (dataModel.LastPaymentEventId != null)
+                        {
+                            VALNEVIK.Huxley.RF.Reports.App.RFDataViewModelFactory.ShowBusinessEventUIView(dataModel.LastPaymentEventId.Value);
+                        }
+                        return;
+                    case "TotalAmountDueString":
+                    case "Period1String":
+                    case "Period2String":
+                    case "Period3String":
+                    case "Period4String":
+                        var showReceivablesAnalysis = new VALNEVIK.Huxley.RF.Reports.Commands.ShowReceivableAnalysisWindowCommand(dataModel.Id);
+                        showReceivablesAnalysis.Execute();
+                        return;
+                    case "BalanceDueString":
+                    case "Period1DetailString":
+                    case "Period2DetailString":
+                    case "Period3DetailString":
+                    case "Period4DetailString":
+                        existingId = dataModel.Id;
+
+                        if (RFDataViewModelFactory.CheckAvailableBusinessEvent(existingId) == null) return;
+
+                        viewType = VALNEVIK.Huxley.UI.API.Base.UIViewType.FindTransactionsView;
+                        searchFilter.InvoiceID = dataModel.Id;
+
+                        arguments = new object[] { searchFilter, VALNEVIK.Huxley.UI.API.Enums.FindTransactionsType.Receivables };
+                        RFDataViewModelFactory.ShowUIWindow(viewType, cardType, existingId, VALNEVIK.Huxley.UI.API.Base.EditMode.Read, arguments);
+                        return;
+                    case "CustomList1":
+                    case "CustomList2":
+                    case "CustomList3":
+                    case "CustomField1":
+                    case "CustomField2":
+                    case "CustomField3":
+                        {
+                            arguments = new object[] { VALNEVIK.Huxley.API.Entities.CardType.Customer, VALNEVIK.Huxley.UI.API.Enums.CardDetailType.Additional };
+                            RFDataViewModelFactory.ShowUIWindow(viewType, cardType, existingId, VALNEVIK.Huxley.UI.API.Base.EditMode.Read, arguments);
+                            return;
+                        }
+                    case "CustomerTerms":
+                    case "TaxIdNumber":
+                    case "VolumeDiscount":
+                        {
+                            arguments = new object[] { VALNEVIK.Huxley.API.Entities.CardType.Customer, VALNEVIK.Huxley.UI.API.Enums.CardDetailType.Billing };
+                            RFDataViewModelFactory.ShowUIWindow(viewType, cardType, existingId, VALNEVIK.Huxley.UI.API.Base.EditMode.Read, arguments);
+                            return;
+                        }
+                    case "CustomerSince":
+                    case "AvgDaysToPay":
+                    case "LastSaleDate":
+                    case "HighestInvoiceAmountString":
+                    case "HighestReceivablesBalanceString":
+                    case "LastPaymentDate":
+                        {
+                            arguments = new object[] { VALNEVIK.Huxley.API.Entities.CardType.Customer, VALNEVIK.Huxley.UI.API.Enums.CardDetailType.Statistics };
+                            RFDataViewModelFactory.ShowUIWindow(viewType, cardType, existingId, VALNEVIK.Huxley.UI.API.Base.EditMode.Read, arguments);
+                            return;
+                        }
+                }
+
+                RFDataViewModelFactory.ShowUIWindow(viewType, cardType, existingId, VALNEVIK.Huxley.UI.API.Base.EditMode.Read, arguments);
+
+                #endregion
+            }
+        }
+
+        protected override void OnViewDataContextChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnViewDataContextChanged(e);
+
+            var viewDataProperties = ReceivablesDataViewModel.ReportDataViewProperties as VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales.ReceivablesReconciliationSummaryDataViewProperties;
+
+            if (viewDataProperties != null)
+            {
+                groupGrandTotal.GroupFooterVisiblity = viewDataProperties.HideFooterTotal ? Visibility.Collapsed : Visibility.Visible;
+                groupGrandPercent.GroupFooterVisiblity = viewDataProperties.HideFooterTotal ? Visibility.Collapsed : Visibility.Visible;
+                UpdateGroupStyles(false);
+            }
+
+        }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Huxley.RF.Reports;V2026.11.1.4;component/views/sales/receivablesreconciliations" +
+                    "ummaryview.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\..\Views\Sales\ReceivablesReconciliationSummaryView.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification="Generated code.")]
+        [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1800:DoNotCastUnnecessarily", Justification="Generated code.")]
+        [System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification="Generated code.")]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.colperiod1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 2:
+            this.colperiod2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 3:
+            this.colperiod3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 4:
+            this.colperiod4 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 5:
+            this.colCustomList1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 6:
+            this.colCustomList2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 7:
+            this.colCustomList3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 8:
+            this.colCustomField1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 9:
+            this.colCustomField2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 10:
+            this.colCustomField3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
+            return;
+            case 11:
+            this.groupOutOfBalance = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
+            return;
+            case 12:
+            this.footerOutOfBalance = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 13:
+            this.groupAccountBalance = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
+            return;
+            case 14:
+            this.footerBalance = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 15:
+            this.groupGrandPercent = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
+            return;
+            case 16:
+            this.PercentPeriod1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 17:
+            this.PercentPeriod2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 18:
+            this.PercentPeriod3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 19:
+            this.PercentPeriod4 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 20:
+            this.groupGrandTotal = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
+            return;
+            case 21:
+            this.TotalAmount = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 22:
+            this.TotalPeriod1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 23:
+            this.TotalPeriod2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 24:
+            this.TotalPeriod3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            case 25:
+            this.TotalPeriod4 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+    }
+}
+
+#pragma warning restore 1591

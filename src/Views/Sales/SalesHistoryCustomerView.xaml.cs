@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Windows.Controls;
+
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
+using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+
+namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
+{
+    /// <summary>
+    /// Interaction logic for SalesHistoryCustomerView.xaml
+    /// </summary>
+    public partial class SalesHistoryCustomerView 
+    {
+        /// <summary>
+        /// Keys run from 1 to 13. Key 13 is for a thirteenth accounting period, and any other key
+        /// throws KeyNotFoundException.
+        /// </summary>
+        private static readonly Dictionary<int, string> _monthTextMap = new Dictionary<int, string>()
+        {
+            {1, "January"},
+            {2, "February"},
+            {3, "March"},
+            {4, "April"},
+            {5, "May"},
+            {6, "June"},
+            {7, "July"},
+            {8, "August"},
+            {9, "September"},
+            {10, "October"},
+            {11, "November"},
+            {12, "December"},
+            {13, "13th Period"}
+        };
+
+        /// <summary>
+        /// SaleHistoryCustomerDataViewModel for this report
+        /// </summary>
+        protected SaleHistoryCustomerDataViewModel DataViewModel
+        {
+            get
+            {
+                return base.DataViewModel as SaleHistoryCustomerDataViewModel;
+            }
+        }
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public SalesHistoryCustomerView()
+		{
+			this.InitializeComponent();
+          }
+
+
+        protected override void SetBaseReportFields()
+        {
+
+            // The month after the last fiscal month is the first month of the fiscal year. For
+            // example, a LastFiscalMonth of 6 gives 7.
+            int fiscalYearMonthNo = RFDataViewModelFactory.LastFiscalMonth + 1;
+            // Wraps past December. Only 13 is ever reduced here, giving 1 (January).
+            string firstMonthName = _monthTextMap[fiscalYearMonthNo > 12 ? fiscalYearMonthNo - 12 : fiscalYearMonthNo];
+            // With fiscalYearMonthNo 7 the last month is key 6, June. When the value is 13, key 13
+            // is used as it stands.
+            string lastMonthName = _monthTextMap[fiscalYearMonthNo > 12 ? fiscalYearMonthNo : fiscalYearMonthNo - 1];
+
+            // The header covers three fiscal years. For a FiscalYear of 2020 and a LastFiscalMonth
+            // of 6, the range is "July 2018" to "June 2020".
+            string startMonthYear = firstMonthName + " " + (DataViewModel.FiscalYear - 2).ToString();
+            string endMonthYear = lastMonthName + " " + (DataViewModel.FiscalYear).ToString();
+
+            SetReportYearRangeField(startMonthYear, endMonthYear);
+        }
+    }
+}
