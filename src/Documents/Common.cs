@@ -10,7 +10,6 @@ using VALNEVIK.Huxley.RF.API.Core.Reports.Interfaces;
 using VALNEVIK.Huxley.RF.API.Core.Services;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Core.Presentation.Utilities;
-using VALNEVIK.Huxley.RF.Reports.Models;
 using System.Windows.Markup;
 using VALNEVIK.Huxley.RF.Core.Presentation.SupportServices;
 using System.Windows.Documents;

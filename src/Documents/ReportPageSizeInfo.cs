@@ -1,7 +1,6 @@
 using VALNEVIK.Huxley.RF.Core.Presentation.Controls.RibbonComponents.Dialogs;
 using VALNEVIK.Huxley.RF.Core.Presentation.Documents;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
-using VALNEVIK.Huxley.RF.Reports.Views.Documents.ComplexTypes;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;

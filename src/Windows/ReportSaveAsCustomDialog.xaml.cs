@@ -12,7 +12,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
     using VALNEVIK.Huxley.RF.Core.Presentation.Controls.RibbonComponents.Base;
     using VALNEVIK.Huxley.RF.Core.Presentation.Services;
     using VALNEVIK.Huxley.RF.Core.Services;
-    using VALNEVIK.Huxley.RF.Reports.AppServices;
     using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
     using VALNEVIK.Huxley.UI.Utilities;
 

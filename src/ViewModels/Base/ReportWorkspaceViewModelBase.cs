@@ -28,7 +28,6 @@ using VALNEVIK.Huxley.RF.Core.Services;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Documents;
 using VALNEVIK.Huxley.RF.Reports.Serialization;
-using VALNEVIK.Huxley.RF.Reports.ViewModels.Documents;
 using VALNEVIK.Huxley.RF.Reports.Documents.Export;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.Views;

@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.RF.Reports.Views.Cards;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Cards
 {

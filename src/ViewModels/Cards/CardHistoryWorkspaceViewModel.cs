@@ -7,8 +7,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.Views;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Commands;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Commands.Cards;
 using VALNEVIK.Huxley.RF.Reports.Properties;
 using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;

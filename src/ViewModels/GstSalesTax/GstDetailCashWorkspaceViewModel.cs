@@ -17,6 +17,7 @@ using VALNEVIK.Huxley.UI.API.Configuration;
 using VALNEVIK.Huxley.UI.API.Controls.Constants;
 using VALNEVIK.Huxley.UI.Framework.Extensions;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.GstSalesTax
 {

@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Reports.Views.Sales;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
 using VALNEVIK.Huxley.UI.API;
-using VALNEVIK.Huxley.RF.Reports.Enums;
 using VALNEVIK.Huxley.UI.Framework.Controls.Controls;
 using VALNEVIK.Huxley.UI.Framework.Controls.Editors;
 using VALNEVIK.Huxley.UI.Framework.ControlsFC7.ControlsFC7.Grid;

@@ -6,8 +6,6 @@ using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
-using VALNEVIK.Huxley.RF.Reports.Enums;
-using VALNEVIK.Huxley.RF.Reports.Event.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Sales;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
@@ -20,8 +18,6 @@ using VALNEVIK.Huxley.UI.Framework.Utilities.ScreenLauncher;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
 
 using VALNEVIK.Huxley.RF.Core.Presentation.Services;
-using VALNEVIK.Huxley.RF.Reports.Services;
-using VALNEVIK.Huxley.RF.Reports.Factories.Columns;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Sales
 {

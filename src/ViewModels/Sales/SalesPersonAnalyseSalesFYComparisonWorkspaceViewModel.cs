@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Sales;
-using VALNEVIK.Huxley.RF.Reports.Views.Sales.Excel;
 using VALNEVIK.Huxley.UI.Framework.Controls.Editors;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
 

@@ -7,14 +7,13 @@ using VALNEVIK.Huxley.RF.API.Core.Presentation.Services;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Core.Presentation.Commands;
 using VALNEVIK.Huxley.RF.Data.Models;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Financial;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Views.Financial;
 using VALNEVIK.Huxley.RF.Reports.Views.Sales;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
 using VALNEVIK.Huxley.UI.Framework.Controls.Editors;
 using VALNEVIK.Huxley.UI.Framework.Utilities.Telemetry.Report;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Sales
 {

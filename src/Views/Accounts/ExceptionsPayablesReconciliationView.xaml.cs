@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Reports.App;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
-using VALNEVIK.Huxley.RF.Reports.Visitors;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
 using VALNEVIK.Huxley.Utilities;
 

@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Core.Services.Data;
 using VALNEVIK.Huxley.RF.Data.ViewModels.Reports.ReportEvents;
-using VALNEVIK.Huxley.RF.Reports.Data.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account;

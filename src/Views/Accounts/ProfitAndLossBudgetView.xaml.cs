@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.RF.API.Reports.Views;
 using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.DataThreads;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;

@@ -9,8 +9,6 @@ using VALNEVIK.Huxley.RF.Presentation.Services;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.Decorators;
-using VALNEVIK.Huxley.RF.Reports.Common;
-using VALNEVIK.Huxley.RF.Reports.Common.FilterOptions;
 using VALNEVIK.Huxley.RF.Reports.App;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Categories;

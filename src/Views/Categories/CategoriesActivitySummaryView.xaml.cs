@@ -1,7 +1,6 @@
 using System.Windows;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using System.Windows.Data;
-using VALNEVIK.Huxley.RF.Reports.Support;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory;
 using VALNEVIK.Huxley.Utilities;

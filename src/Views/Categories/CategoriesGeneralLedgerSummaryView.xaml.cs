@@ -10,7 +10,6 @@ using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.API.Implementation.API;
 using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
-using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.SubtotalComponents;
 using System.Windows.Data;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking;
 using VALNEVIK.Huxley.API.BOL.ProfitEstimating;

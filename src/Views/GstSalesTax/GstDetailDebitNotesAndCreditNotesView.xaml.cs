@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.App;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports;
-using VALNEVIK.Huxley.RF.Reports.Resources;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.UI.API.Base;

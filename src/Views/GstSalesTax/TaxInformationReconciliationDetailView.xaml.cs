@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
-using VALNEVIK.Huxley.RF.Reports.Views.HelperClasses;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;

@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.RF.Core.Services.Data;
 using VALNEVIK.Huxley.RF.Data.Models;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Repository;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
@@ -14,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
 {

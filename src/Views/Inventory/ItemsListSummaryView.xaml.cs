@@ -15,6 +15,7 @@ using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.UI.API.Base;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
 {

@@ -2,7 +2,6 @@
 
 using System.Windows.Data;
 using System.Windows.Controls;
-using VALNEVIK.Huxley.RF.Reports.Stores;
 using VALNEVIK.Huxley.RF.Resources.Languages;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 

@@ -3,7 +3,6 @@ using System.Windows.Data;
 using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll;
-using VALNEVIK.Huxley.RF.Reports.Resources;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.UI.API.Enums;

@@ -7,7 +7,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
 	using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll;
 	using VALNEVIK.Huxley.RF.Reports.Views.Base;
 	using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
-	using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewModels;
 
 	/// <summary>
 	///     Interaction logic for EmployeesRegisterSummaryView.xaml

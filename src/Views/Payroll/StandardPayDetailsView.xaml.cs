@@ -1,4 +1,3 @@
-using VALNEVIK.Huxley.RF.Reports.Data.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using System;
 using System.Windows;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using VALNEVIK.Huxley.RF.Reports.Lang;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
 {

@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.RF.Data.Models;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll;
-using VALNEVIK.Huxley.RF.Reports.Data.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.RF.Resources.Languages;
 using VALNEVIK.Huxley.UI.API.Base;

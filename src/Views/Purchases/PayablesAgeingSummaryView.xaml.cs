@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.API.Core.General;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases.ViewProperties;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.RF.Resources;

@@ -1,13 +1,8 @@
 using System.Windows.Controls;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.RF.API.Core.General;
-using VALNEVIK.Huxley.RF.Reports.Resources;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
-using VALNEVIK.Huxley.RF.Reports.Resources.Headings;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels;
-using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Sorting;
-using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.SupportCode;
-using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Filtering.PropertyProviders;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 

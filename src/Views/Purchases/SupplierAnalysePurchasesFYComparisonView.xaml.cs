@@ -5,18 +5,11 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Extensions;
 using VALNEVIK.Huxley.RF.API.Core.General;
-using VALNEVIK.Huxley.RF.Reports.Resources;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
-using VALNEVIK.Huxley.RF.Reports.Resources.Headings;
-using VALNEVIK.Huxley.RF.Reports.Views.ReportSetup.Components;
-using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Sorting;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Filtering.PropertyProviders.Sales;
-using VALNEVIK.Huxley.RF.Reports.Views.ReportSetup.Components.ColumnsFilter;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases;
-using VALNEVIK.Huxley.RF.Reports.Reporting.Settings.Filtering.PropertyProviders.Purchases;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 {

@@ -18,6 +18,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
+    using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
     /// <summary>
     /// Interaction logic for SupplierPurchaseSummaryListView.xaml

@@ -8,16 +8,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
-    using VALNEVIK.Huxley.RF.Reports.Export.ExcelGIS;
-    using VALNEVIK.Huxley.RF.Reports.Export.XpsGIS;
-    using VALNEVIK.Huxley.RF.Reports.FilterProvider.Reports.Sales;
-    using VALNEVIK.Huxley.RF.Reports.ReportControls;
-    using VALNEVIK.Huxley.RF.Reports.ReportModels;
-    using VALNEVIK.Huxley.RF.Reports.Services.Report;
-    using VALNEVIK.Huxley.RF.Reports.Services.Report.Data;
     using VALNEVIK.Huxley.RF.Reports.Views.Base;
-    using VALNEVIK.Huxley.RF.Reports.Export.ExcelStyles;
-    using VALNEVIK.Huxley.RF.Reports.Export;
     using VALNEVIK.Huxley.RF.Resources;
     using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
     using VALNEVIK.Huxley.RF.Documents.Controls.ViewComponents;

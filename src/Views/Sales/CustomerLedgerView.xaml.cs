@@ -16,7 +16,6 @@ using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
 using VALNEVIK.Huxley.RF.Reports;
 using VALNEVIK.Huxley.RF.Reports.App;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Additional.Sales;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Additional.Base;
 using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 

@@ -11,9 +11,7 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.App;
 using VALNEVIK.Huxley.RF.Reports.Utils;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
-using VALNEVIK.Huxley.RF.Reports.Views.Base.DataSource;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
-using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewModels;
 using VALNEVIK.Huxley.UI.API.Enums;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales

@@ -9,12 +9,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
     using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
-    using VALNEVIK.Huxley.RF.Reports.Export;
-    using VALNEVIK.Huxley.RF.Reports.Export.Excel;
-    using VALNEVIK.Huxley.RF.Reports.FilterProvider.Reports.Sales;
-    using VALNEVIK.Huxley.RF.Reports.ReportControls;
-    using VALNEVIK.Huxley.RF.Reports.ReportModels;
-    using VALNEVIK.Huxley.RF.Reports.Services.Report;
     using VALNEVIK.Huxley.RF.Reports.Views.Base;
     using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
     using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Jobs;

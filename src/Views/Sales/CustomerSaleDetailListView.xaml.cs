@@ -26,6 +26,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 using ProductCode = VALNEVIK.Huxley.API.Configuration.ProductCode;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.TimeBilling;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {

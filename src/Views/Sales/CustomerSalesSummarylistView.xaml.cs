@@ -16,12 +16,12 @@ using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
-using VALNEVIK.Huxley.RF.Reports.Data.Common;
 using System.Linq;
 
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {
     using API = VALNEVIK.Huxley.API.Entities;

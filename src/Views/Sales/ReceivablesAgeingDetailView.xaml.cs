@@ -14,6 +14,7 @@ using System.Windows.Data;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 using VALNEVIK.Huxley.UI.API.Base;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {

@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {

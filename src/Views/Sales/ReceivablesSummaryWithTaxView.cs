@@ -21,6 +21,7 @@ using VALNEVIK.Huxley.UI.Model.Facades.FindTransactions;
 using VALNEVIK.Huxley.UI.Model.Facades.Inventory;
 using VALNEVIK.Huxley.Utilities;
 using SOLROVIK.Generic.Messaging.API;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {

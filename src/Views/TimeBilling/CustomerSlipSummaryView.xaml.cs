@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.Invoicing;
 using VALNEVIK.Huxley.RF.Data.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling;
-using VALNEVIK.Huxley.RF.Reports.DataModels;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 

@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.API.Enums;
 using System.Collections.Generic;
 using System.Linq;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Account;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using System.Linq.Expressions;
 

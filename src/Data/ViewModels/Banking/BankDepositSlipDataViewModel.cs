@@ -15,7 +15,6 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
-using VALNEVIK.Huxley.RF.Reports.UI.Views.Common;
 using VALNEVIK.Huxley.Report.API.Reporting;
 using VALNEVIK.Huxley.Utilities;
 using System;

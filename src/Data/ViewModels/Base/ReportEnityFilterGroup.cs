@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
-using VALNEVIK.Huxley.RF.Reports.Business.Filters;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base

@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
-using VALNEVIK.Huxley.RF.Reports.Data.Helper.SortableFilter;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards;

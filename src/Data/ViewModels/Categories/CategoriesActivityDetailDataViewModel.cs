@@ -14,6 +14,7 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.Utilities;
 using Microsoft.Windows.Controls.Ribbon;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
 {

@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.RF.Localisation.Resources.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TrialBalance;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using System;
 using System.Collections;

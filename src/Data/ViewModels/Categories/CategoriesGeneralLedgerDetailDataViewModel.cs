@@ -10,8 +10,6 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories;
-using VALNEVIK.Huxley.RF.Reports.Reports.Categories;
-using VALNEVIK.Huxley.RF.Reports.ViewModel;
 using VALNEVIK.Huxley.RF.API.Core.Models;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using System.Linq;

@@ -15,7 +15,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
     using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax;
     using VALNEVIK.Huxley.RF.Data.Models.Utilities;
-    using VALNEVIK.Huxley.RF.Reports.Extensions;
     using VALNEVIK.Huxley.UI.Model.Objects;
     using VALNEVIK.Huxley.Utilities;
     using Properties;

@@ -24,13 +24,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax;
     using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
     using VALNEVIK.Huxley.RF.Resources;
-    using VALNEVIK.Huxley.RF.Reports.Data.DataModelFilterQueryObjectBuilders.GSTSalesTax;
-    using VALNEVIK.Huxley.RF.Reports.Data.QueryObjects.GSTReport;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterCriteria.GST;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST;
-    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST.Base;
 
     using VALNEVIK.Huxley.Utilities;
     using VALNEVIK.Huxley.Utilities.Reflection;

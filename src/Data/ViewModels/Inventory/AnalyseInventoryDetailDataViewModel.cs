@@ -18,7 +18,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using VALNEVIK.Huxley.RF.Data.Objects;
 using VALNEVIK.Huxley.RF.Data.ViewModels.FilterViews.Inventory;
-using VALNEVIK.Huxley.RF.Reports.Data.Services;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory;

@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.ViewModels.Inventory.Pickers;
 
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Service;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
 {

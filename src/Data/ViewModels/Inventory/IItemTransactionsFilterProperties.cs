@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using System.Collections.Generic;
-using VALNEVIK.Huxley.RF.Reports.Data.DataViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory

@@ -18,7 +18,6 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory;
 using Microsoft.Windows.Controls.Ribbon;
 using VALNEVIK.Huxley.RF.Resources.StringResources;
 using VALNEVIK.Huxley.RF.Data.Objects;
-using VALNEVIK.Huxley.RF.Reports.Data.Services;
 using VALNEVIK.Huxley.RF.Data.External.Core.Reporting.Services;
 using VALNEVIK.Huxley.RF.Data.Services;
 

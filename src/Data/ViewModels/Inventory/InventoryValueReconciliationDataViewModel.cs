@@ -7,8 +7,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
     using VALNEVIK.Huxley.RF.Core.ViewModels.ViewModels;
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
     using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-    using VALNEVIK.Huxley.RF.Reports.Data.ApplicationContext;
-    using VALNEVIK.Huxley.RF.Reports.Data.Interfaces;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;

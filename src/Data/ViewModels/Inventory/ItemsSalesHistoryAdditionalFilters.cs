@@ -6,7 +6,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory;
-    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Utilities;
     using VALNEVIK.Huxley.Utilities;
 
     /// <summary>

@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
-using VALNEVIK.Huxley.RF.Reports.Data.Comparers;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs;

@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Bindings;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.UI.Framework.ViewModels;
 using VALNEVIK.Huxley.Utilities;

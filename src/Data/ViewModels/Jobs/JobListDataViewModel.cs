@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Data.Models.Enums;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
-using VALNEVIK.Huxley.RF.Reports.CardRelationship.Data.ViewModels.FilterViews;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;

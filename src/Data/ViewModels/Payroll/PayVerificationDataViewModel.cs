@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using CollectionExtensions = VALNEVIK.Huxley.Utilities.CollectionExtensions;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll

@@ -20,7 +20,6 @@ using VALNEVIK.Huxley.Utilities;
 
 using UILib = VALNEVIK.Huxley.UI.Presentation.Library;
 using System.ComponentModel;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Enum;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService.Enum;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilterWindow;
 

@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases.SubViews.Common.PurchasesReport.Primary;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Purchases;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.Utilities;

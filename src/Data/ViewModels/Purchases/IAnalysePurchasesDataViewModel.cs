@@ -2,7 +2,6 @@ using VALNEVIK.Huxley.RF.API.Core.Dispose;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Data;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
-using VALNEVIK.Huxley.RF.Reports.Data.DataViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Services;
 using VALNEVIK.Huxley.UILibrary.Controls;

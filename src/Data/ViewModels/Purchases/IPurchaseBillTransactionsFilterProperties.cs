@@ -1,6 +1,5 @@
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using System.Collections.Generic;
-using VALNEVIK.Huxley.RF.Reports.Data.DataViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases

@@ -18,7 +18,6 @@ using System.Xml.Serialization;
 using System.Windows;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
 using VALNEVIK.Huxley.RF.API.Core.Entities;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases.ItemDetailValueList;
 using System.Windows.Controls.Primitives;
 
 #endregion Usings

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Runtime.Serialization;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
 using VALNEVIK.Huxley.RF.Presentation.API.Common.Dialogs;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases.PurchaseTransactionTypeSelection;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 
 #endregion Usings

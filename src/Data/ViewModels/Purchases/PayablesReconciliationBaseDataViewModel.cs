@@ -3,7 +3,6 @@ using VALNEVIK.Huxley.RF.API.Core.Models.Interfaces;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.CustomisableFields;
 using VALNEVIK.Huxley.API.CustomizableFields;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Purchases;

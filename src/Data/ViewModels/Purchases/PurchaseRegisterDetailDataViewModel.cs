@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.Properties;
 using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases

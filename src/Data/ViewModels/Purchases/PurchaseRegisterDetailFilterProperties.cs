@@ -12,13 +12,10 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Invoices;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Invoices;
-using VALNEVIK.Huxley.RF.Reports.Utils.ExportHelpers;
 using VALNEVIK.Huxley.RF.Reports.Utils;
 using VALNEVIK.Huxley.RF.Resources;
 using VALNEVIK.Huxley.Utilities.Linq;
 using ModelService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory;
-using VALNEVIK.Huxley.RF.Reports.Data.RFDataAccessor;
 using VALNEVIK.Huxley.Report.API;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases;
 

@@ -8,8 +8,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
     using VALNEVIK.Huxley.RF.API.Services;
     using VALNEVIK.Huxley.RF.Presentation.API.Features.Reports.Services;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
-    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Helpers;
-    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.ReportsServices;
 
     /// <summary>
     /// Only PrintItemTotals goes through custom serialization; base class state is not written by

@@ -16,7 +16,6 @@ using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 using VALNEVIK.Huxley.RF.API.Reports.Util;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Utilities;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.RF.Core.Presentation;
 

@@ -14,7 +14,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
-using VALNEVIK.Huxley.RF.Reports.Implementation.Sales;
 using VALNEVIK.Huxley.Report.API.Entities;
 using VALNEVIK.Huxley.Utilities;
 

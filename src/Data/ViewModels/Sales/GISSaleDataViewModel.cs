@@ -14,6 +14,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Linq;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {

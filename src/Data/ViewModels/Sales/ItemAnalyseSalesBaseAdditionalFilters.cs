@@ -1,7 +1,6 @@
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
-using VALNEVIK.Huxley.RF.Reports.Implementation.Sales;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {

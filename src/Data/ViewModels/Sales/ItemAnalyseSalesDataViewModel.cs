@@ -11,7 +11,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Common;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
-using VALNEVIK.Huxley.RF.Reports.Implementation.Sales;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Resources.Localisation;
 using AnalyseSalesCategory = VALNEVIK.Huxley.Report.API.Entities.AnalyseSalesCategory;

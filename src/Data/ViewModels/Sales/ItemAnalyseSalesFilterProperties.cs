@@ -1,5 +1,4 @@
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
-using VALNEVIK.Huxley.RF.Reports.Implementation.Sales;
 using System;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.Utilities.Linq;

@@ -8,7 +8,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 using VALNEVIK.Huxley.RF.Resources;
 using VALNEVIK.Huxley.Utilities.Linq;
-using VALNEVIK.Huxley.RF.Reports.Data.Converters;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {

@@ -19,9 +19,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService.Base;
 
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Collections;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Other;
 using DataProperties = VALNEVIK.Huxley.RF.Reports.Data.DataProperties;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;

@@ -12,6 +12,7 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using Microsoft.Windows.Controls.Ribbon;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {

@@ -14,7 +14,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
-using VALNEVIK.Huxley.RF.Reports.Implementation.Sales;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Resources.Localisation;
 

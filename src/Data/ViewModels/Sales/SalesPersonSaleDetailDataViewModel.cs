@@ -14,7 +14,6 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
-using VALNEVIK.Huxley.RF.Reports.Data_Models.FilterPropertyProviders;
 using VALNEVIK.Huxley.RF.Resources;
 
 using System.Collections;

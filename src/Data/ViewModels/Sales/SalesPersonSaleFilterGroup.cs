@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Markup;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.Services.ExternalDataAccess;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales

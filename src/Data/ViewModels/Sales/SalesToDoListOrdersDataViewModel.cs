@@ -14,7 +14,6 @@ using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales.SubViews;
 using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales

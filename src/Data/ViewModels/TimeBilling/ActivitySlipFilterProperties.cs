@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.Resources.TimeBilling;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.Resources;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.ActivitySlip;
 using System.Linq;
 
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common.JobsSelectionWindow;
 using VALNEVIK.Huxley.Utilities.Linq;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common.JobsSelectionWindow;
 using VALNEVIK.Huxley.Utilities.Linq;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling

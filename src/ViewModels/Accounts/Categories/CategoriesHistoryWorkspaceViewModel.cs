@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.RF.Reports.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Accounts.Categories;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Accounts.Categories
 {

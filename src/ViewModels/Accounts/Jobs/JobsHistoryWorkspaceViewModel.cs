@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.RF.Reports.Views.Accounts.Jobs;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using System.Collections.Generic;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Accounts.Jobs
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using VALNEVIK.Huxley.RF.Data.Models;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Categories;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts.Categories
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Jobs;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.API.FilterManagement;

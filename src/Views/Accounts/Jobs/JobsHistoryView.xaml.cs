@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using VALNEVIK.Huxley.Presentation.API.FilterManagement;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Jobs;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.API.FilterManagement;

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using VALNEVIK.Huxley.RF.Reports.Resources;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
 using VALNEVIK.Huxley.RF.Utilities;
 using VALNEVIK.Huxley.Utilities;

@@ -14,16 +14,12 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Requests;
 using VALNEVIK.Huxley.RF.Data.RFEntityModels;
 using VALNEVIK.Huxley.RF.Reports;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.AdditionalContent;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.ItemDisplay;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.RecordsPerPage;
 using VALNEVIK.Huxley.RF.Transactions.Dialogs.RibbonServices.Views.Root;
 using VALNEVIK.Huxley.RF.Transactions.Dialogs.RibbonServices.Views;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilteredContent;
 using VALNEVIK.Huxley.API.CommonUI.RowDibTemplateView;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
@@ -31,8 +27,6 @@ using VALNEVIK.Huxley.RF.Core.Presentation.Views;
 using VALNEVIK.Huxley.Report.API;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.RF.Data.RFEntityModels.FilterProperties.AccountProperties.ExceptionsProp;
-using VALNEVIK.Huxley.RF.Reports.FormatStatement;
-using VALNEVIK.Huxley.RF.Reports.Data.FilterProperties;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Exceptions
 {

@@ -8,7 +8,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.ProfitAndLoss
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss;
     using VALNEVIK.Huxley.RF.Data.ViewModels.Reports.Ribbon;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-    using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Components;
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts;
     using Microsoft.Windows.Controls.Ribbon;
     using System;

@@ -15,7 +15,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.Utilities.Reflection;
 using VALNEVIK.Huxley.API.Enums;

@@ -4,7 +4,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.RF.API.Core.General;
-using VALNEVIK.Huxley.RF.Reports.ViewModels.Reports.Account.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account;
 using VALNEVIK.Huxley.RF.API.Core.Models;

@@ -13,12 +13,11 @@ using VALNEVIK.Huxley.RF.API.Resources;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Executor.Services.Threading;
-using VALNEVIK.Huxley.RF.Reports.Data.Interfaces;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.ProfitAndLoss;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Resources;
 using VALNEVIK.Huxley.Utilities;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.SBE
 {

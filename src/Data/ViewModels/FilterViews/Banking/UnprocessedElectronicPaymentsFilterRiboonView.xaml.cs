@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
 {

@@ -8,6 +8,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
     using VALNEVIK.Huxley.RF.Resources;
     using VALNEVIK.Huxley.API.Validation;
     using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+    using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
     /// <summary>
     /// Interaction logic for CategoriesActivitySummaryAdditionalFiltersView.xaml

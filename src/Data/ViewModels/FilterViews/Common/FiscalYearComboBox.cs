@@ -7,6 +7,7 @@ using System.Windows.Input;
 using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.Utilities;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {

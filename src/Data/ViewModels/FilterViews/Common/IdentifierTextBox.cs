@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Controls;
 using VALNEVIK.Huxley.API.Configuration;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {

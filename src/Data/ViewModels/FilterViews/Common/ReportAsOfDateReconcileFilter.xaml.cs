@@ -18,6 +18,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {
     using VALNEVIK.Huxley.RF.Resources.Languages;
     using VALNEVIK.Huxley.Utilities;
+    using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
     /// <summary>
     /// Interaction logic for ReportAsOfDateReconcileFilter.xaml

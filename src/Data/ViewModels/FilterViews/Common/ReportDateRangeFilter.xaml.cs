@@ -16,6 +16,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
     using VALNEVIK.Huxley.Utilities;
 
     using RF.Core.Presentation.Controls;
+    using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
     /// <summary>
     /// Interaction logic for ReportDateRangeFilter.xaml

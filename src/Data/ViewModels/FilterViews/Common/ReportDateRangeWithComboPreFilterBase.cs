@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.RF.Core.Services;
 using VALNEVIK.Huxley.RF.Resources.Languages;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Data.Models;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common

@@ -4,7 +4,6 @@ using System.Linq;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.Presentation.API.PresentationEntities;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
-using VALNEVIK.Huxley.RF.Reports.Data.FilterEditors;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Core.Services;
-using VALNEVIK.Huxley.RF.Reports.Data.FilterEditors;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 
 

@@ -1,6 +1,5 @@
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Core.Services;
-using VALNEVIK.Huxley.RF.Reports.Data.FilterEditors;
 using VALNEVIK.Huxley.Utilities;
 
 

@@ -31,7 +31,6 @@ using VALNEVIK.Huxley.RF.API.Enums;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Reports.Utils;
-using VALNEVIK.Huxley.RF.Reports.ValueConvertors;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {

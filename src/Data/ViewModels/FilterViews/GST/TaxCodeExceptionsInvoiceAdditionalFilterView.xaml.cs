@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Data.Models;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.Utilities;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
 {

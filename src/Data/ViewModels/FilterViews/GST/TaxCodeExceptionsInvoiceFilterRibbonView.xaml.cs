@@ -9,6 +9,7 @@ using VALNEVIK.Huxley.RF.Data.Models;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GstSalesTax;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
 {

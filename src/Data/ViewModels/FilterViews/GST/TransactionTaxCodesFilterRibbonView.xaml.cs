@@ -7,9 +7,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using System.Windows;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Reports;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports;
-using VALNEVIK.Huxley.RF.Reports.Views.RibbonComponents;
 using VALNEVIK.Huxley.RF.Resources.Labels;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
 

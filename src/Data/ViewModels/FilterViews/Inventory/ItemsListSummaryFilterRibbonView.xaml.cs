@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.Presentation.API.Reporting.Filters;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterControl;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory;

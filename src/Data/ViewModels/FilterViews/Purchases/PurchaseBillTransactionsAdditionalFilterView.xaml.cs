@@ -5,7 +5,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases;
-using VALNEVIK.Huxley.RF.Reports.Data.Mapper;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common;
 using VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.Utilities;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using VALNEVIK.Huxley.RF.Data.Enums;
 using VALNEVIK.Huxley.RF.Data.Models;
-using VALNEVIK.Huxley.RF.Reports.Data.Presentation.Validation;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;

@@ -3,6 +3,7 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.Utilities;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Reports;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {

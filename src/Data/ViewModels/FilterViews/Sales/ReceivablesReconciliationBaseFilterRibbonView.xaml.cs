@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 {

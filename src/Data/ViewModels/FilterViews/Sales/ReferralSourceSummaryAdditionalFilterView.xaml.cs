@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using VALNEVIK.Huxley.Presentation.API.MVVMProperties;
 using VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Reports;
 using VALNEVIK.Huxley.Utilities;
 using SC = VALNEVIK.Huxley.RF.Core.Presentation.Resources.StringConstants;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;

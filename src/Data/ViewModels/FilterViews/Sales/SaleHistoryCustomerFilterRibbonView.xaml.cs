@@ -3,7 +3,6 @@ using System;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Reports;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
    /// <summary>
