@@ -818,7 +818,7 @@ namespace VALNEVIK.Huxley.RF.Reports
             get
             {
                 return _formatPageNumberCommand =
-                    _formatPageNumberCommand ?? new RFCommand(RFRibbonCommandName.SelectedDesignItemPropertyChanged,
+                    _formatPageNumberCommand ?? new RFCommand(RFRibbonCommandName.FormatPageNumbers,
                         OnRFCommandExecuted, CanRFCommandExecute);
             }
         }
@@ -828,7 +828,7 @@ namespace VALNEVIK.Huxley.RF.Reports
             get
             {
                 return _showRowShadingCommand =
-                    _showRowShadingCommand ?? new RFCommand(RFRibbonCommandName.TableRowsShading,
+                    _showRowShadingCommand ?? new RFCommand(RFRibbonCommandName.ShowHideRowShading,
                         OnRFCommandExecuted, CanRFCommandExecute);
             }
         }

@@ -1,6 +1,9 @@
 // Stand-in for host and third-party namespaces that the module's using lines and XAML xmlns name;
 // the host's types live in the stand-in assemblies under stubs/, and each namespace is declared here
 // as well so that the lines naming one whose types go unused still resolve.
+namespace Huxley.PresentationDomain.Reports.FilterModels.Purchases { }
+namespace Huxley.PresentationDomain.Reports.FilterViews.Purchases { }
+namespace Huxley.Resources { }
 namespace Huxley.UI.API.Base { }
 namespace Huxley.UI.API.Enums { }
 namespace Huxley.UI.Controls { }
@@ -94,6 +97,8 @@ namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Common.ViewModel
 namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.Constraints { }
 namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Entities.TimeBilling { }
 namespace VALNEVIK.Huxley.PresentationDomain.Reporting.Reports.Accounts { }
+namespace VALNEVIK.Huxley.PresentationDomain.Reports.FilterModels.Purchases { }
+namespace VALNEVIK.Huxley.PresentationDomain.Reports.FilterViews.Purchases { }
 namespace VALNEVIK.Huxley.RF.API { }
 namespace VALNEVIK.Huxley.RF.API.ApplicationServices { }
 namespace VALNEVIK.Huxley.RF.API.Base.DataView.ViewModels { }
@@ -467,6 +472,7 @@ namespace VALNEVIK.Huxley.RF.Resources.Reports.Sales { }
 namespace VALNEVIK.Huxley.RF.Resources.Resources { }
 namespace VALNEVIK.Huxley.RF.Resources.Resources.Icons { }
 namespace VALNEVIK.Huxley.RF.Resources.Resx { }
+namespace VALNEVIK.Huxley.RF.Resources.Sales { }
 namespace VALNEVIK.Huxley.RF.Resources.Shared.Reports { }
 namespace VALNEVIK.Huxley.RF.Resources.StringResources { }
 namespace VALNEVIK.Huxley.RF.Resources.Strings { }
@@ -578,9 +584,11 @@ namespace VALNEVIK.Huxley.UI.Model.Objects { }
 namespace VALNEVIK.Huxley.UI.Model.Presentation.Controls { }
 namespace VALNEVIK.Huxley.UI.Model.UIT { }
 namespace VALNEVIK.Huxley.UI.Presentation.Facades.RecentlyUsed { }
+namespace VALNEVIK.Huxley.UI.Presentation.Library { }
 namespace VALNEVIK.Huxley.UI.Resources { }
 namespace VALNEVIK.Huxley.UI.Services.Base { }
 namespace VALNEVIK.Huxley.UI.Utilities { }
+namespace VALNEVIK.Huxley.UI.ViewModels { }
 namespace VALNEVIK.Huxley.UILibrary.Controls { }
 namespace VALNEVIK.Huxley.Utilities { }
 namespace VALNEVIK.Huxley.Utilities.Base { }

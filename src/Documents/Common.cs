@@ -207,7 +207,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
     /// Paginator source whose paginator is created once in the constructor for the given report
     /// view.
     /// </summary>
-    public class ReportDocumentPaginatorSource : Core.Presentation.Documents.RFDocumentPaginatorSource
+    public class ReportDocumentPaginatorSource : global::VALNEVIK.Huxley.RF.Core.Presentation.Documents.RFDocumentPaginatorSource
     {
         public ReportDocumentPaginatorSource(Views.Base.ReportView report) :
             base(report)

@@ -870,13 +870,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
         public virtual FrameworkElement GetPageHeader(int pageIndex)
         {
             Grid headerElement = RFViewSerializer.CloneHeaderContainer(ReportView, ref serializedHeader);
-            List<Core.Presentation.Controls.RFPageNumber> pageNumbers = headerElement.Children.OfType<Core.Presentation.Controls.RFPageNumber>().ToList();
+            List<global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber> pageNumbers = headerElement.Children.OfType<global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber>().ToList();
             if (pageNumbers.Count > 0)
             {
-                foreach (Core.Presentation.Controls.RFPageNumber pageNumber in pageNumbers)
+                foreach (global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber pageNumber in pageNumbers)
                 {
                     pageNumber.CurrentPage = pageIndex + 1;
-                    pageNumber.SetBinding(Core.Presentation.Controls.RFPageNumber.TotalPagesProperty,
+                    pageNumber.SetBinding(global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber.TotalPagesProperty,
                                            new Binding("TotalPageCount")
                                            {
                                                Source = this,
@@ -890,13 +890,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
         public virtual FrameworkElement GetPageFooter(int pageIndex)
         {
             Grid footerElement = RFViewSerializer.CloneFooterContainer(ReportView, ref serializedFooter);
-            List<Core.Presentation.Controls.RFPageNumber> pageNumbers = footerElement.Children.OfType<Core.Presentation.Controls.RFPageNumber>().ToList();
+            List<global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber> pageNumbers = footerElement.Children.OfType<global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber>().ToList();
             if (pageNumbers.Count > 0)
             {
-                foreach (Core.Presentation.Controls.RFPageNumber pageNumber in pageNumbers)
+                foreach (global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber pageNumber in pageNumbers)
                 {
                     pageNumber.CurrentPage = pageIndex + 1;
-                    pageNumber.SetBinding(Core.Presentation.Controls.RFPageNumber.TotalPagesProperty,
+                    pageNumber.SetBinding(global::VALNEVIK.Huxley.RF.Core.Presentation.Controls.RFPageNumber.TotalPagesProperty,
                                           new Binding("TotalPageCount")
                                           {
                                               Source = this

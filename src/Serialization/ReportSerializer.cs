@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
         public ReportSerializer(IReportWorkspaceViewModel workspaceVM) : base(workspaceVM) { }
         public ReportSerializer(IReportViewModel reportViewModel) : base(reportViewModel) { }
 
-        protected override System.Xml.Linq.XElement SerializeBody(Core.Presentation.Views.RFViewBase view)
+        protected override System.Xml.Linq.XElement SerializeBody(global::VALNEVIK.Huxley.RF.Core.Presentation.Views.RFViewBase view)
         {
             XElement xView = base.SerializeBody(view);
 
@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
             return xView;
         }
 
-        protected override System.Xml.Linq.XElement SerializeView(Core.Presentation.Views.RFViewBase view)
+        protected override System.Xml.Linq.XElement SerializeView(global::VALNEVIK.Huxley.RF.Core.Presentation.Views.RFViewBase view)
         {
             XElement vElement = null;
             VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView rView = view as Views.Base.ReportView;
@@ -89,7 +89,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
             return tableElement;
         }
 
-        protected override void LoadViewDef(Core.Presentation.Views.RFViewBase view, XElement viewDefNode)
+        protected override void LoadViewDef(global::VALNEVIK.Huxley.RF.Core.Presentation.Views.RFViewBase view, XElement viewDefNode)
         {
             base.LoadViewDef(view, viewDefNode);
             VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView rView = view as Views.Base.ReportView;
@@ -123,7 +123,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
             }
         }
 
-        public override void LoadView(Core.Presentation.Views.RFViewBase view, Stream stream)
+        public override void LoadView(global::VALNEVIK.Huxley.RF.Core.Presentation.Views.RFViewBase view, Stream stream)
         {
             base.LoadView(view, stream);
             VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView rView = view as Views.Base.ReportView;
@@ -135,7 +135,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
             }
         }
 
-        protected override void LoadBodyItems(Core.Presentation.Views.RFViewBase view, XElement bodyContainerElement)
+        protected override void LoadBodyItems(global::VALNEVIK.Huxley.RF.Core.Presentation.Views.RFViewBase view, XElement bodyContainerElement)
         {
             base.LoadBodyItems(view, bodyContainerElement);
             VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView rView = view as Views.Base.ReportView;

@@ -21,11 +21,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 
         /// <summary>
         /// Returns without creating the file when the workspace view model is not an
-        /// IReportWorkspaceViewModel.
+        /// IReportExportSource (a report workspace).
         /// </summary>
         public void Save(string fileName, ReportView reportView)
         {
-            var dvm = reportView.WorkspaceViewModel as IReportWorkspaceViewModel;
+            var dvm = reportView.WorkspaceViewModel as IReportExportSource;
             if (dvm == null) { return; }
             var dissector = new DataGridDissector(dvm.ReportPageDataItems);
             dissector.Dissect(reportView);

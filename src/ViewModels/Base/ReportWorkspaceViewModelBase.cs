@@ -46,7 +46,7 @@ using VALNEVIK.Huxley.RF.Core.Services.AppService;
 
 namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
 {
-    public abstract class ReportWorkspaceViewModelBase<RV, RDVM> : RFWorkspaceViewModel<RV, RDVM>, IReportWorkspaceViewModel
+    public abstract class ReportWorkspaceViewModelBase<RV, RDVM> : RFWorkspaceViewModel<RV, RDVM>, IReportWorkspaceViewModel, IReportExportSource
         where RV : class, IReportView
         where RDVM : class, IReportDataViewModel
     {
@@ -69,6 +69,15 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
             _reportTracker = (reportTracker == null) ? new ReportTracker() : reportTracker;
             ExcelDetailIndent = 0;
             ExcelGroupHeaderP13Indent = true;
+        }
+
+        /// <summary>
+        /// For the reports whose workspace is given only its parameters; they run without a
+        /// service context.
+        /// </summary>
+        protected ReportWorkspaceViewModelBase(RFDataParameterCollection dataParameters)
+            : this((IRFServiceContext)null, dataParameters)
+        {
         }
 
         protected internal ReportWorkspaceViewModelBase(IRFServiceContext context, IMessageBoxAlert messageBoxAlert, IReportTracker reportTracker = null)
@@ -407,7 +416,7 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
                 // exception is rethrown to the caller.
                 if((int)BrivodexDataException.ExceptionCode == 10011)
                 {
-                    RfMessageBox.Show(UI.Utilities.MessageBoxAlertType.Error, RFStrings.FormDesignerRibbonWindow_WebRequestExceeded, RFStrings.FormDesignerRibbonWindow_WebRequestExceeded_MessageCaption, UI.Utilities.MessageBoxAlertButtons.OK, null, RFStrings.MessageBoxAlert_Close, null, null, null);
+                    RfMessageBox.Show(global::VALNEVIK.Huxley.UI.Utilities.MessageBoxAlertType.Error, RFStrings.FormDesignerRibbonWindow_WebRequestExceeded, RFStrings.FormDesignerRibbonWindow_WebRequestExceeded_MessageCaption, global::VALNEVIK.Huxley.UI.Utilities.MessageBoxAlertButtons.OK, null, RFStrings.MessageBoxAlert_Close, null, null, null);
                 }
                 else
                 {

@@ -53,7 +53,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 		private void OnSumTotalDebit(object sender, GroupFooterTextCalcEventArgs e)
 		{
 			// Only account groups get a total. Other groupings leave the footer output unset.
-			if (e.Group.Name is Presentation.API.Reporting.Reports.Accounts.IRptAccountCustom)
+			if (e.Group.Name is global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Accounts.IRptAccountCustom)
 			{
 				// A null debit counts as 0. For example, debits of 10, null and 5 sum to 15.
 				decimal totalDebit = e.Group.Items.Cast<RFAccountTransactionsAccrualDataModel>().Sum(a => a.Debit.GetValueOrDefault(0));
@@ -69,7 +69,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 
 		private void OnSumTotalCredit(object sender, GroupFooterTextCalcEventArgs e)
 		{
-			if (e.Group.Name is Presentation.API.Reporting.Reports.Accounts.IRptAccountCustom)
+			if (e.Group.Name is global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Accounts.IRptAccountCustom)
 			{
 				// A null credit counts as 0, the same way as the debit total.
 				decimal totalCredit = e.Group.Items.Cast<RFAccountTransactionsAccrualDataModel>().Sum(a => a.Credit.GetValueOrDefault(0));

@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 
                 // The period-13 asterisk note is shown unless period 13 is excluded and
                 // subtracted.
-                SetPeriod13AsteriskNote(DataViewModel.P13Option != API.Enums.Period13Options.ExcludeAndSubtract);
+                SetPeriod13AsteriskNote(DataViewModel.P13Option != global::VALNEVIK.Huxley.API.Enums.Period13Options.ExcludeAndSubtract);
             }
         }
 

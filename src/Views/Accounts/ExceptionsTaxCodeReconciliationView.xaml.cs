@@ -252,8 +252,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
                         return;
 
                 }
-                // The Id is widened to Int64 because the business-event view takes a long key.
-                VALNEVIK.Huxley.RF.Reports.App.RFDataViewModelFactory.ShowBusinessEventUIView((Int64)rowDataModel.Id);
+                VALNEVIK.Huxley.RF.Reports.App.RFDataViewModelFactory.ShowBusinessEventUIView(rowDataModel.Id);
             }
             else if (drillDownArgs.DrilldownType == DrilldownType.GroupHeader && drillDownArgs is ReportGroupHeaderDrilldownEventArgs)
             {

@@ -309,15 +309,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
                     }
 
                     // The current-year column opens the account form when last year is selected;
-                    // for current or custom years it opens a transaction search over the report's
-                    // start and end dates instead.
+                    // for this year, or a year the year combo does not offer (Unknown), it opens a
+                    // transaction search over the report's start and end dates instead.
                     switch (this.PNLDataViewModel.FinancialYearType)
                     {
                         case FinancialYearTypes.LastYear:
                             uiType = UIViewType.AccountForm;
                             break;
-                        case FinancialYearTypes.CurrentYear:
-                        case FinancialYearTypes.Custom:
+                        case FinancialYearTypes.ThisYear:
+                        case FinancialYearTypes.Unknown:
                             uiType = UIViewType.FindTransaction;
 
                             var searchFilters = new VALNEVIK.Huxley.UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter();

@@ -275,7 +275,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 					// year balances open the account card; any other year type does nothing.
 					switch(PNLDataViewModel.FinancialYearType)
 					{
-						case FinancialYearTypes.CurrentYear:
+						case FinancialYearTypes.ThisYear:
 
 							// set view type to Find Transactions
 							viewTypeToOpen = UIViewType.FindTransactionsView;

@@ -1375,6 +1375,47 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
 		}
 
 		/// <summary>
+		/// Get the clicked cell of a data record drill down: the binding path of its column and
+		/// its data model. False, with null outputs, for any other drill down or another model type.
+		/// </summary>
+		public bool GetDrilldownCellDetails<DM>(ReportDrilldownEventArgs args, out string fieldName, out DM dataModel)
+			where DM : class
+		{
+			fieldName = null;
+			dataModel = null;
+			var recordArgs = args as ReportDataRecordDrilldownEventArgs;
+			if (recordArgs == null || recordArgs.DrilldownType != DrilldownType.DataRecord)
+				return false;
+			dataModel = recordArgs.DataObject as DM;
+			if (dataModel == null)
+				return false;
+			if (recordArgs.Column != null)
+				fieldName = recordArgs.Column.BindingPathName;
+			return true;
+		}
+
+		/// <summary>
+		/// First item of type DM in a group's items, looking into sub-groups in order; null if none.
+		/// </summary>
+		public static void GetDrillDownDataModel<DM>(System.Collections.IEnumerable items, out DM data)
+			where DM : class
+		{
+			data = null;
+			if (items == null)
+				return;
+			foreach (var item in items)
+			{
+				var subGroup = item as CollectionViewGroup;
+				if (subGroup != null)
+					GetDrillDownDataModel(subGroup.Items, out data);
+				else
+					data = item as DM;
+				if (data != null)
+					return;
+			}
+		}
+
+		/// <summary>
 		/// Get event arguments of drill down to group footer value template
 		/// Single Sources for Base Group Template, assume to use group template added in group assignment claim
 		/// e.g.If Group 2 footer refering template is invalid, Group 1 footer refering group template set to null
@@ -1419,6 +1460,45 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
 			if (identifyReportGroup)
 				reportGroup = GetReportGroup(colGrp);
 			return true;
+		}
+
+		/// <summary>
+		/// Generic form of the footer lookup above: the group key as a DM; false when the args are
+		/// not a group-footer drilldown or the key is no DM.
+		/// </summary>
+		public bool GetDrilldownGroupFooter<DM>(ReportDrilldownEventArgs args, out string contentBindingPath, out DM data, out ReportGroup reportGroup)
+			where DM : class
+		{
+			object groupName;
+			bool isFooter = GetDrilldownGroupFooter(args, out contentBindingPath, out groupName, true, out reportGroup);
+			data = groupName as DM;
+			return isFooter && data != null;
+		}
+
+		/// <summary>
+		/// Footer drilldown to the group's own data model: the group key as a DM.
+		/// </summary>
+		public bool GetDrilldownGroupFooter<DM>(ReportDrilldownEventArgs args, out DM data)
+			where DM : class
+		{
+			string contentBindingPath;
+			object groupName;
+			ReportGroup reportGroup;
+			bool isFooter = GetDrilldownGroupFooter(args, out contentBindingPath, out groupName, false, out reportGroup);
+			data = groupName as DM;
+			return isFooter && data != null;
+		}
+
+		/// <summary>
+		/// Header drilldown to the group's own data model: the group key (the CollectionViewGroup's
+		/// Name) as a DM, where GetDrilldownGroupHeader returns the group's first item instead.
+		/// </summary>
+		public bool GetDrilldownGroup<DM>(ReportDrilldownEventArgs args, out DM data)
+			where DM : class
+		{
+			var hArgs = args as ReportGroupHeaderDrilldownEventArgs;
+			data = hArgs != null && args.DrilldownType == DrilldownType.GroupHeader ? hArgs.Group.Name as DM : null;
+			return data != null;
 		}
 
 		/// <summary>

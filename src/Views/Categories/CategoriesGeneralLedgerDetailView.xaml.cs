@@ -413,7 +413,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
                             {
                                 return;
                             }
-                            RFDataViewModelFactory.ShowUIWindow((UI.API.Base.UIViewType.CategoryDetail), typeof(ICategory), generalLedeerDetailModel.CategoryID, UI.API.Base.EditMode.Edit, null);
+                            RFDataViewModelFactory.ShowUIWindow((global::VALNEVIK.Huxley.UI.API.Base.UIViewType.CategoryDetail), typeof(ICategory), generalLedeerDetailModel.CategoryID, global::VALNEVIK.Huxley.UI.API.Base.EditMode.Edit, null);
                             break;
                         default:
                             break;
@@ -432,7 +432,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
                     }
 
                     // The group header's grouping model Id is used as the category id.
-                    RFDataViewModelFactory.ShowUIWindow((UI.API.Base.UIViewType.CategoryDetail), typeof(ICategory), dataModel.Id, UI.API.Base.EditMode.Edit, null);
+                    RFDataViewModelFactory.ShowUIWindow((global::VALNEVIK.Huxley.UI.API.Base.UIViewType.CategoryDetail), typeof(ICategory), dataModel.Id, global::VALNEVIK.Huxley.UI.API.Base.EditMode.Edit, null);
                 }
             }
         }

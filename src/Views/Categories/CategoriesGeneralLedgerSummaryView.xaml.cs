@@ -195,7 +195,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
                     }
 
                     // CategoryId.Value throws if the header row has no category id.
-                    RFDataViewModelFactory.ShowUIWindow((UI.API.Base.UIViewType.CategoryDetail), dataModel.GetType(), dataModel.CategoryId.Value, Huxley.UI.API.Base.EditMode.Edit, null);
+                    RFDataViewModelFactory.ShowUIWindow((global::VALNEVIK.Huxley.UI.API.Base.UIViewType.CategoryDetail), dataModel.GetType(), dataModel.CategoryId.Value, Huxley.UI.API.Base.EditMode.Edit, null);
                 }
             }
         }

@@ -192,7 +192,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
 		private void OnTaxInclusionChanged(object sender, TaxInclusionChangedEventArgs e)
 		{
 			// None means nothing changed, so the current bindings stay.
-			if (e.TaxInclusionType == TaxInclusionTypes.None)
+			if (e.TaxInclusionType == TaxInclusionTypes.Unknown)
 			{
 				return;
 			}

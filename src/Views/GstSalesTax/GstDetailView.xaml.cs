@@ -249,7 +249,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
 
 		private void OnTaxInclusionChanged(object sender, TaxInclusionChangedEventArgs e)
 		{
-			if (e.TaxInclusionType == TaxInclusionTypes.None)
+			if (e.TaxInclusionType == TaxInclusionTypes.Unknown)
 			{
 				return;
 			}

@@ -390,7 +390,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
       /// </summary>
       private void OnTaxInclusionChanged(object sender, TaxInclusionChangedEventArgs e)
       {
-         if (e.TaxInclusionType == TaxInclusionTypes.None)
+         if (e.TaxInclusionType == TaxInclusionTypes.Unknown)
          {
             return;
          }

@@ -186,17 +186,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
 				// null.
 				switch (reportDataModel.Status)
 				{
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Complete:
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Incomplete:
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Recurring:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Complete:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Incomplete:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Recurring:
 						drilldownEntity = typeof(ISaleEvent);
 						break;
 
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Invoice:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Invoice:
 						drilldownEntity = typeof(ISaleOrder);
 						break;
 
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Quote:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Quote:
 						drilldownEntity = typeof(ISaleQuote);
 						break;
 
@@ -210,17 +210,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
 				drilldownType = UIViewType.PurchaseEntry;
 				switch (reportDataModel.Status)
 				{
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Complete:
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Incomplete:
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Recurring:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Complete:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Incomplete:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Recurring:
 						drilldownEntity = typeof(IPurchaseEvent);
 						break;
 
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Invoice:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Invoice:
 						drilldownEntity = typeof(IPurchaseOrder);
 						break;
 
-					case Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Quote:
+					case global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.Quote:
 						drilldownEntity = typeof(IPurchaseQuote);
 						break;
 					default: break;

@@ -61,7 +61,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
             {
                 // The group's items are handed to GetDrillDownDataModel to pick the drilldown
                 // record; false is returned when it yields none.
-                GetDrillDownDataModel((drillDownArgs as ReportGroupHeaderDrilldownEventArgs).Group.Items, out dataRecord);
+                ReportView.GetDrillDownDataModel((drillDownArgs as ReportGroupHeaderDrilldownEventArgs).Group.Items, out dataRecord);
                 if (dataRecord != null)
                     return true;
             }
@@ -87,7 +87,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
             // Same rule as the header: an empty footer group or no resolved record gives false.
             if ((drillDownArgs as ReportGroupFooterDrilldownEventArgs).Group.Items.Count > 0)
             {
-                GetDrillDownDataModel((drillDownArgs as ReportGroupFooterDrilldownEventArgs).Group.Items, out dataRecord);
+                ReportView.GetDrillDownDataModel((drillDownArgs as ReportGroupFooterDrilldownEventArgs).Group.Items, out dataRecord);
                 if (dataRecord != null)
                     return true;
             }

@@ -73,11 +73,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
             // type.
             if (this.Groups != null && this.Groups.Count() > 1 && reportViewProperties != null)
             {
-                // Grouping by Card puts the item group outermost; any other option puts the
+                // Grouping by Item puts the item group outermost; any other option puts the
                 // location group outermost. A swap happens only when the current outer group is
                 // the wrong one, so running this again on a new data context causes no double
                 // swap.
-                if (reportViewProperties.GroupBy == AnalyseInventoryGroupByOptions.Card)
+                if (reportViewProperties.GroupBy == ItemGroupBy.Item)
                 {
                     if (this.Groups[0].PropertyName == "Location")
                     {

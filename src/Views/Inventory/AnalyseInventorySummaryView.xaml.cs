@@ -184,7 +184,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
             }
             // Group styles must be refreshed after the group descriptions change so headers match
             // the new grouping.
-            UpdateGroupStyles(isDesing: false);
+            UpdateGroupStyles(false);
         }
 
         protected override bool IsCellDrilldownEnable(string columnName, object dataModel)
@@ -278,7 +278,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
                         // locations when _groupBy is not Location, meaning rows are grouped by
                         // item, so these columns show a location. Otherwise the item record opens
                         // on its standard tab.
-                        if (RFDataViewModelFactory.ProductProfile.ProductCode == API.Configuration.ProductCode.Standard
+                        if (RFDataViewModelFactory.ProductProfile.ProductCode == global::VALNEVIK.Huxley.API.Configuration.ProductCode.Standard
                             && RFDataViewModelFactory.IsMultipleLocations
                             && _groupBy != ItemGroupBy.Location)
                         {
@@ -295,7 +295,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
                         // non-editing mode.
                         constructorParams = new object[] { DateUtility.NowForClient(), pkid };
 
-                        RFDataViewModelFactory.ShowUIWindow(UIViewType.ItemWhereUsed, typeof(API.Entities.IItem), pkid, EditMode.None, constructorParams);
+                        RFDataViewModelFactory.ShowUIWindow(UIViewType.ItemWhereUsed, typeof(global::VALNEVIK.Huxley.API.Entities.IItem), pkid, EditMode.None, constructorParams);
                         return;
                     case "ItemDescription":
                     case "CustomList1":

@@ -7,6 +7,7 @@ using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.RF.Core.Services.Data;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Accounting;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;

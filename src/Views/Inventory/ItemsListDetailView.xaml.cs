@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using VALNEVIK.Huxley.UI.API.Base; using VALNEVIK.Huxley.API.Entities; using VALNEVIK.Huxley.RF.Core.Presentation.Controls; using VALNEVIK.Huxley.RF.Data.Models.AccessTypes; using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory; using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location; using VALNEVIK.Huxley.RF.Data.Models.DataModelsService; using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory; using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.ItemSearch; using VALNEVIK.Huxley.RF.Reports.Support; using VALNEVIK.Huxley.RF.Reports.Views.Base; using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents; using VALNEVIK.Huxley.RF.Resources.Utilities; using VALNEVIK.Huxley.RF.UI.Window; using VALNEVIK.Huxley.Utilities;
+using VALNEVIK.Huxley.UI.API.Base; using VALNEVIK.Huxley.API.Entities; using VALNEVIK.Huxley.RF.Core.Presentation.Controls; using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory; using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location; using VALNEVIK.Huxley.RF.Data.Models.DataModelsService; using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory; using VALNEVIK.Huxley.RF.Reports.Views.Base; using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents; using VALNEVIK.Huxley.RF.Resources.Utilities; using VALNEVIK.Huxley.Utilities;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
 {
@@ -132,9 +132,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
             {
                 switch (reportProperties.GroupBy)
                 {
-                    // ItemFirst nests locations under items; every other GroupBy value nests items
+                    // Item nests locations under items; every other GroupBy value nests items
                     // under locations.
-                    case ItemGroupBy.ItemFirst:
+                    case ItemGroupBy.Item:
                         Groups[0].PropertyName = "Item";
                         Groups[1].PropertyName = "Location";
                         break;

@@ -46,7 +46,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Jobs
 				// Any filter other than ToBeReimbursed takes the Reimbursed/Removed suffix. The
 				// title text is appended to, not replaced, so it relies on the base resetting it
 				// before each call.
-				var isReimbursable = DataViewModel.FilterPropertyProvider.ReimburseStatusFilter == Presentation.API.Reporting.Reports.Jobs.ReimburseStatus.ToBeReimbursed;
+				var isReimbursable = DataViewModel.FilterPropertyProvider.ReimburseStatusFilter == global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Jobs.ReimburseStatus.ToBeReimbursed;
 				ReportTitleField.Text += isReimbursable ? " - To Be Reimbursed" : " - Reimbursed/Removed";
 			}
 		}
@@ -126,7 +126,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Jobs
 					return;
 				}
 
-				DataModelsService.RFDataViewModelFactory.ShowUIWindow(UI.API.Base.UIViewType.Job, groupHeader.GetType(), groupHeader.JobId, UI.API.Base.EditMode.Default, null);
+				DataModelsService.RFDataViewModelFactory.ShowUIWindow(global::VALNEVIK.Huxley.UI.API.Base.UIViewType.Job, groupHeader.GetType(), groupHeader.JobId, global::VALNEVIK.Huxley.UI.API.Base.EditMode.Default, null);
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Jobs
 			{
 				// Wraps each group footer with blank lines so groups stay apart in the text
 				// export.
-				args.TextBuilder.InsertLine();
+				args.TextBuilder.InsertLine(0);
 				args.TextBuilder.AppendLine();
 			}
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Data;
+using VALNEVIK.Huxley.API.Entities.PayrollAU;
 using VALNEVIK.Huxley.API.Enums.Payroll;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll;

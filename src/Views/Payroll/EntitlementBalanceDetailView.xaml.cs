@@ -100,7 +100,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
             // by entitlement first.
             switch (currentDataModel.DataViewProperties.DisplayBy)
             {
-                case DisplayByOption.Employee:
+                case EntitlementBalanceDataViewDisplayBy.Employee:
                     ChangeGrouping(employeeGroup, entitlementGroup);
                     break;
 

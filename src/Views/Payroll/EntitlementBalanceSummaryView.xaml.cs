@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.Views;
@@ -69,7 +70,7 @@ public partial class EntitlementBalanceSummaryView  : Base.ReportView
         // Showing by entitlement uses the by-employee group, with the entitlement in the dynamic
         // column. Otherwise rows are grouped by entitlement and the employee name goes in the
         // dynamic column.
-        if(EntitlementBalanceDataViewModel.DataViewProperties.DisplayBy == DisplayBy.Entitlement)
+        if(EntitlementBalanceDataViewModel.DataViewProperties.DisplayBy == EntitlementBalanceDataViewDisplayBy.Entitlement)
         {
             ChangeGrouping(byEmployeeGroup);
             colDynamic.Header = "Entitlement";

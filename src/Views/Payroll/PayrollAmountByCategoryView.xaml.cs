@@ -58,5 +58,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
 				}
 			}
 		}
+
+		/// <summary>
+		/// Shows the group's total of Amount in currency format.
+		/// </summary>
+		private static void FooterAmountTotal(object sender, GroupFooterTextCalcEventArgs e)
+		{
+			if (e.Group == null)
+			{
+				return;
+			}
+
+			e.CalculationOutput = Helper.CalcSum(e.Group, "Amount").ToString("c");
+		}
 	}
 }

@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
 	using System.Linq;
 	using System.Windows;
 	using System.Windows.Data;
+	using VALNEVIK.Huxley.API.Entities.PayrollAU;
 	using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 	using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 	using VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll;

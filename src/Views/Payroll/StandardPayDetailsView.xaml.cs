@@ -10,12 +10,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
     /// </summary>
     public partial class StandardPayDetailsView : Views.Base.ReportView
     {
-        internal ReportColumn Description;
-        internal ReportColumn Hours;
-        internal ReportColumn Amount;
-        internal ReportColumn JobNo;
-        internal ReportColumn Type;
-    
         public StandardPayDetailsView()
         {
             this.InitializeComponent();

@@ -15,13 +15,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
     /// </summary>
     public partial class SuperannuationEmployeeAdviceDetailView : Views.Base.ReportView
     {
-        internal ReportColumn PayrollCategoryDescription;
-        internal ReportColumn PayPeriodStart;
-        internal ReportColumn PayPeriodEnd;
-        internal ReportCurrencyColumn Amount;
-        internal FooterItem ActivityDetailFooter_Text;
-        internal FooterItem ActivityDetailFooter_Amount;
-
         public SuperannuationEmployeeAdviceDetailView()
         {
             this.InitializeComponent();

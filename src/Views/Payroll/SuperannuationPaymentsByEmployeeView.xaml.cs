@@ -21,15 +21,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
         /// Holds the last category total calculated; it is overwritten for each category footer.
         /// </summary>
         private double _sumCategoryAmount;
-        internal ReportColumn Amount;
-        internal ReportColumn Method;
-        internal ReportGroup EmployeeGrouping;
-        internal FooterItem superannuationFooterTotalLabel;
-        internal FooterItem superannuationFooterAmount;
-        internal ReportGroup SuperannuationFundGrouping;
-        internal ReportGroup CategoriesGrouping;
-        internal FooterItem categoryTotalLabel;
-        internal FooterItem categoryTotal;
       
         public SuperannuationPaymentsByEmployeeView()
         {

@@ -180,9 +180,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 
             decimal groupSum;
 
-            // If AnalyseMode is neither AmountBought nor UnitsBought, CalculationOutput is left
+            // If AnalyseMode is neither DollarsBought nor UnitsBought, CalculationOutput is left
             // unset and the footer shows whatever the caller had.
-            if (PurchaseDataViewModel.FilterPropertyProvider.AnalyseMode == ItemAnalysePurchasesMode.AmountBought)
+            if (PurchaseDataViewModel.FilterPropertyProvider.AnalyseMode == ItemAnalysePurchasesMode.DollarsBought)
             {
                 if (columnNo > -1)
                 {

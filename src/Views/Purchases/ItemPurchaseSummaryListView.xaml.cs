@@ -7,11 +7,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
     using System.Linq;
     using System.Windows;
     using System.Windows.Data;
-    using API.Entities;
+    using global::VALNEVIK.Huxley.API.Entities;
     using Base;
     using Base.ViewComponents;
-    using UI.API.Base;
-    using UI.API.Enums;
+    using global::VALNEVIK.Huxley.UI.API.Base;
+    using global::VALNEVIK.Huxley.UI.API.Enums;
     using RF.Data.Models.DataModelsService;
     using Core.Services.Data;
 
@@ -342,7 +342,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
             // group was removed in the constructor, this block is skipped.
             if (this.Groups != null && this.Groups.Count() > 2 && reportViewProps != null)
             {
-                if (reportViewProps.GroupBy == ItemPurchaseSummaryDataViewProperties.ItemPurchasesGroupBy.Item)
+                if (reportViewProps.GroupBy == ItemGroupBy.Item)
                 {
                     // The swap runs only when the current order differs from the requested one, so
                     // calling this again with the same GroupBy leaves the view untouched.

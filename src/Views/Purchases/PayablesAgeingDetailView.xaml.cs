@@ -102,7 +102,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 			// subgroups would make the cast throw.
 			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period1Detail);
 
-			if (RFDataViewModelFactory.UseMultiCurrency)
+			if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				// When grouping is nested, the first item is a subgroup rather than a row, so the
@@ -116,7 +116,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 				// the group is taken to hold rows in a single currency. With
 				// IsUsingOriginalCurrency false, a null currency is passed.
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
 				else
 					e.CalculationOutput = totalOriginal.ToString("c");
 			}
@@ -129,7 +129,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 			if (e.Group == null)
 				return;
 			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period2Detail);
-			if (RFDataViewModelFactory.UseMultiCurrency)
+			if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
 				else
 					e.CalculationOutput = totalOriginal.ToString("c");
 			}
@@ -151,7 +151,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 				return;
 			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period3Detail);
 
-		    if (RFDataViewModelFactory.UseMultiCurrency)
+		    if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -159,7 +159,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
 				else
 					e.CalculationOutput = totalOriginal.ToString("c");
 			}
@@ -173,7 +173,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 				return;
 			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period4Detail); 
 
-		    if (RFDataViewModelFactory.UseMultiCurrency)
+		    if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -181,7 +181,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, totalOriginal) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalOriginal);
 				else
 					e.CalculationOutput = totalOriginal.ToString("c");
 			}
@@ -212,7 +212,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 			decimal total = TotalCalc(e.Group);
 			// Unlike the per-group totals, a null group still produces output here: the total is 0
 			// and it is formatted with "c" in the current culture.
-			if (e.Group != null && RFDataViewModelFactory.UseMultiCurrency)
+			if (e.Group != null && global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -220,7 +220,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
 				else
 					e.CalculationOutput = total.ToString("c");
 			}
@@ -231,7 +231,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		private void GrandTotalPeriod1_Calc(object sender, GroupFooterTextCalcEventArgs e)
 		{
 			decimal total = TotalPeriod1Calc(e.Group);
-			if (e.Group != null && RFDataViewModelFactory.UseMultiCurrency)
+			if (e.Group != null && global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -239,7 +239,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
 				else
 					e.CalculationOutput = total.ToString("c");
 			}
@@ -250,7 +250,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		private void GrandTotalPeriod2_Calc(object sender, GroupFooterTextCalcEventArgs e)
 		{
 			decimal total = TotalPeriod2Calc(e.Group);
-			if (e.Group != null && RFDataViewModelFactory.UseMultiCurrency)
+			if (e.Group != null && global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -258,7 +258,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
 				else
 					e.CalculationOutput = total.ToString("c");
 			}
@@ -269,7 +269,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		private void GrandTotalPeriod3_Calc(object sender, GroupFooterTextCalcEventArgs e)
 		{
 			decimal total = TotalPeriod3Calc(e.Group);
-			if (e.Group != null && RFDataViewModelFactory.UseMultiCurrency)
+			if (e.Group != null && global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -277,7 +277,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, total);
 				else
 					e.CalculationOutput = total.ToString("c");
 			}
@@ -288,7 +288,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		private void GrandTotalPeriod4_Calc(object sender, GroupFooterTextCalcEventArgs e)
 		{
 			decimal total = TotalPeriod4Calc(e.Group);
-			if (e.Group != null && RFDataViewModelFactory.UseMultiCurrency)
+			if (e.Group != null && global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				if (rfPayablesAgeingDataModel == null && e.Group.Items.FirstOrDefault() is CollectionViewGroup collectionView)
@@ -296,7 +296,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 					rfPayablesAgeingDataModel = collectionView.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
 				}
 				if (rfPayablesAgeingDataModel != null)
-					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, total); 
+					e.CalculationOutput = rfPayablesAgeingDataModel.IsUsingOriginalCurrency ? global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rfPayablesAgeingDataModel.Currency, total) : global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, total); 
 				else
 					e.CalculationOutput = total.ToString("c");
 			}
@@ -576,7 +576,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                         // not the bill Id.
                         id = ageingDataModel.CardId;
                         modelType = ageingDataModel.GetType();
-                        RFDataViewModelFactory.ShowUIWindow(viewType, modelType, id, EditMode.View, CardType.Supplier);
+                        global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.ShowUIWindow(viewType, modelType, id, EditMode.View, CardType.Supplier);
                         break;
                     case "Summary.LastPurchaseIdentifier":
                         // Opens the supplier's most recent purchase, not the bill on this row.
@@ -587,17 +587,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                         break;
                     default:
                         // Check whether this payables has the transactions that can find
-                        if (RFDataViewModelFactory.CheckAvailableBusinessEvent(ageingDataModel.Id) == null)
+                        if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.CheckAvailableBusinessEvent(ageingDataModel.Id) == null)
                             return;
                         viewType = (UIViewType)UIViewTypeEx.FindTransactions;
 
-                        var arguments = new UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter
+                        var arguments = new global::VALNEVIK.Huxley.UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter
                         {
                             BillID = ageingDataModel.Id
                         };
                         // The search filter carries the bill Id, so transaction history is limited
                         // to this bill.
-                        RFDataViewModelFactory.ShowUIWindow(viewType, modelType, id, EditMode.View, arguments, UI.API.Enums.FindTransactionsType.TransactionHistory);
+                        global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.ShowUIWindow(viewType, modelType, id, EditMode.View, arguments, global::VALNEVIK.Huxley.UI.API.Enums.FindTransactionsType.TransactionHistory);
                         break;
                 }
 			}
@@ -611,7 +611,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                 // Group headers are grouped per supplier card, so the CardId of the header's row
                 // picks the supplier.
                 int id = ageingDataModel.CardId;
-                RFDataViewModelFactory.ShowUIWindow(viewType, modelType, id, EditMode.View, CardType.Supplier);
+                global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.ShowUIWindow(viewType, modelType, id, EditMode.View, CardType.Supplier);
             }
 		}
 

@@ -82,19 +82,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
             // Headers are set in code because period and custom titles depend on the data view
             // model. The early return above leaves the XAML defaults in place when the data
             // context is some other model.
-            this.colperiod1.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetPeriodTitle(0);
-            this.colperiod2.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetPeriodTitle(1);
-            this.colperiod3.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetPeriodTitle(2);
-            this.colperiod4.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetPeriodTitle(3);
-            this.colCustomList1.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetCustomListTitle(0);
-            this.colCustomList2.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetCustomListTitle(1);
-            this.colCustomList3.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetCustomListTitle(2);
-            this.colCustomField1.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetCustomFieldTitle(0);
+            this.colperiod1.GetColumn(this).Header = this.PayablesDataViewModel.GetPeriodTitle(0);
+            this.colperiod2.GetColumn(this).Header = this.PayablesDataViewModel.GetPeriodTitle(1);
+            this.colperiod3.GetColumn(this).Header = this.PayablesDataViewModel.GetPeriodTitle(2);
+            this.colperiod4.GetColumn(this).Header = this.PayablesDataViewModel.GetPeriodTitle(3);
+            this.colCustomList1.GetColumn(this).Header = this.PayablesDataViewModel.GetCustomListTitle(0);
+            this.colCustomList2.GetColumn(this).Header = this.PayablesDataViewModel.GetCustomListTitle(1);
+            this.colCustomList3.GetColumn(this).Header = this.PayablesDataViewModel.GetCustomListTitle(2);
+            this.colCustomField1.GetColumn(this).Header = this.PayablesDataViewModel.GetCustomFieldTitle(0);
             // Each column header is looked up by a zero-based index, so colperiod1 takes period 0
             // and colCustomField3 takes field 2. Shifting an index moves every title of that kind
             // one column over.
-            this.colCustomField2.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetCustomFieldTitle(1);
-            this.colCustomField3.GetColumn<ReportColumn>(this).Header = this.PayablesDataViewModel.GetCustomFieldTitle(2);
+            this.colCustomField2.GetColumn(this).Header = this.PayablesDataViewModel.GetCustomFieldTitle(1);
+            this.colCustomField3.GetColumn(this).Header = this.PayablesDataViewModel.GetCustomFieldTitle(2);
         }
 
         private void TotalPeriod1_Calc(object sender, GroupFooterTextCalcEventArgs e)

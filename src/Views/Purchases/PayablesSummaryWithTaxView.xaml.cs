@@ -258,7 +258,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                 {
                     // Opens the supplier card details window filtered by card name; this return
                     // keeps the click from also opening Find Transactions.
-                    param = new object[] { API.Entities.CardType.Supplier, UI.API.Enums.CardDetailType.FilterCardCardName };
+                    param = new object[] { global::VALNEVIK.Huxley.API.Entities.CardType.Supplier, global::VALNEVIK.Huxley.UI.API.Enums.CardDetailType.FilterCardCardName };
                     uiViewType = UIViewType.CardDetails;
 
                     // show the Supplier Card Details UI
@@ -277,7 +277,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                 searchFilter.FromDate = RFDataViewModelFactory.ConversionDate;
                 searchFilter.ToDate = this.PayablesDataViewModel.AsOf;
                 
-                param = new object[] { searchFilter, UI.API.Enums.FindTransactionsType.SupplierTransactions };
+                param = new object[] { searchFilter, global::VALNEVIK.Huxley.UI.API.Enums.FindTransactionsType.SupplierTransactions };
 
                 // show the Find Transactions UI
                 RFDataViewModelFactory.ShowUIWindow(uiViewType, dataModelType, cardId, EditMode.View, param);

@@ -264,7 +264,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                         }
                         else
                         {
-                            RFDataViewModelFactory.ShowBusinessEventUIView(rowValue.RecordId);
+                            App.RFDataViewModelFactory.ShowBusinessEventUIView(rowValue.RecordId);
                         }
 
                         break;

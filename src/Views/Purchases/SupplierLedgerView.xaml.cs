@@ -274,7 +274,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                 if (!this.GetDrilldownGroupHeader<RFSupplierLedgerDataModel>(drillDownArgs, out dataModel))
                     return;
 
-                RFDataViewModelFactory.ShowCardDetailUIView(dataModel.Card.Id, API.Entities.CardType.Supplier, UI.API.Enums.CardDetailType.FilterCardCardName);
+                RFDataViewModelFactory.ShowCardDetailUIView(dataModel.Card.Id, global::VALNEVIK.Huxley.API.Entities.CardType.Supplier, global::VALNEVIK.Huxley.UI.API.Enums.CardDetailType.FilterCardCardName);
             }
         }
 

@@ -115,9 +115,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
             // by 13 at the bottom, and the sub-header sits 5 higher than the date field's original
             // bottom, so it fits into the gap that was made.
             var borderMargin = this.ReportDateRangeField.Margin;
-            this.ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(borderMargin, bottom: 13);
+            this.ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(borderMargin, bottomDelta: 13);
             subHeader.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(this.DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency, this.DataViewModel.LocalCurrencyFormat);
-            subHeader.Margin = MultiCurrencyViewHelper.IncreaseBounding(borderMargin, bottom: -5);
+            subHeader.Margin = MultiCurrencyViewHelper.IncreaseBounding(borderMargin, bottomDelta: -5);
         }
 
         #region Group Footer Calculations

@@ -7,7 +7,6 @@ using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.UI.API.Base;
 using System.Linq;
-using static VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ViewTableContentUtility;
 using VALNEVIK.Huxley.API.Entities.TimeBilling;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales

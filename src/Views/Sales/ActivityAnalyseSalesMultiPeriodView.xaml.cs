@@ -154,7 +154,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // Stays 0 when the group has no items, so an empty group shows a zero amount. If
             // AnalyseMode matches none of the three branches, CalculationOutput is never set.
             decimal total = 0;
-            if (SaleDataViewModel.CustomFilterPropertyProvider.AnalyseMode == AnalyseMode.Sales)
+            if (SaleDataViewModel.CustomFilterPropertyProvider.AnalyseMode == AnalyseMode.DollarsSold)
             {
                 // SalesPeriods, CostOfSalesPeriods and SoldUnitsPeriods are indexed directly, so
                 // each row's arrays must hold at least twelve entries or a footer throws.

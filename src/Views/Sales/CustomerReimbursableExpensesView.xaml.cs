@@ -5,6 +5,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
+    using VALNEVIK.Huxley.API.Entities;
     using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
     using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
     using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;

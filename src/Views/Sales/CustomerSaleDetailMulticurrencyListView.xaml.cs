@@ -789,11 +789,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// widened. For example, a right margin of 0 becomes 13 for the date field and -5 for
 			// the subheader.
 			var currentMargin = ReportDateRangeField.Margin;
-			ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(currentMargin, right: 13);
+			ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(currentMargin, rightDelta: 13);
 			// The subheader text depends on whether amounts are in original or local currency,
 			// using the local currency format.
 			subHeader.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(CustomerSaleDetailDVM.FilterPropertyProvider.IsUsingOriginalCurrency, CustomerSaleDetailDVM.LocalCurrencyFormat);
-			subHeader.Margin = MultiCurrencyViewHelper.IncreaseBounding(currentMargin, right: -5);
+			subHeader.Margin = MultiCurrencyViewHelper.IncreaseBounding(currentMargin, rightDelta: -5);
 		}
 	}
 }

@@ -263,7 +263,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // An empty group sums to 0 and shows a zero amount rather than blank text.
             decimal sum = 0;
 
-            if (RFItemAnalyseSalesMultiPeriodDataViewModel.CustomFilterPropertyProvider.AnalyseMode == AnalyseMode.Sales)
+            if (RFItemAnalyseSalesMultiPeriodDataViewModel.CustomFilterPropertyProvider.AnalyseMode == AnalyseMode.DollarsSold)
             {
                 if (index > -1)
                 {

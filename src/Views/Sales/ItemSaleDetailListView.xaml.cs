@@ -423,7 +423,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 				// Reached only by the sale and discount cases; the item cases return after opening
 				// their own window.
-				RFDataViewModelFactory.ShowUIWindow(uiViewType, objectType, objectID, UI.API.Base.EditMode.View, parameters);
+				RFDataViewModelFactory.ShowUIWindow(uiViewType, objectType, objectID, global::VALNEVIK.Huxley.UI.API.Base.EditMode.View, parameters);
 
 			}
 			else if (drillDownArgs.DrilldownType == DrilldownType.GroupHeader && drillDownArgs is ReportGroupHeaderDrilldownEventArgs)

@@ -12,6 +12,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales;
+using VALNEVIK.Huxley.RF.Reports.Views.Base;
 using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.UI.API.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
@@ -379,9 +380,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // Location then.
             if (Groups != null && Groups.Count() > 2 && config != null)
             {
-                // GroupBy is cast to GroupingOption before the comparison, so any value other than
-                // ByItem groups by location first.
-                var groupByItem = (ItemSaleSummaryDataViewProperties.GroupingOption)config.GroupBy == ItemSaleSummaryDataViewProperties.GroupingOption.ByItem;
+                // Any GroupBy value other than Item groups by location first.
+                var groupByItem = config.GroupBy == ItemGroupBy.Item;
 
                 if (groupByItem)
                 {

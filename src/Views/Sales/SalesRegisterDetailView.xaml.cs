@@ -240,16 +240,16 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                             // the matching form type. Every other status opens the business event
                             // view for the record. The checks must stay ahead of that general
                             // call.
-                            if (modelBinding.Status == SaleReportStatus.Order)
+                            if (modelBinding.Status == SaleStatus.Order)
                             {
-                                RFDataViewModelFactory.ShowUIWindow(UIViewType.EnterSale, typeof(API.Entities.ISaleOrder), modelBinding.RecordId, EditMode.View, Huxley.UI.API.Enums.EnterSalesFormType.Order);
+                                RFDataViewModelFactory.ShowUIWindow(UIViewType.EnterSale, typeof(global::VALNEVIK.Huxley.API.Entities.ISaleOrder), modelBinding.RecordId, EditMode.View, Huxley.UI.API.Enums.EnterSalesFormType.Order);
                                 return;
                             }
                             // Quotes get their own entity type and form type, so they cannot share
                             // the order branch.
-                            if (modelBinding.Status == SaleReportStatus.Quote)
+                            if (modelBinding.Status == SaleStatus.Quote)
                             {
-                                RFDataViewModelFactory.ShowUIWindow(UIViewType.EnterSale, typeof(API.Entities.ISaleQuote), modelBinding.RecordId, EditMode.View, Huxley.UI.API.Enums.EnterSalesFormType.Quote);
+                                RFDataViewModelFactory.ShowUIWindow(UIViewType.EnterSale, typeof(global::VALNEVIK.Huxley.API.Entities.ISaleQuote), modelBinding.RecordId, EditMode.View, Huxley.UI.API.Enums.EnterSalesFormType.Quote);
                                 return;
                             }
                             // Reached for any status other than order or quote, including all,
@@ -278,13 +278,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                             {
                                 // Card ID and name open the customer's main detail page. The call
                                 // uses CardId on the sale, not the value in the clicked cell.
-                                RFDataViewModelFactory.ShowCardDetailUIView(modelBinding.CardId, API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.Detail);
+                                RFDataViewModelFactory.ShowCardDetailUIView(modelBinding.CardId, global::VALNEVIK.Huxley.API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.Detail);
                             }
                             else if (columnName == "TaxIdNumber" && !string.IsNullOrEmpty(modelBinding.Card.CardID))
                             {
                                 // Tax ID opens the business details page of the same customer
                                 // card.
-                                RFDataViewModelFactory.ShowCardDetailUIView(modelBinding.CardId, API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.BusinessDetails);
+                                RFDataViewModelFactory.ShowCardDetailUIView(modelBinding.CardId, global::VALNEVIK.Huxley.API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.BusinessDetails);
                             }
                             else if ((columnName == "Card.CustomListValue1" && !string.IsNullOrEmpty(modelBinding.Card.CustomListValue1) ||
                                 columnName == "Card.CustomListValue2" && !string.IsNullOrEmpty(modelBinding.Card.CustomListValue2) ||
@@ -295,7 +295,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                             {
                                 // Custom list and custom field cells open the contact page of the
                                 // customer card. Empty values fall through and nothing opens.
-                                RFDataViewModelFactory.ShowCardDetailUIView(modelBinding.CardId, API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.Contact);
+                                RFDataViewModelFactory.ShowCardDetailUIView(modelBinding.CardId, global::VALNEVIK.Huxley.API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.Contact);
                             }
                             break;
                         }
@@ -428,18 +428,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // the three list columns.
             if (this.SalesRegisterDetailDataViewModel.CustomListDataModel != null)
             {
-                this.CardCustomList1.Header = this.SalesRegisterDetailDataViewModel.CustomListDataModel.GetLabel(API.Entities.CustomListType.Contact, 0);
-                this.CardCustomList2.Header = this.SalesRegisterDetailDataViewModel.CustomListDataModel.GetLabel(API.Entities.CustomListType.Contact, 1);
-                this.CardCustomList3.Header = this.SalesRegisterDetailDataViewModel.CustomListDataModel.GetLabel(API.Entities.CustomListType.Contact, 2);
+                this.CardCustomList1.Header = this.SalesRegisterDetailDataViewModel.CustomListDataModel.GetLabel(global::VALNEVIK.Huxley.API.Entities.CustomListType.Contact, 0);
+                this.CardCustomList2.Header = this.SalesRegisterDetailDataViewModel.CustomListDataModel.GetLabel(global::VALNEVIK.Huxley.API.Entities.CustomListType.Contact, 1);
+                this.CardCustomList3.Header = this.SalesRegisterDetailDataViewModel.CustomListDataModel.GetLabel(global::VALNEVIK.Huxley.API.Entities.CustomListType.Contact, 2);
             }
 
             // Labels come from indexes 0 to 2 of the contact custom fields, in the same order as
             // the three field columns.
             if (this.SalesRegisterDetailDataViewModel.CustomFieldDataModel != null)
             {
-                this.CardCustomField1.Header = this.SalesRegisterDetailDataViewModel.CustomFieldDataModel.GetLabel(API.Entities.CustomFieldType.Contact, 0);
-                this.CardCustomField2.Header = this.SalesRegisterDetailDataViewModel.CustomFieldDataModel.GetLabel(API.Entities.CustomFieldType.Contact, 1);
-                this.CardCustomField3.Header = this.SalesRegisterDetailDataViewModel.CustomFieldDataModel.GetLabel(API.Entities.CustomFieldType.Contact, 2);
+                this.CardCustomField1.Header = this.SalesRegisterDetailDataViewModel.CustomFieldDataModel.GetLabel(global::VALNEVIK.Huxley.API.Entities.CustomFieldType.Contact, 0);
+                this.CardCustomField2.Header = this.SalesRegisterDetailDataViewModel.CustomFieldDataModel.GetLabel(global::VALNEVIK.Huxley.API.Entities.CustomFieldType.Contact, 1);
+                this.CardCustomField3.Header = this.SalesRegisterDetailDataViewModel.CustomFieldDataModel.GetLabel(global::VALNEVIK.Huxley.API.Entities.CustomFieldType.Contact, 2);
             }
 
             // The date range is set only when both ends are present. An open-ended range leaves

@@ -160,7 +160,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             object[] filterValues = new object[] { Huxley.API.Entities.CardType.Customer, Huxley.UI.API.Enums.CardDetailType.Profile };
             var cardType = dataRecord.GetType();
             var cardId = dataRecord.CardId;
-            var searchFilter = new UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter();
+            var searchFilter = new global::VALNEVIK.Huxley.UI.Model.Facades.FindTransactions.FindTransactionsSearchFilter();
             // Same path trimming as in CheckReceivablesCellDrilldownEnable, so both methods see
             // the same column name.
             var columnFieldName = columnName.Split('.').LastOrDefault();
@@ -227,7 +227,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                     searchFilter.InvoiceID = dataRecord.Id;
                     // The receive-money window is filtered to payments received against this
                     // invoice.
-                    filterValues = new object[] { searchFilter, UI.API.Enums.FindTransactionsType.AmountReceivedByCustomer };
+                    filterValues = new object[] { searchFilter, global::VALNEVIK.Huxley.UI.API.Enums.FindTransactionsType.AmountReceivedByCustomer };
                     RFDataViewModelFactory.ShowUIWindow(uiViewType, cardType, cardId, Huxley.UI.API.Base.EditMode.Edit, filterValues);
                     break;
                 case "CustomField1":

@@ -113,10 +113,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.TimeBilling
                             // The window opens by ActivityID in read-only mode, so the report
                             // never edits the activity.
                             VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.ShowUIWindow(
-                                UI.API.Base.UIViewType.Edit_Activity,
+                                global::VALNEVIK.Huxley.UI.API.Base.UIViewType.Edit_Activity,
                                 typeof(VALNEVIK.Huxley.API.Entities.TimeBilling.IActivity),
                                 dataModel.ActivityID,
-                                UI.API.Base.EditMode.ReadOnly,
+                                global::VALNEVIK.Huxley.UI.API.Base.EditMode.ReadOnly,
                                 null);
                         }
                         break;

@@ -77,7 +77,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.TransactionJournals
                 string endDate = vm.EndDate.HasValue ? vm.EndDate.Value.ToShortDateString() : string.Empty;
                 this.ReportDateRangeField.Text = string.Format("{0} To {1}", startDate, endDate);
                 // The period 13 note is shown unless period 13 is treated as a normal period.
-                this.SetPeriod13AsteriskNote(RptDataViewModel.P13Option != API.Enums.Period13Options.P13AsNormalPeriod);
+                this.SetPeriod13AsteriskNote(RptDataViewModel.P13Option != global::VALNEVIK.Huxley.API.Enums.Period13Options.P13AsNormalPeriod);
             }
         }
 

@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.API.Enums;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.RF.Data.Models.Utilities;
+using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using System.Linq.Expressions;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
@@ -18,8 +19,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
         #region Construction
 
         /// <summary>
-        /// Properties start at their C# defaults until ResetFilters runs; the default BalanceType
-        /// value may or may not be All.
+        /// Properties other than LevelFilter start at their C# defaults until ResetFilters runs;
+        /// the default BalanceType value may or may not be All.
         /// </summary>
         public AccountHistoryFilterProperties()
         {
@@ -41,6 +42,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
         [ReportFilterProperty(ReportFilterType.ComplexValue)]
         public IEnumerable<int> AccountFilters { get; set; }
 
+        /// <summary>
+        /// Deepest account level chosen in the ribbon; 4, the level combo's own default, shows
+        /// every level. Only stored here: the predicate below does not use it.
+        /// </summary>
+        public int LevelFilter { get; set; } = 4;
+
+        /// <summary>
+        /// Zero balance choice of the ribbon. Only stored here: the predicate below does not use it.
+        /// </summary>
+        public bool IncludeZeroBalances { get; set; }
+
         #endregion
 
         #region Reset Filters
@@ -50,6 +62,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
             // All is the "no filter" value for balance type.
             BalanceType = BalanceType.All;
             AccountFilters = null;
+            LevelFilter = 4;
+            IncludeZeroBalances = false;
         }
 
         #endregion

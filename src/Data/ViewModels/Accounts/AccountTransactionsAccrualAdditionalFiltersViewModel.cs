@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
 
             // All mappings target the same group instance, so committed values go straight into
             // FilterPropertyProvider.FilterProperties.
-            var prop = dmv.FilterPropertyProvider.AtAccrualFilterGroup;
+            var prop = DataViewModel.FilterPropertyProvider.AtAccrualFilterGroup;
 
             result.Set(prop, obj => obj.IdFromFilter, IDRangeFilter.MappingKeys.IDFrom);
             result.Set(prop, obj => obj.IdToFilter, IDRangeFilter.MappingKeys.IDTo);

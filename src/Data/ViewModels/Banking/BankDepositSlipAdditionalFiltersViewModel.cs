@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var rcl = new ResultCommittingList();
-            var fgProvider = _dataVM.FilterPropertyProvider;
+            var fgProvider = DataViewModel.FilterPropertyProvider;
             // All mappings target this one group instance, so values committed here are the ones
             // the deposit slip data view model filters with.
             var fg = fgProvider.BankDepositFilterGroup;

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
 
             // Values are written to the group held by the report's filter properties, not to a
             // copy owned by this window.
-            var ugf = AppearedEditableDataViewModel.FilterProperties.UnprocessElectronicPaymentFilterGroup;
+            var ugf = DataViewModel.FilterProperties.UnprocessElectronicPaymentFilterGroup;
             rcl.Set(ugf, p => p.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
             rcl.Set(ugf, p => p.IDToFilter, IDRangeFilter.MappingKeys.IDTo);
             rcl.Set(ugf, p => p.AmountFromFilter, AmountRangeFilter.MappingKeys.AmountFrom);

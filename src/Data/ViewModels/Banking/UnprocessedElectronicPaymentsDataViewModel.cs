@@ -110,7 +110,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
 					_DateFilter = new ReportAsOfDateFilter(this);
 					// The filter starts from the stored as-of date, or today when none is stored,
 					// and receives the sampling flag.
-					_DateFilter.InitialiseDate(asOf: base.GetReportParameter<DateTime>(RFDataParameters.ASOFDATE, DateUtility.TodayForClient()), presumeSampling: base.PresumeReportIsSampling);
+					_DateFilter.InitialiseDate(date: base.GetReportParameter<DateTime>(RFDataParameters.ASOFDATE, DateUtility.TodayForClient()), isReportSampling: base.PresumeReportIsSampling);
 				}
 				return _DateFilter;
 			}

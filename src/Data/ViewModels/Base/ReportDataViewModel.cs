@@ -52,6 +52,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
             AddLocalEventHandler();
         }
 
+        /// <summary>
+        /// For the reports whose data view model is given only its parameters; they run without a
+        /// service context.
+        /// </summary>
+        protected ReportDataViewModel(RFDataParameterCollection reportParameters) : this((IRFServiceContext)null, reportParameters)
+        {
+        }
+
         private void AddLocalEventHandler()
         {
             if (BaseDataViewProperties != null)

@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
       
         new ResultCommittingList();      
 
-      var cidm = dvm.FilterProperties.CardFilterGroup;
+      var cidm = DataViewModel.FilterProperties.CardFilterGroup;
       retVal.Set(cidm, obj => obj.CustomListDesc1, CardListSummaryAdditionalFiltersView.MappingKeys.CustomList1);
       retVal.Set(cidm, obj => obj.CustomListDesc2, CardListSummaryAdditionalFiltersView.MappingKeys.CustomList2);
       retVal.Set(cidm, obj => obj.CustomListDesc3, CardListSummaryAdditionalFiltersView.MappingKeys.CustomList3);
@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
 
     protected override void PreShowWindow()
     {
-      var catype = dvm.FilterProperties.SelectedCardType;
+      var catype = DataViewModel.FilterProperties.SelectedCardType;
 
       // Custom lists are reloaded only when the card type has changed since the window was last
       // shown, because the lists differ by card type.

@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
         {
             var resultCommittingList = new VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base.ResultCommittingList();
 
-            var cardFg = this.dataViewModel.FilterProperties.CardFilterGroup;
+            var cardFg = this.DataViewModel.FilterProperties.CardFilterGroup;
             // Each mapping key links a window field to a property of the card filter group when
             // the results are committed.
             resultCommittingList.Set<CardAddressesCardFilterGroup, String>(
@@ -61,7 +61,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
         /// </summary>
         protected override void PreShowWindow()
         {
-            CardType curCardType = this.dataViewModel.FilterProperties.SelectedCardType;
+            CardType curCardType = this.DataViewModel.FilterProperties.SelectedCardType;
             if (PrevSelectedCardType != curCardType)
             {
                 this.CustomControlHost.LoadCustomLists();

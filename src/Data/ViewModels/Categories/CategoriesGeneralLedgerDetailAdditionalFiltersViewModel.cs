@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var list = new ResultCommittingList();
-            var fltrObj = this._dataViewModel.FilterPropertyProvider.CategoriesGeneralLedgerDetailFilterGroup;
+            var fltrObj = this.DataViewModel.FilterPropertyProvider.CategoriesGeneralLedgerDetailFilterGroup;
 
             list.Set(fltrObj, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
             list.Set(fltrObj, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);

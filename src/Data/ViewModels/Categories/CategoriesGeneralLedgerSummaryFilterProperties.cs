@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
             this.SelectedTxnType = TransactionMode.All;
             // The source filter defaults to all transactions, the same value HasFilters treats as
             // "no source filter".
-            this.SourceJournal = (Int32)Enums.PressmarkEntityTypes.AllTransactions;
+            this.SourceJournal = (Int32)global::VALNEVIK.Huxley.API.Enums.PressmarkEntityTypes.AllTransactions;
             this.CategoriesGeneralLedgerSummaryFilterGroup.Reset();
         }
 
@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
                 return base.HasFilters
                        || this.SelectedTxnType != TransactionMode.All
                        || this.IncludeBSAccounts
-                       || this.SourceJournal.GetValueOrDefault() != (Int32)Enums.PressmarkEntityTypes.AllTransactions
+                       || this.SourceJournal.GetValueOrDefault() != (Int32)global::VALNEVIK.Huxley.API.Enums.PressmarkEntityTypes.AllTransactions
                        || this.CategoriesFilters != null
                        || this.AccountFilters != null
                        || !string.IsNullOrEmpty(this.CategoriesGeneralLedgerSummaryFilterGroup.IDToFilter)

@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var list = new ResultCommittingList();
-            var customProps = AdditionalFiltersView.CustomFilterProperties;
+            var customProps = DataViewModel.CustomFilterProperties;
 
             list.Set(customProps, obj => obj.Identifiers, IdentifierFilter.MappingKeys.Identifier);
             list.Set(customProps, obj => obj.PostcodeFrom, GstAdditionalFiltersView.MappingKeys.PostcodeFrom);
@@ -42,7 +42,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
         /// </summary>
         public override bool OnSetFilters_PreFiltering()
         {
-            GstHelper.Instance.AFW_RequeryCardFilters(AdditionalFiltersView);
+            GstHelper.Instance.AFW_RequeryCardFilters(DataViewModel);
             return true;
         }
     }

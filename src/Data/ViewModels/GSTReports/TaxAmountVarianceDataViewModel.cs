@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using Microsoft.Windows.Controls.Ribbon;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.API.Core.Models;

@@ -45,6 +45,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
         private SortDescriptionCollection DefaultSorting;
 
         private IRibbonControl _primaryFilterView = null;
+        private AnalyseInventoryDetailAdditionalFilters _additionalFiltersView;
 
         #endregion
         #endregion
@@ -225,6 +226,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
                     _primaryFilterView = new AnalyseInventoryDetailFilterRibbonView((IAnalyseInventoryDetailDataViewModel)this);
                 return _primaryFilterView;
             }
+        }
+
+        public override IReportAdditionalFiltersView AdditionalFiltersView
+        {
+            get { return _additionalFiltersView ?? (_additionalFiltersView = new AnalyseInventoryDetailAdditionalFilters(this)); }
         }
         #endregion
         #region Resetting filters

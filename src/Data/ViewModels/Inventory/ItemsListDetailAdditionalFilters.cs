@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
 		{
 			var list = new ResultCommittingList();
 			
-			var group = vm.FilterPropertyProvider.ItemFilterGroup;
+			var group = DataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
 			// The three bindings must keep matching the three CustomListDesc checks in
 			// BuildFilters.

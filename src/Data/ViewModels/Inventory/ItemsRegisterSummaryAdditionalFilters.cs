@@ -22,7 +22,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var rrc = new ResultCommittingList();
-            var prc = _dvm.FilterPropertyProvider.ItemFilterGroup;
+            var prc = DataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
             rrc.Set(prc, it => it.CustomListDesc1, ItemsAdditionalFilterView.MappingKeys.CustomList1);
             rrc.Set(prc, it => it.CustomListDesc2, ItemsAdditionalFilterView.MappingKeys.CustomList2);

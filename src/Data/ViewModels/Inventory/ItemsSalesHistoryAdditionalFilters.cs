@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
         {
             var committingList = new ResultCommittingList();
 
-            var group = this.Dvm.FilterPropertyProvider.ItemFilterGroup;
+            var group = this.DataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
             committingList.Set(group, obj => obj.CustomListDesc1, ItemsAdditionalFilterView.MappingKeys.CustomList1);
             committingList.Set(group, obj => obj.CustomListDesc2, ItemsAdditionalFilterView.MappingKeys.CustomList2);

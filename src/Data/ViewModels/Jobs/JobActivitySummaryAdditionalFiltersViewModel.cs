@@ -30,9 +30,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var dictionary = new ResultCommittingList();
-            // The group is read once. Later replacement of FilterPropertyProvider on Dvm is not
+            // The group is read once. Later replacement of FilterPropertyProvider on DataViewModel is not
             // seen by this list.
-            var activityFilters = Dvm.FilterPropertyProvider.JobActivitySummaryFilterGroup;
+            var activityFilters = DataViewModel.FilterPropertyProvider.JobActivitySummaryFilterGroup;
 
             dictionary.Set(activityFilters, obj => obj.IdFromFilter, IDRangeFilter.MappingKeys.IDFrom);
             dictionary.Set(activityFilters, obj => obj.IdToFilter, IDRangeFilter.MappingKeys.IDTo);

@@ -22,7 +22,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         {
             get
             {
-                return this._dataViewModel;
+                return base.DataViewModel;
             }
         }
 

@@ -149,7 +149,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         /// </summary>
         protected override ResultCommittingList DefineResultCommittingList()
         {
-            var cg = this.dvm.FilterProperties.CardFilterGroup;
+            var cg = this.DataViewModel.FilterProperties.CardFilterGroup;
             return new ResultCommittingList()
             {
                 { cg, obj => obj.CustomListDesc1, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList1 },

@@ -175,7 +175,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         {
             get
             {
-                return this.dvm;
+                return base.DataViewModel;
             }
         }
 

@@ -148,7 +148,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var list = new ResultCommittingList();
-            var card = ReportViewModel.FilterProperties.CardFilterGroup;
+            var card = DataViewModel.FilterProperties.CardFilterGroup;
 
             list.Set(card, obj => obj.CustomListDesc1, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList1);
             list.Set(card, obj => obj.CustomListDesc2, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList2);

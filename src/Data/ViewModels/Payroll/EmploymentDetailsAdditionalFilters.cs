@@ -35,7 +35,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
             var mappings = new ResultCommittingList();
             // The mappings are bound to the current CardFilterGroup instance. Replacing that group
             // would leave the window writing to the old object.
-            var filters = _dataViewModel.FilterProperties.CardFilterGroup;
+            var filters = DataViewModel.FilterProperties.CardFilterGroup;
 
             mappings.Set(filters, obj => obj.CustomListDesc1, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList1);
             mappings.Set(filters, obj => obj.CustomListDesc2, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList2);

@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         {
             var filters = new ResultCommittingList();
             // Writes go to the same cached group that BuildFilters reads.
-            var filterGroup = ReportViewModel.FilterProperties.CardFilterGroup;
+            var filterGroup = DataViewModel.FilterProperties.CardFilterGroup;
             filters.Set(filterGroup, obj => obj.CustomListDesc1, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList1);
             filters.Set(filterGroup, obj => obj.CustomListDesc2, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList2);
             filters.Set(filterGroup, obj => obj.CustomListDesc3, PayrollCardBasedAdditionalFilterView.MappingKeys.CustomList3);

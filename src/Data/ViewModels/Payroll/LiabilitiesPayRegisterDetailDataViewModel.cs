@@ -131,7 +131,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         {
             get
             {
-                return GetReportParameter<DateTime>("FROMDATE", Utilities.DateUtility.GetFirstDayOfThisMonth(Utilities.DateUtility.NowForClient()));
+                return GetReportParameter<DateTime>("FROMDATE", global::VALNEVIK.Huxley.Utilities.DateUtility.GetFirstDayOfThisMonth(global::VALNEVIK.Huxley.Utilities.DateUtility.NowForClient()));
             }
         }
 
@@ -139,7 +139,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         {
             get
             {
-                return GetReportParameter<DateTime>("TODATE", Utilities.DateUtility.SetTimeForDateToFilter(Utilities.DateUtility.TodayForClient()));
+                return GetReportParameter<DateTime>("TODATE", global::VALNEVIK.Huxley.Utilities.DateUtility.SetTimeForDateToFilter(global::VALNEVIK.Huxley.Utilities.DateUtility.TodayForClient()));
             }
         }
         #endregion
@@ -159,10 +159,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
             {
                 if (_dateRangeFilter == null)
                 {
-                    // Sampling is turned off here and deductions presumed, unlike the shared base
-                    // class.
-                    _dateRangeFilter = new ReportPayrollPeriodRangeFilter(this, Period, FromDate, ToDate, presumeSampling: false, presumeDeductions: true);
-                    _dateRangeFilter.InitialiseDateRanges(FromDate, ToDate, presumeSampling: false);
+                    // Sampling is turned off here, unlike the shared base class; the dates are set
+                    // directly.
+                    _dateRangeFilter = new ReportPayrollPeriodRangeFilter(this, Period, FromDate, ToDate, isReportSampling: false, isSetDateDirectly: true);
+                    _dateRangeFilter.InitialiseDateRanges(FromDate, ToDate, isReportSampling: false);
                 }
                 return _dateRangeFilter;
             }

@@ -114,7 +114,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         public DateTime PayrollYearEndingDate
         {
             // Reads DataParameters directly and casts, so PAYROLLYEAR must be present and an int.
-            get { return Utilities.DateUtility.PayrollYearEndDate((int)DataParameters["PAYROLLYEAR"]); }
+            get { return global::VALNEVIK.Huxley.Utilities.DateUtility.PayrollYearEndDate((int)DataParameters["PAYROLLYEAR"]); }
         }
 
         /// <summary>

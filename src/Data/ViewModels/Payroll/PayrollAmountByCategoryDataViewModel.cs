@@ -46,10 +46,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
             // never apply here.
             if (dataParameters != null && dataParameters.ContainsKey("FROMDATE") && dataParameters.ContainsKey("TODATE"))
             {
-                FromDate = GetReportParameter<DateTime>("FROMDATE", Utilities.DateUtility.GetFirstDayOfThisMonth(Utilities.DateUtility.NowForClient()));
+                FromDate = GetReportParameter<DateTime>("FROMDATE", global::VALNEVIK.Huxley.Utilities.DateUtility.GetFirstDayOfThisMonth(global::VALNEVIK.Huxley.Utilities.DateUtility.NowForClient()));
                 // This TODATE default is not passed through SetTimeForDateToFilter, unlike the
                 // shared base.
-                ToDate = GetReportParameter<DateTime>("TODATE", Utilities.DateUtility.TodayForClient());
+                ToDate = GetReportParameter<DateTime>("TODATE", global::VALNEVIK.Huxley.Utilities.DateUtility.TodayForClient());
 
                 var data = RFDataViewModelFactory.GetPayrollAmountByCategoryDataModels(FromDate, ToDate);
                 if (data != null)
@@ -135,8 +135,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
                 {
                     // This default uses TodayForClient, while the one in GetDataModels uses
                     // NowForClient.
-                    FromDate = GetReportParameter<DateTime>("FROMDATE", Utilities.DateUtility.GetFirstDayOfThisMonth(Utilities.DateUtility.TodayForClient()));
-                    ToDate = GetReportParameter<DateTime>("TODATE", Utilities.DateUtility.TodayForClient());
+                    FromDate = GetReportParameter<DateTime>("FROMDATE", global::VALNEVIK.Huxley.Utilities.DateUtility.GetFirstDayOfThisMonth(global::VALNEVIK.Huxley.Utilities.DateUtility.TodayForClient()));
+                    ToDate = GetReportParameter<DateTime>("TODATE", global::VALNEVIK.Huxley.Utilities.DateUtility.TodayForClient());
 
 
                     // Uses the constructor that takes no period, so the filter starts from the

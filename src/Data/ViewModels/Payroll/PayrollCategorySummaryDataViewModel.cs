@@ -11,11 +11,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
     using RF.Data.Models.DataModels.Payroll;
     using RF.Data.Models.DataModelsService;
     using RF.Data.Models.Utilities;
-    using RF.Reports.Data.SortingProviders;
     using RF.Reports.Data.ViewModels.Base;
     using RF.Reports.Data.ViewModels.FilterViews.Payroll;
-    using UI.API.Enums;
-    using Utilities;
+    using VALNEVIK.Huxley.UI.API.Enums;
+    using VALNEVIK.Huxley.Utilities;
 
     /// <summary>
     /// Summary report of payroll category totals for a date range, grouped by the selected payroll

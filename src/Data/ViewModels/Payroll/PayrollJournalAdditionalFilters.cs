@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         {
         }
 
-        protected PayrollJournalDataViewModel DataViewModel => DataViewModel1;
+        protected PayrollJournalDataViewModel DataViewModel => base.DataViewModel;
 
         /// <summary>
         /// Each entry maps one filter-group property to the view field under the given mapping key;

@@ -159,7 +159,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
                 if (_dateRangeFilter == null)
                 {
                     _dateRangeFilter = new ReportPayrollPeriodRangeFilter(this, Period, FromDate, ToDate, false, true);
-                    _dateRangeFilter.InitialiseDateRanges(FromDate, ToDate);
+                    _dateRangeFilter.InitialiseDateRanges(FromDate, ToDate, false);
                 }
 
                 return _dateRangeFilter;

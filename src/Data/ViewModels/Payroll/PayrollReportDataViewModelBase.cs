@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
             {
                 // With no stored FROMDATE, the range starts on the first day of the client's
                 // current month.
-                return GetReportParameter<DateTime>("FROMDATE", Utilities.DateUtility.GetFirstDayOfThisMonth(Utilities.DateUtility.NowForClient()));
+                return GetReportParameter<DateTime>("FROMDATE", global::VALNEVIK.Huxley.Utilities.DateUtility.GetFirstDayOfThisMonth(global::VALNEVIK.Huxley.Utilities.DateUtility.NowForClient()));
             }
         }
         
@@ -51,7 +51,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
             {
                 // With no stored TODATE, the range ends on the client's today, passed through
                 // SetTimeForDateToFilter so the whole day is covered.
-                return GetReportParameter<DateTime>("TODATE", Utilities.DateUtility.SetTimeForDateToFilter(Utilities.DateUtility.TodayForClient()));
+                return GetReportParameter<DateTime>("TODATE", global::VALNEVIK.Huxley.Utilities.DateUtility.SetTimeForDateToFilter(global::VALNEVIK.Huxley.Utilities.DateUtility.TodayForClient()));
             }
         }
         

@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
 
 		protected PayrollTimesheetDataViewModel DataViewModel
 		{
-			get { return dvm; }
+			get { return base.DataViewModel; }
 		}
 
 		#endregion

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
 		protected override ResultCommittingList DefineResultCommittingList()
 		{
 			var also = new ResultCommittingList();
-			var filter = dvm.FilterProperties.CustomListFilterGroup;
+			var filter = DataViewModel.FilterProperties.CustomListFilterGroup;
 			also.Set(filter, x => x.CustomListDesc1, EmployeeActivityAdditionalFilterView.MappingKeys.CustomList1);
 			also.Set(filter, x => x.CustomListDesc2, EmployeeActivityAdditionalFilterView.MappingKeys.CustomList2);
 			also.Set(filter, x => x.CustomListDesc3, EmployeeActivityAdditionalFilterView.MappingKeys.CustomList3);

@@ -77,8 +77,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var list = new ResultCommittingList();
-            var purchaseFilterGroup = this._dvm.FilterPropertyProvider.PurchaseFilterGroup;
-            var cardFilterGroup = this._dvm.FilterPropertyProvider.CardFilterGroup;
+            var purchaseFilterGroup = this.DataViewModel.FilterPropertyProvider.PurchaseFilterGroup;
+            var cardFilterGroup = this.DataViewModel.FilterPropertyProvider.CardFilterGroup;
 
             // The currency goes to the purchase group while the custom lists go to the card group,
             // because each group filters separately.

@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
         protected override ResultCommittingList DefineResultCommittingList()
         {
             ResultCommittingList list = new ResultCommittingList();
-            BasePurchaseFilterGroup<DM> filterGroup = this.DVM.FilterPropertyProvider.PurchaseFilterGroup;
+            BasePurchaseFilterGroup<DM> filterGroup = this.DataViewModel.FilterPropertyProvider.PurchaseFilterGroup;
 
             // The From and To pairs share one range control type each, so both keys must come from
             // the same control's mappings.

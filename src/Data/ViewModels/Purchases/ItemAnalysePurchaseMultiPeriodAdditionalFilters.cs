@@ -22,7 +22,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 
 			// This is the same lazily created group HasFilters reads, so committed lists count as
 			// active filters.
-			var filterGroup = FilterPropertyProvider.ItemFilterGroup;
+			var filterGroup = DataViewModel.FilterPropertyProvider.ItemFilterGroup;
 			ret.Set(filterGroup, p => p.CustomListDesc1, AnalysePurchasesBaseAdditionalFilterView.MappingKeys.CustomList1);
 			ret.Set(filterGroup, p => p.CustomListDesc2, AnalysePurchasesBaseAdditionalFilterView.MappingKeys.CustomList2);
 			ret.Set(filterGroup, p => p.CustomListDesc3, AnalysePurchasesBaseAdditionalFilterView.MappingKeys.CustomList3);

@@ -95,14 +95,23 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 		[ReportFilterProperty(ReportFilterType.CriteriaList)]
 		public ItemAnalysePurchasesMode AnalyseMode
 		{
+			// The host filter properties hold their own mode enum; it is mapped value by value.
 			get
 			{
-				return FilterProperties.AnalyseMode;
+				switch (FilterProperties.AnalyseMode)
+				{
+					case VALNEVIK.Huxley.Report.API.FilterProperties.Purchases.AnalysePurchasesMode.UnitsBought:
+						return ItemAnalysePurchasesMode.UnitsBought;
+					default:
+						return ItemAnalysePurchasesMode.DollarsBought;
+				}
 			}
 
 			set
 			{
-				FilterProperties.AnalyseMode = value;
+				FilterProperties.AnalyseMode = value == ItemAnalysePurchasesMode.UnitsBought
+					? VALNEVIK.Huxley.Report.API.FilterProperties.Purchases.AnalysePurchasesMode.UnitsBought
+					: VALNEVIK.Huxley.Report.API.FilterProperties.Purchases.AnalysePurchasesMode.DollarsBought;
 			}
 		}
 

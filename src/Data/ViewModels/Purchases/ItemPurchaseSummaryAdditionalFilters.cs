@@ -40,7 +40,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
             ResultCommittingList list = base.DefineResultCommittingList();
             // The cast assumes the provider is an ItemPurchaseFilterProperties, which this
             // report's view model always creates.
-            var filterGroup = ((ItemPurchaseFilterProperties<RFItemPurchasesSummaryDataModel>)this.DVM.FilterPropertyProvider).ItemFilterGroup;
+            var filterGroup = ((ItemPurchaseFilterProperties<RFItemPurchasesSummaryDataModel>)this.DataViewModel.FilterPropertyProvider).ItemFilterGroup;
 
             list.Set(filterGroup, obj => obj.CustomListDesc1, PurchaseAdditionalFilterView.MappingKeys.CustomList1);
             list.Set(filterGroup, obj => obj.CustomListDesc2, PurchaseAdditionalFilterView.MappingKeys.CustomList2);

@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
         {
         }
 
-        protected PurchaseBillTransactionsDataViewModel DataViewModel => Vm;
+        protected PurchaseBillTransactionsDataViewModel DataViewModel => base.DataViewModel;
 
         /// <summary>
         /// Each entry links a filter group property to the mapping key the filter view publishes,

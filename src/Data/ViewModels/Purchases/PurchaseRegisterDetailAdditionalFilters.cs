@@ -33,9 +33,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 
         protected PurchaseRegisterDetailDataViewModel DataViewModel
         {
-            // Yields null when the context is not a PurchaseRegisterDetailDataViewModel, and every
-            // Set call below would then throw on the dereference.
-            get { return Context as PurchaseRegisterDetailDataViewModel; }
+            get { return base.DataViewModel; }
         }
 
         protected override Data.ViewModels.FilterViews.Base.ResultCommittingList DefineResultCommittingList()

@@ -39,25 +39,25 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 				{
 					// STATUS must hold a PurchaseRegisterTypes value; the cast throws otherwise. A
 					// value not listed below leaves the status filter unchanged.
-					switch ((UI.API.Enums.PurchaseRegisterTypes) dataParameters["STATUS"])
+					switch ((global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes) dataParameters["STATUS"])
 					{
-						case UI.API.Enums.PurchaseRegisterTypes.AllPurchases:
-							FilterPropertyProvider.PurchaseStatusFilter = Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.All;
+						case global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes.AllPurchases:
+							FilterPropertyProvider.PurchaseStatusFilter = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.All;
 							break;
-						case UI.API.Enums.PurchaseRegisterTypes.CashPurchases:
-							FilterPropertyProvider.PurchaseStatusFilter = Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.CashPurchases;
+						case global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes.CashPurchases:
+							FilterPropertyProvider.PurchaseStatusFilter = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.CashPurchases;
 							break;
-						case UI.API.Enums.PurchaseRegisterTypes.CreditPurchases:
-							FilterPropertyProvider.PurchaseStatusFilter = Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.CreditPurchases;
+						case global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes.CreditPurchases:
+							FilterPropertyProvider.PurchaseStatusFilter = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.CreditPurchases;
 							break;
-						case UI.API.Enums.PurchaseRegisterTypes.OpenPurchases:
-							FilterPropertyProvider.PurchaseStatusFilter = Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.AllOpenPurchases;
+						case global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes.OpenPurchases:
+							FilterPropertyProvider.PurchaseStatusFilter = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.AllOpenPurchases;
 							break;
-						case UI.API.Enums.PurchaseRegisterTypes.ClosedPurchases:
-							FilterPropertyProvider.PurchaseStatusFilter = Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.ClosedPurchases;
+						case global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes.ClosedPurchases:
+							FilterPropertyProvider.PurchaseStatusFilter = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.ClosedPurchases;
 							break;
-						case UI.API.Enums.PurchaseRegisterTypes.OrderPurchases:
-							FilterPropertyProvider.PurchaseStatusFilter = Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.PurchaseOrders;
+						case global::VALNEVIK.Huxley.UI.API.Enums.PurchaseRegisterTypes.OrderPurchases:
+							FilterPropertyProvider.PurchaseStatusFilter = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases.PurchaseReportStatus.PurchaseOrders;
 							break;
 					}
 				}

@@ -19,7 +19,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 
         protected PurchaseRegisterOpenItemReceiptsDataViewModel DataViewModel
         {
-            get { return Data; }
+            get { return base.DataViewModel; }
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 
 		protected SupplierLedgerDataViewModel DataViewModel
 		{
-			get { return _dataViewModel; }
+			get { return base.DataViewModel; }
 		}
 
 		protected override ResultCommittingList DefineResultCommittingList()

@@ -2,10 +2,12 @@ using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using Mappings = VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases.SupplierPaymentHistoryAdditionalFilterView.MappingKeys;
-using Common = VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 {
+    // Declared here so that it is found before the namespace Data.ViewModels.Common.
+    using Common = VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
+
     /// <summary>
     /// Filter window model for the supplier payment history report. It links each extra filter on
     /// the report's filter group to the field key of its window.
@@ -17,7 +19,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
         {
         }
 
-        protected SupplierPaymentHistoryDataViewModel DataViewModel { get { return _DataViewModel; } }
+        protected SupplierPaymentHistoryDataViewModel DataViewModel { get { return base.DataViewModel; } }
 
         /// <summary>
         /// Builds the property-to-key list that lets the window read and commit filter values. A

@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 
 		protected SupplierPaymentHistoryDataViewModel DataViewModel
 		{
-			get { return _dataViewModel; }
+			get { return base.DataViewModel; }
 		}
 
 		protected override ResultCommittingList DefineResultCommittingList()

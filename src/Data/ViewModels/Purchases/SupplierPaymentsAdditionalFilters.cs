@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 
         protected SupplierPaymentsDataViewModel DataViewModel
         {
-            get { return this.Dvm; }
+            get { return base.DataViewModel; }
         }
 
         protected override ResultCommittingList DefineResultCommittingList()

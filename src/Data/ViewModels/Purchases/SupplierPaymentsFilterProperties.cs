@@ -3,6 +3,7 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases;
+using System.Linq;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.Utilities.Linq;
 using System;

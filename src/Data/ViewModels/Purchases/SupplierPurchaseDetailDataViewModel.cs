@@ -16,9 +16,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
     using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
     using Huxley.PresentationDomain.Reports.FilterModels.Purchases;
     using Huxley.PresentationDomain.Reports.FilterViews.Purchases;
-    using Presentation.API.Reporting.Reports.Purchases;
+    using global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases;
     using VALNEVIK.Huxley.API.Entities;
-    using Data.Models.DataModelsService;
+    using global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
     /// <summary>
     /// View model for the supplier purchase detail report, which also exposes the custom list and

@@ -9,16 +9,6 @@ using VALNEVIK.Huxley.Utilities.Linq;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {
-    /// <summary>
-    /// XmlInclude lets the XML serializer handle these concrete types behind the interface.
-    /// </summary>
-    [XmlInclude(typeof(BaseSaleFilterProperties<RFActivitySaleDetailDataModel>))]
-    [XmlInclude(typeof(ActivitySaleFilterProperties<RFActivitySaleDetailDataModel>))]
-    public interface IActivitySaleFilterProperties : IReportFilterProperties
-    {
-        IEnumerable<int> ActivityFilters { get; set; }
-    }
-
     [Serializable]
     public class ActivitySaleFilterGroup<DM> : BaseSaleFilterGroup<DM> where DM : class, IRFSalesBaseDataModel
     {

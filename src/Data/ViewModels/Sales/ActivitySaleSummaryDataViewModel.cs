@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         /// Initializes a new instance of the ActivitySaleSummaryDataViewModel class.
         /// </summary>
         /// <param name="saleParams"> A collection of parameters that define the data to be loaded.</param>
-        public ActivitySaleSummaryDataViewModel(RFDataParameterCollection saleParams) : base(saleParams)
+        public ActivitySaleSummaryDataViewModel(RFDataParameterCollection saleParams) : base(null, saleParams)
         {
         }
 

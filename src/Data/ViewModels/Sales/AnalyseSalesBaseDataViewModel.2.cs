@@ -92,12 +92,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 
             // The currency IDs are written into the sale filter group, while the three custom-list
             // descriptions go to the card filter group.
-            var currencyFilter = this.FilterPropertyProvider.SaleFilterGroup;
+            var currencyFilter = this.DataViewModel.FilterPropertyProvider.SaleFilterGroup;
             list.Set(
                 currencyFilter, obj => obj.CurrencyFilters,
                 CurrencySelectionWindow.MappingKeys.CurrencyIDs);
 
-            var cardFilter = this.FilterPropertyProvider.CardFilterGroup;
+            var cardFilter = this.DataViewModel.FilterPropertyProvider.CardFilterGroup;
             // Each custom-list key maps to the matching description property, 1 to 1, 2 to 2 and 3
             // to 3. Keep this pairing aligned when adding lists.
             list.Set(

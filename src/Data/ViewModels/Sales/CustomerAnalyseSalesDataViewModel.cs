@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Huxley.RF.Reports.Properties;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Reports;
 using VALNEVIK.Huxley.PresentationDomain.Enumeration;

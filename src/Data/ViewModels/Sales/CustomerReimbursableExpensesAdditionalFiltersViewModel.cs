@@ -9,7 +9,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         public CustomerReimbursableExpensesAdditionalFiltersViewModel(CustomerReimbursableExpensesDataViewModel dvm) : base(dvm)
         {
         }
-        protected CustomerReimbursableExpensesDataViewModel DataViewModel { get { return _dataViewModel; } }
+        protected CustomerReimbursableExpensesDataViewModel DataViewModel { get { return base.DataViewModel; } }
 
         protected override ResultCommittingList DefineResultCommittingList()
         {

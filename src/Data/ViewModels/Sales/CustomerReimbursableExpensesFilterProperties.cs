@@ -9,7 +9,6 @@ using VALNEVIK.Huxley.RF.Data.Models.Utilities;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using System.Linq;
 using System.Linq.Expressions;
-using RF.Data.Models.DataModels.Sales.Dao;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales

@@ -24,7 +24,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var committingList = new ResultCommittingList();
-            var filterPropProvider = Dvm.FilterPropertyProvider.ItemFilterGroup;
+            var filterPropProvider = DataViewModel.FilterPropertyProvider.ItemFilterGroup;
             committingList.Set(filterPropProvider, obj => obj.CustomListDesc1, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList1);
             committingList.Set(filterPropProvider, obj => obj.CustomListDesc2, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList2);
             committingList.Set(filterPropProvider, obj => obj.CustomListDesc3, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList3);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using Huxley.RF.Reports.Properties;
 using VALNEVIK.Huxley.PresentationDomain.Enumeration;
 using VALNEVIK.Huxley.RF.API.Core.Models;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;

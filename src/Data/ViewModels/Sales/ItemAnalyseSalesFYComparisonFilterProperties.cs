@@ -1,4 +1,5 @@
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
+using System.Linq;
 using VALNEVIK.Huxley.Utilities.Linq;
 using System.Linq.Expressions;
 

@@ -77,9 +77,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         [ReportFilterProperty(ReportFilterType.Primary)]
         public AnalyseMode AnalyseMode
         {
-            // The analyse mode is stored in FilterProperties, not in this class.
-            get { return FilterProperties.AnalyseMode; }
-            set { FilterProperties.AnalyseMode = value; }
+            // The analyse mode is stored in FilterProperties, not in this class; both enums keep one order.
+            get { return (AnalyseMode)FilterProperties.AnalyseMode; }
+            set { FilterProperties.AnalyseMode = (AnalyseSalesMode)value; }
         }
     }
 }

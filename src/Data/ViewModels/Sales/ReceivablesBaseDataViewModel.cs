@@ -20,7 +20,6 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModelsService.Base;
 
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
-using DataProperties = VALNEVIK.Huxley.RF.Reports.Data.DataProperties;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales;
@@ -307,7 +306,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 
             // Values are written into the same group object BuildFilters reads, so committed
             // choices take effect on the next query.
-            var myCardFilterGroup = this._dataViewModel.FilterPropertyProvider.CardFilterGroup;
+            var myCardFilterGroup = this.DataViewModel.FilterPropertyProvider.CardFilterGroup;
 
             committingList.Set(myCardFilterGroup, obj => obj.CustomListDesc1, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList1);
             committingList.Set(myCardFilterGroup, obj => obj.CustomListDesc2, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList2);

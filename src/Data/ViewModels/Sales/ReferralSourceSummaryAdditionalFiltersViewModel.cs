@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 
         #region Properties
 
-        protected ReferralSourceSummaryDataViewModel DataViewModel { get { return this._dataViewModel; } }
+        protected ReferralSourceSummaryDataViewModel DataViewModel { get { return base.DataViewModel; } }
 
         #endregion
 

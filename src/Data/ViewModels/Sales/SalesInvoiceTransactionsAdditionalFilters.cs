@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         {
             get
             {
-                return this._dataViewModel;
+                return base.DataViewModel;
             }
         }
 

@@ -14,7 +14,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
     {
         public SalesRegisterDetailAdditionalFilters(SalesRegisterDetailDataViewModel dvm) : base(dvm) { }
 
-        protected SalesRegisterDetailDataViewModel DataViewModel => _dataViewModel;
+        protected SalesRegisterDetailDataViewModel DataViewModel => base.DataViewModel;
 
         /// <summary>
         /// Each Set call binds one dialog mapping key to one group property, so the dialog can

@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
         private static readonly string FldNm_SubtotalbyName = ObjectDescriber.GetName<RFActivityLogBaseDataModel, string>(dm => dm.SubtotalbyName);
 
         public ActivitySlipSummaryDataViewModel(RFDataParameterCollection dataParameters)
-            : base(dataParameters) 
+            : base(null, dataParameters) 
         {
             
         }

@@ -23,7 +23,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 		/// <summary>
 		/// The cast assumes the base stored the same TDVM instance given to the constructor.
 		/// </summary>
-		protected TDVM DataViewModel { get { return (TDVM)_viewModel; } }
+		protected TDVM DataViewModel { get { return (TDVM)base.DataViewModel; } }
 
 
 		#region Additional Filter Result mapping
@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 			var result = new ResultCommittingList();
 			// Each mapping below binds a group property to a dialog key; a key paired with the
 			// wrong property would route that input to the wrong filter.
-			var group = DataViewModel.FilterPropertyProvider.TimeBillingFilterGroup;
+			var group = (BaseTimeBillingFilterGroup<DM>)(object)DataViewModel.FilterPropertyProvider.TimeBillingFilterGroup;
 
 			result.Set<BaseTimeBillingFilterGroup<DM>, string>(group, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
 			result.Set<BaseTimeBillingFilterGroup<DM>, string>(group, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);

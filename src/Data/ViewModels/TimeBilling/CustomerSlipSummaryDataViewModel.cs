@@ -89,7 +89,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 
         private void ApplyViewFormats(RFActivityLogBaseDataModel model)
         {
-            var hasActivityType = model.ActivityType != TimeBillingBillable.ActivityType.None;
+            var hasActivityType = model.ActivityType != ActivityType.None;
             var hasActivityStatus = model.ActivityStatus != ActivityStatus.None;
 
             // Only Customer and Activity subtotals get "not available" handling. Job and None fall

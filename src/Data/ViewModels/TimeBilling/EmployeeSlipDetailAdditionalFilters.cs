@@ -38,7 +38,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 			// as EmployeeSlipFilterProperties creates; any other type throws InvalidCastException.
 			TimeBillingAdditionalFilterGroup<RFActivityLogBaseDataModel> jobFilter = (TimeBillingAdditionalFilterGroup<RFActivityLogBaseDataModel>)DataViewModel.FilterPropertyProvider.TimeBillingFilterGroup;
 			// The jobs chosen in the window are written to JobFilters under the Jobs mapping key.
-			res.Set<TimeBillingAdditionalFilterGroup<RFActivityLogBaseDataModel>, IEnumerable<int>>(jobFilter, obj => obj.JobFilters, MappingKeys.Jobs);
+			res.Set<TimeBillingAdditionalFilterGroup<RFActivityLogBaseDataModel>, IEnumerable<int>>(jobFilter, obj => obj.JobFilters, FilterViews.Common.JobsSelectionWindow.MappingKeys.Jobs);
 			return res;
 		}
 

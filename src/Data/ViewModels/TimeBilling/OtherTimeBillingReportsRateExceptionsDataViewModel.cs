@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 		public const string PRINT_CARD_TOTALS = "PrintCardTotals";
 		#region Costructors
 
-		public OtherTimeBillingReportsRateExceptionsDataViewModel(RFDataParameterCollection saleParams) : base(saleParams)
+		public OtherTimeBillingReportsRateExceptionsDataViewModel(RFDataParameterCollection saleParams) : base(null, saleParams)
 		{
 		}
 		#endregion

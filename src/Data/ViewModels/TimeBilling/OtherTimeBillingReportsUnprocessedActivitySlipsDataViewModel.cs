@@ -403,7 +403,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 
 		protected OtherTimeBillingReportsUnprocessedActivitySlipsDataViewModel DataViewModel
 		{
-			get { return ((OtherTimeBillingReportsUnprocessedActivitySlipsDataViewModel)DVM); }
+			get { return ((OtherTimeBillingReportsUnprocessedActivitySlipsDataViewModel)base.DataViewModel); }
 		}
 
 		/// <summary>

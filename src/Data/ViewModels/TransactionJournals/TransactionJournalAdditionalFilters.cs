@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TransactionJournals
             var retVal = new ResultCommittingList();
             // Every mapping targets the same filter group instance that BuildFilters reads, so
             // committed values apply to the next filter pass.
-            var filterProps = _dataViewModel.FilterProperties.JournalFilterGroup;
+            var filterProps = DataViewModel.FilterProperties.JournalFilterGroup;
 
             retVal.Set(filterProps, obj => obj.IdFromFilter, IDRangeFilter.MappingKeys.IDFrom);
             retVal.Set(filterProps, obj => obj.IdToFilter, IDRangeFilter.MappingKeys.IDTo);

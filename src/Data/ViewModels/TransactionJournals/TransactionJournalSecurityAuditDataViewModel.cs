@@ -374,7 +374,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TransactionJournals
 
             // Writes straight into the shared JournalFilterGroup read by BuildFilters and
             // HasFilters.
-            var ugf = AppearedEditableDataViewModel.FilterProperties.JournalFilterGroup;
+            var ugf = DataViewModel.FilterProperties.JournalFilterGroup;
             rcl.Set(ugf, p => p.UserIdFilter, UserSelectionWindow.MappingKeys.UserIDs);
             return rcl;
         }

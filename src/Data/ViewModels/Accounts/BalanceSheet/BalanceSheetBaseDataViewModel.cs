@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Enums;
@@ -64,6 +65,34 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.BalanceSheet
             }
 
             return resultModels;
+        }
+
+        /// <summary>
+        /// Adds a subtotal row for every header that asks for one. A header below level 1 gives
+        /// its subtotal the largest Identifier among its descendants, so the subtotal sorts after
+        /// them; a level-1 header keeps its own Identifier.
+        /// </summary>
+        protected void CalculateGroupTotal<SubTotalDM>(List<DM> models) where SubTotalDM : DM
+        {
+            List<DM> subTotals = new List<DM>();
+
+            foreach (DM model in models)
+            {
+                if (model.IsHeader && model.ShowReportSubTotal)
+                {
+                    string identifier = model.Identifier;
+                    List<DM> children = GetChildren(model.Id, models);
+                    if (children.Count > 0 && model.Level > 1)
+                    {
+                        identifier = children.Max(c => c.Identifier);
+                    }
+
+                    // SubTotalDM must have a constructor that takes (DM, string, int).
+                    subTotals.Add((SubTotalDM)Activator.CreateInstance(typeof(SubTotalDM), model, identifier, Level));
+                }
+            }
+
+            models.AddRange(subTotals);
         }
 
         #region Business Logic Rule Section 5.1

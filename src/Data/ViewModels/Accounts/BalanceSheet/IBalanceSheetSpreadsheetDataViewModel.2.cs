@@ -6,7 +6,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.BalanceSheet
 	/// <summary>
 	///     contracts for the RF balance sheet data view model
 	/// </summary>
-	public interface IBalanceSheetSpreadsheetDataViewModel : IBalanceSheetDataViewModel
+	public partial interface IBalanceSheetSpreadsheetDataViewModel : IBalanceSheetDataViewModel
 	{
 		#region Public Properties
 

@@ -3,10 +3,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.BalanceSheet
     using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 
     /// <summary>
-    /// Balance sheet spreadsheet view models use the base balance sheet contract with no extra
-    /// members.
+    /// Balance sheet spreadsheet view models extend the base balance sheet contract; this part adds
+    /// no members, the per-period ones are in IBalanceSheetSpreadsheetDataViewModel.2.cs.
     /// </summary>
-    public interface IBalanceSheetSpreadsheetDataViewModel : IBalanceSheetDataViewModel
+    public partial interface IBalanceSheetSpreadsheetDataViewModel : IBalanceSheetDataViewModel
     {
     }
 }

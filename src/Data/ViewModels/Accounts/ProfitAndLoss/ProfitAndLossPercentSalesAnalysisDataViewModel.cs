@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Microsoft.Windows.Controls.Ribbon;
 using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.API.Core.Collections;
 using VALNEVIK.Huxley.RF.API.Core.Dialogs;
 using VALNEVIK.Huxley.RF.API.Core.DynamicFilters;

@@ -35,6 +35,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
 
         protected TDvm aeg;
 
+        /// <summary>The data view model held in aeg, under the name the subclasses read.</summary>
+        protected TDvm DataViewModel { get { return aeg; } }
+
         protected TUi CustomControlHost;
 
         protected RFAdditionalFiltersTabControl TabControl;

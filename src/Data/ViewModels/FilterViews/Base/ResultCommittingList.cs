@@ -13,7 +13,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
         /// Accepts only a direct property access such as x =&gt; x.Prop. A field, method call or
         /// converted expression is rejected.
         /// </summary>
-        public void Set<TObj, TProp>(object instance, System.Linq.Expressions.Expression<Func<TObj, TProp>> expression, object mappingKey)
+        public void Set<TObj, TProp>(TObj instance, System.Linq.Expressions.Expression<Func<TObj, TProp>> expression, object mappingKey)
         {
             if (expression.Body.NodeType != System.Linq.Expressions.ExpressionType.MemberAccess)
                 throw new ArgumentException("Argument must be a Property", "expression");
@@ -29,6 +29,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
             var dbsm = new DataBindingSetting(instance, propInfo, mappingKey);
 
             this.Items.Add(dbsm);
+        }
+
+        /// <summary>
+        /// Lets a list be written as a collection initializer of { instance, x =&gt; x.Prop, key } entries.
+        /// </summary>
+        public void Add<TObj, TProp>(TObj instance, System.Linq.Expressions.Expression<Func<TObj, TProp>> expression, object mappingKey)
+        {
+            Set(instance, expression, mappingKey);
         }
     }
 }

@@ -144,7 +144,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards
             this.HasError = false;
             // Choosing all items is stored as no selection, which GetReportParams then reports as
             // an error, so the user must pick cards explicitly.
-            if (args.EntitySelection.SelectionType == EntitySelectionType.AllItems)
+            if (args.EntitySelection.SelectionType == EntitySelectionType.All)
             {
                 this.cardsSelControl.DisplayText = "Please select...";
                 this._selctedCards = Enumerable.Empty<int>();

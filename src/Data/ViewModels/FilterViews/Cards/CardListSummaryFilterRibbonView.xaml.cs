@@ -223,8 +223,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards
             txtIdentifiers.Text = string.Empty;
             txtPostCodeFrom.Text = string.Empty;
             txtPostCodeTo.Text = string.Empty;
-            dtLastContactBefore.ChangeDateWithEventSuppressed();
-            dtRecontactBy.ChangeDateWithEventSuppressed();
+            dtLastContactBefore.ChangeDateWithEventSuppressed(null);
+            dtRecontactBy.ChangeDateWithEventSuppressed(null);
             _notTriggerEvent = false;
         }
 

@@ -97,7 +97,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         {
             HasError = false;
             // Selection type None clears the list even if ids are present.
-            SelectedCustomers = args.EntitySelection.SelectionType == SelectionType.None
+            SelectedCustomers = args.EntitySelection.SelectionType == EntitySelectionType.None
                 ? Enumerable.Empty<int>()
                 : args.EntitySelection.SelectedEntityIds;
             // A null inactive flag keeps the default of showing inactive customers.

@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         /// <summary>
         /// Passes null as the base constructor's second argument.
         /// </summary>
-        public CurrencySelectionWindow(IEnumerable<int> preSelectedIds) : base(preSelectedIds, null)
+        public CurrencySelectionWindow(IEnumerable<int> preSelectedIds) : base(preSelectedIds)
         {
         }
 

@@ -53,12 +53,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         }
 
         public ItemsSelectionWindow(IEnumerable<int> preSelectedIds)
-            : base(preSelectedIds, null)
+            : base(preSelectedIds)
         {
         }
 
         public ItemsSelectionWindow(IEnumerable<int> preSelectedIds, RFDataParameterCollection filterParameters)
-            : base(preSelectedIds, null)
+            : base(preSelectedIds)
         {
             // Replaces the default; a null argument here would make the ContainsKey calls in
             // EntityList throw.

@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         public JournalTypeComboBox()
         {
             // In the BizBasic product, Purchases and Inventory are left out of the list.
-            var isBizBasic = RFDataViewModelFactory.ProductProfile.ProductCode == Configuration.ProductCode.BizBasic;
+            var isBizBasic = RFDataViewModelFactory.ProductProfile.ProductCode == global::VALNEVIK.Huxley.API.Configuration.ProductCode.BizBasic;
             var excludeInBizBasic = new[] { SourceJournalTypes.Purchases, SourceJournalTypes.Inventory };
 
             // SelectedValue yields the item's JournalType property instead of the item itself.

@@ -34,7 +34,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         }
 
         public LocationsSelectionWindow(IEnumerable<int> preSelectedIds)
-            : base(preSelectedIds, null)
+            : base(preSelectedIds)
         {
         }
 

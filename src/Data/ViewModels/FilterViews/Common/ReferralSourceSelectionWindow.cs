@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         {
         }
 
-        public ReferralSourceSelectionWindow(IEnumerable<int> preSelectedIds) : base(preSelectedIds, null)
+        public ReferralSourceSelectionWindow(IEnumerable<int> preSelectedIds) : base(preSelectedIds)
         {
         }
 

@@ -377,11 +377,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         #endregion
     }
 
-    /// <summary>
-    /// delegates
-    /// </summary>
-        public delegate void ReportFiscalDateChangedRoutedEventHandler(object sender, ReportFiscalDateChangedRoutedEventArgs e);
-
         public class ReportFiscalDateChangedRoutedEventArgs : DateRangeChangedRoutedEventArgs
         {
             /// <summary>

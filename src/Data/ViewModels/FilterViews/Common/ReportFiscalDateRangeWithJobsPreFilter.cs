@@ -171,7 +171,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         {
             HasError = false;
             // Choosing "All" is stored as an empty set, the same as nothing chosen.
-            SelectedJobs = args.EntitySelection.SelectionType == Core.Entity.EntitySelectionType.All
+            SelectedJobs = args.EntitySelection.SelectionType == EntitySelectionType.All
                                ? Enumerable.Empty<int>()
                                : args.EntitySelection.SelectedEntityIds;
             // If the selection leaves inactive items unspecified, they are shown.

@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         }
 
         public SalesInvoiceSelectionWindow(IEnumerable<int> preSelectedIds)
-            : base(preSelectedIds, null)
+            : base(preSelectedIds)
         {
         }
         #endregion

@@ -24,7 +24,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         }
 
         public SuperannuationContributionTypeSelectionWindow(IEnumerable<Int32> preSelectedIds)
-            : base(preSelectedIds, null)
+            : base(preSelectedIds)
         {
         }
 

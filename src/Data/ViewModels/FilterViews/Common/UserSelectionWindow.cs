@@ -25,7 +25,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         }
 
         public UserSelectionWindow(IEnumerable<Int32> preSelectedIds)
-            : base(preSelectedIds, null)
+            : base(preSelectedIds)
         {
         }
 

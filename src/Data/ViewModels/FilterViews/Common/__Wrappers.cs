@@ -163,7 +163,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         /// </summary>
         public class CategoriesSelectionControl : BaseEntitySelectionControl<RFCategoryLookupDataModel, CategoriesSelectionWindow>
         {
-            
+            /// <summary>
+            /// Whether payroll categories are offered; sale reports turn it off.
+            /// </summary>
+            public bool IncludePayroll { get; set; } = true;
         }
         #endregion
         #region Jobs Selection

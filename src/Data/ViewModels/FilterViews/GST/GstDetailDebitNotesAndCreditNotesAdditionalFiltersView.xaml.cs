@@ -6,7 +6,6 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 using VALNEVIK.Huxley.RF.Resources.Utilities;
-using Handlers = VALNEVIK.Huxley.RF.API.Core.EventHandlers;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
 {

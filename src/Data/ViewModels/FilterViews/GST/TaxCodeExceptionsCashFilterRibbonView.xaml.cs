@@ -57,17 +57,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
         }
 
         /// <summary>
-        /// The numeric values are the keys stored in the EXCEPTTYPE parameter and matched against
-        /// the combo item keys.
-        /// </summary>
-        public enum TaxExceptionType
-        {
-            All = 0,
-            NoCode = 1,
-            DifferentCode = 2
-        };
-
-        /// <summary>
         /// Keys are the stored TXNTYPE values, not positions; 0 means All, and the combo shows the
         /// pairs in the order they were added here.
         /// </summary>

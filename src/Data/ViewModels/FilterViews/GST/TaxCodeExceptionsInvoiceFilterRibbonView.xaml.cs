@@ -176,7 +176,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
         {
             cmbExceptionType.SelectedItem = cmbExceptionType.GetItems<ExceptionTypeComboBoxItem>().FirstOrDefault(item => item.Value == TaxExceptionType.All);
             cmbTransactionType.SelectedItem = cmbTransactionType.GetItems<ReportFilterComboItem>().FirstOrDefault(item => item.Key == 0);
-            cmbFilterBySalePurchaseStatus.SelectedValue = Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.All;
+            cmbFilterBySalePurchaseStatus.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.SalePurchaseReportStatus.All;
             cmbDefaultTaxCodeType.SelectedItem = cmbDefaultTaxCodeType.GetItems<DefaultTaxCodeComboBoxItem>().FirstOrDefault(item => item.Value == DefaultCodeType.AccountCode);
             chkIncludeZeroBal.IsChecked = false;
         }

@@ -118,7 +118,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             // Restricts the item picker to inventoried items.
             itemsSelControl.FilterParameters = new RFDataParameterCollection()
             {
-                {"OnlyInventoriedItems", new object[] { Presentation.API.PresentationEntities.ItemType.Inventoried }}
+                {"OnlyInventoriedItems", new object[] { global::VALNEVIK.Huxley.Presentation.API.PresentationEntities.ItemType.Inventoried }}
             };
         }
         #endregion Private methods

@@ -146,7 +146,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
 
         private void SetCardsSelectionIncludeInactiveItems()
         {
-            cardsSelControl.SFLCache = cardsSelControl.SFLCache ?? new Utilities.Collections.DictionaryEx();
+            cardsSelControl.SFLCache = cardsSelControl.SFLCache ?? new global::VALNEVIK.Huxley.Utilities.Collections.DictionaryEx();
             cardsSelControl.SFLCache.Remove(cardsSelControl.DataParamKey_SFL_IsShowInactiveItems);
             cardsSelControl.SFLCache.Add(cardsSelControl.DataParamKey_SFL_IsShowInactiveItems, JobExceptionsCashDataViewModel.FilterPropertyProvider.ShowActiveCards);
         }

@@ -41,9 +41,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             //which build list holder collection view in the data context of respective list type list views.
             var helper = new FilterViewHelper();
             var bindLists = new[] {
-                                    new CustomListBind(CustomListIndex.CustomList1, lblCustomList1, cmbCustom1),
-                                    new CustomListBind(CustomListIndex.CustomList2, lblCustomList2, cmbCustom2),
-                                    new CustomListBind(CustomListIndex.CustomList3, lblCustomList3, cmbCustom3)
+                                    new CustomListBind((int)CustomListIndex.CustomList1, lblCustomList1, cmbCustom1),
+                                    new CustomListBind((int)CustomListIndex.CustomList2, lblCustomList2, cmbCustom2),
+                                    new CustomListBind((int)CustomListIndex.CustomList3, lblCustomList3, cmbCustom3)
                                   };
 
             // The 4 is passed to the helper unexplained; the three bound lists match the first

@@ -116,7 +116,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
                     ItemGroupBy groupBy = (this.DataViewProperties as ItemPurchaseSummaryDataViewProperties).GroupBy;
                     // Index 0 is group by items and index 1 is group by location; this mapping
                     // must match cmbGroupByFilter_SelectionChanged.
-                    this.cmbGroupByFilter.SelectedIndex = groupBy == ItemGroupBy.GroupByItems ? 0 : 1;
+                    this.cmbGroupByFilter.SelectedIndex = groupBy == ItemGroupBy.Item ? 0 : 1;
                 }
             }
             this._notTriggerEvent = false;
@@ -143,7 +143,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 			if (_notTriggerEvent) return;
 
 			// Any index other than 0, including -1 for no selection, maps to group by location.
-			ItemGroupBy groupBy = this.cmbGroupByFilter.SelectedIndex == 0 ? ItemGroupBy.GroupByItems : ItemGroupBy.GroupByLocation;
+			ItemGroupBy groupBy = this.cmbGroupByFilter.SelectedIndex == 0 ? ItemGroupBy.Item : ItemGroupBy.Location;
 			if (this.DataViewModel != null && this.DataViewProperties != null
 				&& this.DataViewProperties is ItemPurchaseSummaryDataViewProperties)
 			{
@@ -203,7 +203,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 				else if (this.DataViewProperties is ItemPurchaseSummaryDataViewProperties)
 				{
 					ItemGroupBy groupBy = (this.DataViewProperties as ItemPurchaseSummaryDataViewProperties).GroupBy;
-					this.cmbGroupByFilter.SelectedIndex = groupBy == ItemGroupBy.GroupByItems ? 0 : 1;
+					this.cmbGroupByFilter.SelectedIndex = groupBy == ItemGroupBy.Item ? 0 : 1;
 				}
 			}
 		}

@@ -21,7 +21,7 @@ using VALNEVIK.Huxley.RF.Core.Services.Services.Rendering.Base;
 using VALNEVIK.Huxley.RF.Core.Services.Services.Rendering.Data;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases;
-using Huxley.RF.Data.Models.DataModels;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 {

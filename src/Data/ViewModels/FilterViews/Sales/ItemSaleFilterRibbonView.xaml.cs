@@ -150,9 +150,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 			{
 				return;
 			}
-			// Index 0 means Location and any other index means Warehouse, the reverse of the
-			// mapping used when the combo is filled.
-			ItemGroupBy groupBy = (ItemGroupBy)(cmbGroupByFilter.SelectedIndex == 0 ? (int)ItemGroupBy.Location : (int)ItemGroupBy.Warehouse);
+			// Index 0 means Item and any other index means Location, the same mapping used when
+			// the combo is filled.
+			ItemGroupBy groupBy = (ItemGroupBy)(cmbGroupByFilter.SelectedIndex == 0 ? (int)ItemGroupBy.Item : (int)ItemGroupBy.Location);
 			// update filter properties
 			if (DataViewModel != null && DataViewProperties != null && this.DataViewProperties is ItemSaleSummaryDataViewProperties)
 			{

@@ -302,19 +302,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     /// </summary>
     public class SaleStatusComboBox : RFRibbonComboBox
     {
-        private readonly Dictionary<Presentation.API.Reporting.Reports.Sales.SaleReportStatus, string> _saleReportStatusMap =
-            new Dictionary<Presentation.API.Reporting.Reports.Sales.SaleReportStatus, string>
+        private readonly Dictionary<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus, string> _saleReportStatusMap =
+            new Dictionary<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus, string>
                 {
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Order, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Order) },
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoice, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoice) },
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Quote, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Quote) },
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All) },
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.OnlyOrders, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText("Report_Enum_SaleReportStatus_Orders")},
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.OnlyQuotes, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText("Report_Enum_SaleReportStatus_Quotes")},
-                    { Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoiced, Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoiced)}
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Order, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Order) },
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoice, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoice) },
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Quote, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Quote) },
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All) },
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.OnlyOrders, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText("Report_Enum_SaleReportStatus_Orders")},
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.OnlyQuotes, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText("Report_Enum_SaleReportStatus_Quotes")},
+                    { global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoiced, global::VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText(global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.Invoiced)}
                 };
 
-        public new Presentation.API.Reporting.Reports.Sales.SaleReportStatus SelectedValue
+        public new global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus SelectedValue
         {
             get
             {
@@ -322,7 +322,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
                 var item = GetSelectedItem<SaleStatusFilterItem>();
                 // With nothing selected the status reads as All, so the filter defaults to no
                 // status restriction.
-                return item != null ? item.Status : Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All;
+                return item != null ? item.Status : global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All;
             }
 
             set
@@ -339,19 +339,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
             SaleStatusFilterItem allStatus = null;
             foreach (
-                KeyValuePair<Presentation.API.Reporting.Reports.Sales.SaleReportStatus, string> saleReportStatus in
+                KeyValuePair<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus, string> saleReportStatus in
                     _saleReportStatusMap)
             {
                 
                 // The AccountRight Basics edition never offers the OnlyOrders status.
                 if (DataModelsService.RFDataViewModelFactory.ProductProfile.ProductCode == ProductCode.AccountRightBasics
-                    && saleReportStatus.Key == Presentation.API.Reporting.Reports.Sales.SaleReportStatus.OnlyOrders)
+                    && saleReportStatus.Key == global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.OnlyOrders)
                     continue;
                 var item = new SaleStatusFilterItem { Status = saleReportStatus.Key, Description = saleReportStatus.Value };
                 // ReSharper disable once ExceptionNotDocumented
                 Items.Add(item);
 
-                if (saleReportStatus.Key == Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All)
+                if (saleReportStatus.Key == global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus.All)
                     allStatus = item;
             }
 
@@ -368,7 +368,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     /// </summary>
     public class SaleStatusFilterItem
     {
-        public Presentation.API.Reporting.Reports.Sales.SaleReportStatus Status;
+        public global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus Status;
         public string Description;
 
         /// <summary>

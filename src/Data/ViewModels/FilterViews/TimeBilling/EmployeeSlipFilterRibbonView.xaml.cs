@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         /// <summary>
         /// returns the selected activityType
         /// </summary>
-        public Presentation.API.Reporting.Reports.TimeBilling.ActivityType SelectedType
+        public global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType SelectedType
         {
             get { return this.cmbActivityType.SelectedValue; }
         }
@@ -49,7 +49,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         /// <summary>
         /// returns the selected slip status
         /// </summary>
-        public Presentation.API.Reporting.Reports.TimeBilling.SlipStatus SelectedSlipStatus
+        public global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus SelectedSlipStatus
         {
             get { return this.cmbSlipStatus.SelectedValue; }
         }
@@ -72,14 +72,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 
             // This report offers only employee, job and category grouping; task grouping is left
             // out.
-            this.cmbSubtotalBy.SetItems(new List<Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy> {
-                    Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByEmployee,
-                    Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByJob,
-                    Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory
+            this.cmbSubtotalBy.SetItems(new List<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy> {
+                    global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByEmployee,
+                    global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByJob,
+                    global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory
                 });
             // Set before the SelectionChanged handler is attached, so the default does not
             // overwrite the saved SubtotalBy.
-            this.cmbSubtotalBy.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
+            this.cmbSubtotalBy.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
 
             // Handlers are attached last so that the setup values above do not fire them.
             this.employeeSelControl.EntitySelectionBrowseButtonClicked += new EventHandler(employeeSelControl_EntitySelectionBrowseButtonClicked);
@@ -144,18 +144,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         {
             // Restores the saved activity type and slip status; these assignments fire the
             // SelectionChanged handlers, which write back to FilterProperties and raise sorting.
-            cmbActivityType.SelectedValue = DataViewModel.GetReportParameter<Presentation.API.Reporting.Reports.TimeBilling.ActivityType>("ACTIVITYTYPE");
-            cmbSlipStatus.SelectedValue = DataViewModel.GetReportParameter<Presentation.API.Reporting.Reports.TimeBilling.SlipStatus>("SLIPSTATUS");
+            cmbActivityType.SelectedValue = DataViewModel.GetReportParameter<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType>("ACTIVITYTYPE");
+            cmbSlipStatus.SelectedValue = DataViewModel.GetReportParameter<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus>("SLIPSTATUS");
         }
 
         public override void OnFiltersReset()
         {
             this.employeeSelControl.ResetControl();
             this.chkSubtotalby.IsChecked = false;
-            this.cmbSubtotalBy.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
+            this.cmbSubtotalBy.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
             // Runsheet and All are the "no filter" values that HasFilters compares against.
-            this.cmbSlipStatus.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet;
-            this.cmbActivityType.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
+            this.cmbSlipStatus.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet;
+            this.cmbActivityType.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
             // Index 0 is set after the value, so whichever item is first in each combo is the
             // final reset state.
             this.cmbActivityType.SelectedIndex = 0;
@@ -169,8 +169,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
                 // The panel counts as filtered when any one of the slip status, activity type or
                 // employee selection differs from its reset value; a null and an empty employee
                 // list both mean no filter.
-                return cmbSlipStatus.SelectedValue != Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet ||
-                        cmbActivityType.SelectedValue != Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All ||
+                return cmbSlipStatus.SelectedValue != global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet ||
+                        cmbActivityType.SelectedValue != global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All ||
                             (FilterProperties.EmployeeSuppliers != null && FilterProperties.EmployeeSuppliers.Any());
 
             }

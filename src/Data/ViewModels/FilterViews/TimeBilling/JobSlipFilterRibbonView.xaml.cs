@@ -84,12 +84,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
                 this.jobsSelControl.SetIsShowInactiveItems(this.DataViewModel.GetReportParameter<bool>("SHOWINACTIVEJOBS", true));
             }
 
-            this.cmbSubtotalBy.SetItems(new List<Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy> {
-                Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByJob,
-                Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByTask,
-                Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory
+            this.cmbSubtotalBy.SetItems(new List<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy> {
+                global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByJob,
+                global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByTask,
+                global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory
             });
-            this.cmbSubtotalBy.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
+            this.cmbSubtotalBy.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
 
             // Cleared before the handlers are attached, so the assignments at the end of this
             // method do run the subtotal handler once they are attached.
@@ -101,8 +101,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
             this.chkSubtotalby.Unchecked += chkSubtotalby_Changed;
             this.cmbSubtotalBy.SelectionChanged += cmbSubtotalBy_SelectionChanged;
 
-            cmbSubtotalBy.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
-            cmbActivityType.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
+            cmbSubtotalBy.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
+            cmbActivityType.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
         }
 
         void chkSubtotalby_Changed(object sender, System.Windows.RoutedEventArgs e)
@@ -119,7 +119,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
             // not one of this combo's items.
             if (chkSubtotalby.IsChecked == false)
             {
-                DataViewModel.SubtotalByGroup = Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByEmployee;
+                DataViewModel.SubtotalByGroup = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByEmployee;
             }
 
             if (DataViewModel == null || (DataViewProperties != null && DataViewProperties is JobSlipDataViewProperties))
@@ -181,12 +181,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
             _notTriggerEvent = true;
             // When no saved activity type exists, the current selection is kept, which
             // InitialiseFilterItems set to All.
-            cmbActivityType.SelectedValue = DataViewModel.GetReportParameter<Presentation.API.Reporting.Reports.TimeBilling.ActivityType>("ACTIVITYTYPE", cmbActivityType.SelectedValue);
-            cmbSlipStatus.SelectedValue = DataViewModel.GetReportParameter<Presentation.API.Reporting.Reports.TimeBilling.SlipStatus>("SLIPSTATUS");
+            cmbActivityType.SelectedValue = DataViewModel.GetReportParameter<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType>("ACTIVITYTYPE", cmbActivityType.SelectedValue);
+            cmbSlipStatus.SelectedValue = DataViewModel.GetReportParameter<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus>("SLIPSTATUS");
             this.chkSubtotalby.IsChecked = DataViewModel.GetReportParameter<bool>("SUBTOTALBYGROUP", false);
             // With no saved value the grouping falls back to ByEmployee, not the ByCategory
             // default used elsewhere.
-            this.cmbSubtotalBy.SelectedValue = DataViewModel.GetReportParameter<Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy>("SUBTOTALBY", Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByEmployee);
+            this.cmbSubtotalBy.SelectedValue = DataViewModel.GetReportParameter<global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy>("SUBTOTALBY", global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByEmployee);
             _notTriggerEvent = false;
         }
 
@@ -194,9 +194,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         {
             this.jobsSelControl.ResetControl();
             this.chkSubtotalby.IsChecked = false;
-            this.cmbSubtotalBy.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
-            this.cmbSlipStatus.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet;
-            this.cmbActivityType.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
+            this.cmbSubtotalBy.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SubtotalBy.ByCategory;
+            this.cmbSlipStatus.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet;
+            this.cmbActivityType.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
                 
 
             // Index assignment raises SelectionChanged, so it runs only when the view properties
@@ -213,12 +213,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         {
             get
             {
-                if (this.cmbSlipStatus.SelectedValue != Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet)
+                if (this.cmbSlipStatus.SelectedValue != global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.SlipStatus.Runsheet)
                 {
                     return true;
                 }
 
-                if (this.cmbActivityType.SelectedValue != Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All)
+                if (this.cmbActivityType.SelectedValue != global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All)
                 {
                     return true;
                 }

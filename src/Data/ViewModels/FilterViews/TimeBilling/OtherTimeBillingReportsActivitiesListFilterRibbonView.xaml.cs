@@ -75,7 +75,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
                 this.activitiesSelControl.EntitySelectionChanged += new Common.EntitySelectionChangedHandler(activitySelControl_EntitySelectionChanged);
                 // Set after the handlers are attached; the activity type combo has no handler in
                 // this view, so this only sets the default.
-                this.cmbActivityType.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
+                this.cmbActivityType.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
             }
 		}
 
@@ -107,7 +107,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         public override void OnFiltersReset()
         {
             this.activitiesSelControl.ResetControl();
-            this.cmbActivityType.SelectedValue = Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
+            this.cmbActivityType.SelectedValue = global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All;
                 
 
             // SelectedIndex raises SelectionChanged, so it is skipped when no view properties are
@@ -123,7 +123,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         {
             get
             {
-                if (this.cmbActivityType.SelectedValue != Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All)
+                if (this.cmbActivityType.SelectedValue != global::VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling.ActivityType.All)
                 {
                     return true;
                 }

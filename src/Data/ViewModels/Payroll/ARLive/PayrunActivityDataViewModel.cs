@@ -11,6 +11,7 @@ using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Payroll;
 using VALNEVIK.Huxley.RF.API.Core.Models;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll.ARLive;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.UI.API.Enums;
 using VALNEVIK.Huxley.Utilities;
 using Microsoft.Windows.Controls.Ribbon;

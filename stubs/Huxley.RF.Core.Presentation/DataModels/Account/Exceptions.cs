@@ -1,0 +1,65 @@
+// Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions).
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
+
+namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
+{
+    public class RFExceptionsDepositTransactionsDataModel : RFDataModel
+    {
+        public string Source { get; set; }
+    }
+
+    public class RFExceptionsFutureDatedTransactionsDataModel : RFDataModel
+    {
+        public int? BusinessEventId { get; set; }
+        public string CardName { get; set; }
+        public string Currency { get; set; }
+        public string Memo { get; set; }
+    }
+
+    public class ExceptionsPayrollLiabilitiesReconciliationAccountDetailsDataModel : RFDataModel
+    {
+    }
+
+    public class RFExceptionsPayrollLiabilitiesReconciliationDataModel : RFDataModel
+    {
+        public int? EventId { get; set; }
+        public bool IsAdjustment { get; set; }
+        public string JournalDesc { get; set; }
+        public decimal? TransAmtCredit { get; set; }
+        public decimal? TransAmtDebit { get; set; }
+    }
+
+    public class RFExceptionsPrepaidTransactionsDataModel : RFDataModel
+    {
+        public string Memo { get; set; }
+        public string TheirInvPONo { get; set; }
+    }
+
+    public class RFExceptionsReceivablesReconciliationDataModel : RFDataModel
+    {
+        public decimal? Credit { get; set; }
+        public decimal? Debit { get; set; }
+        public int EventId { get; set; }
+        public string JobNumber { get; set; }
+        public string Memo { get; set; }
+    }
+
+    public class RFExceptionsTaxCodeReconciliationDataModel : RFDataModel
+    {
+        public string AccountHeader { get; set; }
+        public int? AccountRecordID { get; set; }
+        public decimal ActualAccountBalance { get; set; }
+        public decimal? Credit { get; set; }
+        public decimal? Debit { get; set; }
+        public RFExceptionsTaxCodeReconciliationParentDataModel ExceptionsTaxCodeReconciliationParentDataModel { get; set; }
+        public string JobNumber { get; set; }
+        public string Memo { get; set; }
+        public decimal? TaxCollected { get; set; }
+        public decimal? TaxPaid { get; set; }
+    }
+
+    public class RFExceptionsTaxCodeReconciliationParentDataModel : RFDataModel
+    {
+        public decimal OutOfBalanceAmount { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Base).
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+
+namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Base
+{
+    public interface IHasStateDataModel
+    {
+        bool IsActiveState { get; }
+    }
+
+    public class RFDataModel : IRFDataModel
+    {
+        public int Id { get; set; }
+        public bool IsP13FlagOn { get; set; }
+        public string P13Mark { get; set; }
+        public bool IsUsingOriginalCurrency { get; set; }
+    }
+}

@@ -1,0 +1,138 @@
+// Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory).
+using System;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location;
+using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+
+namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
+{
+    public class RFAnalyseInventorySummaryDataModel : RFDataModel
+    {
+        public decimal Available { get; set; }
+        public decimal Committed { get; set; }
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
+        public string CustomList1 { get; set; }
+        public string CustomList2 { get; set; }
+        public string CustomList3 { get; set; }
+        public RFAnalyseInventorySummaryGroupDataModel GroupBy { get; set; }
+        public string ItemDescription { get; set; }
+        public int ItemId { get; set; }
+        public string ItemName { get; set; }
+        public string ItemNameOrLocationName { get; set; }
+        public string ItemNumber { get; set; }
+        public string ItemNumberOrLocationId { get; set; }
+        public RFLocationDataModel Location { get; set; }
+        public int LocationId { get; set; }
+        public decimal OnHand { get; set; }
+        public decimal OnOrder { get; set; }
+    }
+
+    public class RFAnalyseInventorySummaryGroupDataModel : RFDataModel
+    {
+        public RFAnalyseInventorySummaryGroupDataModel(RFAnalyseInventorySummaryDataModel item)
+        {
+        }
+        
+        public RFAnalyseInventorySummaryGroupDataModel(RFLocationDataModel location)
+        {
+        }
+    }
+
+    public class RFAnalyseInventorySummaryCompositeDataModel : RFCompositeDataModel<RFAnalyseInventorySummaryDataModel>
+    {
+    }
+
+    public class RFAnalyseInventoryDetailDataModel : RFDataModel
+    {
+        public double Available { get; set; }
+        public int CardId { get; set; }
+        public CardType CardType { get; set; }
+        public string Category { get; set; }
+        public double Committed { get; set; }
+        public string Contact { get; set; }
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
+        public string CustomList1 { get; set; }
+        public string CustomList2 { get; set; }
+        public string CustomList3 { get; set; }
+        public DateTime? DateOrdered { get; set; }
+        public DateTime? DatePromised { get; set; }
+        public string Fax { get; set; }
+        public double InitialOnHand { get; set; }
+        public string ItemDescription { get; set; }
+        public int ItemId { get; set; }
+        public RFJobDataModel Job { get; set; }
+        public int LocationId { get; set; }
+        public string LocationIdentifier { get; set; }
+        public string LocationName { get; set; }
+        public string Name { get; set; }
+        public string Note { get; set; }
+        public double OnHand { get; set; }
+        public double OnOrder { get; set; }
+        public int OrderId { get; set; }
+        public int OrderType { get; set; }
+        public string Phone { get; set; }
+        public string Reimbursable { get; set; }
+        public string StatusText { get; set; }
+        public string Terms { get; set; }
+    }
+
+    public class RFInventoryCountSheetDataModel : RFDataModel
+    {
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
+        public string CustomList1 { get; set; }
+        public string CustomList2 { get; set; }
+        public string CustomList3 { get; set; }
+        public string ItemDescription { get; set; }
+        public int ItemId { get; set; }
+        public string ItemName { get; set; }
+        public string ItemNameOrLocationName { get; set; }
+        public string ItemNumber { get; set; }
+        public string ItemNumberOrLocationId { get; set; }
+        public RFLocationDataModel Location { get; set; }
+        public int? LocationId { get; set; }
+        public decimal LocationOnHand { get; set; }
+        public decimal OnHand { get; set; }
+        public decimal QuantityOnHand { get; set; }
+        public string Units { get; set; }
+    }
+
+    public class RFInventoryCountSheetLocationDataModel : RFDataModel
+    {
+    }
+
+    public class RFInventoryCountSheetItemDataModel : RFDataModel
+    {
+    }
+
+    public class RFInventoryValueReconciliationDataModel : RFDataModel
+    {
+        public decimal AccountBalance { get; set; }
+        public int AccountId { get; set; }
+        public string AssetAccount { get; set; }
+        public decimal AverageCost { get; set; }
+        public decimal BaseSellingPrice { get; set; }
+        public string BuyingUnitOfMeasure { get; set; }
+        public decimal? CurrentValue { get; set; }
+        public string ItemDescription { get; set; }
+        public int ItemId { get; set; }
+        public string ItemName { get; set; }
+        public string ItemNumber { get; set; }
+        public decimal LastPuchasedPrice { get; set; }
+        public decimal QuantityOnHand { get; set; }
+        public string SellingUnitOfMeasure { get; set; }
+        public decimal StandardCost { get; set; }
+    }
+
+    public class RFLocationsListDataModel : RFDataModel
+    {
+        public bool IsVisible { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items).
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
+
+namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items
+{
+    public class RFAutoBuildItemDataModel : RFDataModel
+    {
+        public string BuiltCustomList1 { get; set; }
+        public string BuiltCustomList2 { get; set; }
+        public string BuiltCustomList3 { get; set; }
+        public int BuiltItemId { get; set; }
+        public decimal? ComponentAverageCost { get; set; }
+        public string ComponentBuyingUnitOfMeasure { get; set; }
+        public string ComponentCustomField1 { get; set; }
+        public string ComponentCustomField2 { get; set; }
+        public string ComponentCustomField3 { get; set; }
+        public string ComponentCustomList1 { get; set; }
+        public string ComponentCustomList2 { get; set; }
+        public string ComponentCustomList3 { get; set; }
+        public string ComponentItemDescription { get; set; }
+        public int ComponentItemId { get; set; }
+        public string ComponentItemName { get; set; }
+        public string ComponentItemNumber { get; set; }
+        public string ComponentSellingUnitOfMeasure { get; set; }
+    }
+
+    public class RFItemsSalesHistoryDataModel : RFDataModel
+    {
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory).
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
+
+namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
+{
+    public class RFPriceAnalysisDataModel : RFDataModel
+    {
+        public decimal AverageCostTaxExclusive { get; set; }
+        public decimal AverageCostTaxInclusive { get; set; }
+        public decimal CostBasis { get; set; }
+        public decimal CurrentPrice { get; set; }
+        public decimal CurrentPriceTaxExclusive { get; set; }
+        public decimal CurrentPriceTaxInclusive { get; set; }
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
+        public string CustomList1 { get; set; }
+        public string CustomList2 { get; set; }
+        public string CustomList3 { get; set; }
+        public decimal GrossProfit { get; set; }
+        public string ItemDescription { get; set; }
+        public string ItemName { get; set; }
+        public string ItemNumber { get; set; }
+        public decimal LastPurchasePriceTaxExclusive { get; set; }
+        public decimal LastPurchasePriceTaxInclusive { get; set; }
+        public double Margin { get; set; }
+        public double Markup { get; set; }
+    }
+
+    public class RFPriceListSummaryDataModel : RFDataModel
+    {
+        public decimal CurrentPrice { get; set; }
+        public decimal CurrentPriceAsRecorded { get; set; }
+        public decimal CurrentPriceTaxExclusive { get; set; }
+        public decimal CurrentPriceTaxInclusive { get; set; }
+        public string CustomList1 { get; set; }
+        public string CustomList2 { get; set; }
+        public string CustomList3 { get; set; }
+        public int ItemId { get; set; }
+    }
+
+    public class RFPriceListDetailDataModel : RFDataModel
+    {
+        public decimal CurrentPrice { get; set; }
+        public RFItemSummaryDataModel Item { get; set; }
+        public int ItemId { get; set; }
+    }
+}

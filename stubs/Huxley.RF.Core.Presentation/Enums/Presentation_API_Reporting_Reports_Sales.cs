@@ -1,0 +1,45 @@
+// Stand-in for the host's enumerations in VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.
+
+namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales
+{
+    public enum SaleReportStatus
+    {
+        Unprinted,
+        PreviouslyPrinted,
+        DoNotPrint,
+        All,
+        NotPaid,
+        PartPaid,
+        FullyPaid,
+        Open,
+        Order,
+        Invoice,
+        Quote,
+        OnlyOrders,
+        OnlyQuotes,
+        Invoiced,
+        OrderQuoteExceptBackOrderInvoice,
+        Both,
+        CustomerQuote,
+        CustomerOrder,
+        InvoiceNotApplied,
+        InvoiceNotYetSent,
+        InvoiceSent,
+        InvoicePaid,
+        PartiallyCompleted,
+        Completed,
+        BackOrdered,
+        Quotation,
+        Unpaid,
+        Paid,
+        Credit,
+        Closed,
+    }
+
+    public enum SaleStatus
+    {
+        Order,
+        PartialOrder,
+        Quote,
+    }
+}

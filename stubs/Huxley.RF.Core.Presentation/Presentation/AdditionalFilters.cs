@@ -1,0 +1,85 @@
+// Stand-in for the host's additional-filter hosting (VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters).
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Controls;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
+using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
+
+namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters
+{
+    /// <summary>A filter control property marked with FieldMapperAttribute, bound to its mapping key.</summary>
+    public class FilterControlMappedFieldSetting : DataBindingSetting
+    {
+        public FilterControlMappedFieldSetting(object instance, PropertyInfo dataProperty, object mappingKey)
+            : base(instance, dataProperty, mappingKey)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Content of the additional filters window: a tab control of filter controls whose
+    /// FieldMapper properties are committed to the report filters.
+    /// </summary>
+    public class CustomControlHostBase : ContentControl
+    {
+        private List<FilterControlMappedFieldSetting> _mappedFields;
+
+        /// <summary>The report data view model the filters belong to.</summary>
+        public IRFDataViewModel DataViewModel { get; set; }
+
+        /// <summary>The tab control that holds the filter controls.</summary>
+        public RFAdditionalFiltersTabControl CustomControl
+        {
+            get { return Content as RFAdditionalFiltersTabControl; }
+        }
+
+        /// <summary>Runs once the data view model is set, before the window is shown.</summary>
+        public virtual void CustomizableRoutine()
+        {
+        }
+
+        /// <summary>Validates the filter tab at the index.</summary>
+        public virtual bool ValidateView(int viewIndex)
+        {
+            return true;
+        }
+
+        /// <summary>Validates every tab; false when one of them fails.</summary>
+        public bool Validate()
+        {
+            int count = CustomControl != null ? CustomControl.Items.Count : 0;
+            for (int i = 0; i < count; i++)
+            {
+                if (!ValidateView(i))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The properties of this host marked with FieldMapperAttribute.</summary>
+        public IList<FilterControlMappedFieldSetting> GetFilterControlMappedFieldList()
+        {
+            if (_mappedFields == null)
+            {
+                _mappedFields = new List<FilterControlMappedFieldSetting>();
+                foreach (PropertyInfo property in GetType().GetProperties())
+                {
+                    var attribute = property.GetCustomAttribute<FieldMapperAttribute>(true);
+                    if (attribute != null)
+                    {
+                        _mappedFields.Add(new FilterControlMappedFieldSetting(this, property, attribute.MappingKey));
+                    }
+                }
+            }
+            return _mappedFields;
+        }
+    }
+
+    /// <summary>Root element of the additional filter views.</summary>
+    public class CustomControlHost : CustomControlHostBase
+    {
+    }
+}

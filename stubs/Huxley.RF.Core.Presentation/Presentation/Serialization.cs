@@ -1,0 +1,59 @@
+// Stand-in for the host's view serializer (VALNEVIK.Huxley.RF.Core.Presentation.Serialization).
+using System.IO;
+using System.Windows.Controls;
+using System.Xml.Linq;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Core.Presentation.Views;
+
+namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
+{
+    /// <summary>
+    /// Saves a report view to XML and loads it back (custom reports); also clones the header and
+    /// footer areas for printing.
+    /// </summary>
+    public class RFViewSerializer
+    {
+        protected RFViewSerializer(IRFWorkspaceViewModel workspaceViewModel)
+        {
+        }
+
+        protected RFViewSerializer(IReportViewModel reportViewModel)
+        {
+        }
+
+        /// <summary>Returns an empty grid standing for the copied header area.</summary>
+        public static Grid CloneHeaderContainer(RFViewBase view, ref XElement headerElement)
+        {
+            return new Grid();
+        }
+
+        /// <summary>Returns an empty grid standing for the copied footer area.</summary>
+        public static Grid CloneFooterContainer(RFViewBase view, ref XElement footerElement)
+        {
+            return new Grid();
+        }
+
+        protected virtual XElement SerializeView(RFViewBase view)
+        {
+            return new XElement("View", new XElement("ViewDef"));
+        }
+
+        protected virtual XElement SerializeBody(RFViewBase view)
+        {
+            return new XElement("Body");
+        }
+
+        protected virtual void LoadViewDef(RFViewBase view, XElement viewDefNode)
+        {
+        }
+
+        public virtual void LoadView(RFViewBase view, Stream stream)
+        {
+        }
+
+        protected virtual void LoadBodyItems(RFViewBase view, XElement bodyContainerElement)
+        {
+        }
+    }
+}

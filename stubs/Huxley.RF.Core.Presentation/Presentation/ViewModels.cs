@@ -1,0 +1,239 @@
+// Stand-in for the host's workspace and ribbon view models (VALNEVIK.Huxley.RF.Core.Presentation.ViewModels).
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Windows;
+using VALNEVIK.Huxley.RF.API.Core.Commands;
+using VALNEVIK.Huxley.RF.API.Core.Models;
+using VALNEVIK.Huxley.RF.API.Core.Presentation.Windows;
+using VALNEVIK.Huxley.RF.API.Core.Services;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.API.Core.Views;
+using VALNEVIK.Huxley.RF.Core.Presentation.Serialization;
+using VALNEVIK.Huxley.UI.Utilities;
+
+namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
+{
+    /// <summary>
+    /// Base of every report workspace: owns the report view and its data view model, and offers
+    /// preview, save, export and e-mail operations that the report workspaces override.
+    /// </summary>
+    public abstract class RFWorkspaceViewModel<RV, RDVM> : IRFWorkspaceViewModel
+        where RV : class
+        where RDVM : class
+    {
+        private readonly IRFServiceContext _context;
+        private readonly RFDataParameterCollection _dataParameters;
+
+        protected RFWorkspaceViewModel(IRFServiceContext context, RFDataParameterCollection dataParameters)
+        {
+            _context = context;
+            _dataParameters = dataParameters;
+        }
+
+        protected RFWorkspaceViewModel(IRFServiceContext context, IMessageBoxAlert messageBoxAlert)
+        {
+            _context = context;
+        }
+
+        public virtual string Name
+        {
+            get { return string.Empty; }
+        }
+
+        public virtual string Description
+        {
+            get { return string.Empty; }
+        }
+
+        public string CustomName { get; set; }
+
+        public string CustomDescription { get; set; }
+
+        public bool IsCustom { get; set; }
+
+        public string LastErrorMessage { get; set; }
+
+        /// <summary>Print scale in percent; 100 prints at full size.</summary>
+        public int PrintingScalePercentage { get; set; } = 100;
+
+        public bool HasScaling
+        {
+            get { return PrintingScalePercentage != 100; }
+        }
+
+        /// <summary>Switches the view to a printable mode; returns true when the mode changed.</summary>
+        public Func<bool> TemporaryModeChange { get; set; }
+
+        /// <summary>Restores the mode changed by TemporaryModeChange.</summary>
+        public Action RevertModeChange { get; set; }
+
+        public virtual IRFView View { get; set; }
+
+        public IRFDataViewModel DataViewModel { get; set; }
+
+        public virtual IRFPrintView PrintView
+        {
+            get { return null; }
+        }
+
+        protected virtual RFViewSerializer Serializer
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Opens the workspace as the host does: creates the report's data view model with the
+        /// context and parameters, and its view with the data view model as data context.
+        /// </summary>
+        public virtual void Bind()
+        {
+            DataViewModel = DataViewModel ?? (IRFDataViewModel)Activator.CreateInstance(typeof(RDVM), _context, _dataParameters);
+            View = View ?? (IRFView)Activator.CreateInstance(typeof(RV));
+            var element = View as FrameworkElement;
+            if (element != null)
+            {
+                element.DataContext = DataViewModel;
+            }
+        }
+
+        public virtual void Rebind()
+        {
+        }
+
+        public virtual void ShowPreview()
+        {
+        }
+
+        public virtual void ShowPreview(ViewMode viewMode)
+        {
+        }
+
+        public virtual void Shrink1Page()
+        {
+        }
+
+        /// <summary>Sets the print scale and shows the preview again.</summary>
+        public virtual void ScalePreviewPage(int percentage)
+        {
+            PrintingScalePercentage = percentage;
+            ShowPreview();
+        }
+
+        public virtual void Save(Stream streamName)
+        {
+        }
+
+        public virtual bool SaveAsXps(string fileName)
+        {
+            return false;
+        }
+
+        public virtual bool SaveAsXps(string fileName, bool autoOpen, bool convertToPDF = false)
+        {
+            return false;
+        }
+
+        public virtual bool SaveAsPDF(string fileName)
+        {
+            return false;
+        }
+
+        public virtual bool SaveAsPDF(string fileName, bool autoOpen)
+        {
+            return false;
+        }
+
+        public virtual void SaveAsCSV(string fileName)
+        {
+        }
+
+        public virtual void SaveAsTSV(string fileName)
+        {
+        }
+
+        public virtual bool SaveAsXLS(string fileName)
+        {
+            return false;
+        }
+
+        public virtual void SaveAsXLS()
+        {
+        }
+
+        public virtual bool SendEmail()
+        {
+            return false;
+        }
+
+        public virtual bool SendEmail(SendToEmailType fileType)
+        {
+            return false;
+        }
+
+        public virtual void CleanObjects()
+        {
+        }
+    }
+
+    /// <summary>
+    /// View model of the ribbon window that hosts a report workspace: the print commands, the
+    /// design selection and the command service.
+    /// </summary>
+    public class RFRibbonWindowViewModel : INotifyPropertyChanged
+    {
+        public RFRibbonWindowViewModel(IRFApplicationWindow appWindow, IRFWorkspaceViewModel workspaceViewModel, bool isReadOnly)
+        {
+            ApplicationWindow = appWindow;
+            WorkspaceViewModel = workspaceViewModel;
+            IsReadOnly = isReadOnly;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public bool IsReadOnly { get; private set; }
+
+        public IRFApplicationWindow ApplicationWindow { get; private set; }
+
+        public IRFWorkspaceViewModel WorkspaceViewModel { get; private set; }
+
+        public IRFCommandService CommandService { get; set; }
+
+        public IRFPrintView RFPrintView { get; set; }
+
+        protected void RaisePropertyChangedEvent(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>Shared handler of the ribbon commands that go to the view's command service.</summary>
+        protected virtual void OnRFCommandExecuted(RFCommandParam commandParam)
+        {
+        }
+
+        protected virtual bool CanRFCommandExecute(RFCommandParam commandParam)
+        {
+            return false;
+        }
+
+        protected virtual void OnPrint_CommandExecuted(RFCommandParam commandParam)
+        {
+        }
+
+        protected virtual bool CanPrint_CommandExecute(RFCommandParam commandParam)
+        {
+            return false;
+        }
+
+        protected virtual void OnSelectionServiceSelectionChanged(object sender, EventArgs e)
+        {
+        }
+
+        protected virtual void OnViewLoaded(object sender, RoutedEventArgs e)
+        {
+        }
+    }
+}
