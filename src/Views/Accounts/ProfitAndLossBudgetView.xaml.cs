@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
     /// <summary>
     /// Interaction logic for ProfitAndLossBudgetView.xaml
     /// </summary>
-    public class ProfitAndLossBudgetView : ReportView, System.Windows.Markup.IComponentConnector
+    public partial class ProfitAndLossBudgetView : ReportView
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="ProfitAndLossBudgetView"/> class.
@@ -50,15 +50,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
         #region -Fields
 
         private bool roundToWholeDollar;
-
-        internal ReportColumn clmAcctNm;
-        internal FooterItem PLTextFooter;
-        internal FooterItem PLFooter_Bal;
-        internal FooterItem PLFooter_Bgt;
-        internal FooterItem PLFooter_AmtDiff;
-        internal FooterItem PLFooter_PctDiff;
-
-        private bool _contentLoaded;
 
         #endregion
 
@@ -321,58 +312,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 
         #region IComponentConnector
 
-        /// <summary>
-        /// Connect method.
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Huxley.RF.Reports;V2026.11.1.4;component/views/accounts/profitandlossbudgetview.xaml", System.UriKind.Relative);
-            #pragma warning disable 1591
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            #pragma warning restore 1591
-        }
-
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
         internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
         {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-            case 1:
-            this.clmAcctNm = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 2:
-            this.PLTextFooter = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
-            return;
-            case 3:
-            this.PLFooter_Bal = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
-            return;
-            case 4:
-            this.PLFooter_Bgt = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
-            return;
-            case 5:
-            this.PLFooter_AmtDiff = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
-            return;
-            case 6:
-            this.PLFooter_PctDiff = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.FooterItem)(target));
-            return;
-            }
-            this._contentLoaded = true;
         }
         #endregion
 

@@ -1,18 +1,5 @@
 namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory {
-    public class PriceListDetailView : VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView, System.Windows.Markup.IComponentConnector {
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn ItemCustomList1;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn ItemCustomList2;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn ItemCustomList3;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn ItemCustomField1;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn ItemCustomField2;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn ItemCustomField3;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup LevelF;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup LevelE;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup LevelD;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup LevelC;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup LevelB;
-        internal VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup LevelA;
-        private bool _contentLoaded;
+    public partial class PriceListDetailView : VALNEVIK.Huxley.RF.Reports.Views.Base.ReportView {
         protected VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory.PriceListDetailDataViewModel DataViewModel {
             get {
                 return base.DataViewModel as VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory.PriceListDetailDataViewModel;
@@ -155,66 +142,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory {
         }
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Huxley.RF.Reports;V2026.11.1.4;component/views/inventory/pricelistdetailview.xa" +
-                    "ml", System.UriKind.Relative);
-            #line 1 "..\..\..\Views\Inventory\PriceListDetailView.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            #line default
-            #line hidden
-        }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
         internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
             return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId) {
-            case 1:
-            this.ItemCustomList1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 2:
-            this.ItemCustomList2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 3:
-            this.ItemCustomList3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 4:
-            this.ItemCustomField1 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 5:
-            this.ItemCustomField2 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 6:
-            this.ItemCustomField3 = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportColumn)(target));
-            return;
-            case 7:
-            this.LevelF = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
-            return;
-            case 8:
-            this.LevelE = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
-            return;
-            case 9:
-            this.LevelD = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
-            return;
-            case 10:
-            this.LevelC = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
-            return;
-            case 11:
-            this.LevelB = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
-            return;
-            case 12:
-            this.LevelA = ((VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.ReportGroup)(target));
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

@@ -24,46 +24,8 @@ using DataModelsService = VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {
-	public class SalesPersonSaleSummaryListView : ReportView, IComponentConnector
+	public partial class SalesPersonSaleSummaryListView : ReportView
 	{
-		internal ReportColumn taxColumn;
-
-		internal ReportColumn CardCustomList1;
-
-		internal ReportColumn CardCustomList2;
-
-		internal ReportColumn CardCustomList3;
-
-		internal ReportColumn CardCustomField1;
-
-		internal ReportColumn CardCustomField2;
-
-		internal ReportColumn CardCustomField3;
-
-		internal ReportGroup groupGrandTotal;
-
-		internal FooterItem footerGrandSaleAmount;
-
-		internal FooterItem footerGrandTaxAmount;
-
-		internal FooterItem footerGrandBalanceDue;
-
-		internal ReportGroup groupSubTotal;
-
-		internal FooterItem footerSalePersonSaleAmount;
-
-		internal FooterItem footerSalePersonTaxAmount;
-
-		internal FooterItem footerSalePersonBalanceDue;
-
-		internal FooterItem footerCardSaleAmount;
-
-		internal FooterItem footerCardTaxAmount;
-
-		internal FooterItem footerCardBalanceDue;
-
-		private bool _contentLoaded;
-
 		private SalesPersonSaleSummaryDataViewModel SalesPersonSaleSummaryDataViewModel => base.DataViewModel as SalesPersonSaleSummaryDataViewModel;
 
 		public SalesPersonSaleSummaryListView()
@@ -366,87 +328,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 		[DebuggerNonUserCode]
 		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (!_contentLoaded)
-			{
-				_contentLoaded = true;
-				Application.LoadComponent(this, new Uri("/Huxley.RF.Reports;V2026.11.1.4;component/views/sales/salespersonsalesummarylistview.xaml", UriKind.Relative));
-			}
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
 		internal Delegate _CreateDelegate(Type delegateType, string handler)
 		{
 			return Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				taxColumn = (ReportColumn)target;
-				break;
-			case 2:
-				CardCustomList1 = (ReportColumn)target;
-				break;
-			case 3:
-				CardCustomList2 = (ReportColumn)target;
-				break;
-			case 4:
-				CardCustomList3 = (ReportColumn)target;
-				break;
-			case 5:
-				CardCustomField1 = (ReportColumn)target;
-				break;
-			case 6:
-				CardCustomField2 = (ReportColumn)target;
-				break;
-			case 7:
-				CardCustomField3 = (ReportColumn)target;
-				break;
-			case 8:
-				groupGrandTotal = (ReportGroup)target;
-				break;
-			case 9:
-				footerGrandSaleAmount = (FooterItem)target;
-				break;
-			case 10:
-				footerGrandTaxAmount = (FooterItem)target;
-				break;
-			case 11:
-				footerGrandBalanceDue = (FooterItem)target;
-				break;
-			case 12:
-				groupSubTotal = (ReportGroup)target;
-				break;
-			case 13:
-				footerSalePersonSaleAmount = (FooterItem)target;
-				break;
-			case 14:
-				footerSalePersonTaxAmount = (FooterItem)target;
-				break;
-			case 15:
-				footerSalePersonBalanceDue = (FooterItem)target;
-				break;
-			case 16:
-				footerCardSaleAmount = (FooterItem)target;
-				break;
-			case 17:
-				footerCardTaxAmount = (FooterItem)target;
-				break;
-			case 18:
-				footerCardBalanceDue = (FooterItem)target;
-				break;
-			default:
-				_contentLoaded = true;
-				break;
-			}
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Markup;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels.Core;
 using VALNEVIK.Huxley.RF.API.Reports.Views;
 using VALNEVIK.Huxley.RF.Core.Presentation.Controls.Interfaces;
@@ -19,6 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 	/// Grouping description that also carries the header and footer content, visibility flags and
 	/// separate-page settings for one grouping level of a report.
 	/// </summary>
+	[ContentProperty("FooterItems")]
 	public class ReportGroup : PropertyGroupDescription, ISeparatePages
 	{
 		public ReportGroup()
@@ -37,6 +39,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 		public Grid HeaderContainer { get; set; }
 		public GroupHeader Header { get; set; }
 		public GroupFooter Footer { get; set; }
+		/// <summary>
+		/// The footer's items, as a group definition lists them; a footer is created for them
+		/// when the group has none.
+		/// </summary>
+		public ObservableCollection<FooterItem> FooterItems
+		{
+			get { return (Footer ?? (Footer = new GroupFooter())).Items; }
+		}
 		internal int Level { get; set; }
 		public Visibility GroupHeaderVisiblity { get; set; }
 		public Visibility GroupFooterVisiblity { get; set; }
