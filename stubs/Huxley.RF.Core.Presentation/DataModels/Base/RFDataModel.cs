@@ -14,5 +14,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Base
         public bool IsP13FlagOn { get; set; }
         public string P13Mark { get; set; }
         public bool IsUsingOriginalCurrency { get; set; }
+
+        /// <summary>Key of a report's grand-total group: the same for every row.</summary>
+        public string GrandTotal
+        {
+            get { return string.Empty; }
+        }
     }
 }
