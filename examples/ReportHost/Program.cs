@@ -1,38 +1,75 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.API.Core.Models;
 using VALNEVIK.Huxley.RF.API.Core.Presentation.Windows;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Core.Presentation.Views;
 using VALNEVIK.Huxley.RF.Reports;
+using VALNEVIK.Huxley.RF.Reports.Serialization;
 
 namespace ReportHost
 {
     /// <summary>
     /// Opens the report whose workspace class is named on the command line, e.g.
-    /// <c>ReportHost.exe BalanceSheetWorkspaceViewModel</c>: the workspace view model is created with a
-    /// service context and empty parameters, handed to the report window's ribbon view model, and shown.
+    /// <c>ReportHost.exe BalanceSheetWorkspaceViewModel [saved-report.xml]</c>: the workspace view model is
+    /// created with a service context (when its constructor takes one) and empty parameters, bound, given
+    /// the saved custom report when one is named, and shown with the ribbon's filters and commands.
     /// </summary>
     public static class Program
     {
         [STAThread]
         public static int Main(string[] args)
         {
-            var type = args.Length == 1
+            var type = args.Length == 1 || args.Length == 2
                 ? typeof(ReportsRibbonWindowViewModel).Assembly.GetTypes().FirstOrDefault(t => t.Name == args[0] && !t.IsAbstract && typeof(IReportWorkspaceViewModel).IsAssignableFrom(t))
                 : null;
             if (type == null)
             {
-                Console.Error.WriteLine("usage: ReportHost <report workspace view model class name>");
+                Console.Error.WriteLine("usage: ReportHost <report workspace view model class name> [saved custom report file]");
                 return 2;
             }
 
-            var workspace = (IReportWorkspaceViewModel)Activator.CreateInstance(type, new ServiceContext(), new RFDataParameterCollection());
+            // The host's application resources, which report and filter views name.
+            var application = new Application();
+            application.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/Huxley.RF.Core.Presentation;component/HostResources.xaml") });
+
+            var parameters = new RFDataParameterCollection();
+            var workspace = (IReportWorkspaceViewModel)(type.GetConstructor(new[] { typeof(IRFServiceContext), typeof(RFDataParameterCollection) }) != null
+                ? Activator.CreateInstance(type, new ServiceContext(), parameters)
+                : Activator.CreateInstance(type, parameters));
+            workspace.ReportType = default(ReportTypes); // the host gives the type from its list of reports
+            workspace.CustomName = args.Length == 2 ? Path.GetFileNameWithoutExtension(args[1]) : workspace.Name;
             workspace.Bind();
-            var window = new ReportWindow { Title = workspace.Name, Content = workspace.View };
-            window.DataContext = new ReportsRibbonWindowViewModel(window, workspace, false);
-            return new Application().Run(window);
+            if (args.Length == 2)
+            {
+                using (var stream = File.OpenRead(args[1]))
+                {
+                    new ReportSerializer(workspace).LoadView((RFViewBase)workspace.View, stream);
+                }
+            }
+
+            // The ribbon window in its plainest form: the report's filters, a button for each command, the report.
+            var window = new ReportWindow { Title = workspace.CustomName };
+            var ribbonViewModel = new ReportsRibbonWindowViewModel(window, workspace, false);
+            window.DataContext = ribbonViewModel;
+            var ribbon = new WrapPanel();
+            ribbon.Children.Add(new ContentControl { Content = workspace.DataViewModel.GetType().GetProperty("PrimaryFiltersRibbonView").GetValue(workspace.DataViewModel) });
+            foreach (var command in ribbonViewModel.GetType().GetProperties().Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)))
+            {
+                var button = new Button { Content = command.Name };
+                button.SetBinding(ButtonBase.CommandProperty, command.Name);
+                ribbon.Children.Add(button);
+            }
+            DockPanel.SetDock(ribbon, Dock.Top);
+            window.Content = new DockPanel { Children = { ribbon, (UIElement)workspace.View } };
+            return application.Run(window);
         }
 
         private sealed class ServiceContext : IRFServiceContext

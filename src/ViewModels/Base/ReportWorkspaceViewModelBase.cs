@@ -69,6 +69,8 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
             _reportTracker = (reportTracker == null) ? new ReportTracker() : reportTracker;
             ExcelDetailIndent = 0;
             ExcelGroupHeaderP13Indent = true;
+            // The first read subscribes to RebindingNeeded, so a refresh rebinds the view.
+            _ = ReportDataViewModel;
         }
 
         /// <summary>

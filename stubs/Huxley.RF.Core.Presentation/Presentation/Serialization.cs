@@ -48,8 +48,26 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
         {
         }
 
+        /// <summary>Writes the view as XML: its definition (ViewDef) and its body.</summary>
+        public virtual void SaveView(RFViewBase view, Stream stream)
+        {
+            var viewElement = SerializeView(view) ?? new XElement("View");
+            viewElement.Add(SerializeBody(view));
+            viewElement.Save(stream);
+        }
+
+        /// <summary>Reads back what SaveView wrote: the view definition, then the body.</summary>
         public virtual void LoadView(RFViewBase view, Stream stream)
         {
+            var viewElement = XElement.Load(stream);
+            if (viewElement.Element("ViewDef") != null)
+            {
+                LoadViewDef(view, viewElement.Element("ViewDef"));
+            }
+            if (viewElement.Element("Body") != null)
+            {
+                LoadBodyItems(view, viewElement.Element("Body"));
+            }
         }
 
         protected virtual void LoadBodyItems(RFViewBase view, XElement bodyContainerElement)

@@ -10,6 +10,7 @@ using VALNEVIK.Huxley.RF.API.Core.Services;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Core.Views;
 using VALNEVIK.Huxley.RF.Core.Presentation.Serialization;
+using VALNEVIK.Huxley.RF.Core.Presentation.Views;
 using VALNEVIK.Huxley.UI.Utilities;
 
 namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
@@ -22,18 +23,25 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
         where RV : class
         where RDVM : class
     {
-        private readonly IRFServiceContext _context;
-        private readonly RFDataParameterCollection _dataParameters;
+        private RFPrintView _printView;
 
+        /// <summary>
+        /// Creates the report's data view model, with the constructor its class has (context and
+        /// parameters, or the parameters only), and then its view, as the host does when it
+        /// constructs a workspace.
+        /// </summary>
         protected RFWorkspaceViewModel(IRFServiceContext context, RFDataParameterCollection dataParameters)
         {
-            _context = context;
-            _dataParameters = dataParameters;
+            var withContext = typeof(RDVM).GetConstructor(new[] { typeof(IRFServiceContext), typeof(RFDataParameterCollection) });
+            DataViewModel = (IRFDataViewModel)(withContext != null
+                ? withContext.Invoke(new object[] { context, dataParameters })
+                : typeof(RDVM).GetConstructor(new[] { typeof(RFDataParameterCollection) }).Invoke(new object[] { dataParameters }));
+            View = (IRFView)Activator.CreateInstance(typeof(RV));
         }
 
         protected RFWorkspaceViewModel(IRFServiceContext context, IMessageBoxAlert messageBoxAlert)
+            : this(context, (RFDataParameterCollection)null)
         {
-            _context = context;
         }
 
         public virtual string Name
@@ -72,9 +80,10 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
 
         public IRFDataViewModel DataViewModel { get; set; }
 
+        /// <summary>The workspace's print preview.</summary>
         public virtual IRFPrintView PrintView
         {
-            get { return null; }
+            get { return _printView ?? (_printView = new RFPrintView()); }
         }
 
         protected virtual RFViewSerializer Serializer
@@ -83,22 +92,25 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
         }
 
         /// <summary>
-        /// Opens the workspace as the host does: creates the report's data view model with the
-        /// context and parameters, and its view with the data view model as data context.
+        /// Joins the view with this workspace and the data view model, as the host does; the data
+        /// context is set anew, so the view binds again to the data view model's current rows.
         /// </summary>
         public virtual void Bind()
         {
-            DataViewModel = DataViewModel ?? (IRFDataViewModel)Activator.CreateInstance(typeof(RDVM), _context, _dataParameters);
-            View = View ?? (IRFView)Activator.CreateInstance(typeof(RV));
-            var element = View as FrameworkElement;
-            if (element != null)
+            var view = View as RFViewBase;
+            if (view != null)
             {
-                element.DataContext = DataViewModel;
+                view.WorkspaceViewModel = this;
+                view.DataViewModel = DataViewModel;
+                view.DataContext = null;
+                view.DataContext = DataViewModel;
             }
         }
 
+        /// <summary>Binds again, after the data view model has rebuilt its rows.</summary>
         public virtual void Rebind()
         {
+            Bind();
         }
 
         public virtual void ShowPreview()
@@ -120,8 +132,10 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
             ShowPreview();
         }
 
+        /// <summary>Writes the view's XML, as the workspace's serializer makes it, to the stream.</summary>
         public virtual void Save(Stream streamName)
         {
+            Serializer.SaveView((RFViewBase)View, streamName);
         }
 
         public virtual bool SaveAsXps(string fileName)
