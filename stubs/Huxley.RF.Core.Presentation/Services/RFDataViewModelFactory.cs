@@ -1,7 +1,7 @@
 // Stand-in for the host's data service front end (VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory):
 // company settings, custom labels, window launching and the report data queries. Queries return empty
 // collections, settings describe a company whose financial year is the calendar year, and calls that
-// would open host windows do nothing.
+// would open host windows do nothing; a saved custom report is written to a file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +26,7 @@ using VALNEVIK.Huxley.Report.API.FilterProperties.Inventory;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Purchases;
 using VALNEVIK.Huxley.Report.API.FilterProperties.Sales;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
+using VALNEVIK.Huxley.RF.Core.Presentation.Services;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.BalanceSheet;
@@ -245,8 +246,17 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModelsService
             return null;
         }
 
+        /// <summary>
+        /// Stores a custom report. The host keeps it with the company; the stand-in writes the
+        /// report's XML to name.xml in the local custom-reports folder, where the start can load it.
+        /// </summary>
         public static void SaveCustomReport(string name, string description, int reportType, Stream content)
         {
+            content.Position = 0;
+            using (var file = File.Create(Path.Combine(RFApplicationService.LocalMachineCustomReportsPath ?? string.Empty, name + ".xml")))
+            {
+                content.CopyTo(file);
+            }
         }
 
         // Currency
