@@ -6,6 +6,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll.ARLive
 {
     public class RFPayrunActivityDataModel : RFDataModel
     {
+        public RFPayrunPayrollCategoryGroupSummary CategoryGroupSummary { get; set; }
         public RFPayrollCategoryDetails PayrollCategory { get; set; }
         public decimal? PeriodAmount { get; set; }
         public decimal? PeriodHours { get; set; }

@@ -52,6 +52,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
         public int EmployeeId { get; set; }
+        public string EmployeeName { get; set; }
         public string Identifier { get; set; }
     }
 
@@ -152,6 +153,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayrollAmountByCategoryDataModel : RFDataModel
     {
+        public RFPayrollCategoryDetails PayrollCategory { get; set; }
     }
 
     public class RFPayrollCategoryDetails
@@ -170,6 +172,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayrollCategoryListDataModel : RFDataModel
     {
+        public string CategoryDescription { get; set; }
     }
 
     public class RFPayrollCategoryLookupDataModel : RFDataModel
@@ -182,6 +185,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayrollCategorySummaryDataModel : RFDataModel
     {
+        public RFPayrollCategoryGroupSummary CategoryGroupSummary { get; set; }
         public RFPayrollCategoryDetails PayrollCategory { get; set; }
         public decimal? Period1Amount { get; set; }
         public decimal? Period1Hours { get; set; }
@@ -211,7 +215,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public EmployeePaymentTypeEnum Method { get; set; }
         public int ParantEventId { get; set; }
         public string Payee { get; set; }
-        public RFPayrollCategoryDetails PayrollCategory { get; set; }
+        public RFPayrollCategoryListDataModel PayrollCategory { get; set; }
         public string Phone { get; set; }
         public DateTime SessionDate { get; set; }
         public int SessionUserId { get; set; }
@@ -230,6 +234,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string CustomListValue2 { get; set; }
         public string CustomListValue3 { get; set; }
         public string Identifier { get; set; }
+        public string Name { get; set; }
     }
 
     public class RFPayrollEventDetails
@@ -250,6 +255,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string Identifier { get; set; }
         public RFJobDataModel Job { get; set; }
         public string JobStatus { get; set; }
+        public RFJournalSummary JournalSummary { get; set; }
         public int ParentEventId { get; set; }
     }
 
@@ -349,11 +355,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     public class RFSuperannuationEmployeeAdviceDetailDataModel : RFDataModel
     {
         public int EmployeeId { get; set; }
+        public string EmployeeName { get; set; }
         public int EmployeePaymentEventId { get; set; }
     }
 
     public class RFSuperannuationFundDetailGroup
     {
+        public string PayrollCategoryDescription { get; set; }
         public int? SuperannuationFundId { get; set; }
     }
 
@@ -373,11 +381,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     {
         public decimal? Amount { get; set; }
         public int CardId { get; set; }
+        public RFSuperannuationPaymentsByFundEmployeeGroup EmployeeGroup { get; set; }
+        public RFSuperannuationPaymentsByFundDetails FundDetails { get; set; }
         public string Method { get; set; }
         public int PaymentEventId { get; set; }
+        public string SuperAnnuationCategory { get; set; }
         public int SuperAnnuationCategoryId { get; set; }
         public string SuperannuationContributionType { get; set; }
         public int SuperannuationFundId { get; set; }
+        public string SuperannuationFundName { get; set; }
     }
 
     public class RFSuperannuationPaymentsByFundDetails
@@ -398,6 +410,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFEmployeeRegisterDetailDataModel : RFEmployeeRegisterDataModelBase
     {
+        public RFPayrollCategoryGroupSummary CategoryGroupSummary { get; set; }
+        public RFPayrollCategoryDetails PayrollCategory { get; set; }
         public decimal? Period1Amount { get; set; }
         public decimal? Period1Hours { get; set; }
         public decimal? Period2Amount { get; set; }
