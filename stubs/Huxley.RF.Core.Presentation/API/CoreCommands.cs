@@ -4,13 +4,16 @@ using System.Windows.Input;
 
 namespace VALNEVIK.Huxley.RF.API.Core.Commands
 {
-    /// <summary>Parameter passed to ribbon command handlers.</summary>
+    /// <summary>Parameter passed to ribbon command handlers, with the name of the command.</summary>
     public class RFCommandParam
     {
-        public RFCommandParam(object parameter)
+        public RFCommandParam(RFRibbonCommandName commandName, object parameter)
         {
+            CommandName = commandName;
             Parameter = parameter;
         }
+
+        public RFRibbonCommandName CommandName { get; private set; }
 
         public object Parameter { get; private set; }
     }
@@ -18,11 +21,13 @@ namespace VALNEVIK.Huxley.RF.API.Core.Commands
     /// <summary>A ribbon command bound to execute and can-execute handlers.</summary>
     public class RFCommand : ICommand
     {
+        private readonly RFRibbonCommandName _commandName;
         private readonly Action<RFCommandParam> _execute;
         private readonly Func<RFCommandParam, bool> _canExecute;
 
         public RFCommand(RFRibbonCommandName commandName, Action<RFCommandParam> execute, Func<RFCommandParam, bool> canExecute)
         {
+            _commandName = commandName;
             _execute = execute;
             _canExecute = canExecute;
         }
@@ -40,14 +45,14 @@ namespace VALNEVIK.Huxley.RF.API.Core.Commands
 
         public bool CanExecute(object parameter)
         {
-            return _canExecute == null || _canExecute(new RFCommandParam(parameter));
+            return _canExecute == null || _canExecute(new RFCommandParam(_commandName, parameter));
         }
 
         public void Execute(object parameter)
         {
             if (_execute != null)
             {
-                _execute(new RFCommandParam(parameter));
+                _execute(new RFCommandParam(_commandName, parameter));
             }
         }
     }

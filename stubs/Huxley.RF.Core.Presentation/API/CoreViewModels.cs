@@ -88,6 +88,8 @@ namespace VALNEVIK.Huxley.RF.API.Core.ViewModels
 
         IRFDataViewModel DataViewModel { get; }
 
+        IRFPrintView PrintView { get; }
+
         string CustomName { get; set; }
 
         void Bind();

@@ -8,5 +8,6 @@ namespace VALNEVIK.Huxley.RF.API.Core.Commands
         PrintViewChangeLength,
         FormatPageNumbers,
         ShowHideRowShading,
+        Print,
     }
 }

@@ -9,12 +9,30 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls.RibbonComponents.Base
     /// <summary>Dialog window opened from the report ribbon.</summary>
     public class RFRibbonDialogWindow : Window
     {
+        private bool _isClosingByCode;
+
         public RFRibbonDialogWindow()
         {
         }
 
         public RFRibbonDialogWindow(IRFCommandService commandService)
         {
+        }
+
+        /// <summary>Closes the window from its own buttons; any other closing counts as the close button.</summary>
+        public new void Close()
+        {
+            _isClosingByCode = true;
+            base.Close();
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (!_isClosingByCode)
+            {
+                OnClosingByX(e);
+            }
         }
 
         /// <summary>Called when the user closes the window with the close button.</summary>

@@ -182,11 +182,27 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
     /// </summary>
     public class RFRibbonWindowViewModel : INotifyPropertyChanged
     {
+        private RFCommand _printCommand;
+
+        /// <summary>
+        /// Joins the workspace's view to the window as the host does: the view gets the window, the
+        /// ribbon's command service and an (empty) selection, and the ribbon hears when it loads.
+        /// </summary>
         public RFRibbonWindowViewModel(IRFApplicationWindow appWindow, IRFWorkspaceViewModel workspaceViewModel, bool isReadOnly)
         {
             ApplicationWindow = appWindow;
             WorkspaceViewModel = workspaceViewModel;
             IsReadOnly = isReadOnly;
+            CommandService = new RFCommandService();
+
+            var view = workspaceViewModel.View as Views.RFViewBase;
+            if (view != null)
+            {
+                view.OwnerAppWindow = appWindow;
+                view.CommandService = CommandService;
+                view.SelectionService = new RFComponentSelectionService();
+                view.Loaded += OnViewLoaded;
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -199,7 +215,16 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
 
         public IRFCommandService CommandService { get; set; }
 
-        public IRFPrintView RFPrintView { get; set; }
+        /// <summary>The print preview of the workspace.</summary>
+        public IRFPrintView RFPrintView
+        {
+            get { return WorkspaceViewModel.PrintView; }
+        }
+
+        public System.Windows.Input.ICommand PrintCommand
+        {
+            get { return _printCommand ?? (_printCommand = new RFCommand(RFRibbonCommandName.Print, OnPrint_CommandExecuted, CanPrint_CommandExecute)); }
+        }
 
         protected void RaisePropertyChangedEvent(string propertyName)
         {
@@ -212,11 +237,12 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
         /// <summary>Shared handler of the ribbon commands that go to the view's command service.</summary>
         protected virtual void OnRFCommandExecuted(RFCommandParam commandParam)
         {
+            CommandService.Execute(commandParam.CommandName, commandParam.Parameter);
         }
 
         protected virtual bool CanRFCommandExecute(RFCommandParam commandParam)
         {
-            return false;
+            return CommandService.CanExecute(commandParam.CommandName);
         }
 
         protected virtual void OnPrint_CommandExecuted(RFCommandParam commandParam)

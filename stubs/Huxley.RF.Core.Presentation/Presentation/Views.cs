@@ -13,10 +13,13 @@ using VALNEVIK.Huxley.RF.Core.Presentation.Controls;
 using VALNEVIK.Huxley.RF.Core.Presentation.Controls.RibbonComponents;
 using VALNEVIK.Huxley.RF.Core.Presentation.Controls.RibbonComponents.Dialogs;
 
+// The default template of RFViewBase is in Themes/Generic.xaml.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
+
 namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
 {
-    /// <summary>One area (header, body or footer) of a report page.</summary>
-    public class RFViewPartBase : Canvas
+    /// <summary>One area (header, body or footer) of a report page; it is as high as its items.</summary>
+    public class RFViewPartBase : Grid
     {
     }
 
@@ -47,7 +50,16 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
             DependencyProperty.Register("Mode", typeof(ViewMode), typeof(RFViewBase),
                 new PropertyMetadata(ViewMode.Print, OnModePropertyChanged));
 
+        /// <summary>A4 portrait in device-independent pixels: the default page.</summary>
+        private static readonly Size A4 = new Size(793.7, 1122.5);
+
         private readonly RFViewParts _viewParts = new RFViewParts();
+        private IRFCommandService _commandService;
+
+        static RFViewBase()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RFViewBase), new FrameworkPropertyMetadata(typeof(RFViewBase)));
+        }
 
         public RFViewBase(ViewMode viewMode)
         {
@@ -71,8 +83,17 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
         /// <summary>The application window the view is shown in.</summary>
         public IRFApplicationWindow OwnerAppWindow { get; set; }
 
-        /// <summary>Command service of the ribbon the view is shown with.</summary>
-        public IRFCommandService CommandService { get; set; }
+        /// <summary>Command service of the ribbon the view is shown with; the view hears its commands.</summary>
+        public IRFCommandService CommandService
+        {
+            get { return _commandService; }
+            set
+            {
+                _commandService = value;
+                _commandService.CommandExecuted += OnCommandServiceCommandExecuted;
+                _commandService.CanExecuteCommand += CanCommandServiceCommandExecute;
+            }
+        }
 
         /// <summary>Selection service of the design surface.</summary>
         public IRFComponentSelectionService SelectionService { get; set; }
@@ -119,22 +140,22 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
             get { return _viewParts.Footer; }
         }
 
-        public Size PageSize { get; set; }
+        public Size PageSize { get; set; } = A4;
 
-        public Size PageSizeAsPortrait { get; set; }
+        public Size PageSizeAsPortrait { get; set; } = A4;
 
         public Size ActualSize
         {
             get { return new Size(ActualWidth, ActualHeight); }
         }
 
-        public Thickness PageMargin { get; set; }
+        public Thickness PageMargin { get; set; } = new Thickness(48);
 
         public PageMarginName MarginName { get; set; }
 
-        public PageOrientation Orientation { get; set; }
+        public PageOrientation Orientation { get; set; } = PageOrientation.Portrait;
 
-        public PageMediaSize PageMediaSize { get; set; }
+        public PageMediaSize PageMediaSize { get; set; } = new PageMediaSize(PageMediaSizeName.ISOA4, A4.Width, A4.Height);
 
         public Brush PageColor { get; set; }
 
