@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.API.Core.Models;
@@ -55,20 +56,26 @@ namespace ReportHost
                 }
             }
 
-            // The ribbon window in its plainest form: the report's filters, a button for each command, the report.
+            // The ribbon window in its plainest form: the report's filters, a button for each command
+            // (with the text box's text as its parameter: a scale, True/False, a page-number format),
+            // and the report's print preview; the report view itself is laid out off-screen for it.
             var window = new ReportWindow { Title = workspace.CustomName };
             var ribbonViewModel = new ReportsRibbonWindowViewModel(window, workspace, false);
             window.DataContext = ribbonViewModel;
             var ribbon = new WrapPanel();
             ribbon.Children.Add(new ContentControl { Content = workspace.DataViewModel.GetType().GetProperty("PrimaryFiltersRibbonView").GetValue(workspace.DataViewModel) });
+            var parameter = new TextBox { MinWidth = 60 };
+            ribbon.Children.Add(parameter);
             foreach (var command in ribbonViewModel.GetType().GetProperties().Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)))
             {
                 var button = new Button { Content = command.Name };
                 button.SetBinding(ButtonBase.CommandProperty, command.Name);
+                button.SetBinding(ButtonBase.CommandParameterProperty, new Binding("Text") { Source = parameter });
                 ribbon.Children.Add(button);
             }
             DockPanel.SetDock(ribbon, Dock.Top);
-            window.Content = new DockPanel { Children = { ribbon, (UIElement)workspace.View } };
+            window.Content = new DockPanel { Children = { ribbon, (UIElement)workspace.PrintView } };
+            workspace.ShowPreview();
             return application.Run(window);
         }
 

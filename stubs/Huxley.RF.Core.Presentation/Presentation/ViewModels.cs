@@ -107,10 +107,11 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
             }
         }
 
-        /// <summary>Binds again, after the data view model has rebuilt its rows.</summary>
+        /// <summary>Binds again, after the data view model has rebuilt its rows, and shows them in the preview.</summary>
         public virtual void Rebind()
         {
             Bind();
+            ShowPreview();
         }
 
         public virtual void ShowPreview()
