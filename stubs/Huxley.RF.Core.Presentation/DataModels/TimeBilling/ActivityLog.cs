@@ -53,6 +53,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog
         public RFActivityLogSlipDetails ActivityLogDetails { get; set; }
         public string ActivityRateBasis { get; set; }
         public string ActivityRateToUse { get; set; }
+        public RFActivitySlipDetailParentDataModel ActivitySlipDetailGroup { get; set; }
         public int ActivitySlipRecordId { get; set; }
         public ActivityStatus ActivityStatus { get; set; }
         public string ActivityStatusDescription { get; set; }
@@ -75,12 +76,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog
         public decimal ChargeableAmount { get; set; }
         public string Customer { get; set; }
         public RFActivityLogCardDetails CustomerDetails { get; set; }
+        public RFCustomerSlipDetailParentDataModel CustomerSlipDetailGroup { get; set; }
         public DateTime? Date { get; set; }
         public int? DaysOpen { get; set; }
         public string Description { get; set; }
         public TimeSpan Elapsed { get; set; }
         public string ElapsedTime { get; set; }
         public RFActivityLogCardDetails EmployeeDetails { get; set; }
+        public RFEmployeeSlipDetailParentDataModel EmployeeSlipDetailGroup { get; set; }
         public decimal EstCost { get; set; }
         public decimal EstProfit { get; set; }
         public DateTime? FinishDate { get; set; }
@@ -93,6 +96,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog
         public string IncomeAcct { get; set; }
         public RFActivityLogJobDetails JobDetails { get; set; }
         public int? JobId { get; set; }
+        public RFJobSlipDetailParentDataModel JobSlipDetailGroup { get; set; }
         public string JobStatus { get; set; }
         public decimal NonCharge { get; set; }
         public string Notes { get; set; }
