@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.GstSalesTax;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
@@ -40,6 +41,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public int? CardId { get; set; }
         public IRptCurrency Currency { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public string GroupingLevel { get; set; }
         public decimal? PurchaseValue { get; set; }
         public decimal? PurchaseValueExcludeTax { get; set; }
         public string PurchaseValueExcludeTaxString { get; set; }
@@ -50,12 +52,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string SaleValueString { get; set; }
         public decimal? TaxCollected { get; set; }
         public int TaxId { get; set; }
+        public IRptTaxInfo TaxInfo { get; set; }
         public decimal? TaxPaid { get; set; }
     }
 
     public class RFTaxAmountVarianceDataModel : RFDataModel
     {
         public string AccountName { get; set; }
+        public string Code { get; set; }
         public TaxAmountVarianceType EventType { get; set; }
         public string FormattedAccountNumber { get; set; }
         public bool IsCollected { get; set; }
@@ -137,6 +141,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public decimal ActualAccountBalance { get; set; }
         public int TaxCodeId { get; set; }
         public decimal TaxCollected { get; set; }
+        public RFTaxInformationReconciliationAccountGroupingDataModel TaxInformationReconciliationAccountGroupingDataModel { get; set; }
         public decimal TaxPaid { get; set; }
     }
 
@@ -165,7 +170,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public DateTime SessionDate { get; set; }
         public string Source { get; set; }
         public int? TaxCodeId { get; set; }
+        public RFTransactionTaxCodesGroupDataModel TransactionTaxCodesGroup { get; set; }
         public string UserId { get; set; }
+    }
+
+    public class RFTransactionTaxCodesGroupDataModel : RFDataModel
+    {
+        public string FormattedAccountNumber { get; set; }
     }
 
     public class RFGstDetailDataModel : RFGstSummaryDataModel
