@@ -325,12 +325,5 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			groupSubTotal.GroupFooterVisiblity = (salesPersonSaleSummaryDataViewProperties.HideFooterTotal ? Visibility.Collapsed : Visibility.Visible);
 			UpdateGroupStyles(false);
 		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		internal Delegate _CreateDelegate(Type delegateType, string handler)
-		{
-			return Delegate.CreateDelegate(delegateType, this, handler);
-		}
 	}
 }

@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Common;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location;
 using IRptCurrency = VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.IRptCurrency;
 using SaleReportStatus = VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales.SaleReportStatus;
 using SaleReportType = VALNEVIK.Huxley.UI.API.Enums.SaleReportType;
@@ -127,6 +128,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public int? CustomerId { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public int? ItemId { get; set; }
+        public RFLocationDataModel Location { get; set; }
         public int? LocationId { get; set; }
         public decimal Quantity { get; set; }
         public decimal SaleAmount { get; set; }
@@ -230,6 +232,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string FilterEventId { get; set; }
         public int ForeignCurrencyId { get; set; }
         public decimal InvoiceAmount { get; set; }
+        public RFSalesInvoiceTransactionParentDataModel InvoiceTransactionsGroup { get; set; }
         public string InvoiceNo { get; set; }
         public string Memo { get; set; }
         public string PaymentMethod { get; set; }
@@ -279,6 +282,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     {
         public decimal Amount { get; set; }
         public int ForeignCurrencyId { get; set; }
+        public string ReferralSourceName { get; set; }
     }
 
     public class RFGISCustomerDataModel : RFCustomerSaleSummaryDataModel

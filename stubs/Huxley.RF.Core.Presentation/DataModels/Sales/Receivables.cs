@@ -6,6 +6,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Common;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location;
+using BusinessEventOfType = VALNEVIK.Huxley.API.Enums.BusinessEventOfType;
 using IRptCurrency = VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common.IRptCurrency;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
@@ -13,6 +14,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFReceivablesAgeingDetailDataModel : RFReceivablesBaseDataModel
     {
         public decimal BalanceDue { get; set; }
+        public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
         public string FormattedDueDate { get; set; }
@@ -80,6 +82,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal BalanceDue { get; set; }
         public decimal BalanceDueOriginating { get; set; }
         public string BalanceDueString { get; set; }
+        public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
         public DateTime? Date { get; set; }
@@ -232,6 +235,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Address { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
+        public BusinessEventOfType EventType { get; set; }
         public int OrderId { get; set; }
         public string Phone { get; set; }
         public DateTime? PromisedDate { get; set; }
@@ -247,6 +251,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Address { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
+        public DateTime? DueDate { get; set; }
         public bool Overdue { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
