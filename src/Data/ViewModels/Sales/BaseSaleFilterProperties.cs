@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
+using VALNEVIK.Huxley.Utilities.Linq;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {
@@ -33,12 +35,95 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         }
 
         /// <summary>
-        /// Starts the predicate that derived classes And their own conditions onto; the sale data
-        /// model interface offers nothing to test here, so every row passes.
+        /// ANDs one condition per set filter of the sale group onto an always-true start, so with
+        /// nothing set every row passes; derived classes And their own conditions onto it. A null
+        /// list means no restriction; a non-null empty list matches no row.
         /// </summary>
         protected override Expression<Func<DM, bool>> BuildFilters()
         {
-            return VALNEVIK.Huxley.Utilities.Linq.PredicateBuilder.True<DM>();
+            var predicate = VALNEVIK.Huxley.Utilities.Linq.PredicateBuilder.True<DM>();
+            var group = SaleFilterGroup;
+            if (group == null)
+            {
+                return predicate;
+            }
+
+            if (!string.IsNullOrEmpty(group.IDFromFilter))
+            {
+                var idFrom = group.IDFromFilter.ToUpper();
+                predicate = predicate.And(t => !string.IsNullOrEmpty(t.EventId) && t.EventId.ToUpper().CompareTo(idFrom) >= 0);
+            }
+
+            if (!string.IsNullOrEmpty(group.IDToFilter))
+            {
+                var idTo = group.IDToFilter.ToUpper();
+                predicate = predicate.And(t => !string.IsNullOrEmpty(t.EventId) && t.EventId.ToUpper().CompareTo(idTo) <= 0);
+            }
+
+            if (group.AmountFromFilter.HasValue)
+            {
+                var amountFrom = group.AmountFromFilter.Value;
+                predicate = predicate.And(t => t.SaleAmount >= amountFrom);
+            }
+
+            if (group.AmountToFilter.HasValue)
+            {
+                var amountTo = group.AmountToFilter.Value;
+                predicate = predicate.And(t => t.SaleAmount <= amountTo);
+            }
+
+            if (group.CategoryFilters != null)
+            {
+                var categories = group.CategoryFilters;
+                predicate = predicate.And(t => t.CategoryId.HasValue && categories.Contains(t.CategoryId.Value));
+            }
+
+            if (group.ReferralSourceFilters != null)
+            {
+                var referralSources = group.ReferralSourceFilters;
+                predicate = predicate.And(t => t.ReferralSourceId.HasValue && referralSources.Contains(t.ReferralSourceId.Value));
+            }
+
+            if (group.ShippingMethodFilters != null)
+            {
+                var shippingMethods = group.ShippingMethodFilters;
+                predicate = predicate.And(t => t.ShippingMethodId.HasValue && shippingMethods.Contains(t.ShippingMethodId.Value));
+            }
+
+            if (group.PromisedDateFromFilter.HasValue)
+            {
+                var promisedFrom = group.PromisedDateFromFilter.Value;
+                predicate = predicate.And(t => t.DatePromised.HasValue && t.DatePromised.Value >= promisedFrom);
+            }
+
+            if (group.PromisedDateToFilter.HasValue)
+            {
+                var promisedTo = group.PromisedDateToFilter.Value;
+                predicate = predicate.And(t => t.DatePromised.HasValue && t.DatePromised.Value <= promisedTo);
+            }
+
+            // Customer PO numbers are compared as upper-cased text; rows without one are left out
+            // whenever a bound is set.
+            if (!string.IsNullOrEmpty(group.ReferenceForCardFromFilter))
+            {
+                var poFrom = group.ReferenceForCardFromFilter.ToUpper();
+                predicate = predicate.And(t => !string.IsNullOrEmpty(t.ReferenceForCard) && t.ReferenceForCard.ToUpper().CompareTo(poFrom) >= 0);
+            }
+
+            if (!string.IsNullOrEmpty(group.ReferenceForCardToFilter))
+            {
+                var poTo = group.ReferenceForCardToFilter.ToUpper();
+                predicate = predicate.And(t => !string.IsNullOrEmpty(t.ReferenceForCard) && t.ReferenceForCard.ToUpper().CompareTo(poTo) <= 0);
+            }
+
+            // The group keeps currency ids as text; a sale without a foreign currency is currency 0.
+            if (group.CurrencyFilters != null)
+            {
+                var currencies = group.CurrencyFilters;
+                predicate = predicate.And(t => currencies.Contains((t.ForeignCurrencyId ?? 0).ToString()));
+            }
+
+            return predicate;
         }
 
         public override bool HasFilters

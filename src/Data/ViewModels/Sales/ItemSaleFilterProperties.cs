@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
+using VALNEVIK.Huxley.Utilities.Linq;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 {
@@ -12,7 +14,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
     /// </summary>
     [Serializable]
     public class ItemSaleFilterProperties<DM> : BaseSaleFilterProperties<DM>, IItemSaleFilterProperties
-        where DM : class, IRFSalesBaseDataModel
+        where DM : RFGISSaleDataModel
     {
         private ItemFilterGroup _itemFilterGroup;
         private ItemSaleFilterGroup<DM> _saleFilterGroup;
@@ -26,6 +28,40 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             ItemFilters = null;
             ItemFilterGroup.Reset();
             base.ResetFilters();
+        }
+
+        /// <summary>
+        /// ANDs the item selection and the item custom lists onto the sale group's conditions. A
+        /// row without an item passes none of them.
+        /// </summary>
+        protected override Expression<Func<DM, bool>> BuildFilters()
+        {
+            var predicate = base.BuildFilters();
+            if (ItemFilters != null)
+            {
+                var items = ItemFilters;
+                predicate = predicate.And(t => t.Item != null && items.Contains(t.Item.Id));
+            }
+
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc1))
+            {
+                var customList1 = ItemFilterGroup.CustomListDesc1;
+                predicate = predicate.And(t => t.Item != null && t.Item.CustomList1 == customList1);
+            }
+
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc2))
+            {
+                var customList2 = ItemFilterGroup.CustomListDesc2;
+                predicate = predicate.And(t => t.Item != null && t.Item.CustomList2 == customList2);
+            }
+
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc3))
+            {
+                var customList3 = ItemFilterGroup.CustomListDesc3;
+                predicate = predicate.And(t => t.Item != null && t.Item.CustomList3 == customList3);
+            }
+
+            return predicate;
         }
 
         /// <summary>

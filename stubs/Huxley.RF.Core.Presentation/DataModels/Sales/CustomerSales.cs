@@ -24,7 +24,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel BillingAddress { get; set; }
         public string Category { get; set; }
         public string Comment { get; set; }
-        public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
         public decimal? FreightTaxAmount { get; set; }
         public string FreightTaxCode { get; set; }
@@ -44,7 +43,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Memo { get; set; }
         public decimal? PercentDiscount { get; set; }
         public int RecordId { get; set; }
-        public string ReferenceForCard { get; set; }
         public string ReferralSource { get; set; }
         public string ShipToAddress { get; set; }
         public RFAddressDataModel ShippingAddress { get; set; }
@@ -61,18 +59,22 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal BalanceDue { get; set; }
         public RFCard Card { get; set; }
         public int CardId { get; set; }
+        public int? CategoryId { get; set; }
         public IRptCurrency Currency { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
+        public string EventId { get; set; }
         public int? ForeignCurrencyId { get; set; }
         public bool IsHistoricalSale { get; set; }
         public int RecordId { get; set; }
         public string ReferenceForCard { get; set; }
         public string ReferralSource { get; set; }
+        public int? ReferralSourceId { get; set; }
         public decimal SaleAmount { get; set; }
         public RFCardDataModel SalePerson { get; set; }
         public int SalePersonId { get; set; }
         public string ShippingMethod { get; set; }
+        public int? ShippingMethodId { get; set; }
         public SaleReportStatus Status { get; set; }
         public decimal TaxAmount { get; set; }
         public string TaxIdNumber { get; set; }
@@ -86,10 +88,17 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     {
         public RFCardDataModel Card { get; set; }
         public int CardId { get; set; }
+        public int? CategoryId { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? DatePromised { get; set; }
+        public string EventId { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public string ReferenceForCard { get; set; }
+        public int? ReferralSourceId { get; set; }
+        public decimal SaleAmount { get; set; }
         public RFCardDataModel SalePerson { get; set; }
         public int SalePersonId { get; set; }
+        public int? ShippingMethodId { get; set; }
     }
 
     public class RFCustomerSaleGroupDataModel : RFDataModel
@@ -101,11 +110,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     {
         public RFAddressDataModel BillingAddress { get; set; }
         public RFCategoryLookupDataModel Category { get; set; }
+        public int? CategoryId { get; set; }
         public string Comment { get; set; }
         public RFCardDataModel Customer { get; set; }
         public string CustomerPONo { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
+        public string EventId { get; set; }
+        public int? ForeignCurrencyId { get; set; }
         public string FreightTaxCode { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public int? ItemId { get; set; }
@@ -113,10 +125,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Memo { get; set; }
         public decimal? PercentOfProfitMargin { get; set; }
         public int RecordId { get; set; }
+        public string ReferenceForCard { get; set; }
         public RFReferralSourceDataModel ReferralSource { get; set; }
+        public int? ReferralSourceId { get; set; }
+        public decimal SaleAmount { get; set; }
         public RFCardDataModel SalePerson { get; set; }
         public string ShipToAddress { get; set; }
         public RFShippingMethodDataModel ShippingMethod { get; set; }
+        public int? ShippingMethodId { get; set; }
         public VALNEVIK.Huxley.Report.API.Entities.SaleReportStatus Status { get; set; }
         public string TaxIdNumber { get; set; }
         public int? TermId { get; set; }
@@ -124,14 +140,21 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 
     public class NewRFItemSaleSummaryDataModel : RFDataModel, IRFSalesBaseDataModel
     {
+        public int? CategoryId { get; set; }
         public RFCardDataModel Customer { get; set; }
         public int? CustomerId { get; set; }
+        public DateTime? DatePromised { get; set; }
+        public string EventId { get; set; }
+        public int? ForeignCurrencyId { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public int? ItemId { get; set; }
         public RFLocationDataModel Location { get; set; }
         public int? LocationId { get; set; }
         public decimal Quantity { get; set; }
+        public string ReferenceForCard { get; set; }
+        public int? ReferralSourceId { get; set; }
         public decimal SaleAmount { get; set; }
+        public int? ShippingMethodId { get; set; }
     }
 
     public class RFActivitySaleDetailDataModel : RFActivitySaleSummaryDataModel
@@ -142,7 +165,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel BillingAddress { get; set; }
         public RFCategoryLookupDataModel Category { get; set; }
         public string Comment { get; set; }
-        public DateTime? DatePromised { get; set; }
         public RFSaleLineDataModel Line { get; set; }
         public string Memo { get; set; }
         public int RecordId { get; set; }
@@ -160,11 +182,19 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFActivityDataModel Activity { get; set; }
         public int? ActivityId { get; set; }
         public decimal Amount { get; set; }
+        public int? CategoryId { get; set; }
         public RFCardDataModel Customer { get; set; }
         public int? CustomerId { get; set; }
+        public DateTime? DatePromised { get; set; }
+        public string EventId { get; set; }
+        public int? ForeignCurrencyId { get; set; }
         public bool IsVisible { get; set; }
         public decimal Quantity { get; set; }
+        public string ReferenceForCard { get; set; }
+        public int? ReferralSourceId { get; set; }
+        public decimal SaleAmount { get; set; }
         public int? SalePersonId { get; set; }
+        public int? ShippingMethodId { get; set; }
         public SaleReportStatus Status { get; set; }
         public decimal TotalOfAmount { get; set; }
         public decimal TotalOfQuantity { get; set; }
@@ -291,5 +321,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 
     public class RFGISSaleDataModel : RFDataModel, IRFSalesBaseDataModel
     {
+        public int? CategoryId { get; set; }
+        public DateTime? DatePromised { get; set; }
+        public string EventId { get; set; }
+        public int? ForeignCurrencyId { get; set; }
+        public RFItemSummaryDataModel Item { get; set; }
+        public string ReferenceForCard { get; set; }
+        public int? ReferralSourceId { get; set; }
+        public decimal SaleAmount { get; set; }
+        public int? ShippingMethodId { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales).
+using System;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
@@ -7,6 +8,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 {
     public interface IRFSalesBaseDataModel : IRFDataModel
     {
+        int? CategoryId { get; set; }
+        DateTime? DatePromised { get; set; }
+        string EventId { get; set; }
+        int? ForeignCurrencyId { get; set; }
+        string ReferenceForCard { get; set; }
+        int? ReferralSourceId { get; set; }
+        decimal SaleAmount { get; set; }
+        int? ShippingMethodId { get; set; }
     }
 
     public class RFAnalyseSalesBaseDataModel : RFDataModel
