@@ -17,9 +17,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string ItemCustomList2 { get; set; }
         public string ItemCustomList3 { get; set; }
         public string ItemDescription { get; set; }
+        public RFItemPurchasesGroupingDataModel ItemGroup { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemSupplierItemNumber { get; set; }
+        public RFItemPurchasesGroupingDataModel LocationGroup { get; set; }
         public int? LocationId { get; set; }
         public decimal PurchaseAmount { get; set; }
         public decimal Quantity { get; set; }

@@ -47,6 +47,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     {
         public decimal BalanceDue { get; set; }
         public string BillTerms { get; set; }
+        public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
         public string FormattedDueDate { get; set; }
@@ -79,6 +80,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public decimal BalanceDue { get; set; }
         public string Bill { get; set; }
         public string BillTerms { get; set; }
+        public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
         public string FormattedDueDate { get; set; }
@@ -119,6 +121,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     public class RFSupplierPaymentHistoryDataModel : RFDataModel
     {
         public decimal AmountApplied { get; set; }
+        public string ChequeNo { get; set; }
         public IRptCurrency Currency { get; set; }
         public int PaymentEventId { get; set; }
         public DateTime? ReconciledDate { get; set; }

@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Common;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
 {
@@ -38,6 +39,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public IRptCurrency Currency { get; set; }
         public DateTime? DatePromised { get; set; }
         public int ItemId { get; set; }
+        public RFItemSummaryDataModel ItemSummary { get; set; }
         public string LineDescription { get; set; }
         public string Memo { get; set; }
         public decimal OrderedQuantity { get; set; }
@@ -55,6 +57,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string AccountName { get; set; }
         public string AccountNumber { get; set; }
         public RFAddressDataModel BillingAddress { get; set; }
+        public RFPurchaseBillTransactionParentDataModel BillTransactionsGroup { get; set; }
         public int BusEventId { get; set; }
         public string Category { get; set; }
         public int? CategoryId { get; set; }
