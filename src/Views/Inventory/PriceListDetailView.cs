@@ -140,10 +140,5 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory {
             this.ItemCustomField2.Header = VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetCustomFieldLabel(1, 1);
             this.ItemCustomField3.Header = VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.GetCustomFieldLabel(1, 2);
         }
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
     }
 }

@@ -64,9 +64,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public DateTime? DatePromised { get; set; }
         public string Fax { get; set; }
         public double InitialOnHand { get; set; }
+        public RFItemSummaryDataModel Item { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
         public RFJobDataModel Job { get; set; }
+        public RFLocationDataModel Location { get; set; }
         public int LocationId { get; set; }
         public string LocationIdentifier { get; set; }
         public string LocationName { get; set; }
@@ -90,13 +92,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList1 { get; set; }
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
+        public RFInventoryCountSheetItemDataModel Item { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemNameOrLocationName { get; set; }
         public string ItemNumber { get; set; }
         public string ItemNumberOrLocationId { get; set; }
-        public RFLocationDataModel Location { get; set; }
+        public RFInventoryCountSheetLocationDataModel Location { get; set; }
         public int? LocationId { get; set; }
         public decimal LocationOnHand { get; set; }
         public decimal OnHand { get; set; }
@@ -104,7 +107,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string Units { get; set; }
     }
 
-    public class RFInventoryCountSheetLocationDataModel : RFDataModel
+    public class RFInventoryCountSheetLocationDataModel : RFLocationDataModel
     {
     }
 
@@ -121,6 +124,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal BaseSellingPrice { get; set; }
         public string BuyingUnitOfMeasure { get; set; }
         public decimal? CurrentValue { get; set; }
+        public RFDataModel InventoryValueReconciliationHeaderGroupingDataModel { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
@@ -133,6 +137,18 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
 
     public class RFLocationsListDataModel : RFDataModel
     {
+        public string ActiceStatusText { get; set; }
+        public string Address { get; set; }
+        public string CanSellStatusText { get; set; }
+        public string City { get; set; }
+        public string ContactName { get; set; }
+        public string ContactPhone { get; set; }
+        public string Country { get; set; }
+        public string Identifier { get; set; }
         public bool IsVisible { get; set; }
+        public string Name { get; set; }
+        public string Notes { get; set; }
+        public string PostalCode { get; set; }
+        public string State { get; set; }
     }
 }

@@ -98,6 +98,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList3 { get; set; }
         public bool IsActive { get; set; }
         public int ItemId { get; set; }
+        public RFDataModel ItemsLocationSummaryHeaderGroupingDataModel { get; set; }
         public int LocationId { get; set; }
         public string LocationIdentifier { get; set; }
         public string LocationName { get; set; }
@@ -138,6 +139,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList3 { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
+        public RFItemsRegisterDetailSubDataModel ItemsRegisterDetailSubDataModel { get; set; }
         public RFJobDataModel Job { get; set; }
         public int LocationId { get; set; }
         public string LocationIdentifier { get; set; }
@@ -174,6 +176,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemNumber { get; set; }
+        public RFDataModel ItemTransactionsGroup { get; set; }
         public RFJobDataModel Job { get; set; }
         public string LocationId { get; set; }
         public string LocationName { get; set; }

@@ -22,6 +22,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items
         public string ComponentItemName { get; set; }
         public string ComponentItemNumber { get; set; }
         public string ComponentSellingUnitOfMeasure { get; set; }
+        public RFDataModel HeaderGrouping { get; set; }
     }
 
     public class RFItemsSalesHistoryDataModel : RFDataModel

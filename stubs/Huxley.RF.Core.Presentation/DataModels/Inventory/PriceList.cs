@@ -1,4 +1,5 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory).
+using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
@@ -44,5 +45,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal CurrentPrice { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public int ItemId { get; set; }
+        public IRptPriceMatrix PriceMatrix { get; set; }
     }
 }
