@@ -52,6 +52,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
         public RFAccountBaseDataModel Account { get; set; }
         public decimal BeginningBalance { get; set; }
         public string BeginningBalanceDisplay { get; set; }
+        public RFJobDataModel Job { get; set; }
         public decimal SelectedPeriod { get; set; }
         public string SelectedPeriodDisplay { get; set; }
         public decimal YearToDate { get; set; }
@@ -60,6 +61,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
 
     public class RFJobActivitySummaryDataModel : RFDataModel
     {
+        public RFAccountSummaryDataModel Account { get; set; }
         public decimal Credit { get; set; }
         public decimal Debit { get; set; }
         public bool Has13PeriodRecord { get; set; }
@@ -69,6 +71,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
 
     public class RFJobActivityDetailDataModel : RFDataModel
     {
+        public RFAccountSummaryDataModel Account { get; set; }
         public string Address { get; set; }
         public string AllocationMemo { get; set; }
         public int? BusinessEventId { get; set; }
@@ -94,6 +97,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
         public decimal AdjustedBudget { get; set; }
         public decimal Budget { get; set; }
         public decimal Difference { get; set; }
+        public RFJobDataModel Job { get; set; }
     }
 
     public class RFJobTransactionsDataModel : RFDataModel
