@@ -310,15 +310,5 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 
         #endregion
 
-        #region IComponentConnector
-
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-        {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
-        }
-        #endregion
-
     }
 }

@@ -4,8 +4,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.BalanceSheet
 {
     public class RFBalanceSheetBaseDataModel : RFAccountBaseDataModel
     {
+        public BalanceSheetType BalanceSheetType { get; set; }
         public bool HasBalance { get; set; }
         public string Identifier { get; set; }
+        public string PaddedAccountName { get; set; }
         public int ParentId { get; set; }
         public bool ShowReportSubTotal { get; set; }
     }

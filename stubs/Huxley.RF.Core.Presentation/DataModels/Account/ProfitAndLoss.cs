@@ -34,6 +34,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
         public bool IsSubTotal { get; set; }
         public bool IsZeroBalance { get; set; }
         public int? ParentId { get; set; }
+        public ProfitAndLossType ProfitAndLossType { get; set; }
         public bool ShowReportSubTotal { get; set; }
         public SubAccountType SubType { get; set; }
     }
@@ -93,6 +94,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
 
     public class RFProfitAndLossMultiPeriodBudgetSpreadsheetDataModel : RFProfitAndLossBaseDataModel
     {
+        public string PaddedAccountName { get; set; }
         public string Period1 { get; set; }
         public string Period10 { get; set; }
         public string Period11 { get; set; }
@@ -118,6 +120,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
     public class RFProfitAndLossMultiPeriodSpreadsheetDataModel : RFProfitAndLossBaseDataModel
     {
         public bool HasBalanceValue { get; set; }
+        public string PaddedAccountName { get; set; }
         public string Period1 { get; set; }
         public string Period10 { get; set; }
         public string Period11 { get; set; }
