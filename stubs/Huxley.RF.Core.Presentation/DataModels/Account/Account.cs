@@ -41,6 +41,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     {
         public string AccountDescription { get; set; }
         public string AccountName { get; set; }
+        public AccountType AccountType { get; set; }
         public string AccountantLinkCode { get; set; }
         public string BankAccountName { get; set; }
         public string BankAccountNumber { get; set; }
@@ -60,6 +61,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFAccountTransactionsAccrualDataModel : RFDataModel
     {
+        public IRptAccountCustom Account { get; set; }
         public int AccountId { get; set; }
         public string AllocationMemo { get; set; }
         public int BusinessEventId { get; set; }
@@ -87,6 +89,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFAccountTransactionsCash : RFDataModel
     {
+        public IRptAccountCustom Account { get; set; }
         public int AccountId { get; set; }
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
@@ -113,6 +116,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal Amount { get; set; }
         public int BusEventId { get; set; }
         public int CategoryId { get; set; }
+        public RFCategoryLookupDataModel CategoryTransactionsGroup { get; set; }
         public string Comments { get; set; }
         public decimal? Credit { get; set; }
         public string Currency { get; set; }
@@ -161,6 +165,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
         public int EventId { get; set; }
+        public bool IsDisplayDifferenceDummy { get; set; }
+        public bool IsDisplayTotalDummy { get; set; }
         public string JobNumber { get; set; }
         public string Memo { get; set; }
     }

@@ -5,6 +5,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Accounts.Exceptions
 {
     public class RFExceptionsInventoryValueReconciliationDataModel : RFDataModel
     {
+        public string AccountHeader { get; set; }
         public int AccountRecordID { get; set; }
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }

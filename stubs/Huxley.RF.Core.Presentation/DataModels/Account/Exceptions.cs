@@ -23,6 +23,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
     public class RFExceptionsPayrollLiabilitiesReconciliationDataModel : RFDataModel
     {
         public int? EventId { get; set; }
+        public ExceptionsPayrollLiabilitiesReconciliationAccountDetailsDataModel ExceptionsPayrollLiabilitiesReconciliationAccountDetailsDataModel { get; set; }
         public bool IsAdjustment { get; set; }
         public string JournalDesc { get; set; }
         public decimal? TransAmtCredit { get; set; }
@@ -40,6 +41,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
         public int EventId { get; set; }
+        public bool IsDisplayDifferenceDummy { get; set; }
+        public bool IsDisplayTotalDummy { get; set; }
         public string JobNumber { get; set; }
         public string Memo { get; set; }
     }
