@@ -78,6 +78,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public bool DateOccurredIs13Period { get; set; }
         public DateTime? DetailsDateOccured { get; set; }
         public string DetailsDescription { get; set; }
+        public RFEletronicAccountHeaderGroupingDataModel EletronicAccountHeaderGroupingDataModel { get; set; }
         public int? ForeignCurrencyId { get; set; }
         public DateTime? HeaderDateOccured { get; set; }
         public string HeaderDescription { get; set; }
@@ -138,6 +139,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public string MemoOrPayee { get; set; }
         public string Name { get; set; }
         public string Payee { get; set; }
+        public RFReconciliationAccountGroupingDataModel ReconciliationAccountGroupingDataModel { get; set; }
         public int ReconcileType { get; set; }
         public DateTime? ReconciledDate { get; set; }
         public int? RecordID { get; set; }
@@ -154,6 +156,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public string AccountName { get; set; }
         public AccountType AccountType { get; set; }
         public decimal? Balance { get; set; }
+        public CashFlowClassification ClassificationForStatementOfCashFlow { get; set; }
+        public RFStatementOfCashFlowDataModel NetIncome { get; set; }
 
         public RFStatementOfCashFlowDataModel()
         {
