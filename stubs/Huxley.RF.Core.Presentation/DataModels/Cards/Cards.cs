@@ -106,6 +106,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public int BusEventId { get; set; }
         public IRptCurrency CardCurrency { get; set; }
         public int CardRecId { get; set; }
+        public RFCardTransactionsGroupDataModel CardTransactionsHeaderGroup { get; set; }
         public int CategoryId { get; set; }
         public decimal? Credit { get; set; }
         public string CreditLimitString { get; set; }
