@@ -59,6 +59,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
 
     public class RFCategoriesActivitySummaryDataModel : RFDataModel
     {
+        public AccountType AccountType { get; set; }
         public decimal Credit { get; set; }
         public decimal Debit { get; set; }
         public int? ForeignCurrencyId { get; set; }
@@ -114,6 +115,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public int AccountId { get; set; }
         public string AccountName { get; set; }
         public int? CategoryId { get; set; }
+        public string CategoryNumber { get; set; }
         public string DisplayAccountNumber { get; set; }
         public int? ForeignCurrencyId { get; set; }
         public decimal credit { get; set; }
@@ -123,6 +125,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
     public class RFCategoriesProfitAndLossDataModel : RFDataModel
     {
         public RFAccountBaseDataModel Account { get; set; }
+        public RFCategoryLookupDataModel Category { get; set; }
         public decimal SelectedPeriod { get; set; }
         public string SelectedPeriodDisplay { get; set; }
         public decimal YearToDate { get; set; }
@@ -132,6 +135,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
     public class RFCategoriesBalanceSheetDataModel : RFDataModel
     {
         public AccountType AccountType { get; set; }
+        public RFBalanceSheetAccountGroupingDataModel BalanceSheetAccountGroupingDataModel { get; set; }
         public int CategoryID { get; set; }
         public decimal SelectedPeriod { get; set; }
         public string SelectedPeriodDisplay { get; set; }
