@@ -44,12 +44,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
 
         /// <summary>
         /// Deepest account level chosen in the ribbon; 4, the level combo's own default, shows
-        /// every level. Only stored here: the predicate below does not use it.
+        /// every level.
         /// </summary>
         public int LevelFilter { get; set; } = 4;
 
         /// <summary>
-        /// Zero balance choice of the ribbon. Only stored here: the predicate below does not use it.
+        /// Zero balance choice of the ribbon; unchecked leaves out accounts without a balance.
         /// </summary>
         public bool IncludeZeroBalances { get; set; }
 
@@ -91,6 +91,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
             {
                 // This matches on the row's Id, not on an account number.
                 predicate = predicate.And(a => AccountFilters.Contains(a.Id));
+            }
+
+            // Keeps accounts at or above the chosen depth, e.g. LevelFilter 2 keeps levels 1 and 2.
+            if (LevelFilter < 4)
+            {
+                predicate = predicate.And(a => a.Level <= LevelFilter);
+            }
+
+            if (!IncludeZeroBalances)
+            {
+                predicate = predicate.And(a => a.HasBalance);
             }
             return predicate;
         }

@@ -35,6 +35,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     public class RFAccountHistoryDataModel : RFDataModel
     {
         public BalanceType Balance { get; set; }
+        public bool HasBalance { get; set; }
+        public int Level { get; set; }
     }
 
     public class RFAccountSummaryDataModel : RFDataModel
