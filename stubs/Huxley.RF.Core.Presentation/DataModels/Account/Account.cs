@@ -58,6 +58,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public bool IsHeader { get; set; }
         public bool IsVisible { get; set; }
         public int Level { get; set; }
+        public string PaddedAccountNumber { get; set; }
+        public string TaxCode { get; set; }
         public int? TaxCodeId { get; set; }
     }
 
@@ -193,6 +195,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     public class RFGeneralLedgerSummaryDataModel : RFDataModel
     {
         public bool HasActivity { get; set; }
+        public string TaxCode { get; set; }
         public decimal TotalCredit { get; set; }
         public decimal TotalDebit { get; set; }
     }

@@ -32,6 +32,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
 
     public class RFExceptionsPrepaidTransactionsDataModel : RFDataModel
     {
+        public string InvPONo { get; set; }
         public string Memo { get; set; }
         public string TheirInvPONo { get; set; }
     }

@@ -62,6 +62,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
     {
         public decimal AmountDifference { get; set; }
         public decimal Budgeted { get; set; }
+        public string PaddedAccountName { get; set; }
         public string PercentageDifference { get; set; }
         public decimal SelectedPeriodBalance { get; set; }
         public string ViewAmountDifference { get; set; }
