@@ -35,12 +35,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     public class RFAccountHistoryDataModel : RFDataModel
     {
         public BalanceType Balance { get; set; }
+        public bool HasBalance { get; set; }
+        public int Level { get; set; }
     }
 
     public class RFAccountSummaryDataModel : RFDataModel
     {
         public string AccountDescription { get; set; }
         public string AccountName { get; set; }
+        public AccountType AccountType { get; set; }
         public string AccountantLinkCode { get; set; }
         public string BankAccountName { get; set; }
         public string BankAccountNumber { get; set; }
@@ -55,11 +58,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public bool IsHeader { get; set; }
         public bool IsVisible { get; set; }
         public int Level { get; set; }
+        public string PaddedAccountNumber { get; set; }
+        public string TaxCode { get; set; }
         public int? TaxCodeId { get; set; }
     }
 
     public class RFAccountTransactionsAccrualDataModel : RFDataModel
     {
+        public IRptAccountCustom Account { get; set; }
         public int AccountId { get; set; }
         public string AllocationMemo { get; set; }
         public int BusinessEventId { get; set; }
@@ -87,6 +93,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFAccountTransactionsCash : RFDataModel
     {
+        public IRptAccountCustom Account { get; set; }
         public int AccountId { get; set; }
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
@@ -113,6 +120,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal Amount { get; set; }
         public int BusEventId { get; set; }
         public int CategoryId { get; set; }
+        public RFCategoryLookupDataModel CategoryTransactionsGroup { get; set; }
         public string Comments { get; set; }
         public decimal? Credit { get; set; }
         public string Currency { get; set; }
@@ -161,6 +169,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
         public int EventId { get; set; }
+        public bool IsDisplayDifferenceDummy { get; set; }
+        public bool IsDisplayTotalDummy { get; set; }
         public string JobNumber { get; set; }
         public string Memo { get; set; }
     }
@@ -185,6 +195,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     public class RFGeneralLedgerSummaryDataModel : RFDataModel
     {
         public bool HasActivity { get; set; }
+        public string TaxCode { get; set; }
         public decimal TotalCredit { get; set; }
         public decimal TotalDebit { get; set; }
     }

@@ -34,6 +34,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
         public bool IsSubTotal { get; set; }
         public bool IsZeroBalance { get; set; }
         public int? ParentId { get; set; }
+        public ProfitAndLossType ProfitAndLossType { get; set; }
         public bool ShowReportSubTotal { get; set; }
         public SubAccountType SubType { get; set; }
     }
@@ -61,6 +62,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
     {
         public decimal AmountDifference { get; set; }
         public decimal Budgeted { get; set; }
+        public string PaddedAccountName { get; set; }
         public string PercentageDifference { get; set; }
         public decimal SelectedPeriodBalance { get; set; }
         public string ViewAmountDifference { get; set; }
@@ -93,6 +95,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
 
     public class RFProfitAndLossMultiPeriodBudgetSpreadsheetDataModel : RFProfitAndLossBaseDataModel
     {
+        public string PaddedAccountName { get; set; }
         public string Period1 { get; set; }
         public string Period10 { get; set; }
         public string Period11 { get; set; }
@@ -118,6 +121,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
     public class RFProfitAndLossMultiPeriodSpreadsheetDataModel : RFProfitAndLossBaseDataModel
     {
         public bool HasBalanceValue { get; set; }
+        public string PaddedAccountName { get; set; }
         public string Period1 { get; set; }
         public string Period10 { get; set; }
         public string Period11 { get; set; }
