@@ -214,6 +214,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal Debit { get; set; }
         public string EventId { get; set; }
         public DateTime? FinishDate { get; set; }
+        public RFJournalDataModel JournalData { get; set; }
         public string JobContact { get; set; }
         public string JobDescription { get; set; }
         public string JobIdentifier { get; set; }

@@ -1,8 +1,15 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Base).
+using System;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Base
 {
+    /// <summary>The journal entry a transaction line belongs to (the session and transaction journal rows' group key).</summary>
+    public class RFJournalDataModel : RFDataModel
+    {
+        public DateTime? DateOccured { get; set; }
+    }
+
     public interface IHasStateDataModel
     {
         bool IsActiveState { get; }
