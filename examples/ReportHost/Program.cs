@@ -54,17 +54,18 @@ namespace ReportHost
                 {
                     new ReportSerializer(workspace).LoadView((RFViewBase)workspace.View, stream);
                 }
+                workspace.Bind(); // the view binds again with the loaded columns
             }
 
             // The ribbon window in its plainest form: the report's filters, a button for each command
-            // (with the text box's text as its parameter: a scale, True/False, a page-number format),
-            // and the report's print preview; the report view itself is laid out off-screen for it.
+            // (with the text box's text as its parameter: a scale, True/False, a page-number format
+            // number), the report and its print preview.
             var window = new ReportWindow { Title = workspace.CustomName };
             var ribbonViewModel = new ReportsRibbonWindowViewModel(window, workspace, false);
             window.DataContext = ribbonViewModel;
             var ribbon = new WrapPanel();
             ribbon.Children.Add(new ContentControl { Content = workspace.DataViewModel.GetType().GetProperty("PrimaryFiltersRibbonView").GetValue(workspace.DataViewModel) });
-            var parameter = new TextBox { MinWidth = 60 };
+            var parameter = new TextBox { MinWidth = 60, Text = "100" };
             ribbon.Children.Add(parameter);
             foreach (var command in ribbonViewModel.GetType().GetProperties().Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)))
             {
@@ -74,7 +75,7 @@ namespace ReportHost
                 ribbon.Children.Add(button);
             }
             DockPanel.SetDock(ribbon, Dock.Top);
-            window.Content = new DockPanel { Children = { ribbon, (UIElement)workspace.PrintView } };
+            window.Content = new DockPanel { Children = { ribbon, new UniformGrid { Columns = 2, Children = { (UIElement)workspace.View, (UIElement)workspace.PrintView } } } };
             workspace.ShowPreview();
             return application.Run(window);
         }

@@ -302,6 +302,32 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
         {
             return index >= 0 && index < Items.Count ? Items[index] as TabItem : null;
         }
+
+        /// <summary>
+        /// A tab is listed the first time it is shown (holding its selection list window, if that
+        /// is its content), and each tab shown raises AdditionalFilterViewChanged.
+        /// </summary>
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectedIndex < 0)
+            {
+                return;
+            }
+            var isNewlyLoaded = !_filterSetControlList.ContainsKey(SelectedIndex);
+            if (isNewlyLoaded)
+            {
+                var sflWindow = SelectedTab.Content as ISFLWindow;
+                _filterSetControlList[SelectedIndex] = new FilterSetControlInfo { IsSFL = sflWindow != null, SFLWindow = sflWindow };
+            }
+            RaiseEvent(new AdditionalFilterViewChangedRoutedEventArgs
+            {
+                RoutedEvent = AdditionalFilterViewChangedEvent,
+                SelectedIndex = SelectedIndex,
+                IsNewlyLoaded = isNewlyLoaded,
+                IsSFL = _filterSetControlList[SelectedIndex].IsSFL
+            });
+        }
     }
 
     /// <summary>The window that shows the additional filters of a report.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the host's view serializer (VALNEVIK.Huxley.RF.Core.Presentation.Serialization).
 using System.IO;
 using System.Windows.Controls;
+using System.Windows.Markup;
 using System.Xml.Linq;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
@@ -22,16 +23,25 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
         {
         }
 
-        /// <summary>Returns an empty grid standing for the copied header area.</summary>
+        /// <summary>
+        /// Copies the header area for a printed page; its XAML is kept in headerElement, so later
+        /// pages are copied from it.
+        /// </summary>
         public static Grid CloneHeaderContainer(RFViewBase view, ref XElement headerElement)
         {
-            return new Grid();
+            return CloneContainer(view.ViewParts.Header, ref headerElement);
         }
 
-        /// <summary>Returns an empty grid standing for the copied footer area.</summary>
+        /// <summary>Copies the footer area for a printed page, as CloneHeaderContainer does the header.</summary>
         public static Grid CloneFooterContainer(RFViewBase view, ref XElement footerElement)
         {
-            return new Grid();
+            return CloneContainer(view.ViewParts.Footer, ref footerElement);
+        }
+
+        private static Grid CloneContainer(Grid container, ref XElement element)
+        {
+            element = element ?? XElement.Parse(XamlWriter.Save(container));
+            return (Grid)XamlReader.Parse(element.ToString());
         }
 
         protected virtual XElement SerializeView(RFViewBase view)

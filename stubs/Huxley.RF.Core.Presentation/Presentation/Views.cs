@@ -1,9 +1,13 @@
 // Stand-in for the host's report view base (VALNEVIK.Huxley.RF.Core.Presentation.Views).
 using System.Collections.Generic;
+using System.IO;
 using System.Printing;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
 using System.Windows.Media;
+using System.Windows.Xps.Packaging;
 using VALNEVIK.Huxley.RF.API.Core.Commands;
 using VALNEVIK.Huxley.RF.API.Core.Presentation.Windows;
 using VALNEVIK.Huxley.RF.API.Core.Services;
@@ -217,38 +221,78 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
         }
     }
 
-    /// <summary>Print preview shown by a workspace.</summary>
-    public class RFPrintView : Control, IRFPrintView
+    /// <summary>
+    /// Print preview shown by a workspace: shows the document's pages, prints them and writes
+    /// them as XPS.
+    /// </summary>
+    public class RFPrintView : ContentControl, IRFPrintView
     {
+        private IDocumentPaginatorSource _document;
+
         public ScrollViewer DocumentScrollViewer { get; set; }
 
         public bool IsDocumentLoaded { get; private set; }
 
         public bool IsDocumentReady
         {
-            get { return false; }
+            get { return IsDocumentLoaded && _document.DocumentPaginator.IsPageCountValid; }
         }
 
         public bool HasPages
         {
-            get { return false; }
+            get { return IsDocumentLoaded && _document.DocumentPaginator.PageCount > 0; }
         }
 
         public void Print(object printTicket)
         {
+            var dialog = new PrintDialog();
+            if (printTicket is PrintTicket)
+            {
+                dialog.PrintTicket = (PrintTicket)printTicket;
+            }
+            if (dialog.ShowDialog() == true)
+            {
+                dialog.PrintDocument(_document.DocumentPaginator, string.Empty);
+            }
         }
 
-        public void ShowPrintPreview(System.Windows.Documents.IDocumentPaginatorSource document)
+        /// <summary>
+        /// Shows each page in a page view; the document itself may still belong to another viewer.
+        /// </summary>
+        public void ShowPrintPreview(IDocumentPaginatorSource document)
         {
+            _document = document;
+            IsDocumentLoaded = true;
+            var pages = new StackPanel();
+            for (var i = 0; i < document.DocumentPaginator.PageCount; i++)
+            {
+                pages.Children.Add(new DocumentPageView { DocumentPaginator = document.DocumentPaginator, PageNumber = i });
+            }
+            DocumentScrollViewer = new ScrollViewer { Content = pages };
+            Content = DocumentScrollViewer;
         }
 
         public void SaveAsXps(string fileName, object docPrintTicket)
         {
+            using (var xps = new XpsDocument(fileName, FileAccess.ReadWrite))
+            {
+                XpsDocument.CreateXpsDocumentWriter(xps).Write(_document.DocumentPaginator, docPrintTicket as PrintTicket);
+            }
         }
 
         public byte[] GetXps(object docPrintTicket)
         {
-            return null;
+            var fileName = Path.GetTempFileName();
+            try
+            {
+                File.Delete(fileName);
+                SaveAsXps(fileName, docPrintTicket);
+                return File.ReadAllBytes(fileName);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
         }
     }
 }
