@@ -63,6 +63,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public DateTime? DateOrdered { get; set; }
         public DateTime? DatePromised { get; set; }
         public string Fax { get; set; }
+        public string IDNumber { get; set; }
         public double InitialOnHand { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public string ItemDescription { get; set; }

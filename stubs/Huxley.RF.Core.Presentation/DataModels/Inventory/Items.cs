@@ -1,5 +1,6 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory).
 using System;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location;
@@ -139,6 +140,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList3 { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
+        public string ItemNumber { get; set; }
         public RFItemsRegisterDetailSubDataModel ItemsRegisterDetailSubDataModel { get; set; }
         public RFJobDataModel Job { get; set; }
         public int LocationId { get; set; }
@@ -178,6 +180,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string ItemNumber { get; set; }
         public RFDataModel ItemTransactionsGroup { get; set; }
         public RFJobDataModel Job { get; set; }
+        public SourceJournalTypes JournalType { get; set; }
         public string LocationId { get; set; }
         public string LocationName { get; set; }
         public string Memo { get; set; }
@@ -198,6 +201,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList3 { get; set; }
         public string Description { get; set; }
         public string Fax { get; set; }
+        public string ItemNumber { get; set; }
+        public string Name { get; set; }
         public string Notes { get; set; }
         public string Phone { get; set; }
         public string SupplierName { get; set; }

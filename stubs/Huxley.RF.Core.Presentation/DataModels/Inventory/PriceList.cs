@@ -38,6 +38,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
         public int ItemId { get; set; }
+        public string ItemNumber { get; set; }
     }
 
     public class RFPriceListDetailDataModel : RFDataModel
@@ -45,6 +46,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal CurrentPrice { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public int ItemId { get; set; }
+        public string ItemNumber { get; set; }
         public IRptPriceMatrix PriceMatrix { get; set; }
     }
 }

@@ -42,6 +42,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
 
     public class RFJobGroupDataModel : RFDataModel
     {
+        public string Identifier { get; set; }
         public bool IsConsolidated { get; set; }
         public decimal NetActivity { get; set; }
         public int RecordId { get; set; }
@@ -84,6 +85,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
         public string InvoicesOrPO { get; set; }
         public bool Is13Period { get; set; }
         public RFJobDataModel Job { get; set; }
+        public SourceJournalTypes JournalType { get; set; }
         public string Memo { get; set; }
         public string Notes { get; set; }
         public string Phone { get; set; }
@@ -115,6 +117,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
         public string CreditString { get; set; }
         public string CurrencyCode { get; set; }
         public string CustomerName { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public decimal Debit { get; set; }
         public string DebitString { get; set; }
         public DateTime? DueDate { get; set; }
@@ -167,9 +170,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
     {
         public int CardId { get; set; }
         public string Comments { get; set; }
+        public DateTime? Date { get; set; }
         public int EventId { get; set; }
+        public string IdNumber { get; set; }
         public bool IsBalanceSheet { get; set; }
         public SourceJournalTypes JournalType { get; set; }
+        public string LineNumber { get; set; }
         public string Memo { get; set; }
         public DateTime? PromisedDate { get; set; }
         public string ReferenceForCard { get; set; }
@@ -182,9 +188,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
     {
         public RFAccountBaseDataModel Account { get; set; }
         public int? CardId { get; set; }
+        public DateTime? Date { get; set; }
         public int EventId { get; set; }
         public string IdNumber { get; set; }
         public bool IsBalanceSheet { get; set; }
+        public bool IsP13 { get; set; }
+        public SourceJournalTypes JournalType { get; set; }
+        public string LineNumber { get; set; }
         public string Memo { get; set; }
         public string Name { get; set; }
     }

@@ -5,6 +5,7 @@ using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Common;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Job;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Location;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
 {
@@ -21,10 +22,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemSupplierItemNumber { get; set; }
+        public RFLocationDataModel Location { get; set; }
         public RFItemPurchasesGroupingDataModel LocationGroup { get; set; }
         public int? LocationId { get; set; }
         public decimal PurchaseAmount { get; set; }
         public decimal Quantity { get; set; }
+        public string SupplierCardName { get; set; }
         public int? SupplierId { get; set; }
     }
 
@@ -32,8 +35,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     {
         public string CategoryIdentifier { get; set; }
         public string Comment { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
+        public string EventId { get; set; }
         public string ItemBuyingUom { get; set; }
         public decimal? ItemQuantityOnHand { get; set; }
         public string ItemSellingUom { get; set; }
@@ -50,7 +55,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public PurchaseReportStatus Status { get; set; }
         public RFAddressDataModel SupplierAddress1 { get; set; }
         public string SupplierCardIdentifier { get; set; }
-        public string SupplierCardName { get; set; }
         public string SupplierInvNo { get; set; }
         public string SupplierNotes { get; set; }
         public string SupplierTaxIdNumber { get; set; }
@@ -66,6 +70,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         }
         
         public GroupBy GroupedBy { get; set; }
+        public string Identifier { get; set; }
     }
 
     public class RFItemAnalysePurchasesMultiPeriodDataModel : RFDataModel

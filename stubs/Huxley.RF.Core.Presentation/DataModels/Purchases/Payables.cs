@@ -18,6 +18,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string Address2Contact { get; set; }
         public string Address2Email { get; set; }
         public string Address2Phone1 { get; set; }
+        public string BlankCardName { get; set; }
         public string CardIdentifier { get; set; }
         public string CardName { get; set; }
         public IRptCurrency Currency { get; set; }
@@ -31,28 +32,36 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public int LastPurchaseId { get; set; }
         public string LastPurchaseIdentifier { get; set; }
         public decimal Period1 { get; set; }
+        public decimal Period1Originating { get; set; }
         public string Period1Title { get; set; }
         public decimal Period2 { get; set; }
+        public decimal Period2Originating { get; set; }
         public string Period2Title { get; set; }
         public decimal Period3 { get; set; }
+        public decimal Period3Originating { get; set; }
         public string Period3Title { get; set; }
         public decimal Period4 { get; set; }
+        public decimal Period4Originating { get; set; }
         public string Period4Title { get; set; }
         public DateTime? SupplierSince { get; set; }
         public string SupplierTerms { get; set; }
         public string TaxIdNumber { get; set; }
+        public decimal TotalAmountDueOriginating { get; set; }
     }
 
     public class RFPayablesAgeingDetailDataModel : RFPayablesBaseDataModel
     {
         public decimal BalanceDue { get; set; }
+        public string Bill { get; set; }
         public string BillTerms { get; set; }
         public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? Date { get; set; }
         public string FormattedDueDate { get; set; }
         public decimal HighestBillAmount { get; set; }
         public decimal HighestPayablesBalance { get; set; }
+        public string OpenStatus { get; set; }
         public decimal OriginalAmount { get; set; }
         public decimal PaidToDate { get; set; }
         public decimal Period1Detail { get; set; }
@@ -71,6 +80,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     public class RFPayablesSummaryWithTaxDataModel : RFPayablesBaseDataModel
     {
         public decimal AccountBalance { get; set; }
+        public string CardName { get; set; }
         public decimal TaxAmount { get; set; }
     }
 
@@ -83,11 +93,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? Date { get; set; }
         public string FormattedDueDate { get; set; }
         public decimal? HighestBillAmount { get; set; }
         public string HighestBillAmountString { get; set; }
         public decimal? HighestPayablesBalance { get; set; }
         public string HighestPayablesBalanceString { get; set; }
+        public string OpenStatus { get; set; }
         public string OriginalAmountString { get; set; }
         public string PaidToDateString { get; set; }
         public decimal Period1Detail { get; set; }
@@ -110,7 +122,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public decimal CardOpeningBalance { get; set; }
         public decimal CreditAmount { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public decimal DebitAmount { get; set; }
+        public string InvoiceNo { get; set; }
         public string Memo { get; set; }
         public string Source { get; set; }
         public decimal TransactionAmount { get; set; }
@@ -124,6 +138,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string ChequeNo { get; set; }
         public IRptCurrency Currency { get; set; }
         public int PaymentEventId { get; set; }
+        public string PONo { get; set; }
         public DateTime? ReconciledDate { get; set; }
         public RFCardDataModel Supplier { get; set; }
         public string SupplierInvoiceNo { get; set; }
@@ -151,6 +166,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string Address { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
+        public DateTime? DueDate { get; set; }
+        public string IdNumber { get; set; }
         public bool Overdue { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
@@ -161,6 +178,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string Address { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
+        public DateTime? DueDate { get; set; }
+        public string IdNumber { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
     }

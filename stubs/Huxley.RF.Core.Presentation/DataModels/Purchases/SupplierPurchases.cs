@@ -20,8 +20,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string Comment { get; set; }
         public IRptCurrency Currency { get; set; }
         public string CurrencyCode { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
+        public string EventId { get; set; }
         public string FreightTaxCode { get; set; }
         public RFSupplierPurchasesGroupDataModel GroupBy { get; set; }
         public RFPurchaseLineDataModel Line { get; set; }
@@ -47,8 +49,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public int? CategoryId { get; set; }
         public IRptCurrency Currency { get; set; }
         public string CurrencyCode { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
+        public string EventId { get; set; }
         public string Memo { get; set; }
         public decimal PurchaseAmount { get; set; }
         public string PurchaseNo { get; set; }
