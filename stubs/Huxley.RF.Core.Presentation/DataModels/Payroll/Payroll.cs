@@ -15,6 +15,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     public class RFDeductionCategoryDataModel : RFDataModel
     {
         public string CalculationBasis { get; set; }
+        public string Description { get; set; }
 
         public static IEnumerable<string> GetCalculationBasisList()
         {
@@ -42,18 +43,23 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public int CategoryType { get; set; }
         public decimal ContributionAmount { get; set; }
         public int ContributionBasis { get; set; }
+        public string ContributionType { get; set; }
         public RFPayrollEmployeeDataModel EmployeeSuperDetails { get; set; }
         public int PayrollCategoryId { get; set; }
     }
 
     public class RFEmployeesActivityDetailDataModel : RFDataModel
     {
+        public decimal Amount { get; set; }
         public string CustomList1 { get; set; }
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
         public int EmployeeId { get; set; }
         public string EmployeeName { get; set; }
+        public decimal Hours { get; set; }
         public string Identifier { get; set; }
+        public string PayrollCategoryDescription { get; set; }
+        public int PayrollCategoryTypeSortOrder { get; set; }
     }
 
     public class RFEmployeesActivitySummaryDataModel : RFDataModel
@@ -61,7 +67,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string CustomList1 { get; set; }
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
+        public decimal Deductions { get; set; }
+        public string EmployeeName { get; set; }
+        public decimal Entitlements { get; set; }
+        public decimal Expenses { get; set; }
         public string Identifier { get; set; }
+        public decimal NetPay { get; set; }
+        public decimal Taxes { get; set; }
+        public decimal Wages { get; set; }
     }
 
     public class RFEmployeesPayrollAdviceDataModel : RFDataModel
@@ -143,7 +156,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayVerificationDataModel : RFDataModel
     {
+        public int DisplayIndex { get; set; }
+        public int EmpId { get; set; }
         public RFPayrollEmployeeDataModel EmployeeDetails { get; set; }
+        public string Name { get; set; }
+        public string PayrollCategoryDescription { get; set; }
     }
 
     public class RFPaymentSummariesVerificationDataModel : RFDataModel
@@ -153,6 +170,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayrollAmountByCategoryDataModel : RFDataModel
     {
+        public decimal Amount { get; set; }
         public RFPayrollCategoryDetails PayrollCategory { get; set; }
     }
 
@@ -161,8 +179,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string CategoryDescription { get; set; }
         public string CategoryName { get; set; }
         public PayrollCategoryType CategoryType { get; set; }
+        public string CategoryTypeDesc { get; set; }
         public int CategoryTypeId { get; set; }
+        public int DisplayIndex { get; set; }
         public int Id { get; set; }
+        public int? WageTypeId { get; set; }
     }
 
     public class RFPayrollCategoryGroupSummary
@@ -207,6 +228,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string CardIdentifier { get; set; }
         public RFPayrollCategoryDetails Category { get; set; }
         public decimal? Credit { get; set; }
+        public DateTime? Date { get; set; }
         public decimal? Debit { get; set; }
         public RFPayrollEmployeeDataModel Employee { get; set; }
         public string IdNumber { get; set; }
@@ -233,6 +255,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public string CustomListValue1 { get; set; }
         public string CustomListValue2 { get; set; }
         public string CustomListValue3 { get; set; }
+        public string EmployeeName { get; set; }
         public string Identifier { get; set; }
         public string Name { get; set; }
     }
@@ -268,6 +291,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public DateTime? PayPeriodEnd { get; set; }
         public DateTime? PayPeriodStart { get; set; }
         public RFPayrollCategoryDetails PayrollCategory { get; set; }
+        public string PayrollCategoryDescription { get; set; }
         public DateTime? PayrollPaymentDate { get; set; }
         public string Status { get; set; }
     }
@@ -306,6 +330,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayrollTimesheetEmpDtls
     {
+        public string EmpName { get; set; }
         public int Id { get; set; }
     }
 
@@ -315,6 +340,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public DateTime? EntryDate { get; set; }
         public bool IsSelected { get; set; }
         public PayFrequency PayFrequency { get; set; }
+        public string PayrollCategoryDesc { get; set; }
     }
 
     public class RFStandardPayDetailsDataModel : RFDataModel
@@ -338,7 +364,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     {
         public decimal Amount { get; set; }
         public int EmployeeId { get; set; }
+        public string EmployeeName { get; set; }
         public int EmployeePaymentId { get; set; }
+        public bool IsSuperannuationGuarantee { get; set; }
+        public DateTime? PayPeriodEnd { get; set; }
+        public DateTime? PayPeriodStart { get; set; }
+        public string PayrollCategoryDescription { get; set; }
         public int PayrollCategoryId { get; set; }
         public RFSuperannuationFundDetailGroup SuperannuationFundDetailGroup { get; set; }
         public RFSuperannuationFundDetails SuperannuationFundDetails { get; set; }
@@ -348,15 +379,21 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     {
         public decimal Amount { get; set; }
         public int EmployeeId { get; set; }
+        public string EmployeeName { get; set; }
+        public string PayrollCategoryDescription { get; set; }
         public int PayrollCategoryId { get; set; }
         public RFSuperannuationFundDetails SuperannuationFundDetails { get; set; }
     }
 
     public class RFSuperannuationEmployeeAdviceDetailDataModel : RFDataModel
     {
+        public decimal Amount { get; set; }
         public int EmployeeId { get; set; }
         public string EmployeeName { get; set; }
         public int EmployeePaymentEventId { get; set; }
+        public DateTime? PayPeriodEnd { get; set; }
+        public DateTime? PayPeriodStart { get; set; }
+        public string PayrollCategoryDescription { get; set; }
     }
 
     public class RFSuperannuationFundDetailGroup
@@ -370,6 +407,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public int Id { get; set; }
         public string SuperannuationContributionType { get; set; }
         public int? SuperannuationFundId { get; set; }
+        public string SuperannuationFundName { get; set; }
     }
 
     public class RFSuperannuationFundsDataModel : RFDataModel
@@ -381,6 +419,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     {
         public decimal? Amount { get; set; }
         public int CardId { get; set; }
+        public string CardName { get; set; }
         public RFSuperannuationPaymentsByFundEmployeeGroup EmployeeGroup { get; set; }
         public RFSuperannuationPaymentsByFundDetails FundDetails { get; set; }
         public string Method { get; set; }
@@ -432,6 +471,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     public class RFEntitlementBalanceDataModel : RFEntitlementBalanceDataModelBase
     {
         public string EmployeeOrEntitlement { get; set; }
+        public string IdNumber { get; set; }
+        public DateTime? PaidDate { get; set; }
     }
 
     public class RFEntitlementBalanceDetailDataModel : RFEntitlementBalanceDataModelBase
