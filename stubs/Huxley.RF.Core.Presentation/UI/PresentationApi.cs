@@ -21,6 +21,10 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Accounts
         decimal? Amount01 { get; }
 
         decimal? Amount02 { get; }
+
+        VALNEVIK.Huxley.API.Entities.AccountType AccountType { get; }
+
+        string FormattedAccountNumber { get; }
     }
 }
 

@@ -34,6 +34,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFAccountHistoryDataModel : RFDataModel
     {
+        public string AccountName { get; set; }
+        public string AccountNumber { get; set; }
+        public AccountType AccountType { get; set; }
         public BalanceType Balance { get; set; }
         public bool HasBalance { get; set; }
         public int Level { get; set; }
@@ -74,14 +77,18 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal? Credit { get; set; }
         public string CreditString { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? Date { get; set; }
         public decimal? Debit { get; set; }
         public string DebitString { get; set; }
         public DateTime? DueDate { get; set; }
         public string IdNumber { get; set; }
         public string InvNumber { get; set; }
+        public bool IsCredit { get; set; }
+        public bool IsP13 { get; set; }
         public bool IsRetainedEarningEvent { get; set; }
         public RFJobDataModel Job { get; set; }
         public string JournalTransaction_ForeignCurrencyCode { get; set; }
+        public int JournalType { get; set; }
         public string Memo { get; set; }
         public string MemoOrPayee { get; set; }
         public DateTime? ReconciledDate { get; set; }
@@ -96,9 +103,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public IRptAccountCustom Account { get; set; }
         public int AccountId { get; set; }
         public decimal? Credit { get; set; }
+        public DateTime? Date { get; set; }
         public decimal? Debit { get; set; }
         public int EventId { get; set; }
         public string IDNumber { get; set; }
+        public bool IsP13 { get; set; }
         public bool IsRawMaterialAccount { get; set; }
         public int JournalType { get; set; }
         public string MemoPayee { get; set; }
@@ -124,6 +133,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public string Comments { get; set; }
         public decimal? Credit { get; set; }
         public string Currency { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public decimal? Debit { get; set; }
         public string Description { get; set; }
         public DateTime? DueDate { get; set; }
@@ -140,6 +150,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public string JobName { get; set; }
         public string JobNo { get; set; }
         public string JobStatus { get; set; }
+        public int JournalType { get; set; }
         public string LinkedCustomer { get; set; }
         public string Memo { get; set; }
         public string Name { get; set; }
@@ -167,12 +178,17 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     public class RFExceptionsPayablesReconciliationDataModel : RFDataModel
     {
         public decimal? Credit { get; set; }
+        public DateTime? DateOccurred { get; set; }
+        public string DateOccurredInYear { get; set; }
         public decimal? Debit { get; set; }
         public int EventId { get; set; }
+        public string IdNumber { get; set; }
+        public bool Is13Period { get; set; }
         public bool IsDisplayDifferenceDummy { get; set; }
         public bool IsDisplayTotalDummy { get; set; }
         public string JobNumber { get; set; }
         public string Memo { get; set; }
+        public string SourceType { get; set; }
     }
 
     public class RFGeneralLedgerDetailDataModel : RFDataModel
@@ -183,17 +199,22 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public string CardName { get; set; }
         public RFCategoryLookupDataModel Category { get; set; }
         public decimal? Credit { get; set; }
+        public DateTime? Date { get; set; }
         public decimal? Debit { get; set; }
         public decimal EndingBalance { get; set; }
         public string IdNumber { get; set; }
+        public bool IsP13 { get; set; }
         public RFJobDataModel Job { get; set; }
         public string JournalTransaction_ForeignCurrencyCode { get; set; }
+        public int JournalType { get; set; }
         public string Payee { get; set; }
         public string Source { get; set; }
     }
 
     public class RFGeneralLedgerSummaryDataModel : RFDataModel
     {
+        public AccountType AccountType { get; set; }
+        public string FormattedAccountNumber { get; set; }
         public bool HasActivity { get; set; }
         public string TaxCode { get; set; }
         public decimal TotalCredit { get; set; }
@@ -202,6 +223,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFNewCompanyAccountListDataModel : RFDataModel
     {
+        public AccountType AccountType { get; set; }
+        public string Identifier { get; set; }
     }
 
     public class RFSessionDataModel : RFDataModel
@@ -238,6 +261,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     {
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
+        public string DisplayAccountNumber { get; set; }
         public string DisplayCredit { get; set; }
         public string DisplayDebit { get; set; }
         public string DisplayYTDCredit { get; set; }

@@ -5,6 +5,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
 {
     public class RFExceptionsDepositTransactionsDataModel : RFDataModel
     {
+        public string CardName { get; set; }
+        public System.DateTime? DateOccured { get; set; }
+        public string OrderNo { get; set; }
         public string Source { get; set; }
     }
 
@@ -13,6 +16,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
         public int? BusinessEventId { get; set; }
         public string CardName { get; set; }
         public string Currency { get; set; }
+        public System.DateTime? DateOccured { get; set; }
+        public string IdNo { get; set; }
+        public int JournalType { get; set; }
         public string Memo { get; set; }
     }
 
@@ -32,6 +38,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
 
     public class RFExceptionsPrepaidTransactionsDataModel : RFDataModel
     {
+        public string CardName { get; set; }
+        public System.DateTime? DateOccured { get; set; }
         public string InvPONo { get; set; }
         public string Memo { get; set; }
         public string TheirInvPONo { get; set; }
@@ -40,24 +48,35 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
     public class RFExceptionsReceivablesReconciliationDataModel : RFDataModel
     {
         public decimal? Credit { get; set; }
+        public System.DateTime? DateOccurred { get; set; }
+        public string DateOccurredInYear { get; set; }
         public decimal? Debit { get; set; }
         public int EventId { get; set; }
+        public string IdNumber { get; set; }
+        public bool Is13Period { get; set; }
         public bool IsDisplayDifferenceDummy { get; set; }
         public bool IsDisplayTotalDummy { get; set; }
         public string JobNumber { get; set; }
         public string Memo { get; set; }
+        public string SourceType { get; set; }
     }
 
     public class RFExceptionsTaxCodeReconciliationDataModel : RFDataModel
     {
         public string AccountHeader { get; set; }
         public int? AccountRecordID { get; set; }
+        public VALNEVIK.Huxley.API.Entities.AccountType AccountType { get; set; }
         public decimal ActualAccountBalance { get; set; }
         public decimal? Credit { get; set; }
+        public System.DateTime? Date { get; set; }
         public decimal? Debit { get; set; }
         public RFExceptionsTaxCodeReconciliationParentDataModel ExceptionsTaxCodeReconciliationParentDataModel { get; set; }
+        public string Identifier { get; set; }
+        public string IdNumber { get; set; }
+        public bool Is13Period { get; set; }
         public string JobNumber { get; set; }
         public string Memo { get; set; }
+        public string SourceType { get; set; }
         public decimal? TaxCollected { get; set; }
         public decimal? TaxPaid { get; set; }
     }

@@ -9,12 +9,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
 {
     public class RFBankDepositSlipAccountGroupingDataModel : RFDataModel
     {
+        public string FirstLine { get; set; }
     }
 
     public class RFBankDepositSlipDataModel : RFDataModel
     {
         public int AccountID { get; set; }
+        public RFBankDepositSlipAccountGroupingDataModel BankDepositSlipAccountGroupingDataModel { get; set; }
         public decimal? BEvent_CachedAmount { get; set; }
+        public DateTime? BEvent_DateOccured { get; set; }
         public string BEvent_Description { get; set; }
         public string BEvent_Memo { get; set; }
         public int CardID { get; set; }
@@ -40,6 +43,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
 
     public class RFBankDepositSlipEventGroupingDataModel : RFDataModel
     {
+        public DateTime? DateOccured { get; set; }
         public string Description { get; set; }
     }
 
@@ -51,8 +55,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public decimal? Balance { get; set; }
         public int BusinessEventId { get; set; }
         public string CreditCardNumber { get; set; }
+        public DateTime? Date { get; set; }
         public decimal? Deposit { get; set; }
         public string IDNumber { get; set; }
+        public bool IsP13 { get; set; }
+        public int JournalType { get; set; }
         public string Memo { get; set; }
         public string MemoPayee { get; set; }
         public string Name { get; set; }
@@ -79,6 +86,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public DateTime? DetailsDateOccured { get; set; }
         public string DetailsDescription { get; set; }
         public RFEletronicAccountHeaderGroupingDataModel EletronicAccountHeaderGroupingDataModel { get; set; }
+        public RFEletronicPaymentHeaderGroupingDataModel EletronicPaymentHeaderGroupingDataModel { get; set; }
         public int? ForeignCurrencyId { get; set; }
         public DateTime? HeaderDateOccured { get; set; }
         public string HeaderDescription { get; set; }
@@ -86,6 +94,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public string Memo { get; set; }
         public int ParentRecordID { get; set; }
         public string PayeeName { get; set; }
+        public int PaymentAllocationIndex { get; set; }
         public int? RecordID { get; set; }
         public DateTime? SessionDate { get; set; }
         public string Text { get; set; }
@@ -93,10 +102,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
 
     public class RFEletronicAccountHeaderGroupingDataModel : RFDataModel
     {
+        public string DisplayAccHeaderAccountNumber { get; set; }
     }
 
     public class RFEletronicPaymentHeaderGroupingDataModel : RFDataModel
     {
+        public DateTime? HeaderDateOccured { get; set; }
+        public string HeaderDescription { get; set; }
+        public DateTime? TransactionDate { get; set; }
     }
 
     public class RFMPowerAccountBalancesDataModel : RFDataModel
@@ -124,6 +137,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
     public class RFReconciliationAccountGroupingDataModel : RFDataModel
     {
         public short AccountType { get; set; }
+        public string DisplayAccHeaderAccountNumber { get; set; }
         public bool IsForeign { get; set; }
     }
 
@@ -131,6 +145,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
     {
         public int AccountID { get; set; }
         public string AllocationMemo { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public bool DateOccurredIs13Period { get; set; }
         public decimal? Deposit { get; set; }
         public decimal? GroupAmount { get; set; }
@@ -142,6 +157,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public RFReconciliationAccountGroupingDataModel ReconciliationAccountGroupingDataModel { get; set; }
         public int ReconcileType { get; set; }
         public DateTime? ReconciledDate { get; set; }
+        public RFReconciliationTypeGroupingDataModel ReconciliationTypeGroupingDataModel { get; set; }
         public int? RecordID { get; set; }
         public decimal? Withdraw { get; set; }
     }
@@ -154,9 +170,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
     public class RFStatementOfCashFlowDataModel : RFDataModel
     {
         public string AccountName { get; set; }
+        public string AccountNumber { get; set; }
         public AccountType AccountType { get; set; }
         public decimal? Balance { get; set; }
         public CashFlowClassification ClassificationForStatementOfCashFlow { get; set; }
+        public string FormattedAccountNumber { get; set; }
         public RFStatementOfCashFlowDataModel NetIncome { get; set; }
 
         public RFStatementOfCashFlowDataModel()
@@ -179,6 +197,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public string ChequeNumber { get; set; }
         public string CreditCardName { get; set; }
         public string CreditCardNumber { get; set; }
+        public DateTime? Date { get; set; }
         public bool DateOccurredIs13Period { get; set; }
         public string Deposited { get; set; }
         public int? ForeignCurrencyId { get; set; }

@@ -124,6 +124,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public string FormattedAccountNumber { get; set; }
         public string Identifier { get; set; }
         public bool Is13Period { get; set; }
+        public int JournalType { get; set; }
+        public int LineNumber { get; set; }
         public string Memo { get; set; }
         public DateTime? PromisedDate { get; set; }
         public string SalespersonName { get; set; }
@@ -135,6 +137,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
 
     public class RFCardTransactionsGroupDataModel : RFDataModel
     {
+        public string CardName { get; set; }
     }
 
     public class RFGISCardDataModel : RFCardDataModel

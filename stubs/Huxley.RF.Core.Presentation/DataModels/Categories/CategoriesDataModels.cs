@@ -59,7 +59,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
 
     public class RFCategoriesActivitySummaryDataModel : RFDataModel
     {
+        public string AccountNumber { get; set; }
         public AccountType AccountType { get; set; }
+        public string CategoryNumber { get; set; }
         public decimal Credit { get; set; }
         public decimal Debit { get; set; }
         public int? ForeignCurrencyId { get; set; }
@@ -68,9 +70,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
     public class RFCategoriesGeneralLedgerDetailDataModel : RFDataModel
     {
         public int AccountId { get; set; }
+        public string AccountIdentifier { get; set; }
+        public AccountType AccountType { get; set; }
         public string AllocationMemo { get; set; }
         public decimal BeginningBalance { get; set; }
         public int? BusinessEventTypeID { get; set; }
+        public Sales.Details.RFCategoriesGeneralLedgerDetailCategoriesGroupingDataModel CategoriesGeneralLedgerDetailCategoriesGroupingDataModel { get; set; }
         public string CategoryDescription { get; set; }
         public int? CategoryID { get; set; }
         public string CategoryName { get; set; }
@@ -114,6 +119,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
     {
         public int AccountId { get; set; }
         public string AccountName { get; set; }
+        public Sales.Details.Summary.RFCategoriesGeneralLedgerSummaryCategoriesGroupingDataModel CategoriesGeneralLedgerSummaryCategoriesGroupingDataModel { get; set; }
         public int? CategoryId { get; set; }
         public string CategoryNumber { get; set; }
         public string DisplayAccountNumber { get; set; }
@@ -135,8 +141,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
     public class RFCategoriesBalanceSheetDataModel : RFDataModel
     {
         public AccountType AccountType { get; set; }
+        public int AccountTypeID { get; set; }
         public RFBalanceSheetAccountGroupingDataModel BalanceSheetAccountGroupingDataModel { get; set; }
         public int CategoryID { get; set; }
+        public string DisplayAccountNumber { get; set; }
         public decimal SelectedPeriod { get; set; }
         public string SelectedPeriodDisplay { get; set; }
     }
