@@ -24,6 +24,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel BillingAddress { get; set; }
         public string Category { get; set; }
         public string Comment { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DueDate { get; set; }
         public decimal? FreightTaxAmount { get; set; }
         public string FreightTaxCode { get; set; }
@@ -61,6 +62,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public int CardId { get; set; }
         public int? CategoryId { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
@@ -103,7 +105,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 
     public class RFCustomerSaleGroupDataModel : RFDataModel
     {
+        public string Identifier { get; set; }
         public string Name { get; set; }
+        public string Type { get; set; }
     }
 
     public class RFItemSaleDetailDataModel : RFDataModel, IRFSalesBaseDataModel
@@ -114,6 +118,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Comment { get; set; }
         public RFCardDataModel Customer { get; set; }
         public string CustomerPONo { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
@@ -165,6 +170,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel BillingAddress { get; set; }
         public RFCategoryLookupDataModel Category { get; set; }
         public string Comment { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public RFSaleLineDataModel Line { get; set; }
         public string Memo { get; set; }
         public int RecordId { get; set; }
@@ -203,6 +209,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFActivityDataModel : RFDataModel
     {
         public string Description { get; set; }
+        public string Identifier { get; set; }
         public string Name { get; set; }
         public decimal? Rate { get; set; }
         public byte RateToUse { get; set; }
@@ -211,27 +218,34 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 
     public class RFSalesRegisterDetailDataModel : RFDataModel
     {
+        public decimal AppliedAmount { get; set; }
         public decimal? BalanceDue { get; set; }
         public RFCardDataModel Card { get; set; }
         public int CardId { get; set; }
         public string Category { get; set; }
         public int CategoryId { get; set; }
         public string Comment { get; set; }
+        public decimal CreditAmount { get; set; }
         public DateTime? DateClosed { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public int? DaysTillPaid { get; set; }
         public int ForeignCurrencyId { get; set; }
+        public decimal Freight { get; set; }
         public string InvoiceNo { get; set; }
+        public string Layout { get; set; }
         public string Memo { get; set; }
         public int RecordId { get; set; }
         public string ReferenceForCard { get; set; }
         public string ReferralSource { get; set; }
         public int ReferralSourceId { get; set; }
+        public decimal SaleAmount { get; set; }
         public RFCardDataModel SalePerson { get; set; }
         public int SalePersonId { get; set; }
         public string ShippingMethod { get; set; }
         public int ShippingMethodId { get; set; }
         public SaleStatus Status { get; set; }
+        public decimal TaxAmount { get; set; }
         public string TaxIdNumber { get; set; }
         public decimal TotalAmount { get; set; }
     }
@@ -264,6 +278,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal InvoiceAmount { get; set; }
         public RFSalesInvoiceTransactionParentDataModel InvoiceTransactionsGroup { get; set; }
         public string InvoiceNo { get; set; }
+        public string JournalType { get; set; }
+        public string LineNumber { get; set; }
         public string Memo { get; set; }
         public string PaymentMethod { get; set; }
         public string PaymentNotes { get; set; }
@@ -280,6 +296,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 
     public class RFSalesInvoiceTransactionParentDataModel : RFDataModel
     {
+        public string InvoiceNo { get; set; }
         public int ParentBusinessEventId { get; set; }
         public SaleReportStatus Status { get; set; }
     }
@@ -322,6 +339,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFGISSaleDataModel : RFDataModel, IRFSalesBaseDataModel
     {
         public int? CategoryId { get; set; }
+        public RFCardDataModel Customer { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public string EventId { get; set; }
         public int? ForeignCurrencyId { get; set; }
@@ -330,5 +349,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public int? ReferralSourceId { get; set; }
         public decimal SaleAmount { get; set; }
         public int? ShippingMethodId { get; set; }
+        public SaleReportStatus Status { get; set; }
     }
 }

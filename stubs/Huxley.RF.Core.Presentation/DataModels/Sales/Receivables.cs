@@ -17,8 +17,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? Date { get; set; }
         public string FormattedDueDate { get; set; }
+        public string Invoice { get; set; }
         public string InvoiceTerms { get; set; }
+        public string OpenStatus { get; set; }
         public decimal OriginalAmount { get; set; }
         public decimal PaidToDate { get; set; }
         public decimal Period1Detail { get; set; }
@@ -46,6 +49,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Address2Email { get; set; }
         public string Address2Phone1 { get; set; }
         public string CardIdentifier { get; set; }
+        public string CardName { get; set; }
         public IRptCurrency Currency { get; set; }
         public string CustomField1 { get; set; }
         public string CustomField2 { get; set; }
@@ -73,6 +77,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFReceivablesSummaryWithTaxDataModel : RFReceivablesBaseDataModel
     {
         public decimal AccountBalance { get; set; }
+        public string CardName { get; set; }
         public decimal TaxAmount { get; set; }
     }
 
@@ -87,10 +92,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public IRptCurrency Currency { get; set; }
         public DateTime? Date { get; set; }
         public string FormattedDueDate { get; set; }
+        public decimal HighestInvoiceAmount { get; set; }
+        public decimal HighestInvoiceAmountOriginating { get; set; }
         public string HighestInvoiceAmountString { get; set; }
+        public decimal HighestReceivablesBalance { get; set; }
+        public decimal HighestReceivablesBalanceOriginating { get; set; }
         public string HighestReceivablesBalanceString { get; set; }
         public string Invoice { get; set; }
         public string InvoiceTerms { get; set; }
+        public string OpenStatus { get; set; }
         public string OriginalAmountString { get; set; }
         public string PaidToDateString { get; set; }
         public decimal Period1Detail { get; set; }
@@ -173,12 +183,16 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal CardOpeningBalance { get; set; }
         public decimal CreditAmount { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public decimal DebitAmount { get; set; }
+        public string InvoiceNo { get; set; }
         public string Memo { get; set; }
         public string Source { get; set; }
         public decimal TransactionAmount { get; set; }
+        public string ViewBalance { get; set; }
         public string ViewCreditAmount { get; set; }
         public string ViewDebitAmount { get; set; }
+        public string ViewTransactionAmount { get; set; }
     }
 
     public class RFCustomerPaymentClosedInvoicesDataModel : RFDataModel
@@ -186,8 +200,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFCardDataModel Card { get; set; }
         public IRptCurrency Currency { get; set; }
         public string CurrencyCode { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public int DaysUntilPaid { get; set; }
         public int ForeignCurrencyId { get; set; }
+        public string InvoiceNo { get; set; }
         public string Memo { get; set; }
         public string ReferenceForCard { get; set; }
         public decimal SaleAmount { get; set; }
@@ -210,6 +226,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string CreditCardName { get; set; }
         public string CreditCardNo { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public DateTime? DueDate { get; set; }
         public int ForeignCurrencyId { get; set; }
         public string InvoiceNo { get; set; }
@@ -218,6 +235,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string PaymentMethod { get; set; }
         public string PaymentNotes { get; set; }
         public DateTime? PromisedDate { get; set; }
+        public string ReceiptNo { get; set; }
         public int RecordID { get; set; }
         public string ReferenceForCard { get; set; }
         public decimal SaleAmount { get; set; }
