@@ -37,6 +37,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         protected override Expression<Func<DM, bool>> BuildFilters()
         {
             var predicate = base.BuildFilters();
+            if (_saleFilterGroup != null && _saleFilterGroup.SalesPersonFilters != null)
+            {
+                var salesPersons = _saleFilterGroup.SalesPersonFilters;
+                predicate = predicate.And(t => salesPersons.Contains(t.SalePersonId));
+            }
+
             if (ItemFilters != null)
             {
                 var items = ItemFilters;

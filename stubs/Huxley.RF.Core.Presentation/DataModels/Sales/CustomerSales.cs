@@ -348,6 +348,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string ReferenceForCard { get; set; }
         public int? ReferralSourceId { get; set; }
         public decimal SaleAmount { get; set; }
+        public int SalePersonId { get; set; }
         public int? ShippingMethodId { get; set; }
         public SaleReportStatus Status { get; set; }
     }
