@@ -171,8 +171,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                     // The first item can be a nested group and not a row. In that case the first
                     // row of that subgroup is used to get the currency. The fallback only goes
                     // down one level.
-                    RFCustomerSaleSummaryDataModel model = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ??
-                                                           ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel;
+                    RFCustomerSaleDetailDataModel model = e.Group.Items.FirstOrDefault() as RFCustomerSaleDetailDataModel ??
+                                                           ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleDetailDataModel;
                     if (model != null)
                     {
                         e.CalculationOutput = model.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(model.Currency, totalQty) : QuantityConverter.Convert(totalQty, null);
@@ -222,8 +222,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             {
                 // The currency comes from the first row, reached through at most one subgroup
                 // level. Every row in the group is taken to share that currency.
-                RFCustomerSaleSummaryDataModel model = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ??
-                                                       ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel;
+                RFCustomerSaleDetailDataModel model = e.Group.Items.FirstOrDefault() as RFCustomerSaleDetailDataModel ??
+                                                       ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleDetailDataModel;
                 if (model != null)
                 {
                     e.CalculationOutput = model.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(model.Currency, totalAmt) : RFDataViewModelFactory.GetForeignCurrencyAmount(null, totalAmt);
