@@ -15,6 +15,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Common
         public object RecurringSchedule { get; set; }
         public string SupplierName { get; set; }
         public TemplateType TemplateType { get; set; }
+        public string TemplateTypeText { get; set; }
+        public string TransactionName { get; set; }
     }
 
     public class RFCardHistoryDataModel : RFDataModel

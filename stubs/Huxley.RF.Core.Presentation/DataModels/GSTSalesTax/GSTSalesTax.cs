@@ -17,6 +17,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string IDNumber { get; set; }
         public decimal PurchaseValue { get; set; }
         public decimal PurchaseValueExcludeTax { get; set; }
+        public decimal? SaleValue { get; set; }
+        public decimal? SaleValueExcludeTax { get; set; }
         public string TaxCode { get; set; }
         public decimal TaxCollectedCalculated { get; set; }
         public string TaxDescription { get; set; }
@@ -60,6 +62,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     {
         public string AccountName { get; set; }
         public string Code { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public TaxAmountVarianceType EventType { get; set; }
         public string FormattedAccountNumber { get; set; }
         public bool IsCollected { get; set; }
@@ -75,8 +78,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string CollectedAccountId { get; set; }
         public string CollectedAccountName { get; set; }
         public string Description { get; set; }
+        public bool IncludeInGstReturn { get; set; }
         public string PaidAccountID { get; set; }
         public string PaidAccountName { get; set; }
+        public double RatePercent { get; set; }
 
         public static IDictionary<TaxCodeType, string> GetLocalisedTaxCodeTypes()
         {
@@ -87,8 +92,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     public class RFTaxCodeExceptionsDataModel : RFDataModel
     {
         public decimal Amount { get; set; }
+        public DateTime? Date { get; set; }
         public string EnteredCode { get; set; }
         public int EventId { get; set; }
+        public string IdNumber { get; set; }
+        public bool IsP13 { get; set; }
+        public int JournalType { get; set; }
+        public string LineNumber { get; set; }
     }
 
     public class RFTaxCodeExceptionsInvoiceDataModel : RFDataModel
@@ -108,6 +118,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string GST_ID { get; set; }
         public string IdNumber { get; set; }
         public int JournalType { get; set; }
+        public string LineNumber { get; set; }
         public string Memo { get; set; }
         public string Name { get; set; }
         public DateTime PromisedDate { get; set; }
@@ -136,9 +147,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     public class RFTaxInformationReconciliationSummaryDataModel : RFDataModel
     {
         public string AccountIdentifier { get; set; }
+        public string AccountNumber { get; set; }
         public int? AccountRecordID { get; set; }
         public AccountType AccountType { get; set; }
         public decimal ActualAccountBalance { get; set; }
+        public string Code { get; set; }
         public int TaxCodeId { get; set; }
         public decimal TaxCollected { get; set; }
         public RFTaxInformationReconciliationAccountGroupingDataModel TaxInformationReconciliationAccountGroupingDataModel { get; set; }
@@ -214,9 +227,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     public class RFTaxInformationReconciliationDetailDataModel : RFTaxInformationReconciliationSummaryDataModel
     {
         public string CardName { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public int EventType { get; set; }
         public string Memo { get; set; }
         public string ReferenceForCard { get; set; }
+        public string TransactionReferenceCode { get; set; }
         public string ViewTaxCollected { get; set; }
         public string ViewTaxPaid { get; set; }
     }

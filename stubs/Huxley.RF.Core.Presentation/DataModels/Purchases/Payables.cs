@@ -141,6 +141,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     {
         public decimal AmountPaid { get; set; }
         public int CardId { get; set; }
+        public DateTime? DateOccurred { get; set; }
         public RFCardDataModel Supplier { get; set; }
         public decimal TaxPaid { get; set; }
         public decimal TaxWithheld { get; set; }

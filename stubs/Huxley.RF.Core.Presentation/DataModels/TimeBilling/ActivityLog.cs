@@ -96,6 +96,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog
         public string IncomeAcct { get; set; }
         public RFActivityLogJobDetails JobDetails { get; set; }
         public int? JobId { get; set; }
+        public string JobNo { get; set; }
         public RFJobSlipDetailParentDataModel JobSlipDetailGroup { get; set; }
         public string JobStatus { get; set; }
         public decimal NonCharge { get; set; }

@@ -22,6 +22,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TransactionJournals
         public DateTime? FinishDate { get; set; }
         public int? ForeignCurrencyId { get; set; }
         public string GrandFooter { get { return string.Empty; } } // grand-total group key, the same for every row
+        public bool Is13Period { get; set; }
         public RFJournalDataModel JournalData { get; set; }
         public string JobContact { get; set; }
         public string JobDescription { get; set; }
