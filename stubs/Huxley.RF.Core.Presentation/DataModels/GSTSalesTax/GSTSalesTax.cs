@@ -26,13 +26,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public decimal TaxPaidCalculated { get; set; }
     }
 
-    public class RFGstAdjustmentDetail
+    public class RFGstAdjustmentDetail : IRptGSTSummary
     {
         public int? CardId { get; set; }
         public IRptCurrency Currency { get; set; }
         public string IDNumber { get; set; }
         public string Name { get; set; }
         public decimal? PurchaseValue { get; set; }
+        public decimal? Rate { get; set; }
         public decimal? SaleValue { get; set; }
         public decimal? TaxCollected { get; set; }
         public decimal? TaxPaid { get; set; }
