@@ -31,7 +31,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         }
 
         /// <summary>
-        /// ANDs the item selection and the item custom lists onto the sale group's conditions. A
+        /// ANDs the salespersons, the item selection and the item custom lists onto the sale group's conditions. A
         /// row without an item passes none of them.
         /// </summary>
         protected override Expression<Func<DM, bool>> BuildFilters()
