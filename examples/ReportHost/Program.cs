@@ -38,7 +38,7 @@ namespace ReportHost
             }
 
             // The host's application resources, which report and filter views name.
-            var application = new Application();
+            var application = new Application { ShutdownMode = ShutdownMode.OnMainWindowClose };
             application.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/Huxley.RF.Core.Presentation;component/HostResources.xaml") });
 
             var parameters = new RFDataParameterCollection();

@@ -274,6 +274,7 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
 
         public void SaveAsXps(string fileName, object docPrintTicket)
         {
+            File.Delete(fileName);
             using (var xps = new XpsDocument(fileName, FileAccess.ReadWrite))
             {
                 XpsDocument.CreateXpsDocumentWriter(xps).Write(_document.DocumentPaginator, docPrintTicket as PrintTicket);
@@ -285,7 +286,6 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Views
             var fileName = Path.GetTempFileName();
             try
             {
-                File.Delete(fileName);
                 SaveAsXps(fileName, docPrintTicket);
                 return File.ReadAllBytes(fileName);
             }
