@@ -37,10 +37,17 @@ namespace ReportHost
                 return 2;
             }
 
-            // The host's application resources, which report and filter views name.
+            // The host's application resources, which report and filter views name. The report is
+            // opened once the application runs, on the window's thread, as the host opens it: the
+            // background loads report back to that thread.
             var application = new Application { ShutdownMode = ShutdownMode.OnMainWindowClose };
             application.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/Huxley.RF.Core.Presentation;component/HostResources.xaml") });
+            application.Startup += (sender, e) => (application.MainWindow = OpenReport(type, args)).Show();
+            return application.Run();
+        }
 
+        private static Window OpenReport(Type type, string[] args)
+        {
             var parameters = new RFDataParameterCollection();
             var workspace = (IReportWorkspaceViewModel)(type.GetConstructor(new[] { typeof(IRFServiceContext), typeof(RFDataParameterCollection) }) != null
                 ? Activator.CreateInstance(type, new ServiceContext(), parameters)
@@ -77,7 +84,7 @@ namespace ReportHost
             DockPanel.SetDock(ribbon, Dock.Top);
             window.Content = new DockPanel { Children = { ribbon, new UniformGrid { Columns = 2, Children = { (UIElement)workspace.View, (UIElement)workspace.PrintView } } } };
             workspace.ShowPreview();
-            return application.Run(window);
+            return window;
         }
 
         private sealed class ServiceContext : IRFServiceContext

@@ -1,5 +1,7 @@
 // Stand-in for the host's additional-filter API (VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters).
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
 
@@ -33,10 +35,28 @@ namespace VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters
 
         public object MappingKey { get; private set; }
 
+        /// <summary>
+        /// The property's value; a list whose items are of another type than the property's items
+        /// (ids as numbers into a list of texts) is converted item by item.
+        /// </summary>
         public object Value
         {
             get { return DataProperty.GetValue(Instance, null); }
-            set { DataProperty.SetValue(Instance, value, null); }
+            set
+            {
+                var type = DataProperty.PropertyType;
+                if (value is IEnumerable && !type.IsInstanceOfType(value) && type.IsGenericType)
+                {
+                    var itemType = type.GetGenericArguments()[0];
+                    var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
+                    foreach (var item in (IEnumerable)value)
+                    {
+                        list.Add(Convert.ChangeType(item, itemType));
+                    }
+                    value = list;
+                }
+                DataProperty.SetValue(Instance, value, null);
+            }
         }
     }
 
@@ -62,6 +82,10 @@ namespace VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters
     /// <summary>A selection list control that keeps its state in the report cache.</summary>
     public interface ISFLControl
     {
+        /// <summary>The selection window type, whose FieldMapper property gives the control's key.</summary>
+        Type WindowClass { get; }
+
+        IEnumerable<int> PreSelectedIds { get; set; }
     }
 
     /// <summary>The additional filters window of a report.</summary>

@@ -1,6 +1,8 @@
 // Stand-in for the host's additional-filter hosting (VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters).
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Windows;
 using System.Windows.Controls;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
@@ -45,13 +47,14 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters
             return true;
         }
 
-        /// <summary>Validates every tab; false when one of them fails.</summary>
+        /// <summary>Validates every tab that is shown; false when one of them fails.</summary>
         public bool Validate()
         {
             int count = CustomControl != null ? CustomControl.Items.Count : 0;
             for (int i = 0; i < count; i++)
             {
-                if (!ValidateView(i))
+                var tab = CustomControl.Tab(i);
+                if ((tab == null || tab.Visibility == Visibility.Visible) && !ValidateView(i))
                 {
                     return false;
                 }
@@ -59,22 +62,41 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters
             return true;
         }
 
-        /// <summary>The properties of this host marked with FieldMapperAttribute.</summary>
+        /// <summary>
+        /// The properties marked with FieldMapperAttribute of this host and of the filter controls
+        /// on its tabs, the first one of each key; a selection list control gives its selected ids
+        /// under the key of its selection window.
+        /// </summary>
         public IList<FilterControlMappedFieldSetting> GetFilterControlMappedFieldList()
         {
             if (_mappedFields == null)
             {
                 _mappedFields = new List<FilterControlMappedFieldSetting>();
-                foreach (PropertyInfo property in GetType().GetProperties())
-                {
-                    var attribute = property.GetCustomAttribute<FieldMapperAttribute>(true);
-                    if (attribute != null)
-                    {
-                        _mappedFields.Add(new FilterControlMappedFieldSetting(this, property, attribute.MappingKey));
-                    }
-                }
+                AddMappedFields(this);
             }
             return _mappedFields;
+        }
+
+        private void AddMappedFields(object element)
+        {
+            var selectionControl = element as ISFLControl;
+            foreach (PropertyInfo property in (selectionControl != null ? selectionControl.WindowClass : element.GetType()).GetProperties())
+            {
+                var attribute = property.GetCustomAttribute<FieldMapperAttribute>(true);
+                if (attribute != null && !_mappedFields.Any(f => f.MappingKey.Equals(attribute.MappingKey)))
+                {
+                    var dataProperty = selectionControl != null ? typeof(ISFLControl).GetProperty("PreSelectedIds") : property;
+                    _mappedFields.Add(new FilterControlMappedFieldSetting(element, dataProperty, attribute.MappingKey));
+                }
+            }
+            var dependencyObject = element as DependencyObject;
+            if (dependencyObject != null)
+            {
+                foreach (object child in LogicalTreeHelper.GetChildren(dependencyObject))
+                {
+                    AddMappedFields(child);
+                }
+            }
         }
     }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Markup;
 using System.Windows.Media;
 using VALNEVIK.Huxley.RF.API.Core.Presentation.Components;
 using VALNEVIK.Huxley.RF.Core.Presentation.Views;
@@ -39,11 +40,20 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Documents
         }
     }
 
-    /// <summary>One printed page of a report: header, body and footer visuals.</summary>
-    public class RFPrintPage : Page
+    /// <summary>
+    /// One printed page of a report: header, body and footer visuals, placed top to bottom within
+    /// the page margins. A plain control, so that a Canvas or a FixedPage can hold it.
+    /// </summary>
+    public class RFPrintPage : UserControl
     {
+        private readonly DockPanel _layout = new DockPanel();
+
         public RFPrintPage(RFPageSizeInfo pageSizeInfo)
         {
+            Width = pageSizeInfo.PageSize.Width;
+            Height = pageSizeInfo.PageSize.Height;
+            Padding = pageSizeInfo.PageMargin;
+            Content = _layout;
             Loaded += OnPrintPageLoaded;
         }
 
@@ -70,9 +80,24 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Documents
         {
         }
 
-        /// <summary>Lays the header, body and footer visuals out on the page; the stand-in lays out nothing.</summary>
+        /// <summary>Places the header and footer at the top and bottom of the page and the body between them.</summary>
         public virtual void RenderPrintPage()
         {
+            _layout.Children.Clear();
+            if (HeaderVisual != null)
+            {
+                DockPanel.SetDock(HeaderVisual, Dock.Top);
+                _layout.Children.Add(HeaderVisual);
+            }
+            if (FooterVisual != null)
+            {
+                DockPanel.SetDock(FooterVisual, Dock.Bottom);
+                _layout.Children.Add(FooterVisual);
+            }
+            if (BodyVisual != null)
+            {
+                _layout.Children.Add(BodyVisual);
+            }
         }
     }
 
@@ -89,16 +114,13 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Documents
         /// <summary>Pages made by the last GetDocument call.</summary>
         public IEnumerable<RFPrintPage> Pages { get; private set; }
 
-        /// <summary>
-        /// Creates and renders the pages; the stand-in returns an empty fixed document, as placing
-        /// the pages on fixed pages is the host's layout work.
-        /// </summary>
+        /// <summary>Creates and renders the pages at the view's page size.</summary>
         public FixedDocument GetDocument()
         {
             return GetDocument(View != null ? View.PageSize : Size.Empty);
         }
 
-        /// <summary>Creates and renders the pages at the given page size.</summary>
+        /// <summary>Creates and renders the pages at the given page size, each on a fixed page of the document.</summary>
         public FixedDocument GetDocument(Size pageSize)
         {
             Pages = CreatePages();
@@ -110,6 +132,14 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Documents
             if (!pageSize.IsEmpty)
             {
                 document.DocumentPaginator.PageSize = pageSize;
+            }
+            foreach (var page in Pages)
+            {
+                var fixedPage = new FixedPage { Width = page.Width, Height = page.Height };
+                fixedPage.Children.Add(page);
+                var content = new PageContent { Width = page.Width, Height = page.Height };
+                ((IAddChild)content).AddChild(fixedPage);
+                document.Pages.Add(content);
             }
             return document;
         }

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
+using VALNEVIK.Huxley.Utilities.Linq;
 using VALNEVIK.Huxley.Report.API.FilterProperties;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
@@ -29,6 +32,52 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             ItemFilters = null;
             ItemFilterGroup.Reset();
             base.ResetFilters();
+        }
+
+        /// <summary>
+        /// ANDs the item selection and the item custom lists onto the sale group's conditions, as
+        /// ItemSaleFilterProperties does, since the rows are loaded by date and status only. A row
+        /// without an item passes none of them.
+        /// </summary>
+        protected override Expression<Func<DM, bool>> BuildFilters()
+        {
+            var predicate = base.BuildFilters();
+            if (ItemFilters != null)
+            {
+                var items = ItemFilters;
+                predicate = predicate.And(ItemCondition(item => items.Contains(item.Id)));
+            }
+
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc1))
+            {
+                var customList1 = ItemFilterGroup.CustomListDesc1;
+                predicate = predicate.And(ItemCondition(item => item.CustomList1 == customList1));
+            }
+
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc2))
+            {
+                var customList2 = ItemFilterGroup.CustomListDesc2;
+                predicate = predicate.And(ItemCondition(item => item.CustomList2 == customList2));
+            }
+
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc3))
+            {
+                var customList3 = ItemFilterGroup.CustomListDesc3;
+                predicate = predicate.And(ItemCondition(item => item.CustomList3 == customList3));
+            }
+
+            return predicate;
+        }
+
+        /// <summary>
+        /// The condition on the row's Item, which both row types of these reports carry.
+        /// </summary>
+        private static Expression<Func<DM, bool>> ItemCondition(Expression<Func<RFItemSummaryDataModel, bool>> condition)
+        {
+            var row = Expression.Parameter(typeof(DM), "t");
+            var item = Expression.Property(row, "Item");
+            return Expression.Lambda<Func<DM, bool>>(
+                Expression.AndAlso(Expression.NotEqual(item, Expression.Constant(null, item.Type)), Expression.Invoke(condition, item)), row);
         }
 
         /// <summary>

@@ -90,38 +90,53 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.BalanceSheet
         }
     }
 
-    public class RFBalanceSheetBudgetAnalysisSubTotalDataModel : RFBalanceSheetBudgetAnalysisDataModel
+    public class RFBalanceSheetBudgetAnalysisSubTotalDataModel : RFBalanceSheetBudgetAnalysisDataModel, ISubTotal
     {
         public RFBalanceSheetBudgetAnalysisSubTotalDataModel(RFBalanceSheetBudgetAnalysisDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
         }
     }
 
-    public class RFBalanceSheetLastYearAnalysisSummarySubTotalDataModel : RFBalanceSheetLastYearAnalysisSummaryDataModel
+    public class RFBalanceSheetLastYearAnalysisSummarySubTotalDataModel : RFBalanceSheetLastYearAnalysisSummaryDataModel, ISubTotal
     {
         public RFBalanceSheetLastYearAnalysisSummarySubTotalDataModel(RFBalanceSheetLastYearAnalysisSummaryDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
         }
     }
 
-    public class RFBalanceSheetMultiPeriodBudgetSpreadsheetSubTotalModel : RFBalanceSheetMultiPeriodBudgetSpreadsheetDataModel
+    public class RFBalanceSheetMultiPeriodBudgetSpreadsheetSubTotalModel : RFBalanceSheetMultiPeriodBudgetSpreadsheetDataModel, ISubTotal
     {
         public RFBalanceSheetMultiPeriodBudgetSpreadsheetSubTotalModel(RFBalanceSheetMultiPeriodBudgetSpreadsheetDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
         }
     }
 
-    public class RFBalanceSheetMultiPeriodSpreadsheetSubTotalModel : RFBalanceSheetMultiPeriodSpreadsheetDataModel
+    public class RFBalanceSheetMultiPeriodSpreadsheetSubTotalModel : RFBalanceSheetMultiPeriodSpreadsheetDataModel, ISubTotal
     {
         public RFBalanceSheetMultiPeriodSpreadsheetSubTotalModel(RFBalanceSheetMultiPeriodSpreadsheetDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
         }
     }
 
-    public class RFBalanceSheetSubTotalModel : RFBalanceSheetDataModel
+    public class RFBalanceSheetSubTotalModel : RFBalanceSheetDataModel, ISubTotal
     {
         public RFBalanceSheetSubTotalModel(RFBalanceSheetDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
         }
     }
 }

@@ -77,6 +77,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
         public decimal DifferenceAmount { get; set; }
         public string DifferencePercentage { get; set; }
         public decimal LastYearBalance { get; set; }
+        public string PaddedAccountName { get; set; }
         public string ViewCurrentYearBalance { get; set; }
         public string ViewDifferenceAmount { get; set; }
         public string ViewDifferencePercentage { get; set; }
@@ -87,6 +88,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
     {
         public decimal CurrentYearBalance { get; set; }
         public decimal LastYearBalance { get; set; }
+        public string PaddedAccountName { get; set; }
         public string ViewCurrentYearBalance { get; set; }
         public string ViewCurrentYearPercentageOfSales { get; set; }
         public string ViewLastYearBalance { get; set; }
@@ -148,6 +150,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
     {
         public decimal Budgeted { get; set; }
         public decimal LastYearBalance { get; set; }
+        public string PaddedAccountName { get; set; }
         public decimal SelectedPeriodBalance { get; set; }
         public string ViewBudgetedPercentage { get; set; }
         public string ViewLastYearPercentage { get; set; }
@@ -158,6 +161,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
 
     public class RFProfitAndLossYearToDateDataModel : RFProfitAndLossBaseDataModel
     {
+        public string PaddedAccountName { get; set; }
         public decimal SelectedPeriodBalance { get; set; }
         public string ViewSelectedPeriodBalance { get; set; }
         public string ViewSelectedPeriodPercentageOfSales { get; set; }
@@ -166,59 +170,91 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
         public decimal YearToDateBalance { get; set; }
     }
 
-    public class RFProfitAndLossAccrualSubTotalModel : RFProfitAndLossAccrualDataModel
+    public class RFProfitAndLossAccrualSubTotalModel : RFProfitAndLossAccrualDataModel, ISubTotal
     {
         public RFProfitAndLossAccrualSubTotalModel(RFProfitAndLossAccrualDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossBudgetSubTotalModel : RFProfitAndLossBudgetDataModel
+    public class RFProfitAndLossBudgetSubTotalModel : RFProfitAndLossBudgetDataModel, ISubTotal
     {
         public RFProfitAndLossBudgetSubTotalModel(RFProfitAndLossBudgetDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossLastYearAnalysisSubTotalModel : RFProfitAndLossLastYearAnalysisDataModel
+    public class RFProfitAndLossLastYearAnalysisSubTotalModel : RFProfitAndLossLastYearAnalysisDataModel, ISubTotal
     {
         public RFProfitAndLossLastYearAnalysisSubTotalModel(RFProfitAndLossLastYearAnalysisDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossLastYearSubTotalModel : RFProfitAndLossLastYearDataModel
+    public class RFProfitAndLossLastYearSubTotalModel : RFProfitAndLossLastYearDataModel, ISubTotal
     {
         public RFProfitAndLossLastYearSubTotalModel(RFProfitAndLossLastYearDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossMultiPeriodBudgetSpreadsheetSubTotalModel : RFProfitAndLossMultiPeriodBudgetSpreadsheetDataModel
+    public class RFProfitAndLossMultiPeriodBudgetSpreadsheetSubTotalModel : RFProfitAndLossMultiPeriodBudgetSpreadsheetDataModel, ISubTotal
     {
         public RFProfitAndLossMultiPeriodBudgetSpreadsheetSubTotalModel(RFProfitAndLossMultiPeriodBudgetSpreadsheetDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossMultiPeriodSpreadsheetSubTotalModel : RFProfitAndLossMultiPeriodSpreadsheetDataModel
+    public class RFProfitAndLossMultiPeriodSpreadsheetSubTotalModel : RFProfitAndLossMultiPeriodSpreadsheetDataModel, ISubTotal
     {
         public RFProfitAndLossMultiPeriodSpreadsheetSubTotalModel(RFProfitAndLossMultiPeriodSpreadsheetDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossPercentSalesAnalysisSubTotalModel : RFProfitAndLossPercentSalesAnalysisDataModel
+    public class RFProfitAndLossPercentSalesAnalysisSubTotalModel : RFProfitAndLossPercentSalesAnalysisDataModel, ISubTotal
     {
         public RFProfitAndLossPercentSalesAnalysisSubTotalModel(RFProfitAndLossPercentSalesAnalysisDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 
-    public class RFProfitAndLossYearToDateSubTotalModel : RFProfitAndLossYearToDateDataModel
+    public class RFProfitAndLossYearToDateSubTotalModel : RFProfitAndLossYearToDateDataModel, ISubTotal
     {
         public RFProfitAndLossYearToDateSubTotalModel(RFProfitAndLossYearToDateDataModel parent, string identifier, int level)
         {
+            CopyFrom(parent);
+            Identifier = identifier;
+            Level = level;
+            IsSubTotal = true;
         }
     }
 }

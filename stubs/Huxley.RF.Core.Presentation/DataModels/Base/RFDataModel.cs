@@ -27,5 +27,17 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Base
         {
             get { return string.Empty; }
         }
+
+        /// <summary>Takes the value of every settable property that this model shares with the source (a subtotal row its header's).</summary>
+        protected void CopyFrom(RFDataModel source)
+        {
+            foreach (var property in source.GetType().GetProperties())
+            {
+                if (property.CanWrite && property.DeclaringType.IsInstanceOfType(this))
+                {
+                    property.SetValue(this, property.GetValue(source));
+                }
+            }
+        }
     }
 }

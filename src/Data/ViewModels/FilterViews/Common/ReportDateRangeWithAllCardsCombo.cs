@@ -3,12 +3,12 @@ using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {
     /// <summary>
-    /// Date-range filter panel with a combo over the cards of every type, which sets SELECTEDCARDS
-    /// and SHOWINACTIVECARDS; with showCardFilter false it only sets the dates.
+    /// Date-range filter panel that sets the dates; with showCardFilter true it also shows a combo
+    /// over the cards of every type, which sets SELECTEDCARDS and SHOWINACTIVECARDS.
     /// </summary>
     public class ReportDateRangeWithAllCardsCombo : ReportDateRangeWithCardCombo
     {
-        public ReportDateRangeWithAllCardsCombo(IReportDataViewModel reportDataViewModel, bool showCardFilter = true)
+        public ReportDateRangeWithAllCardsCombo(IReportDataViewModel reportDataViewModel, bool showCardFilter = false)
             : base(reportDataViewModel, showCardFilter ? new CardsSelectionControl() : null, "Cards:", false)
         {
         }
