@@ -238,7 +238,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Banking
                     // Clicking the first line of an account heading opens the account's
                     // transactions; any other heading line opens its summary.
                     object[] parameters = new object[] { AccountDetailType.Transactions };
-                    if (groupHeaderText.Name.IndexOf("firstLine") < 0)
+                    // Header items are shown as copies that carry the item's name in Tag.
+                    var headerItemName = groupHeaderText.Tag as string ?? groupHeaderText.Name;
+                    if (headerItemName.IndexOf("firstLine") < 0)
                     {
                         parameters = new object[] { AccountDetailType.Summary };
                     }

@@ -231,7 +231,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Banking
                     var args = new object[] { AccountDetailType.Standard };
                     // The account name and number open the standard account view. Any other
                     // drillable header text opens the account's business events.
-                    if (sender.Name != "accountName" && sender.Name != "accountNumber")
+                    // Header items are shown as copies that carry the item's name in Tag.
+                    var headerItemName = sender.Tag as string ?? sender.Name;
+                    if (headerItemName != "accountName" && headerItemName != "accountNumber")
                     {
                         args = new object[] { AccountDetailType.BusinessEvents };
                     }

@@ -140,8 +140,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
                 if (senderTextBlock != null)
                 {
                     // The header TextBlock must be named "EmployeeName" in the XAML for this
-                    // branch to run.
-                    if (senderTextBlock.Name == "EmployeeName")
+                    // branch to run. The header shows copies of its items, which carry the
+                    // item's name in Tag (GroupHeaderControl), so Tag is tested as well.
+                    if (senderTextBlock.Name == "EmployeeName" || senderTextBlock.Tag as string == "EmployeeName")
                     {
                         // Open Employee Card
                         var cardArgs = new object[] { CardType.Employee, CardDetailType.General };

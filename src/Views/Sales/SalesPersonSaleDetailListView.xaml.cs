@@ -824,9 +824,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                 // These assignments come after the GrandTotal step and override any visibility set
                 // there or in the constructor.
                 var hideFooterTotal = viewModel.HideFooterTotal;
-                this.groupGrandTotal.GroupFooterVisiblity = hideFooterTotal ? Visibility.Visible : Visibility.Collapsed;
-                this.groupSubTotal.GroupFooterVisiblity = hideFooterTotal ? Visibility.Visible : Visibility.Collapsed;
-                this.groupSubTotalGroupBy.GroupFooterVisiblity = hideFooterTotal ? Visibility.Visible : Visibility.Collapsed;
+                this.groupGrandTotal.GroupFooterVisiblity = hideFooterTotal ? Visibility.Collapsed : Visibility.Visible;
+                this.groupSubTotal.GroupFooterVisiblity = hideFooterTotal ? Visibility.Collapsed : Visibility.Visible;
+                this.groupSubTotalGroupBy.GroupFooterVisiblity = hideFooterTotal ? Visibility.Collapsed : Visibility.Visible;
 
                 // Group styles are reapplied so the new footer visibility takes effect.
                 UpdateGroupStyles(false);

@@ -40,6 +40,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public BalanceType Balance { get; set; }
         public bool HasBalance { get; set; }
         public int Level { get; set; }
+        public decimal[] Periods { get; set; }
     }
 
     public class RFAccountSummaryDataModel : RFDataModel
@@ -47,6 +48,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public string AccountDescription { get; set; }
         public string AccountName { get; set; }
         public AccountType AccountType { get; set; }
+        public string AccountTypeText2 { get; set; }
         public string AccountantLinkCode { get; set; }
         public string BankAccountName { get; set; }
         public string BankAccountNumber { get; set; }
@@ -57,13 +59,18 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public decimal CurrentBalance { get; set; }
         public string DirectEntryUserId { get; set; }
         public string FormattedAccountNumber { get; set; }
+        public string IsCreditText { get; set; }
         public bool IsCurrentYearEarning { get; set; }
         public bool IsHeader { get; set; }
+        public string IsHeaderText { get; set; }
         public bool IsVisible { get; set; }
         public int Level { get; set; }
+        public string PaddedAccountName { get; set; }
         public string PaddedAccountNumber { get; set; }
+        public string StatusText { get; set; }
         public string TaxCode { get; set; }
         public int? TaxCodeId { get; set; }
+        public string TaxDescription { get; set; }
     }
 
     public class RFAccountTransactionsAccrualDataModel : RFDataModel
@@ -171,6 +178,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFDefaultAccountsListDataModel : RFDataModel
     {
+        public RFAccountSummaryDataModel LinkedAccount { get; set; }
         public int LinkedAccountId { get; set; }
         public DefaultAccountSetttingTypeGroup SetttingTypeGroup { get; set; }
     }
@@ -213,9 +221,16 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFGeneralLedgerSummaryDataModel : RFDataModel
     {
+        public string AccountName { get; set; }
         public AccountType AccountType { get; set; }
+        public decimal BeginningBalance { get; set; }
+        public string CurrencyCode { get; set; }
+        public decimal EndingBalance { get; set; }
         public string FormattedAccountNumber { get; set; }
         public bool HasActivity { get; set; }
+        public int Level { get; set; }
+        public decimal NetActivity { get; set; }
+        public string StatusText { get; set; }
         public string TaxCode { get; set; }
         public decimal TotalCredit { get; set; }
         public decimal TotalDebit { get; set; }
@@ -259,6 +274,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
 
     public class RFTrialBalanceDataModel : RFDataModel
     {
+        public string AccountName { get; set; }
         public decimal? Credit { get; set; }
         public decimal? Debit { get; set; }
         public string DisplayAccountNumber { get; set; }

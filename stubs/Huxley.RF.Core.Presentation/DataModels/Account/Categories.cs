@@ -9,5 +9,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Categories
         public VALNEVIK.Huxley.API.Entities.AccountType AccountType { get; set; }
         public int CategoryId { get; set; }
         public string CategoryNumber { get; set; }
+        public decimal[] Periods { get; set; }
     }
 }

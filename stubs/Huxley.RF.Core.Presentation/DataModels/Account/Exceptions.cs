@@ -5,14 +5,19 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
 {
     public class RFExceptionsDepositTransactionsDataModel : RFDataModel
     {
+        public decimal Amount { get; set; }
         public string CardName { get; set; }
         public System.DateTime? DateOccured { get; set; }
+        public decimal Deposit { get; set; }
+        public string InvPONo { get; set; }
+        public string Memo { get; set; }
         public string OrderNo { get; set; }
         public string Source { get; set; }
     }
 
     public class RFExceptionsFutureDatedTransactionsDataModel : RFDataModel
     {
+        public string AmountString { get; set; }
         public int? BusinessEventId { get; set; }
         public string CardName { get; set; }
         public string Currency { get; set; }
@@ -20,28 +25,37 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
         public string IdNo { get; set; }
         public int JournalType { get; set; }
         public string Memo { get; set; }
+        public string Source { get; set; }
     }
 
     public class ExceptionsPayrollLiabilitiesReconciliationAccountDetailsDataModel : RFDataModel
     {
+        public string AccountName { get; set; }
     }
 
     public class RFExceptionsPayrollLiabilitiesReconciliationDataModel : RFDataModel
     {
         public int? EventId { get; set; }
+        public string EventMemo { get; set; }
         public ExceptionsPayrollLiabilitiesReconciliationAccountDetailsDataModel ExceptionsPayrollLiabilitiesReconciliationAccountDetailsDataModel { get; set; }
         public bool IsAdjustment { get; set; }
+        public string JobNumber { get; set; }
+        public System.DateTime? JournalDate { get; set; }
         public string JournalDesc { get; set; }
+        public string JournalTypeString { get; set; }
         public decimal? TransAmtCredit { get; set; }
         public decimal? TransAmtDebit { get; set; }
     }
 
     public class RFExceptionsPrepaidTransactionsDataModel : RFDataModel
     {
+        public string AmountString { get; set; }
         public string CardName { get; set; }
         public System.DateTime? DateOccured { get; set; }
         public string InvPONo { get; set; }
         public string Memo { get; set; }
+        public decimal Paid { get; set; }
+        public string Source { get; set; }
         public string TheirInvPONo { get; set; }
     }
 
@@ -83,6 +97,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.Exceptions
 
     public class RFExceptionsTaxCodeReconciliationParentDataModel : RFDataModel
     {
+        public string AccountName { get; set; }
         public decimal OutOfBalanceAmount { get; set; }
     }
 }

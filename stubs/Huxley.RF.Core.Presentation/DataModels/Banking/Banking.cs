@@ -78,6 +78,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public string AccountName { get; set; }
         public string AccountNumber { get; set; }
         public decimal? Amount { get; set; }
+        public string AmountString { get; set; }
         public string BankNumber { get; set; }
         public int? CardId { get; set; }
         public CardType CardType { get; set; }
@@ -210,12 +211,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public int PaymentMethodId { get; set; }
         public string PaymentNotes { get; set; }
         public DateTime? SessionDate { get; set; }
+        public string ViewDateOccured { get; set; }
     }
 
     public class RFUnprocessedElectronicPaymentsDataModel : RFDataModel
     {
         public decimal Amount { get; set; }
         public string AmountString { get; set; }
+        public string BusinessEventType { get; set; }
         public int? BusinessEventTypeID { get; set; }
         public int? CardId { get; set; }
         public string CardName { get; set; }

@@ -16,6 +16,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public string CardName { get; set; }
         public CardType CrdType { get; set; }
         public string CrdTypeActualValue { get; set; }
+        public decimal CurrentBalance { get; set; }
         public string CustomField1 { get; set; }
         public string CustomField2 { get; set; }
         public string CustomField3 { get; set; }
@@ -88,8 +89,19 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public string AccountHeaderSecondarySortField { get; set; }
         public RFCardDataModel Card { get; set; }
         public int CardRecID { get; set; }
+        public string Contact { get; set; }
         public DateTime ContactDate { get; set; }
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
+        public string CustomList1 { get; set; }
+        public string CustomList2 { get; set; }
+        public string CustomList3 { get; set; }
         public string Identifier { get; set; }
+        public string Notes { get; set; }
+        public string Phone1 { get; set; }
+        public DateTime? RecontactDate { get; set; }
+        public string Time { get; set; }
         public int Times { get; set; }
     }
 
@@ -171,8 +183,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public string Address5Phone1 { get; set; }
         public string Address5Phone2 { get; set; }
         public string Address5Phone3 { get; set; }
+        public string CardName { get; set; }
         public int CardRecID { get; set; }
+        public string CardType { get; set; }
         public string Contact { get; set; }
+        public DateTime? ContactDate { get; set; }
         public DateTime? RecontactDate { get; set; }
     }
 

@@ -65,6 +65,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public decimal Credit { get; set; }
         public decimal Debit { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public decimal NetActivity { get; set; }
     }
 
     public class RFCategoriesGeneralLedgerDetailDataModel : RFDataModel
@@ -104,6 +105,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public int JournalType { get; set; }
         public string LinkedCustomer { get; set; }
         public string Memo { get; set; }
+        public decimal NetActivity { get; set; }
         public DateTime? PromisedDate { get; set; }
         public DateTime? ReconciledDate { get; set; }
         public string Salesman { get; set; }
@@ -124,8 +126,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public string CategoryNumber { get; set; }
         public string DisplayAccountNumber { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public decimal beginningBalance { get; set; }
         public decimal credit { get; set; }
         public decimal debit { get; set; }
+        public decimal endingBalance { get; set; }
+        public decimal netActivity { get; set; }
     }
 
     public class RFCategoriesProfitAndLossDataModel : RFDataModel

@@ -22,12 +22,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Common
     public class RFCardHistoryDataModel : RFDataModel
     {
         public RFCardDataModel CardSummary { get; set; }
+        public decimal[] Periods { get; set; }
     }
 
     public class RFCurrencyDataModel : RFDataModel
     {
         public string Code { get; set; }
         public string Description { get; set; }
+        public decimal ExchangeRate { get; set; }
         public string Symbol { get; set; }
     }
 

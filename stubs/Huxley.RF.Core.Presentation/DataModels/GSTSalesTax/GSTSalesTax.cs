@@ -68,6 +68,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string FormattedAccountNumber { get; set; }
         public bool IsCollected { get; set; }
         public int TaxCodeId { get; set; }
+        public string ViewCalculatedTax { get; set; }
+        public string ViewVariance { get; set; }
     }
 
     public class RFTaxCodeDataModel : RFDataModel
@@ -153,6 +155,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public AccountType AccountType { get; set; }
         public decimal ActualAccountBalance { get; set; }
         public string Code { get; set; }
+        public string Description { get; set; }
+        public decimal? PercentRate { get; set; }
         public int TaxCodeId { get; set; }
         public decimal TaxCollected { get; set; }
         public RFTaxInformationReconciliationAccountGroupingDataModel TaxInformationReconciliationAccountGroupingDataModel { get; set; }
@@ -203,6 +207,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string IDNumber { get; set; }
         public string InvPONo { get; set; }
         public string Memo { get; set; }
+        public string Name { get; set; }
+        public decimal? Rate { get; set; }
+        public string SrcJournalType { get; set; }
         public string TaxCode { get; set; }
         public string TaxCollectedString { get; set; }
         public string TaxDescription { get; set; }

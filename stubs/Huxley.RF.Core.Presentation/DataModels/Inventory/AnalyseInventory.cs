@@ -35,10 +35,36 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
     {
         public RFAnalyseInventorySummaryGroupDataModel(RFAnalyseInventorySummaryDataModel item)
         {
+            Id = item.ItemId;
+            Identifier = item.ItemNumber;
+            Name = item.ItemName;
         }
         
         public RFAnalyseInventorySummaryGroupDataModel(RFLocationDataModel location)
         {
+            if (location == null)
+            {
+                return;
+            }
+
+            Id = location.Id;
+            Identifier = location.Identifier;
+            Name = location.Name;
+        }
+
+        public string Identifier { get; set; }
+        public string Name { get; set; }
+
+        /// <summary>A new key is made for every row: keys of the same item or location are one group.</summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as RFAnalyseInventorySummaryGroupDataModel;
+            return other != null && other.Id == Id && other.Identifier == Identifier;
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode() ^ (Identifier ?? string.Empty).GetHashCode();
         }
     }
 
@@ -87,6 +113,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
 
     public class RFInventoryCountSheetDataModel : RFDataModel
     {
+        public string BlankField { get; set; }
         public string CustomField1 { get; set; }
         public string CustomField2 { get; set; }
         public string CustomField3 { get; set; }
@@ -114,6 +141,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
 
     public class RFInventoryCountSheetItemDataModel : RFDataModel
     {
+        public string Identifier { get; set; }
+        public string Name { get; set; }
     }
 
     public class RFInventoryValueReconciliationDataModel : RFDataModel
@@ -125,7 +154,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal BaseSellingPrice { get; set; }
         public string BuyingUnitOfMeasure { get; set; }
         public decimal? CurrentValue { get; set; }
-        public RFDataModel InventoryValueReconciliationHeaderGroupingDataModel { get; set; }
+        public RFInventoryValueReconciliationHeaderGroupingDataModel InventoryValueReconciliationHeaderGroupingDataModel { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
@@ -134,6 +163,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal QuantityOnHand { get; set; }
         public string SellingUnitOfMeasure { get; set; }
         public decimal StandardCost { get; set; }
+    }
+
+    public class RFInventoryValueReconciliationHeaderGroupingDataModel : RFDataModel
+    {
+        public string AccountName { get; set; }
+        public string AccountNumber { get; set; }
     }
 
     public class RFLocationsListDataModel : RFDataModel

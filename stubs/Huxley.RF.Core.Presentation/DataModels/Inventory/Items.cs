@@ -47,6 +47,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal CurrentPriceTaxInclusive { get; set; }
         public decimal CurrentValue { get; set; }
         public RFItemsListGroupDataModel GroupBy { get; set; }
+        public RFItemSummaryDataModel Item { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemNameOrLocationName { get; set; }
@@ -85,10 +86,36 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
     {
         public RFItemsListGroupDataModel(RFItemsListSummaryDataModel item)
         {
+            Id = item.ItemId;
+            Identifier = item.ItemNumber;
+            Name = item.ItemName;
         }
         
         public RFItemsListGroupDataModel(RFLocationDataModel location)
         {
+            if (location == null)
+            {
+                return;
+            }
+
+            Id = location.Id;
+            Identifier = location.Identifier;
+            Name = location.Name;
+        }
+
+        public string Identifier { get; set; }
+        public string Name { get; set; }
+
+        /// <summary>A new key is made for every row: keys of the same item or location are one group.</summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as RFItemsListGroupDataModel;
+            return other != null && other.Id == Id && other.Identifier == Identifier;
+        }
+
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode() ^ (Identifier ?? string.Empty).GetHashCode();
         }
     }
 
@@ -99,11 +126,17 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList3 { get; set; }
         public bool IsActive { get; set; }
         public int ItemId { get; set; }
-        public RFDataModel ItemsLocationSummaryHeaderGroupingDataModel { get; set; }
+        public RFItemsLocationSummaryHeaderGroupingDataModel ItemsLocationSummaryHeaderGroupingDataModel { get; set; }
         public int LocationId { get; set; }
         public string LocationIdentifier { get; set; }
         public string LocationName { get; set; }
         public decimal LocationOnHand { get; set; }
+    }
+
+    public class RFItemsLocationSummaryHeaderGroupingDataModel : RFDataModel
+    {
+        public string ItemName { get; set; }
+        public string ItemNumber { get; set; }
     }
 
     public class RFItemsRegisterSummaryDataModel : RFDataModel
@@ -178,7 +211,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemNumber { get; set; }
-        public RFDataModel ItemTransactionsGroup { get; set; }
+        public RFItemTransactionsGroupDataModel ItemTransactionsGroup { get; set; }
         public RFJobDataModel Job { get; set; }
         public SourceJournalTypes JournalType { get; set; }
         public string LocationId { get; set; }
@@ -190,8 +223,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public int? UserId { get; set; }
     }
 
+    public class RFItemTransactionsGroupDataModel : RFDataModel
+    {
+        public string ItemNumber { get; set; }
+    }
+
     public class RFToDoListStockAlertDataModel : RFDataModel
     {
+        public decimal Committed { get; set; }
         public string Contact { get; set; }
         public string CustomField1 { get; set; }
         public string CustomField2 { get; set; }
@@ -204,6 +243,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string ItemNumber { get; set; }
         public string Name { get; set; }
         public string Notes { get; set; }
+        public decimal OnHand { get; set; }
+        public decimal OnOrder { get; set; }
         public string Phone { get; set; }
         public string SupplierName { get; set; }
         public string Terms { get; set; }

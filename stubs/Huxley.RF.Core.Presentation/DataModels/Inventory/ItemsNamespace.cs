@@ -21,8 +21,23 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items
         public int ComponentItemId { get; set; }
         public string ComponentItemName { get; set; }
         public string ComponentItemNumber { get; set; }
+        public decimal? ComponentItemsPerBuyingUnit { get; set; }
+        public decimal? ComponentItemsPerSellingUnit { get; set; }
+        public decimal? ComponentQuantityCommitted { get; set; }
+        public decimal? ComponentQuantityOnHand { get; set; }
+        public decimal? ComponentQuantityOnOrder { get; set; }
+        public decimal? ComponentQuantityRequired { get; set; }
+        public decimal? ComponentReorderQuantity { get; set; }
+        public decimal? ComponentRestockingLevel { get; set; }
         public string ComponentSellingUnitOfMeasure { get; set; }
-        public RFDataModel HeaderGrouping { get; set; }
+        public decimal? ComponentStandardCost { get; set; }
+        public RFAutoBuildItemHeaderGroupingDataModel HeaderGrouping { get; set; }
+    }
+
+    public class RFAutoBuildItemHeaderGroupingDataModel : RFDataModel
+    {
+        public string BuiltItemName { get; set; }
+        public string BuiltItemNumber { get; set; }
     }
 
     public class RFItemsSalesHistoryDataModel : RFDataModel

@@ -34,6 +34,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal CurrentPriceAsRecorded { get; set; }
         public decimal CurrentPriceTaxExclusive { get; set; }
         public decimal CurrentPriceTaxInclusive { get; set; }
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
         public string CustomList1 { get; set; }
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
@@ -45,8 +48,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
     {
         public decimal CurrentPrice { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
+        public string ItemDescription { get; set; }
         public int ItemId { get; set; }
+        public string ItemName { get; set; }
         public string ItemNumber { get; set; }
         public IRptPriceMatrix PriceMatrix { get; set; }
+        public decimal? QuantityOnHand { get; set; }
+        public string SellingUnitOfMeasure { get; set; }
     }
 }

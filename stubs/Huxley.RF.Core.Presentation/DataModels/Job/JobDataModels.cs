@@ -100,6 +100,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
         public decimal Budget { get; set; }
         public decimal Difference { get; set; }
         public RFJobDataModel Job { get; set; }
+        public string PercentageDifference { get; set; }
     }
 
     public class RFJobTransactionsDataModel : RFDataModel

@@ -22,6 +22,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll.ARLive
 
     public class RFPayrunPayrollCategoryGroupSummary
     {
+        public string CategoryTypeDesc { get; set; }
         public int DisplayIndex { get; set; }
         public bool IsHours { get; set; }
     }

@@ -14,8 +14,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 {
     public class RFDeductionCategoryDataModel : RFDataModel
     {
+        public decimal? BasisAmount { get; set; }
+        public decimal? BasisPercentage { get; set; }
+        public string BasisPeriod { get; set; }
         public string CalculationBasis { get; set; }
         public string Description { get; set; }
+        public decimal? LimitAmount { get; set; }
+        public decimal? LimitPercentage { get; set; }
+        public string LimitPeriod { get; set; }
+        public string LimitType { get; set; }
 
         public static IEnumerable<string> GetCalculationBasisList()
         {
@@ -64,6 +71,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFEmployeesActivitySummaryDataModel : RFDataModel
     {
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
         public string CustomList1 { get; set; }
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
@@ -140,6 +150,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     public class RFJournalSummary
     {
         public int CardId { get; set; }
+        public string CardName { get; set; }
     }
 
     public class RFLiabilitiesPayRegisterDetailDataModel : RFDataModel
@@ -188,6 +199,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFPayrollCategoryGroupSummary
     {
+        public string CategoryTypeDesc { get; set; }
         public int CategoryTypeId { get; set; }
     }
 
@@ -249,6 +261,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     {
         public string CardName { get; set; }
         public IEnumerable<RFEmployeeCardTag> CardTags { get; set; }
+        public string CustomField1 { get; set; }
+        public string CustomField2 { get; set; }
+        public string CustomField3 { get; set; }
         public string CustomList1 { get; set; }
         public string CustomList2 { get; set; }
         public string CustomList3 { get; set; }
@@ -345,7 +360,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFStandardPayDetailsDataModel : RFDataModel
     {
+        public decimal? Amount { get; set; }
+        public string Description { get; set; }
         public RFPayrollEmployeeDataModel EmployeeDetails { get; set; }
+        public decimal? Hours { get; set; }
+        public string JobNo { get; set; }
+        public string Type { get; set; }
     }
 
     public class RFStatePayrollTaxDataModel : RFDataModel
@@ -364,6 +384,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     {
         public decimal Amount { get; set; }
         public int EmployeeId { get; set; }
+        public string EmployeeMemberNumber { get; set; }
         public string EmployeeName { get; set; }
         public int EmployeePaymentId { get; set; }
         public bool IsSuperannuationGuarantee { get; set; }
@@ -421,8 +442,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
         public int CardId { get; set; }
         public string CardName { get; set; }
         public RFSuperannuationPaymentsByFundEmployeeGroup EmployeeGroup { get; set; }
+        public string EmployeeMemberNumber { get; set; }
         public RFSuperannuationPaymentsByFundDetails FundDetails { get; set; }
         public string Method { get; set; }
+        public DateTime? PaidDate { get; set; }
+        public DateTime? PayPeriodEnd { get; set; }
+        public DateTime? PayPeriodStart { get; set; }
         public int PaymentEventId { get; set; }
         public string SuperAnnuationCategory { get; set; }
         public int SuperAnnuationCategoryId { get; set; }
@@ -434,11 +459,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     public class RFSuperannuationPaymentsByFundDetails
     {
         public int Id { get; set; }
+        public string SuperannuationFundName { get; set; }
     }
 
     public class RFSuperannuationPaymentsByFundEmployeeGroup
     {
         public int CardId { get; set; }
+        public string CardName { get; set; }
         public int FundId { get; set; }
     }
 

@@ -44,7 +44,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string ItemSellingUom { get; set; }
         public RFJobDataModel Job { get; set; }
         public string LineDescription { get; set; }
+        public decimal LineTaxAmount { get; set; }
         public string LineTaxCode { get; set; }
+        public decimal LineTotalAmount { get; set; }
+        public decimal LineUnitAmountInclusive { get; set; }
         public string LocationIdentifier { get; set; }
         public string LocationName { get; set; }
         public string Memo { get; set; }

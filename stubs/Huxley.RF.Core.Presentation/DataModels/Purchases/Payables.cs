@@ -150,6 +150,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public RFCardDataModel Supplier { get; set; }
         public string TaxIdNumber { get; set; }
         public string Terms { get; set; }
+        public string ViewAmountPaid { get; set; }
     }
 
     public class RFReportablePaymentsDataModel : RFDataModel
@@ -165,10 +166,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     public class RFToDoListPayablesDataModel : RFDataModel
     {
         public string Address { get; set; }
+        public decimal AmountPaid { get; set; }
+        public decimal BalanceDue { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
         public DateTime? DueDate { get; set; }
+        public string FormattedDueDate { get; set; }
         public string IdNumber { get; set; }
+        public string Name { get; set; }
+        public decimal OriginalAmount { get; set; }
         public bool Overdue { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
@@ -177,10 +183,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
     public class RFToDoListExpiringDiscountsDataModel : RFDataModel
     {
         public string Address { get; set; }
+        public decimal AmountPaid { get; set; }
+        public decimal BalanceDue { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
         public DateTime? DueDate { get; set; }
         public string IdNumber { get; set; }
+        public string Name { get; set; }
+        public decimal OriginalAmount { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
     }

@@ -24,8 +24,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public DateTime? DatePromised { get; set; }
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
+        public decimal FreightTaxAmount { get; set; }
         public string FreightTaxCode { get; set; }
         public RFSupplierPurchasesGroupDataModel GroupBy { get; set; }
+        public string IncFreightTaxAmountString { get; set; }
         public RFPurchaseLineDataModel Line { get; set; }
         public string Memo { get; set; }
         public decimal PurchaseAmount { get; set; }
@@ -95,6 +97,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string TaxIdNumber { get; set; }
         public decimal? TotalPurchasesAmount { get; set; }
         public string ViewPercentTotalPurchases { get; set; }
+        public string ViewTotalPurchases { get; set; }
     }
 
     public class RFSupplierAnalysePurchasesMultiPeriodDataModel : RFAnalysePurchasesBaseDataModel
@@ -109,5 +112,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string CardId { get; set; }
         public decimal? SelectedYearTotalPurchasesAmount { get; set; }
         public decimal? TotalPurchasesAmount { get; set; }
+        public string ViewAmountDifferent { get; set; }
+        public string ViewPercentDifferent { get; set; }
+        public string ViewSelectedYearTotalPurchases { get; set; }
+        public string ViewTotalPurchases { get; set; }
     }
 }

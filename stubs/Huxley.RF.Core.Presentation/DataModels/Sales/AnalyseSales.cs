@@ -13,7 +13,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string SalePersonName { get; set; }
         public string TaxIdNumber { get; set; }
         public string ViewABNBranch { get; set; }
+        public string ViewCreditLimit { get; set; }
         public string ViewCurrency { get; set; }
+        public string ViewTotalSales { get; set; }
     }
 
     public class RFCustomerAnalyseSalesFYComparisonDataModel : RFAnalyseSalesBaseDataModel
@@ -22,10 +24,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string CardId { get; set; }
         public IRptCurrency Currency { get; set; }
         public decimal SelectedYearTotalSales { get; set; }
+        public string ViewAmountDifferent { get; set; }
+        public string ViewAverageDaysToPay { get; set; }
         public string ViewHighestBalance { get; set; }
         public string ViewHighestSalesAmount { get; set; }
         public string ViewLastPaymentDate { get; set; }
         public string ViewLastSalesDate { get; set; }
+        public string ViewPercentDifferent { get; set; }
+        public string ViewSelectedYearTotalSales { get; set; }
+        public string ViewTotalSales { get; set; }
     }
 
     public class RFCustomerAnalyseSalesMultiPeriodDataModel : RFAnalyseSalesBaseDataModel
@@ -47,6 +54,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string CardId { get; set; }
         public IRptCurrency Currency { get; set; }
         public decimal SelectedYearTotalSales { get; set; }
+        public string ViewPercentDifferent { get; set; }
     }
 
     public class RFSalesPersonAnalyseSalesMultiPeriodDataModel : RFAnalyseSalesBaseDataModel
@@ -61,12 +69,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal CostOfSales { get; set; }
         public decimal GrossProfit { get; set; }
         public decimal UnitsBillded { get; set; }
+        public string ViewActivityRate { get; set; }
+        public string ViewPercentMargin { get; set; }
     }
 
     public class RFActivityAnalyseSalesFYComparisonDataModel : RFActivityAnalyseSalesBaseDataModel
     {
         public RFActivityDataModel ActivitySummary { get; set; }
         public decimal AmountDifferent { get; set; }
+        public string BlankValue { get; set; }
         public decimal GrossProfit { get; set; }
         public decimal GrossProfitDifferent { get; set; }
         public decimal SelectedYearGrossProfit { get; set; }
@@ -146,12 +157,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFItemSummaryDataModel ItemSummary { get; set; }
         public decimal TotalSales { get; set; }
         public string ViewBaseSellingPrice { get; set; }
+        public string ViewPercentMargin { get; set; }
         public string ViewStandardCost { get; set; }
     }
 
     public class RFItemAnalyseSalesFYComparisonDataModel : RFItemAnalyseSalesBaseDataModel
     {
         public decimal AmountDifferent { get; set; }
+        public string BlankValue { get; set; }
         public decimal CostOfSales { get; set; }
         public decimal CostOfSalesDifferent { get; set; }
         public decimal GrossProfit { get; set; }

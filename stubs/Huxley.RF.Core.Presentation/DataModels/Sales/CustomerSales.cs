@@ -27,6 +27,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public DateTime? DateOccurred { get; set; }
         public DateTime? DueDate { get; set; }
         public decimal? FreightTaxAmount { get; set; }
+        public string FreightTaxAmountString { get; set; }
         public string FreightTaxCode { get; set; }
         public RFCustomerSaleGroupDataModel GroupBy { get; set; }
         public bool IsHistoricalSale { get; set; }
@@ -36,9 +37,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string ItemOrAccountName { get; set; }
         public RFJobDataModel Job { get; set; }
         public decimal LineAmount { get; set; }
+        public string LineAmountString { get; set; }
         public string LineDescription { get; set; }
         public decimal LineTaxAmount { get; set; }
+        public string LineTaxAmountString { get; set; }
         public decimal LineTotalAmount { get; set; }
+        public string LineTotalAmountString { get; set; }
         public string Location { get; set; }
         public int LocationId { get; set; }
         public string Memo { get; set; }
@@ -58,6 +62,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFCustomerSaleSummaryDataModel : RFDataModel, IRFSalesBaseDataModel
     {
         public decimal BalanceDue { get; set; }
+        public string BalanceDueString { get; set; }
         public RFCard Card { get; set; }
         public int CardId { get; set; }
         public int? CategoryId { get; set; }
@@ -73,12 +78,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string ReferralSource { get; set; }
         public int? ReferralSourceId { get; set; }
         public decimal SaleAmount { get; set; }
+        public string SaleAmountString { get; set; }
         public RFCardDataModel SalePerson { get; set; }
         public int SalePersonId { get; set; }
         public string ShippingMethod { get; set; }
         public int? ShippingMethodId { get; set; }
         public SaleReportStatus Status { get; set; }
         public decimal TaxAmount { get; set; }
+        public string TaxAmountString { get; set; }
         public string TaxIdNumber { get; set; }
 
         public class RFCard : RFCardDataModel
@@ -123,6 +130,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public decimal? FreightTaxAmount { get; set; }
         public string FreightTaxCode { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public int? ItemId { get; set; }
@@ -171,6 +179,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFCategoryLookupDataModel Category { get; set; }
         public string Comment { get; set; }
         public DateTime? DateOccurred { get; set; }
+        public decimal? FreightTaxAmount { get; set; }
         public RFSaleLineDataModel Line { get; set; }
         public string Memo { get; set; }
         public int RecordId { get; set; }

@@ -5,5 +5,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.Details
 {
     public class RFCategoriesGeneralLedgerDetailCategoriesGroupingDataModel : RFDataModel
     {
+        public string CategoryName { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales.Details.Summary
 {
     public class RFCategoriesGeneralLedgerSummaryCategoriesGroupingDataModel : RFDataModel
     {
+        public string CategoryName { get; set; }
     }
 }

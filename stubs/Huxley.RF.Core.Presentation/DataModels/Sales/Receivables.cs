@@ -210,6 +210,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFCardDataModel SalePerson { get; set; }
         public decimal Tax { get; set; }
         public string TaxID { get; set; }
+        public string ViewSaleAmount { get; set; }
+        public string ViewTax { get; set; }
     }
 
     public class RFSalesCustomerPaymentDataModel : RFDataModel
@@ -251,9 +253,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFToDoListOrdersDataModel : RFDataModel
     {
         public string Address { get; set; }
+        public decimal BalanceDue { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
         public BusinessEventOfType EventType { get; set; }
+        public string IdNumber { get; set; }
+        public string Name { get; set; }
         public int OrderId { get; set; }
         public string Phone { get; set; }
         public DateTime? PromisedDate { get; set; }
@@ -267,9 +272,12 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFToDoListReceivablesDataModel : RFDataModel
     {
         public string Address { get; set; }
+        public decimal BalanceDue { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
         public DateTime? DueDate { get; set; }
+        public string IdNumber { get; set; }
+        public string Name { get; set; }
         public bool Overdue { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
@@ -280,13 +288,17 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal Amount { get; set; }
         public DateTime? Date { get; set; }
         public string Description { get; set; }
+        public decimal IncTaxPrice { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public decimal? ItemBuyUnit { get; set; }
         public decimal? ItemSellUnit { get; set; }
         public RFJobDataModel Job { get; set; }
         public RFLocationDataModel Location { get; set; }
         public int? LocationId { get; set; }
+        public decimal Price { get; set; }
+        public decimal TaxAmount { get; set; }
         public string TaxCode { get; set; }
+        public decimal TotalAmount { get; set; }
         public decimal? UnitCount { get; set; }
     }
 
