@@ -48,6 +48,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
         public string Level3Balance { get; set; }
         public string Level4Balance { get; set; }
         public string PaddedAccountName { get; set; }
+        public string PaddedAccountNumber { get; set; }
 
         public RFProfitAndLossAccrualDataModel()
         {

@@ -54,6 +54,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
         public string AuthorisationCode { get; set; }
         public decimal? Balance { get; set; }
         public int BusinessEventId { get; set; }
+        public string CardName { get; set; }
         public string CreditCardNumber { get; set; }
         public DateTime? Date { get; set; }
         public decimal? Deposit { get; set; }

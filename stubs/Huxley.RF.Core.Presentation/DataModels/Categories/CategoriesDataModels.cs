@@ -38,15 +38,18 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public string Identifier { get; set; }
         public string InvoicesOrPO { get; set; }
         public bool Is13Period { get; set; }
+        public string IsTrackingReimbursements { get; set; }
         public string JobContact { get; set; }
         public string JobDescription { get; set; }
         public int? JobId { get; set; }
         public string JobIdentifier { get; set; }
         public string JobManager { get; set; }
         public string JobName { get; set; }
+        public string JobStatus { get; set; }
         public int JournalType { get; set; }
         public string LinkedCustomer { get; set; }
         public string Memo { get; set; }
+        public string PercentageComplete { get; set; }
         public DateTime? PromisedDate { get; set; }
         public DateTime? ReconciledDate { get; set; }
         public string Salesman { get; set; }
@@ -54,6 +57,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public string Source { get; set; }
         public DateTime? StartDate { get; set; }
         public string SubJobIdentifier { get; set; }
+        public decimal TaxAmount { get; set; }
+        public string TaxCode { get; set; }
+        public string Terms { get; set; }
         public int UserId { get; set; }
     }
 
@@ -102,12 +108,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public string JobIdentifier { get; set; }
         public string JobManager { get; set; }
         public string JobName { get; set; }
+        public string JobStatus { get; set; }
         public int JournalType { get; set; }
         public string LinkedCustomer { get; set; }
         public string Memo { get; set; }
         public decimal NetActivity { get; set; }
+        public string PercentageComplete { get; set; }
         public DateTime? PromisedDate { get; set; }
         public DateTime? ReconciledDate { get; set; }
+        public string Reimbursable { get; set; }
         public string Salesman { get; set; }
         public DateTime? SessionDate { get; set; }
         public string Source { get; set; }

@@ -9,10 +9,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Common
 {
     public class RFRecurringTransactionsDataModel : RFDataModel
     {
+        public string AlertType { get; set; }
         public string CustomerName { get; set; }
+        public string FrequencyText { get; set; }
         public DateTime? LastPosted { get; set; }
         public DateTime? NextDue { get; set; }
         public object RecurringSchedule { get; set; }
+        public string Remaining { get; set; }
+        public DateTime? StartDate { get; set; }
         public string SupplierName { get; set; }
         public TemplateType TemplateType { get; set; }
         public string TemplateTypeText { get; set; }

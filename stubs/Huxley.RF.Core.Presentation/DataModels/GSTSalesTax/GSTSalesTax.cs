@@ -11,6 +11,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     public class RFGstAdjustmentDataModel : RFDataModel
     {
         public DateTime Date { get; set; }
+        public decimal GSTCollectedCalculated { get; set; }
         public decimal? GSTCollectedDifference { get; set; }
         public RFGstAdjustmentDetail GSTDetail { get; set; }
         public decimal? GSTPaidDifference { get; set; }
@@ -30,6 +31,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     {
         public int? CardId { get; set; }
         public IRptCurrency Currency { get; set; }
+        public DateTime? Date { get; set; }
         public string IDNumber { get; set; }
         public string Name { get; set; }
         public decimal? PurchaseValue { get; set; }

@@ -75,6 +75,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
     public class RFAnalyseInventoryDetailDataModel : RFDataModel
     {
         public double Available { get; set; }
+        public double Autobuild { get; set; }
         public int CardId { get; set; }
         public CardType CardType { get; set; }
         public string Category { get; set; }

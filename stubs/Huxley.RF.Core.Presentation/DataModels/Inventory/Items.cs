@@ -15,6 +15,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
 
     public class RFItemSummaryDataModel : RFDataModel
     {
+        public decimal AverageCost { get; set; }
         public string BuyingUOM { get; set; }
         public string CustomField1 { get; set; }
         public string CustomField2 { get; set; }
@@ -24,10 +25,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string CustomList3 { get; set; }
         public string Description { get; set; }
         public string ItemNumber { get; set; }
+        public decimal LastCost { get; set; }
+        public decimal LastPurchasePrice { get; set; }
         public string Name { get; set; }
         public decimal? QuantityOnHand { get; set; }
+        public decimal SalePrice { get; set; }
         public string SellingUOM { get; set; }
         public string SellingUnitOfMeasure { get; set; }
+        public decimal StandardCost { get; set; }
         public string SupplierItemNumber { get; set; }
     }
 
@@ -48,6 +53,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public decimal CurrentValue { get; set; }
         public RFItemsListGroupDataModel GroupBy { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
+        public string ItemDescription { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemNameOrLocationName { get; set; }
@@ -55,6 +61,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string ItemNumberOrLocationId { get; set; }
         public RFLocationDataModel Location { get; set; }
         public decimal QuantityOnHand { get; set; }
+        public string SellingPriceType { get; set; }
+        public string SupplierCompanyName { get; set; }
         public int? SupplierId { get; set; }
     }
 
@@ -181,8 +189,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public string LocationName { get; set; }
         public double? OnHandQuantity { get; set; }
         public decimal QuantityChanged { get; set; }
+        public string Reimbursable { get; set; }
         public decimal? StandardCost { get; set; }
         public double StartQuantity { get; set; }
+        public string StatusText { get; set; }
     }
 
     public class RFItemsRegisterDetailSubDataModel : RFDataModel

@@ -46,14 +46,23 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
 
     public class RFPriceListDetailDataModel : RFDataModel
     {
+        public string BuyingUnitOfMeasure { get; set; }
+        public string BuyTaxCode { get; set; }
         public decimal CurrentPrice { get; set; }
+        public decimal? DefaultReorderQuantity { get; set; }
+        public string Fax { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
         public string ItemNumber { get; set; }
+        public decimal? MinimumLevelForReinventoryAlert { get; set; }
+        public string Phone { get; set; }
         public IRptPriceMatrix PriceMatrix { get; set; }
         public decimal? QuantityOnHand { get; set; }
+        public string SellingPriceType { get; set; }
         public string SellingUnitOfMeasure { get; set; }
+        public string SellTaxCode { get; set; }
+        public string SupplierCompanyName { get; set; }
     }
 }

@@ -11,6 +11,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
 {
     public class RFItemPurchasesSummaryDataModel : RFDataModel
     {
+        public decimal ItemAverageCost { get; set; }
         public string ItemCustomField1 { get; set; }
         public string ItemCustomField2 { get; set; }
         public string ItemCustomField3 { get; set; }
@@ -21,6 +22,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public RFItemPurchasesGroupingDataModel ItemGroup { get; set; }
         public int ItemId { get; set; }
         public string ItemName { get; set; }
+        public decimal ItemSalePrice { get; set; }
+        public decimal ItemStandardCost { get; set; }
         public string ItemSupplierItemNumber { get; set; }
         public RFLocationDataModel Location { get; set; }
         public RFItemPurchasesGroupingDataModel LocationGroup { get; set; }
@@ -33,20 +36,30 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
 
     public class RFItemPurchasesDetailDataModel : RFItemPurchasesSummaryDataModel
     {
+        public decimal AppliedAmount { get; set; }
+        public decimal BalanceDue { get; set; }
         public string CategoryIdentifier { get; set; }
         public string Comment { get; set; }
         public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
+        public decimal DiscountAmount { get; set; }
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
+        public string FreightTaxCode { get; set; }
+        public decimal IncFreightTaxAmount { get; set; }
         public string ItemBuyingUom { get; set; }
+        public decimal ItemLastCost { get; set; }
+        public decimal ItemLastPurchasePrice { get; set; }
         public decimal? ItemQuantityOnHand { get; set; }
         public string ItemSellingUom { get; set; }
         public RFJobDataModel Job { get; set; }
         public string LineDescription { get; set; }
+        public decimal LineImportDutyAmount { get; set; }
+        public decimal LinePercentDiscount { get; set; }
         public decimal LineTaxAmount { get; set; }
         public string LineTaxCode { get; set; }
         public decimal LineTotalAmount { get; set; }
+        public decimal LineUnitAmount { get; set; }
         public decimal LineUnitAmountInclusive { get; set; }
         public string LocationIdentifier { get; set; }
         public string LocationName { get; set; }
@@ -58,9 +71,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public PurchaseReportStatus Status { get; set; }
         public RFAddressDataModel SupplierAddress1 { get; set; }
         public string SupplierCardIdentifier { get; set; }
+        public decimal SupplierCreditLimit { get; set; }
         public string SupplierInvNo { get; set; }
         public string SupplierNotes { get; set; }
         public string SupplierTaxIdNumber { get; set; }
+        public decimal SupplierVolumeDiscount { get; set; }
         public string Term { get; set; }
     }
 

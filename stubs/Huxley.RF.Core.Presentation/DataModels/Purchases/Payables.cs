@@ -18,6 +18,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string Address2Contact { get; set; }
         public string Address2Email { get; set; }
         public string Address2Phone1 { get; set; }
+        public decimal AvgDaysToPay { get; set; }
         public string BlankCardName { get; set; }
         public string CardIdentifier { get; set; }
         public string CardName { get; set; }
@@ -25,6 +26,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string CustomField1 { get; set; }
         public string CustomField2 { get; set; }
         public string CustomField3 { get; set; }
+        public decimal HighestBillAmount { get; set; }
+        public decimal HighestPayablesBalance { get; set; }
         public DateTime? LastPaymentDate { get; set; }
         public int LastPaymentId { get; set; }
         public string LastPaymentIdentifier { get; set; }
@@ -47,6 +50,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public string SupplierTerms { get; set; }
         public string TaxIdNumber { get; set; }
         public decimal TotalAmountDueOriginating { get; set; }
+        public decimal VolumeDiscount { get; set; }
     }
 
     public class RFPayablesAgeingDetailDataModel : RFPayablesBaseDataModel
@@ -126,22 +130,33 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public decimal DebitAmount { get; set; }
         public string InvoiceNo { get; set; }
         public string Memo { get; set; }
+        public string PurchaseNo { get; set; }
         public string Source { get; set; }
+        public string SupplierInvNo { get; set; }
         public decimal TransactionAmount { get; set; }
+        public string ViewBalance { get; set; }
         public string ViewCreditAmount { get; set; }
         public string ViewDebitAmount { get; set; }
+        public string ViewTransactionAmount { get; set; }
     }
 
     public class RFSupplierPaymentHistoryDataModel : RFDataModel
     {
         public decimal AmountApplied { get; set; }
+        public DateTime? ChequeDate { get; set; }
         public string ChequeNo { get; set; }
         public IRptCurrency Currency { get; set; }
         public int PaymentEventId { get; set; }
         public string PONo { get; set; }
+        public DateTime? PurchaseDate { get; set; }
         public DateTime? ReconciledDate { get; set; }
         public RFCardDataModel Supplier { get; set; }
         public string SupplierInvoiceNo { get; set; }
+        public string ViewAmountApplied { get; set; }
+        public string ViewBalanceDue { get; set; }
+        public string ViewPurchaseTotalAmount { get; set; }
+        public string ViewYTDDebits { get; set; }
+        public string ViewYTDDisounts { get; set; }
     }
 
     public class RFSupplierPaymentsDataModel : RFDataModel
@@ -150,7 +165,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public RFCardDataModel Supplier { get; set; }
         public string TaxIdNumber { get; set; }
         public string Terms { get; set; }
+        public string ViewAddress1 { get; set; }
         public string ViewAmountPaid { get; set; }
+        public string ViewBalance { get; set; }
+        public string ViewCreditLimit { get; set; }
     }
 
     public class RFReportablePaymentsDataModel : RFDataModel

@@ -24,6 +24,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public DateTime? DatePromised { get; set; }
         public decimal DebitAmount { get; set; }
         public decimal DebitAmountForeign { get; set; }
+        public decimal ExchangeRate { get; set; }
         public int? ForeignCurrencyId { get; set; }
         public decimal Freight { get; set; }
         public decimal FreightForeign { get; set; }
@@ -45,6 +46,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public decimal TotalAmountForeign { get; set; }
         public string ViewAppliedAmount { get; set; }
         public string ViewBalanceDue { get; set; }
+        public string ViewCurrency { get; set; }
         public string ViewDebitAmount { get; set; }
         public string ViewFreight { get; set; }
         public string ViewIsItemReceived { get; set; }
@@ -75,6 +77,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public int? ShippingMethodId { get; set; }
         public RFCardDataModel Supplier { get; set; }
         public string SupplierInvoiceNo { get; set; }
+        public string ViewCurrency { get; set; }
         public string ViewPrice { get; set; }
         public string ViewReceivedValue { get; set; }
     }

@@ -46,6 +46,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string CardId { get; set; }
         public IRptCurrency Currency { get; set; }
         public string Notes { get; set; }
+        public string ViewBillingRate { get; set; }
+        public string ViewCostPerHour { get; set; }
+        public string ViewTotalSales { get; set; }
     }
 
     public class RFSalesPersonAnalyseSalesFYComparisonDataModel : RFAnalyseSalesBaseDataModel
@@ -54,7 +57,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string CardId { get; set; }
         public IRptCurrency Currency { get; set; }
         public decimal SelectedYearTotalSales { get; set; }
+        public string ViewAmountDifferent { get; set; }
         public string ViewPercentDifferent { get; set; }
+        public string ViewSelectedYearTotalSales { get; set; }
+        public string ViewTotalSales { get; set; }
     }
 
     public class RFSalesPersonAnalyseSalesMultiPeriodDataModel : RFAnalyseSalesBaseDataModel

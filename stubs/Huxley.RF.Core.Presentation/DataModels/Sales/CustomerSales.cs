@@ -21,11 +21,22 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel Address3 { get; set; }
         public RFAddressDataModel Address4 { get; set; }
         public RFAddressDataModel Address5 { get; set; }
+        public decimal AppliedAmount { get; set; }
+        public string AppliedAmountString { get; set; }
+        public decimal BalanceDue { get; set; }
+        public string BalanceDueString { get; set; }
         public RFAddressDataModel BillingAddress { get; set; }
         public string Category { get; set; }
         public string Comment { get; set; }
+        public decimal CreditLimit { get; set; }
+        public string CreditLimitString { get; set; }
+        public string CreditTerm { get; set; }
         public DateTime? DateOccurred { get; set; }
+        public decimal DiscountAmount { get; set; }
+        public string DiscountAmountString { get; set; }
         public DateTime? DueDate { get; set; }
+        public decimal Freight { get; set; }
+        public string FreightString { get; set; }
         public decimal? FreightTaxAmount { get; set; }
         public string FreightTaxAmountString { get; set; }
         public string FreightTaxCode { get; set; }
@@ -55,12 +66,16 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public VALNEVIK.Huxley.Report.API.Entities.SaleReportStatus Status { get; set; }
         public string TaxCode { get; set; }
         public string TaxIdNumber { get; set; }
+        public decimal TotalAmount { get; set; }
+        public string TotalAmountString { get; set; }
         public SaleReportType Type { get; set; }
         public decimal? UnitCount { get; set; }
+        public decimal VolumeDiscount { get; set; }
     }
 
     public class RFCustomerSaleSummaryDataModel : RFDataModel, IRFSalesBaseDataModel
     {
+        public string AppliedAmountString { get; set; }
         public decimal BalanceDue { get; set; }
         public string BalanceDueString { get; set; }
         public RFCard Card { get; set; }
@@ -69,9 +84,11 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public IRptCurrency Currency { get; set; }
         public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
+        public string DiscountAmountString { get; set; }
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public string FreightString { get; set; }
         public bool IsHistoricalSale { get; set; }
         public int RecordId { get; set; }
         public string ReferenceForCard { get; set; }
@@ -87,6 +104,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal TaxAmount { get; set; }
         public string TaxAmountString { get; set; }
         public string TaxIdNumber { get; set; }
+        public string TotalAmountString { get; set; }
 
         public class RFCard : RFCardDataModel
         {
@@ -119,17 +137,22 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
 
     public class RFItemSaleDetailDataModel : RFDataModel, IRFSalesBaseDataModel
     {
+        public decimal AppliedAmount { get; set; }
+        public decimal BalanceDue { get; set; }
         public RFAddressDataModel BillingAddress { get; set; }
         public RFCategoryLookupDataModel Category { get; set; }
         public int? CategoryId { get; set; }
         public string Comment { get; set; }
+        public decimal CreditLimit { get; set; }
         public RFCardDataModel Customer { get; set; }
         public string CustomerPONo { get; set; }
         public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
+        public decimal DiscountAmount { get; set; }
         public DateTime? DueDate { get; set; }
         public string EventId { get; set; }
         public int? ForeignCurrencyId { get; set; }
+        public decimal Freight { get; set; }
         public decimal? FreightTaxAmount { get; set; }
         public string FreightTaxCode { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
@@ -137,6 +160,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFSaleLineDataModel Line { get; set; }
         public string Memo { get; set; }
         public decimal? PercentOfProfitMargin { get; set; }
+        public decimal ProfitMargin { get; set; }
         public int RecordId { get; set; }
         public string ReferenceForCard { get; set; }
         public RFReferralSourceDataModel ReferralSource { get; set; }
@@ -148,7 +172,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public int? ShippingMethodId { get; set; }
         public VALNEVIK.Huxley.Report.API.Entities.SaleReportStatus Status { get; set; }
         public string TaxIdNumber { get; set; }
+        public string Term { get; set; }
         public int? TermId { get; set; }
+        public decimal VolumeDiscount { get; set; }
     }
 
     public class NewRFItemSaleSummaryDataModel : RFDataModel, IRFSalesBaseDataModel
@@ -175,10 +201,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel Address3 { get; set; }
         public RFAddressDataModel Address4 { get; set; }
         public RFAddressDataModel Address5 { get; set; }
+        public decimal AppliedAmount { get; set; }
+        public decimal BalanceDue { get; set; }
         public RFAddressDataModel BillingAddress { get; set; }
         public RFCategoryLookupDataModel Category { get; set; }
         public string Comment { get; set; }
+        public decimal CreditLimit { get; set; }
         public DateTime? DateOccurred { get; set; }
+        public decimal Freight { get; set; }
         public decimal? FreightTaxAmount { get; set; }
         public RFSaleLineDataModel Line { get; set; }
         public string Memo { get; set; }
@@ -189,6 +219,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel ShippingAddress { get; set; }
         public RFShippingMethodDataModel ShippingMethod { get; set; }
         public string TaxIdNumber { get; set; }
+        public string Term { get; set; }
         public int? TermId { get; set; }
     }
 
@@ -239,6 +270,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public DateTime? DateOccurred { get; set; }
         public DateTime? DatePromised { get; set; }
         public int? DaysTillPaid { get; set; }
+        public decimal ExchangeRate { get; set; }
         public int ForeignCurrencyId { get; set; }
         public decimal Freight { get; set; }
         public string InvoiceNo { get; set; }
@@ -257,6 +289,14 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal TaxAmount { get; set; }
         public string TaxIdNumber { get; set; }
         public decimal TotalAmount { get; set; }
+        public string ViewAppliedAmount { get; set; }
+        public string ViewBalanceDue { get; set; }
+        public string ViewCreditAmount { get; set; }
+        public string ViewCurrency { get; set; }
+        public string ViewFreight { get; set; }
+        public string ViewSaleAmount { get; set; }
+        public string ViewTaxAmount { get; set; }
+        public string ViewTotalAmount { get; set; }
     }
 
     public class RFSalesInvoiceTransactionsDataModel : RFDataModel
@@ -272,6 +312,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Category { get; set; }
         public int? CategoryId { get; set; }
         public decimal? Charges { get; set; }
+        public string ChargesString { get; set; }
         public string ChequeNo { get; set; }
         public string CreditCardName { get; set; }
         public string CreditCardNumber { get; set; }
@@ -293,6 +334,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string PaymentMethod { get; set; }
         public string PaymentNotes { get; set; }
         public decimal? Payments { get; set; }
+        public string PaymentsString { get; set; }
         public DateTime? PromisedDate { get; set; }
         public int ReferralSourceId { get; set; }
         public IRptCurrency RptCurrency { get; set; }

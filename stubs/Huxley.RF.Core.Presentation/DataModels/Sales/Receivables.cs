@@ -14,6 +14,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFReceivablesAgeingDetailDataModel : RFReceivablesBaseDataModel
     {
         public decimal BalanceDue { get; set; }
+        public string BalanceDueDetailString { get; set; }
         public string CardName { get; set; }
         public string Category { get; set; }
         public IRptCurrency Currency { get; set; }
@@ -23,14 +24,20 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string InvoiceTerms { get; set; }
         public string OpenStatus { get; set; }
         public decimal OriginalAmount { get; set; }
+        public string OriginalAmountString { get; set; }
         public decimal PaidToDate { get; set; }
+        public string PaidToDateString { get; set; }
         public decimal Period1Detail { get; set; }
+        public string Period1DetailString { get; set; }
         public string Period1Title { get; set; }
         public decimal Period2Detail { get; set; }
+        public string Period2DetailString { get; set; }
         public string Period2Title { get; set; }
         public decimal Period3Detail { get; set; }
+        public string Period3DetailString { get; set; }
         public string Period3Title { get; set; }
         public decimal Period4Detail { get; set; }
+        public string Period4DetailString { get; set; }
         public string Period4Title { get; set; }
         public DateTime? PromisedDate { get; set; }
         public string ReferenceForCard { get; set; }
@@ -48,6 +55,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string Address2Contact { get; set; }
         public string Address2Email { get; set; }
         public string Address2Phone1 { get; set; }
+        public decimal AvgDaysToPay { get; set; }
         public string CardIdentifier { get; set; }
         public string CardName { get; set; }
         public IRptCurrency Currency { get; set; }
@@ -64,14 +72,20 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public int? LastSaleEventId { get; set; }
         public string LastSaleIdentifier { get; set; }
         public decimal Period1 { get; set; }
+        public string Period1String { get; set; }
         public string Period1Title { get; set; }
         public decimal Period2 { get; set; }
+        public string Period2String { get; set; }
         public string Period2Title { get; set; }
         public decimal Period3 { get; set; }
+        public string Period3String { get; set; }
         public string Period3Title { get; set; }
         public decimal Period4 { get; set; }
+        public string Period4String { get; set; }
         public string Period4Title { get; set; }
         public string TaxIdNumber { get; set; }
+        public string TotalAmountDueString { get; set; }
+        public decimal VolumeDiscount { get; set; }
     }
 
     public class RFReceivablesSummaryWithTaxDataModel : RFReceivablesBaseDataModel
@@ -155,19 +169,24 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string LastSaleIdentifier { get; set; }
         public decimal Period1 { get; set; }
         public decimal Period1Originating { get; set; }
+        public string Period1String { get; set; }
         public string Period1Title { get; set; }
         public decimal Period2 { get; set; }
         public decimal Period2Originating { get; set; }
+        public string Period2String { get; set; }
         public string Period2Title { get; set; }
         public decimal Period3 { get; set; }
         public decimal Period3Originating { get; set; }
+        public string Period3String { get; set; }
         public string Period3Title { get; set; }
         public decimal Period4 { get; set; }
         public decimal Period4Originating { get; set; }
+        public string Period4String { get; set; }
         public string Period4Title { get; set; }
         public string TaxIdNumber { get; set; }
         public decimal TotalAmountDue { get; set; }
         public decimal TotalAmountDueOriginating { get; set; }
+        public string TotalAmountDueString { get; set; }
         public decimal VolumeDiscount { get; set; }
 
         public static class Properties
@@ -232,6 +251,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public DateTime? DueDate { get; set; }
         public int ForeignCurrencyId { get; set; }
         public string InvoiceNo { get; set; }
+        public string InvoiceStatus { get; set; }
         public string Memo { get; set; }
         public string Notes { get; set; }
         public string PaymentMethod { get; set; }
@@ -247,19 +267,29 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal Tax { get; set; }
         public string TaxID { get; set; }
         public string Terms { get; set; }
+        public string ViewAmountPaid { get; set; }
+        public string ViewCreditLimit { get; set; }
+        public string ViewCustomerBalance { get; set; }
         public string ViewDiscountAmount { get; set; }
+        public string ViewFrieght { get; set; }
+        public string ViewSaleAmount { get; set; }
+        public string ViewTax { get; set; }
+        public decimal VolumeDiscount { get; set; }
     }
 
     public class RFToDoListOrdersDataModel : RFDataModel
     {
         public string Address { get; set; }
+        public decimal AmountPaid { get; set; }
         public decimal BalanceDue { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
+        public DateTime? DueDate { get; set; }
         public BusinessEventOfType EventType { get; set; }
         public string IdNumber { get; set; }
         public string Name { get; set; }
         public int OrderId { get; set; }
+        public decimal OriginalAmount { get; set; }
         public string Phone { get; set; }
         public DateTime? PromisedDate { get; set; }
         public string ReferenceForCard { get; set; }
@@ -272,12 +302,15 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
     public class RFToDoListReceivablesDataModel : RFDataModel
     {
         public string Address { get; set; }
+        public decimal AmountPaid { get; set; }
         public decimal BalanceDue { get; set; }
         public string CardIdentifier { get; set; }
         public string Contact { get; set; }
         public DateTime? DueDate { get; set; }
+        public string FormattedDueDate { get; set; }
         public string IdNumber { get; set; }
         public string Name { get; set; }
+        public decimal OriginalAmount { get; set; }
         public bool Overdue { get; set; }
         public string Phone { get; set; }
         public string ReferenceForCard { get; set; }
@@ -288,6 +321,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public decimal Amount { get; set; }
         public DateTime? Date { get; set; }
         public string Description { get; set; }
+        public decimal Discount { get; set; }
         public decimal IncTaxPrice { get; set; }
         public RFItemSummaryDataModel Item { get; set; }
         public decimal? ItemBuyUnit { get; set; }

@@ -120,6 +120,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling.ActivityLog
         public string SubtotalbyName { get; set; }
         public SubtotalBy SubtotalbyType { get; set; }
         public decimal TotalDiff { get; set; }
+        public decimal UnitDiff { get; set; }
         public string UnitOfMeasure { get; set; }
         public decimal Units { get; set; }
         public string ViewAdjustAmount { get; set; }
