@@ -38,6 +38,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
 			// cells stay unfilled if the handlers are not attached.
 			totalDebitFooter.Calc += OnSumTotalDebit;
 			totalCreditFooter.Calc += OnSumTotalCredit;
+			grandTotalDebitFooter.Calc += GT_Footer_Debit_Calc;
+			grandTotalCreditFooter.Calc += GT_Footer_Credit_Calc;
 		}
 
 		/// <summary>

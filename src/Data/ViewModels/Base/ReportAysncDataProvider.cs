@@ -271,10 +271,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
         private void LoadDataAsync(object sender, DoWorkEventArgs e)
         {
             // The first page is already in CollectionView from InitialiseCollectionView, so
-            // reading starts one page in.
+            // reading starts one page in; every source row is counted.
             int skip = _pageSize;
             
-            var all = InternalCollectionView.Cast<object>().Take(_pageSize);
+            var all = InternalCollectionView.Cast<object>();
             int totalRecordCountCollectionView = all.Count();
             BackgroundWorker worker = sender as BackgroundWorker;
 

@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
             // set every card passes.
             Expression<Func<TRfCardDataModel, bool>> predicate = PredicateBuilder.True<TRfCardDataModel>();
 
-            if (CardSelectFilters != null)
+            if (CardSelectFilters != null && CardSelectFilters != Enumerable.Empty<int>())
             {
                 predicate = predicate.And(t => CardSelectFilters.Contains(t.Id));
             }

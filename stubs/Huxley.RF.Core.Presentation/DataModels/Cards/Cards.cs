@@ -1,6 +1,7 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Common;
 using CardType = VALNEVIK.Huxley.API.Entities.CardType;
@@ -34,9 +35,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public string StatusText { get; set; }
         public CardType Type { get; set; }
 
+        /// <summary>Every card type but None (no card type) with its display text; the stand-in uses the value's name.</summary>
         public static Dictionary<CardType, string> GetLocalisedCardType()
         {
-            return new Dictionary<CardType, string>();
+            return Enum.GetValues(typeof(CardType)).Cast<CardType>().Where(t => t != CardType.None).ToDictionary(t => t, t => t.ToString());
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common;
 using VALNEVIK.Huxley.Presentation.API.Reporting.Reports.GstSalesTax;
@@ -88,9 +89,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string PaidAccountName { get; set; }
         public double RatePercent { get; set; }
 
+        /// <summary>Every tax code type with its display text; the stand-in uses the value's name.</summary>
         public static IDictionary<TaxCodeType, string> GetLocalisedTaxCodeTypes()
         {
-            return new Dictionary<TaxCodeType, string>();
+            return Enum.GetValues(typeof(TaxCodeType)).Cast<TaxCodeType>().ToDictionary(t => t, t => t.ToString());
         }
     }
 
