@@ -64,7 +64,7 @@ namespace ReportHost
                 workspace.Bind(); // the view binds again with the loaded columns
             }
 
-            // The ribbon window in its plainest form: the report's filters, a button for each command
+            // The ribbon window in its plainest form: the report's filters and date range, a button for each command
             // (with the text box's text as its parameter: a scale, True/False, a page-number format
             // number), the report and its print preview.
             var window = new ReportWindow { Title = workspace.CustomName };
@@ -72,6 +72,7 @@ namespace ReportHost
             window.DataContext = ribbonViewModel;
             var ribbon = new WrapPanel();
             ribbon.Children.Add(new ContentControl { Content = workspace.DataViewModel.GetType().GetProperty("PrimaryFiltersRibbonView").GetValue(workspace.DataViewModel) });
+            ribbon.Children.Add(new ContentControl { Content = workspace.DataViewModel.GetType().GetProperty("DateRangeFilterView").GetValue(workspace.DataViewModel) });
             var parameter = new TextBox { MinWidth = 60, Text = "100" };
             ribbon.Children.Add(parameter);
             foreach (var command in ribbonViewModel.GetType().GetProperties().Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType)))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
+using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales;
 using VALNEVIK.Huxley.Utilities.Linq;
@@ -35,13 +36,27 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         }
 
         /// <summary>
-        /// ANDs the item selection and the item custom lists onto the sale group's conditions, as
-        /// ItemSaleFilterProperties does, since the rows are loaded by date and status only. A row
-        /// without an item passes none of them.
+        /// ANDs the salespersons, the customer identifier, the item selection and the item custom
+        /// lists onto the sale group's conditions, as ItemSaleFilterProperties and
+        /// CustomerSaleFilterProperties do, since the rows are loaded by date and status only. A row
+        /// without the salesperson, customer or item a condition reads passes none of them.
         /// </summary>
         protected override Expression<Func<DM, bool>> BuildFilters()
         {
             var predicate = base.BuildFilters();
+            if (_saleFilterGroup != null && _saleFilterGroup.SalesPersonFilters != null)
+            {
+                var salesPersons = _saleFilterGroup.SalesPersonFilters;
+                predicate = predicate.And(CardCondition("SalePerson", salesPerson => salesPersons.Contains(salesPerson.Id)));
+            }
+
+            if (_saleFilterGroup != null && !string.IsNullOrEmpty(_saleFilterGroup.IdentifierFilter))
+            {
+                // Every character of the filter must appear in the customer's identifier, in any order.
+                var identifiers = _saleFilterGroup.IdentifierFilter;
+                predicate = predicate.And(CardCondition("Customer", customer => !string.IsNullOrEmpty(customer.Identifier) && identifiers.All(c => customer.Identifier.Contains(c))));
+            }
+
             if (ItemFilters != null)
             {
                 var items = ItemFilters;
@@ -78,6 +93,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             var item = Expression.Property(row, "Item");
             return Expression.Lambda<Func<DM, bool>>(
                 Expression.AndAlso(Expression.NotEqual(item, Expression.Constant(null, item.Type)), Expression.Invoke(condition, item)), row);
+        }
+
+        /// <summary>
+        /// The condition on a card of the row (SalePerson or Customer), which both row types carry.
+        /// </summary>
+        private static Expression<Func<DM, bool>> CardCondition(string cardProperty, Expression<Func<RFCardDataModel, bool>> condition)
+        {
+            var row = Expression.Parameter(typeof(DM), "t");
+            var card = Expression.Property(row, cardProperty);
+            return Expression.Lambda<Func<DM, bool>>(
+                Expression.AndAlso(Expression.NotEqual(card, Expression.Constant(null, card.Type)), Expression.Invoke(condition, card)), row);
         }
 
         /// <summary>

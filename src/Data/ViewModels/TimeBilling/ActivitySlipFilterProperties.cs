@@ -37,6 +37,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
       public override void ResetFilters()
       {
          ActivitiesFilter = null;
+         EmployeesFilter = null;
          ActivityType = ActivityType.ActivitySlipActivityType;
          SlipStatus = SlipStatus.All;
          TimeBillingFilterGroup.Reset();
@@ -81,9 +82,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
       {
          get
          {
-            // A non-empty activity list or any non-default type or status counts as a filter;
-            // otherwise the answer comes from the group.
+            // A non-empty activity or employee list or any non-default type or status counts as a
+            // filter; otherwise the answer comes from the group.
             if ((ActivitiesFilter != null && ActivitiesFilter.Any())
+            || (EmployeesFilter != null && EmployeesFilter.Any())
             || ActivityType != ActivityType.ActivitySlipActivityType
             || SlipStatus != SlipStatus.All)
             {
@@ -107,6 +109,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
             // Only a null list skips this step; an empty list matches no rows. A row with a null
             // ActivityID throws when Value is read.
             queryFilter = queryFilter.And(t => ActivitiesFilter.Contains(t.ActivityID.Value));
+         }
+         if (EmployeesFilter != null)
+         {
+            queryFilter = queryFilter.And(t => EmployeesFilter.Contains(t.GroupEmpID));
          }
 
          // Add filter for SlipStatus

@@ -193,6 +193,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public string ReferenceForCard { get; set; }
         public int? ReferralSourceId { get; set; }
         public decimal SaleAmount { get; set; }
+        public RFCardDataModel SalePerson { get; set; }
         public int? ShippingMethodId { get; set; }
     }
 

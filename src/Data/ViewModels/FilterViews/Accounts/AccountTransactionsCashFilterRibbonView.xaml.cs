@@ -63,7 +63,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 			sflAccts.FilterParameters = filterParameters;
 
 			cmbFilterSourceJournal.SelectedSourceJournalType = FilterProperties.SourceJournalCodeType;
-			cmbFilterByTransaction.SelectedPeriod13Option = RptDataViewModel.GetReportParameter<Period13Options>("P13");
+			cmbFilterByTransaction.SelectedPeriod13Option = RptDataViewModel.GetReportParameter<Period13Options>("PERIOD");
 
 			sflAccts.EntitySelectionBrowseButtonClicked += sflAccts_EntitySelectionBrowseButtonClicked;
 			sflAccts.EntitySelectionChanged += sflAccts_EntitySelectionChanged;

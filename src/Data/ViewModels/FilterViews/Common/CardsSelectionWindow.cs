@@ -2,9 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using VALNEVIK.Huxley.API.Entities;
 using VALNEVIK.Huxley.API.Enums;
+using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.API.Reports.ViewModels.AdditionalFilters;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 {
@@ -17,6 +19,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         #region Fields
         private IEnumerable<RFCardFilterDataModel> _entityList;
         private List<ColumnInfo> _columns;
+        private readonly CardType _cardType = CardType.All;
         #endregion
 
         #region Constructors
@@ -26,6 +29,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
         public CardsSelectionWindow(IEnumerable<int> preSelectedIds) : base(preSelectedIds)
         {
+        }
+
+        /// <summary>
+        /// Lists the cards of the type given as CARDTYPE (the card-type ribbons) or in the
+        /// GstFilter (the GST ribbons; no type there means every card).
+        /// </summary>
+        public CardsSelectionWindow(IEnumerable<int> preSelectedIds, RFDataParameterCollection filterParameters) : base(preSelectedIds)
+        {
+            object filter;
+            if (filterParameters.TryGetValue("CARDTYPE", out filter))
+                _cardType = (CardType)filter;
+            else if (filterParameters.TryGetValue("GstFilter", out filter))
+                _cardType = ((GstFilter)filter).SelectedCardType ?? CardType.All;
         }
         #endregion
 
@@ -49,7 +65,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 if (_entityList == null)
                 {
                     var searchById = RFDataViewModelFactory.GetCurrentUserPreferences().SearchCustomersById;
-                    _entityList = CardFilterData.GetCardFilterList(CardType.All, searchById);
+                    _entityList = CardFilterData.GetCardFilterList(_cardType, searchById);
                 }
 
                 return _entityList.OrderBy(t => t.CardName);

@@ -126,6 +126,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 
 			this.activitySelControl.EntitySelectionBrowseButtonClicked += this.OnActivityEntitySelectionBrowseButtonClicked;
 			this.activitySelControl.EntitySelectionChanged += this.OnActivityEntitySelectionChanged;
+			this.employeeSelControl.EntitySelectionBrowseButtonClicked += this.OnEmployeeEntitySelectionBrowseButtonClicked;
+			this.employeeSelControl.EntitySelectionChanged += this.OnEmployeeEntitySelectionChanged;
 
 			this.chkSubtotalby.Checked += this.OnSubtotalByChanged;
 			this.chkSubtotalby.Unchecked += this.OnSubtotalByChanged;
