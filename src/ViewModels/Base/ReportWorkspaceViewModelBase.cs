@@ -17,6 +17,7 @@ using VALNEVIK.Huxley.RF.API.Core.Models;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
 using VALNEVIK.Huxley.RF.Core.Presentation.Documents;
 using VALNEVIK.Huxley.RF.Reports.Views.Base;
+using VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents;
 using VALNEVIK.Huxley.Utilities;
 using VALNEVIK.Huxley.Utilities.Win32;
 using VALNEVIK.Huxley.API;
@@ -374,6 +375,12 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
 
                         page.InvalidateVisual();
                     }
+
+                    // The text export reads the group footers placed on the pages as their page items.
+                    ReportPageDataItems = genRport.Pages.Cast<ReportPrintPage>().SelectMany(p => p.DataVisuals)
+                        .Where(v => v.Name == GroupStyleGenerator.PartNames.FooterGrid)
+                        .Select(v => (PageItem)new PageGroupFooterItem { FooterContainer = v, HasControlTemplate = v.GetChildByType<FooterControlTemplate>(true) != null })
+                        .ToList();
                 }
 
                 if (doc != null)

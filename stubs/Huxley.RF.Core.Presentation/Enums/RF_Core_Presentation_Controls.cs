@@ -2,7 +2,10 @@
 
 namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
 {
+    /// <summary>How RFPageNumber writes the page number: "1", or "1 of 3".</summary>
     public enum PageNumberFormat
     {
+        PageNumber,
+        PageNumberOfTotal,
     }
 }

@@ -125,13 +125,20 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
         }
     }
 
-    /// <summary>Text block that shows the page number of a printed page.</summary>
+    /// <summary>Text block that shows the page number of a printed page, in its format; the text follows every change.</summary>
     public class RFPageNumber : RFTextBlock
     {
         public static readonly DependencyProperty TotalPagesProperty =
-            DependencyProperty.Register("TotalPages", typeof(int), typeof(RFPageNumber), new PropertyMetadata(0));
+            DependencyProperty.Register("TotalPages", typeof(int), typeof(RFPageNumber), new PropertyMetadata(0, (d, e) => ((RFPageNumber)d).ShowPageNumber()));
 
-        public int CurrentPage { get; set; }
+        private int _currentPage;
+        private PageNumberFormat _pageNumberFormat;
+
+        public int CurrentPage
+        {
+            get { return _currentPage; }
+            set { _currentPage = value; ShowPageNumber(); }
+        }
 
         public int TotalPages
         {
@@ -139,17 +146,47 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
             set { SetValue(TotalPagesProperty, value); }
         }
 
-        public PageNumberFormat PageNumberFormat { get; set; }
+        public PageNumberFormat PageNumberFormat
+        {
+            get { return _pageNumberFormat; }
+            set { _pageNumberFormat = value; ShowPageNumber(); }
+        }
+
+        private void ShowPageNumber()
+        {
+            Text = PageNumberFormat == PageNumberFormat.PageNumberOfTotal ? CurrentPage + " of " + TotalPages : CurrentPage.ToString();
+        }
     }
 
-    /// <summary>Text block that shows a date, with an optional prefix.</summary>
+    /// <summary>Text block that shows a date, with an optional prefix; the text follows every change.</summary>
     public class RFDateTextBlock : RFTextBlock
     {
-        public DateTime Value { get; set; }
+        private DateTime _value;
+        private string _prefixText;
+        private bool _addPrefixText;
 
-        public string PrefixText { get; set; }
+        public DateTime Value
+        {
+            get { return _value; }
+            set { _value = value; ShowDate(); }
+        }
 
-        public bool AddPrefixText { get; set; }
+        public string PrefixText
+        {
+            get { return _prefixText; }
+            set { _prefixText = value; ShowDate(); }
+        }
+
+        public bool AddPrefixText
+        {
+            get { return _addPrefixText; }
+            set { _addPrefixText = value; ShowDate(); }
+        }
+
+        private void ShowDate()
+        {
+            Text = AddPrefixText ? PrefixText + " " + Value.ToShortDateString() : Value.ToShortDateString();
+        }
     }
 
     /// <summary>Image placed on a report in design mode.</summary>
@@ -192,6 +229,11 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
         /// <summary>Parses the typed text into the selected date.</summary>
         public void ValidateText()
         {
+            DateTime date;
+            if (DateTime.TryParse(Text, out date))
+            {
+                SelectedDate = date;
+            }
         }
 
         protected override void OnLostKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e)
@@ -341,8 +383,13 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
         public static readonly DependencyProperty IsSeparatePagesEnabledProperty =
             DependencyProperty.Register("IsSeparatePagesEnabled", typeof(bool), typeof(RFGrid), new PropertyMetadata(false));
 
+        /// <summary>
+        /// Raised before a group starts a new page; its handlers are the module's own
+        /// PreSeparatePagesRoutedEventHandler, which a template's handler must match exactly.
+        /// </summary>
         public static readonly RoutedEvent PreSeparatePagesEvent =
-            EventManager.RegisterRoutedEvent("PreSeparatePages", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RFGrid));
+            EventManager.RegisterRoutedEvent("PreSeparatePages", RoutingStrategy.Bubble,
+                Type.GetType("VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents.PreSeparatePagesRoutedEventHandler, Huxley.RF.Reports") ?? typeof(RoutedEventHandler), typeof(RFGrid));
 
         public bool IsSeparatePagesEnabled
         {

@@ -249,10 +249,17 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels
             }
         }
 
-        /// <summary>Shared handler of the ribbon commands that go to the view's command service.</summary>
+        /// <summary>
+        /// Shared handler of the ribbon commands that go to the view's command service; after row
+        /// shading or the page-number format, the preview is shown again, as it is built with them.
+        /// </summary>
         protected virtual void OnRFCommandExecuted(RFCommandParam commandParam)
         {
             CommandService.Execute(commandParam.CommandName, commandParam.Parameter);
+            if (commandParam.CommandName == RFRibbonCommandName.ShowHideRowShading || commandParam.CommandName == RFRibbonCommandName.FormatPageNumbers)
+            {
+                WorkspaceViewModel.ShowPreview();
+            }
         }
 
         protected virtual bool CanRFCommandExecute(RFCommandParam commandParam)

@@ -65,6 +65,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.BalanceSheet
 
         public void Reset()
         {
+            Period1 = Period2 = Period3 = Period4 = Period5 = Period6 = Period7 = Period8 = Period9 = Period10 = Period11 = Period12 = Period13 = null;
         }
     }
 
@@ -87,6 +88,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.BalanceSheet
 
         public void Reset()
         {
+            Period1 = Period2 = Period3 = Period4 = Period5 = Period6 = Period7 = Period8 = Period9 = Period10 = Period11 = Period12 = Period13 = null;
         }
     }
 

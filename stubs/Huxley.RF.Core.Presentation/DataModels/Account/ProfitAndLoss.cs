@@ -118,6 +118,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
 
         public void Reset()
         {
+            Period1 = Period2 = Period3 = Period4 = Period5 = Period6 = Period7 = Period8 = Period9 = Period10 = Period11 = Period12 = Period13 = TotalText = null;
         }
     }
 
@@ -144,6 +145,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
 
         public void Reset()
         {
+            Period1 = Period2 = Period3 = Period4 = Period5 = Period6 = Period7 = Period8 = Period9 = Period10 = Period11 = Period12 = Period13 = TotalText = null;
         }
     }
 
