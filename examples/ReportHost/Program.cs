@@ -21,7 +21,9 @@ namespace ReportHost
     /// Opens the report whose workspace class is named on the command line, e.g.
     /// <c>ReportHost.exe BalanceSheetWorkspaceViewModel [saved-report.xml]</c>: the workspace view model is
     /// created with a service context (when its constructor takes one) and empty parameters, bound, given
-    /// the saved custom report when one is named, and shown with the ribbon's filters and commands.
+    /// the saved custom report when one is named, and shown with the ribbon's filters and commands. As the
+    /// host opens it, the report opens empty (its first run with no data); Refresh (the ribbon's
+    /// RefreshReportsCommand) loads it with the parameters of its filters and date range.
     /// </summary>
     public static class Program
     {
@@ -48,7 +50,8 @@ namespace ReportHost
 
         private static Window OpenReport(Type type, string[] args)
         {
-            var parameters = new RFDataParameterCollection();
+            // Opened empty, as the host opens a report: Refresh runs it with its own parameters.
+            var parameters = new RFDataParameterCollection { RunWithNoData = true };
             var workspace = (IReportWorkspaceViewModel)(type.GetConstructor(new[] { typeof(IRFServiceContext), typeof(RFDataParameterCollection) }) != null
                 ? Activator.CreateInstance(type, new ServiceContext(), parameters)
                 : Activator.CreateInstance(type, parameters));

@@ -231,7 +231,11 @@ namespace VALNEVIK.Huxley.RF.API.Reports.ViewModels
             get { return null; }
         }
 
-        public string CompanyName { get; set; }
+        /// <summary>
+        /// The company's name, shown in report headers. The host gives the open company's name;
+        /// the stand-in gives a plain one.
+        /// </summary>
+        public string CompanyName { get; set; } = "Company";
 
         public string CompanyAddress { get; set; }
 

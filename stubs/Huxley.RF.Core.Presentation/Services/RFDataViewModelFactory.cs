@@ -94,9 +94,10 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModelsService
             get { return new ProductProfile(); }
         }
 
+        /// <summary>The company's currency; the stand-in's is the currency of the current region.</summary>
         public static ICurrencyFormat LocalCurrencyFormat
         {
-            get { return null; }
+            get { return new StandInCurrencyFormat(); }
         }
 
         public static DayOfWeek FirstDayOfWeek
@@ -270,6 +271,20 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModelsService
         public static string GetNewForeignCurrencyAmount(IRptCurrency currency, decimal amount)
         {
             return amount.FormatCurrency();
+        }
+
+        /// <summary>The local currency format: the code and name of the current region's currency.</summary>
+        private class StandInCurrencyFormat : ICurrencyFormat
+        {
+            public string CurrencyCode
+            {
+                get { return RegionInfo.CurrentRegion.ISOCurrencySymbol; }
+            }
+
+            public string CurrencyName
+            {
+                get { return RegionInfo.CurrentRegion.CurrencyEnglishName; }
+            }
         }
 
         // Record checks (no records exist in the stand-in)

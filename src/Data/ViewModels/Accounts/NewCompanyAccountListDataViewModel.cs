@@ -33,6 +33,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
             return null;
         }
 
+        /// <summary>
+        /// The accounts come from the host's parameters, so Refresh loads with the report's own.
+        /// </summary>
+        public override RFDataParameterCollection GetDataParameters()
+        {
+            return DataParameters;
+        }
+
         public override SortDescriptionCollection GetDefaultSorting()
         {
             return new SortDescriptionCollection

@@ -80,12 +80,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         }
 
         /// <summary>
-        /// Returns the data parameters used to retrieve the collection of data models.
+        /// Returns the data parameters used to retrieve the collection of data models; before the
+        /// first load (the report opened empty) the report's own, so Refresh loads with them.
         /// </summary>
         /// <returns>The data parameters.</returns>
         public override RFDataParameterCollection GetDataParameters()
         {
-            return _dataParameters;
+            return _dataParameters ?? DataParameters;
         }
 
         #endregion

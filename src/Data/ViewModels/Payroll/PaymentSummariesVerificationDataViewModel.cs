@@ -89,9 +89,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         /// </summary>
         public override RFDataParameterCollection GetDataParameters()
         {
-            // Returns the cached collection, which stays null until GetDataModels has run with
-            // parameters.
-            return _dataParameters;
+            // Returns the cached collection; until GetDataModels has run with parameters (the
+            // report opened empty) it returns the report's own, so Refresh loads with them.
+            return _dataParameters ?? DataParameters;
         }
         #endregion
 
@@ -113,8 +113,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         /// </summary>
         public DateTime PayrollYearEndingDate
         {
-            // Reads DataParameters directly and casts, so PAYROLLYEAR must be present and an int.
-            get { return global::VALNEVIK.Huxley.Utilities.DateUtility.PayrollYearEndDate((int)DataParameters["PAYROLLYEAR"]); }
+            // Without a PAYROLLYEAR (the report opened empty) the current payroll year ends it.
+            get { return global::VALNEVIK.Huxley.Utilities.DateUtility.PayrollYearEndDate(GetReportParameter("PAYROLLYEAR", RFDataViewModelFactory.CurrentPayrollYear)); }
         }
 
         /// <summary>

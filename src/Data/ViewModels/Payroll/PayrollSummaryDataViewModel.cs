@@ -71,6 +71,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         /// </summary>
         public override IRibbonControl DateRangeFilterView => _dateRangeFilterView ?? (_dateRangeFilterView = new PayrollSummaryFilterRibbonView(this, null, FromDate, ToDate));
 
+        /// <summary>
+        /// The dates chosen on the date ribbon are written into the parameters before they are
+        /// returned, so the next load uses them.
+        /// </summary>
+        public override RFDataParameterCollection GetDataParameters()
+        {
+            var dateRangeFilter = (PayrollSummaryFilterRibbonView)DateRangeFilterView;
+            SetReportParameter("FROMDATE", dateRangeFilter.dtpFromDate.SelectedDate);
+            SetReportParameter("TODATE", dateRangeFilter.dtpToDate.SelectedDate);
+
+            return DataParameters;
+        }
+
         public override IRibbonControl PrimaryFiltersRibbonView => _primaryFilterView ?? (_primaryFilterView = new FilterViews.Payroll.PayrollCategoryListFilterView(this));
 
         public override ReportFilterProperties<RFPayrollSummaryDataModel> BaseFilterProperties => FilterProperties;

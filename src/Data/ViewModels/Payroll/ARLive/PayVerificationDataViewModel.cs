@@ -71,9 +71,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll.ARLive
 				RFDataViewModelFactory.GetPayRunVerificationViewModelsARLive(payRun, cardLookups, employmentClassificationLookups, jobLookups, payrollCategories, employeePayrollDetailModels, employeePaymentTemplates));
 		}
 
+		/// <summary>
+		/// Before the first load (the report opened empty) the report's own parameters, so Refresh
+		/// loads with them.
+		/// </summary>
 		public override RFDataParameterCollection GetDataParameters()
 		{
-			return _dataParameters;
+			return _dataParameters ?? DataParameters;
 		}
 
 		/// <summary>

@@ -44,11 +44,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll.ARLive
         #region Properties
 
         /// <summary>
-        /// Gets the data parameters.
+        /// Gets the data parameters; before the first load (the report opened empty) the report's
+        /// own, so Refresh loads with them.
         /// </summary>
         public override RFDataParameterCollection GetDataParameters()
         {
-            return _dataParameters;
+            return _dataParameters ?? DataParameters;
         }
 
         /// <summary>
