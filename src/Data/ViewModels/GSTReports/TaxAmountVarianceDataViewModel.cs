@@ -261,7 +261,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
 
             // The summary view keeps invoices, bills and collected banking tax. The classic detail
             // view keeps the Sales and Purchases events and banking tax that was not collected.
-            // The two views never share a banking row.
+            // The two views never share a banking row. The sales/receipts view keeps the sales
+            // events and collected banking tax, the purchases/disbursements view the purchase
+            // events and banking tax that was not collected.
             if (ViewType == TaxAmountVarianceViewType.GSTSummary)
             {
                 f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.And(f, a => a.EventType == TaxAmountVarianceType.SalesInvoice ||
@@ -271,6 +273,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
             else if (ViewType == TaxAmountVarianceViewType.ClassicGSTDetail)
             {
                 f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.And(f, a => a.EventType == TaxAmountVarianceType.Sales ||
+                                                                                 a.EventType == TaxAmountVarianceType.Purchases ||
+                                                                                 (a.EventType == TaxAmountVarianceType.BankingTransaction && !a.IsCollected));
+            }
+            else if (ViewType == TaxAmountVarianceViewType.SalesReceiptsVariance)
+            {
+                f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.And(f, a => a.EventType == TaxAmountVarianceType.SalesInvoice ||
+                                                                                 a.EventType == TaxAmountVarianceType.Sales ||
+                                                                                 (a.EventType == TaxAmountVarianceType.BankingTransaction && a.IsCollected));
+            }
+            else if (ViewType == TaxAmountVarianceViewType.PurchasesDisbursementsVariance)
+            {
+                f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.And(f, a => a.EventType == TaxAmountVarianceType.PurchaseBill ||
                                                                                  a.EventType == TaxAmountVarianceType.Purchases ||
                                                                                  (a.EventType == TaxAmountVarianceType.BankingTransaction && !a.IsCollected));
             }

@@ -72,10 +72,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 
         private void OnFiltersViewLoaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            // The selection is restored from the report parameter "13OPTION". Because the
+            // The selection is restored from the report parameter "PERIOD". Because the
             // SelectionChanged handler is already attached, this also writes the value back into
             // FilterProperties.
-            cmbFilterByTransaction.SelectedPeriod13Option = DataViewModel.GetReportParameter<Period13Options>("13OPTION");
+            cmbFilterByTransaction.SelectedPeriod13Option = DataViewModel.GetReportParameter<Period13Options>("PERIOD");
         }
 
         #endregion

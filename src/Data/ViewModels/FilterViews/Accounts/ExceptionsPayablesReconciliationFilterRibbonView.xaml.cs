@@ -37,6 +37,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             // The stored period 13 option is applied once the view has loaded, not during
             // construction.
             this.Loaded += OnFiltersViewLoaded;
+            // The restored option and every later choice reach the filter provider.
+            cmbFilterByTransaction.SelectionChanged += cmbFilterByTransaction_SelectionChanged;
         }
 
         private void OnFiltersViewLoaded(object sender, RoutedEventArgs e)

@@ -7,15 +7,19 @@ using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards
 {
     /// <summary>
-    /// Card-specific version of the common transaction additional filters; adds nothing beyond
-    /// loading its own markup.
+    /// Card-specific version of the common transaction additional filters; shows the identifier
+    /// filter and hides the categories tab, whose categories come from the ribbon.
     /// </summary>
     public class CardTransactionsAdditionalFiltersView : CommonTransactionsAdditionalFiltersView
     {
 
         public CardTransactionsAdditionalFiltersView() : base()
         {
+            IdentifierVisibility = Visibility.Visible;
             InitializeComponent();
+
+            // Disabled categories tab.
+            TabCategories.Visibility = Visibility.Collapsed;
         }
     }
 

@@ -53,9 +53,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
 				case Tabs.Jobs:
 				case Tabs.Categories:
                     return true; //will be handled in the selection control
+				case Tabs.UserID:
+					return true;
+				case Tabs.Currencies:
+					return true;
 			}
-			// Only the Transactions, Cards, Jobs and Categories indices pass; UserID, Currencies
-			// and Unknown all fail here.
+			// Any index outside the listed tabs, including Unknown, fails validation.
 			return false;
 		}
 

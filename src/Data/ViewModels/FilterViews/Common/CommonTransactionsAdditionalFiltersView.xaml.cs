@@ -48,6 +48,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         public Visibility CardsTabVisibility { get; internal set; }
         public Visibility JobsTabVisibility { get; internal set; }
         public Visibility CurrencyVisibility { get; internal set; }
+        public Visibility IdentifierVisibility { get; internal set; }
 
         /// <summary>
         ///     Filter view covering transaction details, linked customers, bank cards, cards, jobs,
@@ -55,12 +56,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         /// </summary>
         public CommonTransactionsAdditionalFiltersView()
         {
-            // These tabs start hidden and are shown only when something sets their visibility
-            // through the internal setters.
+            // These tabs and the identifier filter start hidden and are shown only when something
+            // sets their visibility through the internal setters.
             LinkedCustomersTabVisibility = Visibility.Collapsed;
             BankCardsTabVisibility = Visibility.Collapsed;
             CardsTabVisibility = Visibility.Collapsed;
             JobsTabVisibility = Visibility.Collapsed;
+            IdentifierVisibility = Visibility.Collapsed;
 
             // AccountRightBasics hides the controls bound to this, the same rule
             // IdentifierFilterLabel applies to itself.
