@@ -64,8 +64,8 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters
 
         /// <summary>
         /// The properties marked with FieldMapperAttribute of this host and of the filter controls
-        /// on its tabs, the first one of each key; a selection list control gives its selected ids
-        /// under the key of its selection window.
+        /// on its shown tabs (as Validate checks only those), the first one of each key; a
+        /// selection list control gives its selected ids under the key of its selection window.
         /// </summary>
         public IList<FilterControlMappedFieldSetting> GetFilterControlMappedFieldList()
         {
@@ -79,6 +79,11 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.ViewModels.AdditionalFilters
 
         private void AddMappedFields(object element)
         {
+            var tab = element as TabItem;
+            if (tab != null && tab.Visibility != Visibility.Visible)
+            {
+                return;
+            }
             var selectionControl = element as ISFLControl;
             foreach (PropertyInfo property in (selectionControl != null ? selectionControl.WindowClass : element.GetType()).GetProperties())
             {

@@ -59,19 +59,30 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Controls
             return Items.OfType<T>().ToList();
         }
 
-        /// <summary>The selected item when it is of the given type, else the type's default.</summary>
+        /// <summary>
+        /// The selected item when it is of the given type, else the value of that type a selected
+        /// ComboBoxItem carries in its Tag, else the type's default.
+        /// </summary>
         public T GetSelectedItem<T>()
         {
-            return SelectedItem is T ? (T)SelectedItem : default(T);
+            if (SelectedItem is T)
+            {
+                return (T)SelectedItem;
+            }
+            var comboBoxItem = SelectedItem as ComboBoxItem;
+            return comboBoxItem != null && comboBoxItem.Tag is T ? (T)comboBoxItem.Tag : default(T);
         }
 
-        /// <summary>Selects the item without raising SelectionChanged.</summary>
+        /// <summary>
+        /// Selects the item, or the ComboBoxItem that carries it in its Tag, without raising
+        /// SelectionChanged.
+        /// </summary>
         public void ChangeSelectionWithEventSupression(object item)
         {
             _suppressSelectionChanged = true;
             try
             {
-                SelectedItem = item;
+                SelectedItem = Items.OfType<ComboBoxItem>().FirstOrDefault(i => item != null && item.Equals(i.Tag)) ?? item;
             }
             finally
             {

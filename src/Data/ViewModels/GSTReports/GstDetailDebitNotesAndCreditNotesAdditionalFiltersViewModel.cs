@@ -22,8 +22,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
 			var result = new ResultCommittingList();
 			var targetObject = DataViewModel.CustomFilterProperties;
 
-			// The identifier uses the shared IdentifierFilter key, while the others use this
-			// view's own keys.
+			// The identifier and the currencies use the shared IdentifierFilter and
+			// CurrencySelectionWindow keys, while the others use this view's own keys.
 			result.Set(targetObject, _ => _.Identifiers, IdentifierFilter.MappingKeys.Identifier);
 			result.Set(targetObject, _ => _.PostcodeFrom, GstDetailDebitNotesAndCreditNotesAdditionalFiltersView.MappingKeys.PostcodeFrom);
 			result.Set(targetObject, _ => _.PostcodeTo, GstDetailDebitNotesAndCreditNotesAdditionalFiltersView.MappingKeys.PostcodeTo);
@@ -32,6 +32,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
 			result.Set(targetObject, _ => _.CollectedPaid, GstDetailDebitNotesAndCreditNotesAdditionalFiltersView.MappingKeys.CollectPaid);
 			result.Set(targetObject, _ => _.SaleValuesIncludeTax, GstDetailDebitNotesAndCreditNotesAdditionalFiltersView.MappingKeys.DisplaySaleValues);
 			result.Set(targetObject, _ => _.PurchaseValuesIncludeTax, GstDetailDebitNotesAndCreditNotesAdditionalFiltersView.MappingKeys.DisplayPurchaseValues);
+			result.Set(targetObject, _ => _.CurrencyFilter, CurrencySelectionWindow.MappingKeys.CurrencyIDs);
 
 			return result;
 		}

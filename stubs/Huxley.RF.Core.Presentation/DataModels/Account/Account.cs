@@ -24,6 +24,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
     {
         public string AccountName { get; set; }
         public AccountType AccountType { get; set; }
+        public string AccountTypeText { get; set; }
         public string FormattedAccountNumber { get; set; }
         public string Identifier { get; set; }
         public bool IsCurrentYearEarning { get; set; }

@@ -120,7 +120,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
 
     public class RFMPowerBankAccountDataModel : RFDataModel
     {
+        public string AccountName { get; set; }
         public string Description { get; set; }
+        public string DisplayBankAccountName { get; set; }
     }
 
     public class RFMPowerBankStatementsDataModel : RFDataModel
@@ -134,6 +136,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
     public class RFPaymentMethodDataModel : RFDataModel
     {
         public string Description { get; set; }
+        public string DisplayPaymentMethod { get; set; }
     }
 
     public class RFReconciliationAccountGroupingDataModel : RFDataModel

@@ -47,6 +47,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Cards
         public string CardID { get; set; }
         public string CardName { get; set; }
         public decimal CurrentBalance { get; set; }
+        public string Identifier { get; set; }
+        public string TypeName { get; set; }
     }
 
     public class RFCardIdentifierDataModel : RFDataModel

@@ -8,6 +8,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
 {
     public class RFCategoryLookupDataModel : RFDataModel
     {
+        public string CategoryName { get; set; }
         public string CategoryNumber { get; set; }
         public string Description { get; set; }
         public string Identifier { get; set; }

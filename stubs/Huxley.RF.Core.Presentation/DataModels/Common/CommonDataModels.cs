@@ -49,6 +49,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Common
 
     public class RFUserDataModel : RFDataModel
     {
+        public string LastAccessShortDate { get; set; }
         public string UserName { get; set; }
     }
 

@@ -142,6 +142,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
     {
         public string Code { get; set; }
         public TaxCodeType CodeType { get; set; }
+        public string Description { get; set; }
+        public string RateSummary { get; set; }
     }
 
     public class RFTaxInformationReconciliationAccountGroupingDataModel : RFDataModel
@@ -173,6 +175,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax
         public string AccountName { get; set; }
         public int? AccountRecordID { get; set; }
         public AccountType AccountType { get; set; }
+        public string AccountTypeText { get; set; }
     }
 
     public class RFTransactionTaxCodesDataModel : RFDataModel

@@ -38,6 +38,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
 
     public class RFItemLookupDataModel : RFDataModel
     {
+        public string ItemNumber { get; set; }
+        public string Name { get; set; }
+        public decimal QuantityOnHand { get; set; }
     }
 
     public class RFItemSupplierDataModel : RFDataModel

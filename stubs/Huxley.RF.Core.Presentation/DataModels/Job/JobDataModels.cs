@@ -38,6 +38,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Job
     {
         public string Identifier { get; set; }
         public bool IsHeader { get; set; }
+        public string Name { get; set; }
     }
 
     public class RFJobGroupDataModel : RFDataModel

@@ -434,6 +434,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
     public class RFSuperannuationFundsDataModel : RFDataModel
     {
         public string Description { get; set; }
+        public string EmployerMembershipNumber { get; set; }
     }
 
     public class RFSuperannuationPaymentsByFundDataModel : RFDataModel
@@ -471,6 +472,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Payroll
 
     public class RFSuperannuationPayrollCategoryListDataModel : RFDataModel
     {
+        public string CategoryDescription { get; set; }
         public string SuperannuationContributionType { get; set; }
     }
 

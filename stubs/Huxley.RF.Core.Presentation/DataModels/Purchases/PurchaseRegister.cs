@@ -89,6 +89,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Purchases
         public RFAddressDataModel BillingAddress { get; set; }
         public RFPurchaseBillTransactionParentDataModel BillTransactionsGroup { get; set; }
         public int BusEventId { get; set; }
+        public RFCardDataModel Card { get; set; }
         public string Category { get; set; }
         public int? CategoryId { get; set; }
         public decimal? Charges { get; set; }

@@ -309,6 +309,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Sales
         public RFAddressDataModel BillingAddress { get; set; }
         public string Branch { get; set; }
         public int BusEventId { get; set; }
+        public RFCardDataModel Card { get; set; }
         public int CardId { get; set; }
         public string Category { get; set; }
         public int? CategoryId { get; set; }

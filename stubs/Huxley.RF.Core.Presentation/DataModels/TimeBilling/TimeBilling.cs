@@ -10,5 +10,7 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.TimeBilling
 
     public class RFActivityFilterDataModel : RFDataModel
     {
+        public string Identifier { get; set; }
+        public string Name { get; set; }
     }
 }

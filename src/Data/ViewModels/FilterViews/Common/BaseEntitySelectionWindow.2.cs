@@ -53,6 +53,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             }
             Background = Brushes.White;
             ResizeMode = ResizeMode.NoResize;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
             // EntityName is read in the constructor, so an override must not depend on state that
             // is set later.
             Title = EntityName + " Select From List";
