@@ -241,8 +241,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 
 					break;
 
-				// This column is matched by the literal "UserId" while the property is UserID, so
-				// it cannot use nameof; both null and 0 count as empty.
+				// The User column (UserId, the row's UserID); both null and 0 count as empty.
 				case "UserId":
 					if (!dataRecord.UserID.HasValue ||
 						dataRecord.UserID == 0)

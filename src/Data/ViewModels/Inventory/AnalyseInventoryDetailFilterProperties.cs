@@ -86,7 +86,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
 
         #region Building Filters
         /// <summary>
-        /// Starts from an always-true predicate, so with no item list every row passes.
+        /// Starts from an always-true predicate, so with no item list or custom list every row passes.
         /// </summary>
         protected override Expression<Func<RFAnalyseInventoryDetailDataModel, bool>> BuildFilters()
         {
@@ -96,6 +96,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
             // A null list skips the filter, but an empty non-null list matches no rows.
             if (ItemsFilters != null)
                 filter = filter.And(t => ItemsFilters.Contains(t.ItemId));
+
+            // Each non-empty custom-list description must match the row's list exactly.
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc1))
+                filter = filter.And(t => t.CustomList1 == ItemFilterGroup.CustomListDesc1);
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc2))
+                filter = filter.And(t => t.CustomList2 == ItemFilterGroup.CustomListDesc2);
+            if (!string.IsNullOrEmpty(ItemFilterGroup.CustomListDesc3))
+                filter = filter.And(t => t.CustomList3 == ItemFilterGroup.CustomListDesc3);
 
             return filter;
         }

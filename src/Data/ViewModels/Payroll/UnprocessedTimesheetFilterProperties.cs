@@ -66,7 +66,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
 			}
 
 			// Payroll frequency
-			if (FrequencyType != PayFrequency.None)
+			if (FrequencyType != PayFrequency.None && FrequencyType != PayFrequency.All)
 			{
 				// The frequencies are compared as integers because the row's PayFrequency and
 				// FrequencyType may be different enum types.

@@ -75,6 +75,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
                 {
                     filterPredicate = filterPredicate.And(t => t.CustomList3 == CardFilterGroup.CustomListDesc3);
                 }
+                if (CardFilterGroup.CurrencyFilters != null && CardFilterGroup.CurrencyFilters.Count() > 0)
+                {
+                    filterPredicate = filterPredicate.And(t => CardFilterGroup.CurrencyFilters.Contains(t.ForeignCurrencyId));
+                }
             }
 
             return filterPredicate;

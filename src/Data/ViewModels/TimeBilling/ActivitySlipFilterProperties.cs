@@ -139,6 +139,23 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
             queryFilter = queryFilter.And(t => t.Amount <= this.TimeBillingFilterGroup.AmountToFilter);
          }
 
+         // Add Filter for the slip ID range; an empty bound applies no limit.
+         if (!string.IsNullOrEmpty(TimeBillingFilterGroup.IDFromFilter))
+         {
+            queryFilter = queryFilter.And(t => this.TimeBillingFilterGroup.IDComparerFrom.CompareTo(t.SlipID) >= 0);
+         }
+         if (!string.IsNullOrEmpty(TimeBillingFilterGroup.IDToFilter))
+         {
+            queryFilter = queryFilter.And(t => this.TimeBillingFilterGroup.IDComparerTo.CompareTo(t.SlipID) <= 0);
+         }
+
+         // Add Filter for Slip Notes: the text is found case-insensitively in the notes; slips
+         // without notes are dropped.
+         if (!string.IsNullOrEmpty(TimeBillingFilterGroup.SlipNotesFilter))
+         {
+            queryFilter = queryFilter.And(t => t.Notes != null && t.Notes.IndexOf(this.TimeBillingFilterGroup.SlipNotesFilter, StringComparison.CurrentCultureIgnoreCase) > -1);
+         }
+
          // ActivitySlipActivityType acts as "any type", so with that choice the whole predicate is
          // true for every row.
          queryFilter = queryFilter.And(t => ActivityType == ActivityType.ActivitySlipActivityType || (int)t.ActivityType == (int)ActivityType);

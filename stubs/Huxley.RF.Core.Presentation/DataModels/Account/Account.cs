@@ -271,6 +271,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account
         public DateTime? StartDate { get; set; }
         public string SubJobOf { get; set; }
         public int? UserID { get; set; }
+
+        /// <summary>UserID under the name the Session view's User column and drill-down use.</summary>
+        public int? UserId
+        {
+            get { return UserID; }
+            set { UserID = value; }
+        }
     }
 
     public class RFTrialBalanceDataModel : RFDataModel

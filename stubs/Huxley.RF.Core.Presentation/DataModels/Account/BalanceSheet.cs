@@ -45,28 +45,9 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.BalanceSheet
         public string ViewThisYearBalance { get; set; }
     }
 
-    public class RFBalanceSheetMultiPeriodBudgetSpreadsheetDataModel : RFBalanceSheetBaseDataModel
+    public class RFBalanceSheetMultiPeriodBudgetSpreadsheetDataModel : RFBalanceSheetMultiPeriodSpreadsheetDataModel
     {
         public decimal OpeningBalance { get; set; }
-        public string Period1 { get; set; }
-        public string Period10 { get; set; }
-        public string Period11 { get; set; }
-        public string Period12 { get; set; }
-        public string Period13 { get; set; }
-        public string Period2 { get; set; }
-        public string Period3 { get; set; }
-        public string Period4 { get; set; }
-        public string Period5 { get; set; }
-        public string Period6 { get; set; }
-        public string Period7 { get; set; }
-        public string Period8 { get; set; }
-        public string Period9 { get; set; }
-        public decimal[] Periods { get; set; }
-
-        public void Reset()
-        {
-            Period1 = Period2 = Period3 = Period4 = Period5 = Period6 = Period7 = Period8 = Period9 = Period10 = Period11 = Period12 = Period13 = null;
-        }
     }
 
     public class RFBalanceSheetMultiPeriodSpreadsheetDataModel : RFBalanceSheetBaseDataModel

@@ -158,10 +158,16 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Categories
         public AccountType AccountType { get; set; }
         public int AccountTypeID { get; set; }
         public RFBalanceSheetAccountGroupingDataModel BalanceSheetAccountGroupingDataModel { get; set; }
+        public RFCategoriesBalanceSheetCategoriesGroupingDataModel CategoriesBalanceSheetCategoriesGroupingDataModel { get; set; }
         public int CategoryID { get; set; }
         public string DisplayAccountNumber { get; set; }
         public decimal SelectedPeriod { get; set; }
         public string SelectedPeriodDisplay { get; set; }
+    }
+
+    public class RFCategoriesBalanceSheetCategoriesGroupingDataModel : RFDataModel
+    {
+        public string CategoriesIdentifier { get; set; }
     }
 
     public class RFBalanceSheetAccountGroupingDataModel : RFDataModel

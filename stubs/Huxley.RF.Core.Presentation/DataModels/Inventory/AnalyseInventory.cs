@@ -95,6 +95,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory
         public RFItemSummaryDataModel Item { get; set; }
         public string ItemDescription { get; set; }
         public int ItemId { get; set; }
+        public string ItemName { get; set; }
+        public string ItemNumber { get; set; }
         public RFJobDataModel Job { get; set; }
         public RFLocationDataModel Location { get; set; }
         public int LocationId { get; set; }

@@ -1,4 +1,5 @@
 // Stand-in for the host's data models (VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items).
+using System.Collections.Generic;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.Base;
 
 namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items
@@ -42,5 +43,13 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Inventory.Items
 
     public class RFItemsSalesHistoryDataModel : RFDataModel
     {
+        public List<RFItemsSalesHistoryMonthDataModel> ItemHistory { get; set; }
+    }
+
+    public class RFItemsSalesHistoryMonthDataModel : RFDataModel
+    {
+        public decimal CostOfSales { get; set; }
+        public decimal DollarsSold { get; set; }
+        public decimal NumberSold { get; set; }
     }
 }

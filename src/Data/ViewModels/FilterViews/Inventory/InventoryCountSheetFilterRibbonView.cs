@@ -108,8 +108,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         }
 
         /// <summary>
-        /// Include-inactive-locations is not restored here, so that checkbox keeps whatever the
-        /// user last set after a reset.
+        /// The checkboxes and group-by radios are set again from the provider and view properties.
         /// </summary>
         public override void OnFiltersReset()
         {
@@ -117,6 +116,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
 
             this.chkIncludeZeroQuantity.IsChecked = this.DataViewModel.FilterPropertyProvider.IncludeZeroQuantities;
             this.chkIncludeInactiveItems.IsChecked = this.DataViewModel.FilterPropertyProvider.IncludeInactiveItems;
+            this.chkIncludeInactiveLocations.IsChecked = this.DataViewModel.FilterPropertyProvider.IncludeInactiveLocations;
 
             if (this.DataViewModel != null && this.DataViewModel.BaseDataViewProperties != null)
             {

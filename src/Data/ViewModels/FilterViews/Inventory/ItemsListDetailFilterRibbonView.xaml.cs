@@ -44,6 +44,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             bdrGroupBy.Visibility = RFDataViewModelFactory.IsMultipleLocations ? Visibility.Visible : Visibility.Collapsed;
             pnlGroupBy.Visibility = RFDataViewModelFactory.IsMultipleLocations ? Visibility.Visible : Visibility.Collapsed;
 
+            // The combos hold the values themselves, which the selection code below looks up: the
+            // include choices the filter applies and the price bases the report shows.
+            foreach (IncludeItems includeItems in new[] { IncludeItems.All, IncludeItems.PurchasedAssets, IncludeItems.SoldAssets, IncludeItems.InventoriedAssets })
+                cmbIncludeItems.Items.Add(includeItems);
+            foreach (SellPriceType sellPriceType in new[] { SellPriceType.AsRecorded, SellPriceType.TaxInclusive, SellPriceType.TaxExclusive })
+                cmbSellPriceType.Items.Add(sellPriceType);
+            foreach (BuyPriceType buyPriceType in new[] { BuyPriceType.TaxInclusive, BuyPriceType.TaxExclusive })
+                cmbLastBuyPrice.Items.Add(buyPriceType);
+
             InitialiseFilterItems();
         }
 
@@ -118,7 +127,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             // set; only later user changes reach it.
             _notTriggerEvent = true;
 
-            cmbSellPriceType.SelectedItem = cmbSellPriceType.GetItems<SellPriceType>().FirstOrDefault(item => item == SellPriceType.SellPriceMinusDiscount);
+            cmbSellPriceType.SelectedItem = cmbSellPriceType.GetItems<SellPriceType>().FirstOrDefault(item => item == SellPriceType.AsRecorded);
 
             cmbLastBuyPrice.SelectedItem = cmbLastBuyPrice.GetItems<BuyPriceType>().FirstOrDefault(item => item == BuyPriceType.TaxInclusive);
 

@@ -99,7 +99,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
             {
                 _mode = ReportMode.Item;
             }
-            else if (DataViewModel is ActivitySaleDetailDataViewModel)
+            else if (DataViewModel is ActivitySaleSummaryDataViewModel
+                || DataViewModel is ActivitySaleDetailDataViewModel)
             {
                 _mode = ReportMode.Activity;
             }
