@@ -45,6 +45,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
 			return new ObservableCollection<RFAccountSummaryDataModel>(viewModels);
 		}
 
+		/// <summary>
+		/// INCLUDEACCOUNTNUMBER comes from the host's parameters, so Refresh loads with the report's own.
+		/// </summary>
+		public override RFDataParameterCollection GetDataParameters()
+		{
+			return DataParameters;
+		}
+
 		public override IRibbonControl PrimaryFiltersRibbonView
 		{
 			get

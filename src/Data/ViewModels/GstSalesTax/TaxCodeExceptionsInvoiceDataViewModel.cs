@@ -57,7 +57,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GstSalesTax
             // The fallbacks are 0 for the code and tax types and Any for status. They apply only
             // if a key is still missing after the rebuild.
             var status = GetReportParameter(ParamKey_SelectedStatusType, SalePurchaseReportStatus.Any);
-            var defaultCodeType = GetReportParameter(ParamKey_DefTaxCodeType, 0);
+            var defaultCodeType = (int)GetReportParameter(ParamKey_DefTaxCodeType, DefaultCodeType.AccountCode);
 
 
             var taxCodeExceptionDataModels = RFDataViewModelFactory.GetTaxCodeExceptionsInvoiceViewModels(fromDate, toDate, selectedTxnType, status, defaultCodeType);

@@ -57,7 +57,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
 
             // SOURCEJOURNAL is read as int and then widened to int?, so it is never null here.
             var journalType = (int?)GetReportParameter<int>("SOURCEJOURNAL");
-            var p13Option = GetReportParameter<int>("PERIOD");
+            // PERIOD holds the ribbon's Period13Options, so it is read as that type.
+            var p13Option = (int)GetReportParameter<Period13Options>("PERIOD");
 
             // Each optional parameter overwrites the matching filter value only when its key is
             // present; filters for absent keys keep their earlier state.

@@ -59,6 +59,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Jobs
                 RFDataViewModelFactory.GetJobsBudgetHistoryViewModels(LIds == null ? null : StringUtility.ConvertToString(LIds, ",", "{0}")));
         }
 
+        /// <summary>
+        /// SELECTEDJOBS comes from the pre-filter or the host, so Refresh loads with the report's own parameters.
+        /// </summary>
+        public override RFDataParameterCollection GetDataParameters()
+        {
+            return DataParameters;
+        }
+
         #endregion
 
         #region Overrides of ReportDataViewModel<RFJobsBudgetHistoryDataModel>
