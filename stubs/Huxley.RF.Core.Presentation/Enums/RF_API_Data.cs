@@ -11,8 +11,10 @@ namespace VALNEVIK.Huxley.RF.API.Data
         TaxCollected,
         TaxPaid,
         Everything,
-        DisplayCollected,
-        DisplayPaid,
+        // The GST filter properties show collected or paid rows under these names; the windows
+        // give Collected and Paid.
+        DisplayCollected = Collected,
+        DisplayPaid = Paid,
     }
 
     public enum TransactionType
