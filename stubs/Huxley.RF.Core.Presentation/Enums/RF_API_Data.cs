@@ -4,13 +4,15 @@ namespace VALNEVIK.Huxley.RF.API.Data
 {
     public enum GstCollectedPaidTypes
     {
+        // Both comes first: a combo with nothing selected gives it. The filters' reset value
+        // Everything is the windows' "Both Collected and Paid" item.
+        Both,
         Collected,
         Paid,
-        Both,
         All,
         TaxCollected,
         TaxPaid,
-        Everything,
+        Everything = Both,
         // The GST filter properties show collected or paid rows under these names; the windows
         // give Collected and Paid.
         DisplayCollected = Collected,

@@ -91,15 +91,15 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
     {
     }
 
-    /// <summary>Names of the report parameters of the time-billing reports.</summary>
+    /// <summary>Names of the report parameters of the time-billing reports: the keys the module reads.</summary>
     public static class ReportConstants
     {
-        public const string PARAM_FROM_DATE = "PARAM_FROM_DATE";
-        public const string PARAM_TO_DATE = "PARAM_TO_DATE";
-        public const string PARAM_ACTIVITY_TYPE = "PARAM_ACTIVITY_TYPE";
-        public const string PARAM_SLIP_STATUS = "PARAM_SLIP_STATUS";
-        public const string PARAM_SUBTOTALBY = "PARAM_SUBTOTALBY";
-        public const string PARAM_SUBTOTALBYGROUP = "PARAM_SUBTOTALBYGROUP";
+        public const string PARAM_FROM_DATE = "FROMDATE";
+        public const string PARAM_TO_DATE = "TODATE";
+        public const string PARAM_ACTIVITY_TYPE = "ACTIVITYTYPE";
+        public const string PARAM_SLIP_STATUS = "SLIPSTATUS";
+        public const string PARAM_SUBTOTALBY = "SUBTOTALBY";
+        public const string PARAM_SUBTOTALBYGROUP = "SUBTOTALBYGROUP";
     }
 }
 

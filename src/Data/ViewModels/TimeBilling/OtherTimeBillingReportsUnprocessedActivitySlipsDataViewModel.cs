@@ -37,6 +37,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 			RFDataParameterCollection saleParams) :
 				base(context, saleParams)
 		{
+			// The ribbon and every refresh write EMPLOYEES back from the employee filter before
+			// GetDataModels reads it, so the host's employee is taken into the filter here.
+			if (saleParams != null && saleParams.ContainsKey("EMPLOYEES"))
+			{
+				var employees = saleParams["EMPLOYEES"];
+				FilterPropertyProvider.EmployeesFilter = employees is int ? new []{(int)employees} : employees as IEnumerable<int>;
+			}
 		}
 
 		#endregion
@@ -74,7 +81,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 
 			if(dataParameters.ContainsKey("EMPLOYEES"))
 			{
-				FilterPropertyProvider.EmployeesFilter = new []{(int)dataParameters["EMPLOYEES"]};
+				var employees = dataParameters["EMPLOYEES"];
+				FilterPropertyProvider.EmployeesFilter = employees is int ? new []{(int)employees} : employees as IEnumerable<int>;
 			}
 
 

@@ -143,8 +143,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
 		{
 			get { return selCollPaid.GetSelectedItem<GstCollectedPaidTypes>(); }
 			// Selection is changed with events suppressed so loading a saved value does not fire
-			// the combo box's change handling.
-			set { selCollPaid.ChangeSelectionWithEventSupression(value); }
+			// the combo box's change handling. It is cleared first, so Both (no item) selects nothing.
+			set { selCollPaid.ChangeSelectionWithEventSupression(null); selCollPaid.ChangeSelectionWithEventSupression(value); }
 		}
 		
 		[FieldMapper(MappingKeys.DisplaySaleValues)]
