@@ -87,7 +87,6 @@ namespace VALNEVIK.Huxley.API.Enums
         Inventory = 5,
         All = 6,
         Cash,
-        AllSourceJournals,
         SourceJournalsPage,
         Sale,
         Purchase,
@@ -100,8 +99,11 @@ namespace VALNEVIK.Huxley.API.Enums
         Any,
         CashSales,
         AllJournals,
-        Unknown,
         NotAvailable,
+        // Category Transactions' ribbon opens its journal combo on AllSourceJournals, and Job
+        // Transactions' filters take Unknown as no journal filter; both stand for the combo's All.
+        AllSourceJournals = All,
+        Unknown = All,
     }
 
     public enum SetType
@@ -186,7 +188,9 @@ namespace VALNEVIK.Huxley.API.Enums
 
     public enum SourceJournalID
     {
-        Banking,
+        // Bank Deposit Slip's filters reset to Banking as no journal filter and narrow only below
+        // it: the source journal combo's All (6).
+        Banking = 6,
     }
 
     public enum STPCategory

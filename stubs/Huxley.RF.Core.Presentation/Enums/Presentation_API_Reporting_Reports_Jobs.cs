@@ -6,12 +6,14 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Jobs
     {
         Excluded,
         IncludeFutureAndReimbursible,
-        All,
-        ALL,
         REIMBURSED,
-        Invoiced,
         Reimbursed,
         ToBeReimbursed,
         Pending,
+        // The filters' reset values are the combo's default item Excluded, which the ribbons'
+        // Reset selects (All is stored back as the customer filter's Invoiced).
+        ALL = Excluded,
+        All = Excluded,
+        Invoiced = Excluded,
     }
 }

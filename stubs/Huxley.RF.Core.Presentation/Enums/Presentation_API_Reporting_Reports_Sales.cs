@@ -38,8 +38,11 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales
 
     public enum SaleStatus
     {
-        Order,
-        PartialOrder,
-        Quote,
+        // The Sales Register Detail filter casts the chosen SaleReportStatus to SaleStatus, so
+        // Order and Quote carry their SaleReportStatus numbers; PartialOrder, which has no
+        // counterpart, takes a number past them all.
+        Order = (int)SaleReportStatus.Order,
+        PartialOrder = (int)SaleReportStatus.Closed + 1,
+        Quote = (int)SaleReportStatus.Quote,
     }
 }

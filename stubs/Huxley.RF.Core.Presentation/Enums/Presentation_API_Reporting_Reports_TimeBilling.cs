@@ -9,18 +9,21 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         Time,
         Other,
         AllActivities,
-        ActivitySlipActivityType,
-        Activity,
         Customer,
-        Hour,
-        Slip,
-        Hourly,
-        Hours,
         Both,
         TimeEntry,
         Timesheet,
         Job,
-        StaffActivity,
+        // The activity slip filter's "any type" value is the combo's All item.
+        ActivitySlipActivityType = All,
+        // The hourly type under the reports' other names: the combo gives Time, and the filters
+        // keep the rows of type Time for it.
+        Activity = Time,
+        Hour = Time,
+        Slip = Time,
+        Hourly = Time,
+        Hours = Time,
+        StaffActivity = Time,
     }
 
     public enum SubtotalBy
@@ -98,6 +101,7 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         Processed,
         Unprocessed,
         NotProcessed,
-        All,
+        // The unprocessed activity slips filter's "no filter" value is the combo's Both item.
+        All = Both,
     }
 }

@@ -5,7 +5,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
     public enum JournalType
     {
         Cheque,
-        General,
+        // General is the source journal combo's All (6): a journal at or above it is no restriction.
+        General = 6,
     }
 
     public enum BusinessEventType
