@@ -97,13 +97,15 @@ namespace VALNEVIK.Huxley.API.Enums
         SaleInvoice,
         PurchaseInvoice,
         Any,
-        CashSales,
-        AllJournals,
         NotAvailable,
         // Category Transactions' ribbon opens its journal combo on AllSourceJournals, and Job
         // Transactions' filters take Unknown as no journal filter; both stand for the combo's All.
         AllSourceJournals = All,
         Unknown = All,
+        // Job Exceptions' and Job Activity Detail's filters reset to AllJournals and CashSales as
+        // no journal filter; their combos show them as, and write back, All.
+        AllJournals = All,
+        CashSales = All,
     }
 
     public enum SetType

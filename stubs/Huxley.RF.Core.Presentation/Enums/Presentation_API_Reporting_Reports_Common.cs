@@ -4,16 +4,16 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common
 {
     public enum SalePurchaseReportStatus
     {
-        All,
+        // The status combo casts SaleReportStatus and PurchaseReportStatus to this enum and matches
+        // them by number, so the shared statuses keep their order and numbers.
         Unprinted,
         PreviouslyPrinted,
         DoNotPrint,
+        All,
         NotPaid,
         PartPaid,
         FullyPaid,
-        AllPaymentStatus,
         Any,
-        DisplayAll,
         Complete,
         Incomplete,
         Recurring,
@@ -24,6 +24,10 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common
         Prepayment_Non_Post_Dated,
         SaleOrder,
         SaleQuote,
+        // Job Exceptions (invoice) resets its filter to DisplayAll and its ribbon to
+        // AllPaymentStatus; both are the status combo's All.
+        DisplayAll = All,
+        AllPaymentStatus = All,
     }
 
     public enum ReportCardType

@@ -9,7 +9,6 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         Time,
         Other,
         AllActivities,
-        Customer,
         Both,
         TimeEntry,
         Timesheet,
@@ -24,6 +23,9 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         Hourly = Time,
         Hours = Time,
         StaffActivity = Time,
+        // The customer slip filter's "no filter" value is the combo's All item, which its ribbon
+        // resets to.
+        Customer = All,
     }
 
     public enum SubtotalBy
@@ -100,8 +102,9 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         Both,
         Processed,
         Unprocessed,
-        NotProcessed,
         // The unprocessed activity slips filter's "no filter" value is the combo's Both item.
         All = Both,
+        // The unprocessed timesheets ribbon resets to the combo's Both item, as its filter does.
+        NotProcessed = Both,
     }
 }
