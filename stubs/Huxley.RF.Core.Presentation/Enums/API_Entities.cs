@@ -35,15 +35,12 @@ namespace VALNEVIK.Huxley.API.Entities
     public enum CardType
     {
         None,
-        Undefined,
         Customer,
         Supplier,
         Employee,
         Agent,
         Options,
-        otAll,
         Contact,
-        All,
         Job,
         IndividualSupplier,
         UKSupplier,
@@ -54,6 +51,12 @@ namespace VALNEVIK.Huxley.API.Entities
         PersonalCreditCard,
         Payroll,
         SalesPerson,
+        // The card ribbons' "All" item stores None, Card Addresses resets to otAll and its ribbon's
+        // "All" stores All, and the summary and address views take All and Undefined as all card
+        // types; all stand for no card type.
+        All = None,
+        otAll = None,
+        Undefined = None,
     }
 
     public enum CustomListType
@@ -131,9 +134,11 @@ namespace VALNEVIK.Huxley.API.Entities
         OperatingActivities,
         InvestingActivities,
         FinancingActivities,
-        Operational,
-        Investing,
-        Financing,
+        // Statement of Cash Flow adds its section rows as OperatingActivities, InvestingActivities
+        // and FinancingActivities; its section titles look them up by these names.
+        Operational = OperatingActivities,
+        Investing = InvestingActivities,
+        Financing = FinancingActivities,
     }
 
     public enum CustomLabel

@@ -14,25 +14,14 @@ namespace VALNEVIK.Huxley.API.Enums
         SinceInception,
         ShowBothEditResults,
         WithoutPeriod13,
-        Both,
-        NormalMonths,
-        ClosingMonthOnly,
         Include,
         AllPeriods,
         PeriodRange,
         OnlyShowAdjustmentInPeriod13,
-        CombinedPeriod13,
-        ExcludePeriod13,
-        Period13Only,
         Exclude,
         IncludeIfTransactionExists,
         Include13,
-        DisplayAsIs,
-        InPeriod13,
-        YTD,
-        P13,
         NoPeriod13,
-        With13Periods,
         FullYear,
         CurrentPeriod,
         Today,
@@ -47,9 +36,6 @@ namespace VALNEVIK.Huxley.API.Enums
         Years,
         ThisYear,
         All,
-        OnlyShow13,
-        OnlyShowReportingPeriods,
-        ShowAll,
         Disable,
         No,
         RestatementPeriod,
@@ -75,6 +61,26 @@ namespace VALNEVIK.Huxley.API.Enums
         FileDefault,
         ExportOnly,
         P13AsNormalPeriod,
+        // The period 13 combo gives IncludeP13, OmitP13 and OnlyP13 for All, Exclude and Only. The
+        // multi-period P&L and balance sheet test them under their own names; Categories Balance
+        // Sheet and Activity Detail reset to YTD and DisplayAsIs, which the combo shows as All, and
+        // Job Exceptions (Cash) to ExcludePeriod13 ("period 13 excluded"); the categories activity
+        // and ledger details keep only period 13 rows, and note period 13, under InPeriod13,
+        // With13Periods and P13 or YTD.
+        CombinedPeriod13 = IncludeP13,
+        Both = IncludeP13,
+        ShowAll = IncludeP13,
+        YTD = IncludeP13,
+        DisplayAsIs = IncludeP13,
+        ExcludePeriod13 = OmitP13,
+        NormalMonths = OmitP13,
+        OnlyShowReportingPeriods = OmitP13,
+        Period13Only = OnlyP13,
+        ClosingMonthOnly = OnlyP13,
+        OnlyShow13 = OnlyP13,
+        InPeriod13 = OnlyP13,
+        With13Periods = OnlyP13,
+        P13 = OnlyP13,
     }
 
     public enum SourceJournalTypes
@@ -86,7 +92,6 @@ namespace VALNEVIK.Huxley.API.Enums
         Receipts = 4,
         Inventory = 5,
         All = 6,
-        Cash,
         SourceJournalsPage,
         Sale,
         Purchase,
@@ -106,6 +111,9 @@ namespace VALNEVIK.Huxley.API.Enums
         // no journal filter; their combos show them as, and write back, All.
         AllJournals = All,
         CashSales = All,
+        // Account Transactions (Cash) takes Cash as no journal filter; its combo shows it as, and
+        // writes back, All.
+        Cash = All,
     }
 
     public enum SetType
@@ -143,7 +151,9 @@ namespace VALNEVIK.Huxley.API.Enums
         Delete,
         Reversal,
         System,
-        NoOperationType,
+        // The security audit ribbon opens and resets its change combo on NoOperationType, and
+        // reports no selection as it; its filter resets to All, the combo's default item.
+        NoOperationType = All,
     }
 
     public enum BusinessEventOfType

@@ -32,6 +32,7 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Common
 
     public enum ReportCardType
     {
-        Customer,
+        // The sales drill-downs cast it to CardType.
+        Customer = (int)VALNEVIK.Huxley.API.Entities.CardType.Customer,
     }
 }

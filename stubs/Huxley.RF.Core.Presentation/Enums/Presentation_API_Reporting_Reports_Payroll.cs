@@ -7,8 +7,10 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Payroll
         All,
         PayLiabilities,
         PaySuperannuation,
-        Current,
-        BothPaid,
-        Both,
+        // The superannuation payment reports default and reset to Both, BothPaid and Current, and
+        // their payment type combo resets to All; all four are the combo's All.
+        Current = All,
+        BothPaid = All,
+        Both = All,
     }
 }

@@ -11,7 +11,6 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases
         NotPaid,
         PartPaid,
         FullyPaid,
-        AllPurchases,
         Outstanding,
         PartiallyPaid,
         Closed,
@@ -44,6 +43,9 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Purchases
         Quoted,
         Partial,
         UnPaid,
+        // Item Purchases resets its status to AllPurchases and the Purchase Register Detail title
+        // reads it; both are the status combo's All.
+        AllPurchases = All,
     }
 
     public enum TransactionStatus

@@ -18,8 +18,6 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales
         OnlyOrders,
         OnlyQuotes,
         Invoiced,
-        OrderQuoteExceptBackOrderInvoice,
-        Both,
         CustomerQuote,
         CustomerOrder,
         InvoiceNotApplied,
@@ -34,6 +32,10 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.Sales
         Paid,
         Credit,
         Closed,
+        // Referral Source Summary defaults and resets its filter to Both, and Sales Register Detail
+        // resets its ribbon to OrderQuoteExceptBackOrderInvoice; both are the status combo's All.
+        Both = All,
+        OrderQuoteExceptBackOrderInvoice = All,
     }
 
     public enum SaleStatus

@@ -96,11 +96,6 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         Quarter2,
         CurrentHalfYear,
         Custom,
-        JulyToSeptember,
-        OctoberToDecember,
-        JanuaryToMarch,
-        AprilToJune,
-        FullYear,
         Q1,
         JulyToAugust,
         JulyToOctober,
@@ -127,19 +122,28 @@ namespace VALNEVIK.Huxley.UI.API.Enums
         LastWeek,
         LastPayrollWeek,
         LastPayrollMonth,
-        LastPeriod,
         Weekly,
         Fortnightly,
         Monthly,
         Quarterly,
         Yearly,
-        Thismonth,
-        NotSet,
         BASReport,
         DateRange,
         Quarter3,
         Quarter4,
         YTD,
+        // The payroll period ribbon's quarter and whole-year items: the period item gives them the
+        // ranges its filter reads back as these items (Jul-Sep, Oct-Dec, Jan-Mar, Apr-Jun, year).
+        JulyToSeptember = YearToDate,
+        OctoberToDecember = LastQuarter,
+        JanuaryToMarch = Quarter1,
+        AprilToJune = Quarter2,
+        FullYear = CurrentHalfYear,
+        // The payroll reports' PERIOD defaults come with this month to date, the ribbon's None
+        // (custom range) item.
+        LastPeriod = None,
+        Thismonth = None,
+        NotSet = None,
     }
 
     public enum FindTransactionsType

@@ -56,6 +56,16 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.ProfitAndLoss
 
         public RFProfitAndLossAccrualDataModel(RptProfitAndLossAccrual accrual)
         {
+            Id = accrual.Id;
+            ParentId = accrual.ParentId;
+            Identifier = accrual.Identifier;
+            AccountName = accrual.AccountName;
+            AccountType = accrual.AccountType;
+            SubType = accrual.SubType;
+            Level = accrual.Level;
+            IsHeader = accrual.IsHeader;
+            ShowReportSubTotal = accrual.ShowReportSubTotal;
+            Balance = accrual.Balance.GetValueOrDefault();
         }
     }
 

@@ -188,6 +188,8 @@ namespace VALNEVIK.Huxley.RF.Data.Models.DataModels.Banking
 
         public RFStatementOfCashFlowDataModel(int id, CashFlowClassification classification)
         {
+            Id = id;
+            ClassificationForStatementOfCashFlow = classification;
         }
     }
 
