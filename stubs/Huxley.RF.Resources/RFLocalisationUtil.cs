@@ -1,5 +1,6 @@
 // Stand-in for the host's RF resources (VALNEVIK.Huxley.RF.Resources.Utilities): localised text lookup.
 using System;
+using System.Reflection;
 
 namespace VALNEVIK.Huxley.RF.Resources.Utilities
 {
@@ -14,10 +15,16 @@ namespace VALNEVIK.Huxley.RF.Resources.Utilities
             return resourceKey;
         }
 
-        /// <summary>Returns the text for an enum value; the stand-in answers the value's name.</summary>
+        /// <summary>
+        /// Returns the text for an enum value; the stand-in answers the value's name, the first
+        /// declared where several names share the value.
+        /// </summary>
         public static string GetRFLocalisedText(Enum value)
         {
-            return value == null ? null : value.ToString();
+            if (value == null) return null;
+            foreach (var field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+                if (value.Equals(field.GetValue(null))) return field.Name;
+            return value.ToString();
         }
 
         public static string ToRFLocalisedString(this string resourceKey)

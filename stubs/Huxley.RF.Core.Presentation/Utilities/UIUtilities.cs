@@ -1,6 +1,7 @@
 // Stand-in for the host's UI utilities (VALNEVIK.Huxley.UI.Utilities): the message box front end and enum
 // display texts.
 using System;
+using System.Reflection;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
 
 namespace VALNEVIK.Huxley.UI.Utilities
@@ -28,9 +29,14 @@ namespace VALNEVIK.Huxley.UI.Utilities
 
     public static class EnumExtensions
     {
-        /// <summary>The display text of an enum value for the product; the stand-in uses the value's name.</summary>
+        /// <summary>
+        /// The display text of an enum value for the product; the stand-in uses the value's name, the
+        /// first declared where several names share the value.
+        /// </summary>
         public static string GetLocalisedText(this Enum value, ProductProfile productProfile)
         {
+            foreach (var field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+                if (value.Equals(field.GetValue(null))) return field.Name;
             return value.ToString();
         }
     }
