@@ -37,7 +37,6 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         NonInvoice,
         Supplier,
         Unspecified,
-        NoSubtotal,
         Activity,
         Date,
         ByEmployee,
@@ -53,6 +52,9 @@ namespace VALNEVIK.Huxley.Presentation.API.Reporting.Reports.TimeBilling
         JobName,
         CustomerCardID,
         EmployeeCardID,
+        // The activity slip ribbon gives NoSubtotal when its box is unticked, and the summary view
+        // hides its subtotals for Total, the combo's item for no subtotal.
+        NoSubtotal = Total,
     }
 
     public enum ActivityStatus

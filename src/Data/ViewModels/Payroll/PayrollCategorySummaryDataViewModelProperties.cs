@@ -34,6 +34,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
                 if (_payrollPeriod != value)
                 {
                     _payrollPeriod = value;
+                    RaisePropertyChangedEvent("PayrollPeriod", value);
                 }
             }
         }

@@ -48,6 +48,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling {
 			set {
 				if (this._subtotalByGroup != value) {
 					this._subtotalByGroup = value;
+					this.RaisePropertyChangedEvent("SubtotalByGroup", value);
 				}
 			}
 		}

@@ -526,6 +526,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
                 if (_subtotalByGroup != value)
                 {
                     _subtotalByGroup = value;
+                    RaisePropertyChangedEvent(JobSlipDetailDataViewModel.SUBTOTAL_BY_GROUP, value);
                 }
             }
         }

@@ -66,12 +66,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 			}
 			set
 			{
-				// The assignment runs whenever the value changes or the flag is already true, so
-				// setting false always takes effect.
+				// Assigns and raises ShowSubtotal whenever the value changes or the flag is already
+				// true, so setting false always takes effect.
 				if (_isSubtotalByChecked != value
 					|| _isSubtotalByChecked == true)
 				{
 					_isSubtotalByChecked = value;
+					RaisePropertyChangedEvent("ShowSubtotal", value);
 				}
 			}
 		}
@@ -96,6 +97,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 				if (_subtotalBy != value)
 				{
 					_subtotalBy = value;
+					RaisePropertyChangedEvent("SubtotalByGroup", value);
 				}
 			}
 		}

@@ -41,6 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll.ARLive
                 if (!Equals(_payrollPeriod, value))
                 {
                     _payrollPeriod = value;
+                    RaisePropertyChangedEvent("PayrollPeriod", value);
                 }
             }
         }
