@@ -1,5 +1,9 @@
 // Stand-in for the host's view serializer (VALNEVIK.Huxley.RF.Core.Presentation.Serialization).
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Xml.Linq;
@@ -10,8 +14,8 @@ using VALNEVIK.Huxley.RF.Core.Presentation.Views;
 namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
 {
     /// <summary>
-    /// Saves a report view to XML and loads it back (custom reports); also clones the header and
-    /// footer areas for printing.
+    /// Saves a report view, with its data view model's report parameters, to XML and loads it back
+    /// (custom reports); also clones the header and footer areas for printing.
     /// </summary>
     public class RFViewSerializer
     {
@@ -44,9 +48,19 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
             return (Grid)XamlReader.Parse(element.ToString());
         }
 
+        /// <summary>
+        /// The View element: the data view model's report parameters (DataParameters), copied to a
+        /// plain dictionary (the collection cannot be read back) in binary form, lists made by LINQ
+        /// (not serializable) as arrays; and the view definition (ViewDef).
+        /// </summary>
         protected virtual XElement SerializeView(RFViewBase view)
         {
-            return new XElement("View", new XElement("ViewDef"));
+            var parameters = ((IReportDataViewModel)view.DataViewModel).DataParameters.ToDictionary(p => p.Key, p => p.Value is IEnumerable<int> && !p.Value.GetType().IsSerializable ? ((IEnumerable<int>)p.Value).ToArray() : p.Value);
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, parameters);
+                return new XElement("View", new XElement("DataParameters", Convert.ToBase64String(stream.ToArray())), new XElement("ViewDef"));
+            }
         }
 
         protected virtual XElement SerializeBody(RFViewBase view)
@@ -58,7 +72,7 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
         {
         }
 
-        /// <summary>Writes the view as XML: its definition (ViewDef) and its body.</summary>
+        /// <summary>Writes the view as XML: its report parameters (DataParameters), its definition (ViewDef) and its body.</summary>
         public virtual void SaveView(RFViewBase view, Stream stream)
         {
             var viewElement = SerializeView(view) ?? new XElement("View");
@@ -66,10 +80,23 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
             viewElement.Save(stream);
         }
 
-        /// <summary>Reads back what SaveView wrote: the view definition, then the body.</summary>
+        /// <summary>
+        /// Reads back what SaveView wrote: the report parameters, merged into the data view model's
+        /// (its RunWithNoData is kept), then the view definition, then the body.
+        /// </summary>
         public virtual void LoadView(RFViewBase view, Stream stream)
         {
             var viewElement = XElement.Load(stream);
+            if (viewElement.Element("DataParameters") != null)
+            {
+                using (var parametersStream = new MemoryStream(Convert.FromBase64String(viewElement.Element("DataParameters").Value)))
+                {
+                    foreach (var pair in (Dictionary<string, object>)new BinaryFormatter().Deserialize(parametersStream))
+                    {
+                        ((IReportDataViewModel)view.DataViewModel).DataParameters[pair.Key] = pair.Value;
+                    }
+                }
+            }
             if (viewElement.Element("ViewDef") != null)
             {
                 LoadViewDef(view, viewElement.Element("ViewDef"));
