@@ -105,7 +105,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
                 || !dataParameters.ContainsKey(ReportConstants.PARAM_SLIP_STATUS)
                 || !dataParameters.ContainsKey(ReportConstants.PARAM_SUBTOTALBY)
                 || !dataParameters.ContainsKey(ReportConstants.PARAM_SUBTOTALBYGROUP)
-                || !dataParameters.ContainsKey("JOD_IDS"))))
+                || !dataParameters.ContainsKey("SELECTEDJOBS"))))
             {
                 dataParameters = GetDataParameters();
             }
@@ -347,7 +347,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
         {
             SetReportParameter(ReportConstants.PARAM_FROM_DATE, StartDate);
             SetReportParameter(ReportConstants.PARAM_TO_DATE, EndDate);
-            SetReportParameter("JOD_IDS", FilterPropertyProvider.JobsFilter);
+            SetReportParameter("SELECTEDJOBS", FilterPropertyProvider.JobsFilter);
 
             if (PrimaryFiltersRibbonView is JobSlipFilterRibbonView)
             {
