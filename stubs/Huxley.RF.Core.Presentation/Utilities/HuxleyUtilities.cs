@@ -169,8 +169,10 @@ namespace VALNEVIK.Huxley.Utilities
 
     /// <summary>
     /// Compares IDs against a bound: all-digit IDs compare by number, others by text ignoring case.
-    /// CompareTo(other) is zero or more when other is at or above the bound.
+    /// CompareTo(other) is zero or more when other is at or above the bound. Serializable: the
+    /// filter groups that hold it are saved with custom reports.
     /// </summary>
+    [Serializable]
     public class IDComparer
     {
         private readonly string _id;

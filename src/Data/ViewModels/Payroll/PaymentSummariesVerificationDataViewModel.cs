@@ -144,6 +144,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
     /// <summary>
     /// Filter properties for PaymentSummariesVerificationDataViewModel
     /// </summary>
+    [Serializable]
     public class PaymentSummaryVerificationFilterProperties : ReportFilterProperties<RFPaymentSummariesVerificationDataModel>
     {
         #region :: Filter Properties ::
