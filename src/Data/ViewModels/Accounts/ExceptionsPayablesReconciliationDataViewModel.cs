@@ -121,12 +121,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts
         private Microsoft.Windows.Controls.Ribbon.IRibbonControl _ribbonFilter;
         public bool Has13PeriodTransaction { get; private set; }
         /// <summary>
-        /// Read from a separate lazily built ribbon instance, not from the one behind
-        /// PrimaryFiltersRibbonView, so the two selections can differ.
+        /// Read from the ribbon instance behind PrimaryFiltersRibbonView, so it matches the
+        /// user's selection.
         /// </summary>
         public Period13Options P13Option
         {
-            get { return ExceptionsPayablesReconciliationFilterRibbonView.SelectedPeriod13Option; }
+            get { return (PrimaryFiltersRibbonView as ExceptionsPayablesReconciliationFilterRibbonView).SelectedPeriod13Option; }
         }
 
         public DateTime? AsOfDate
