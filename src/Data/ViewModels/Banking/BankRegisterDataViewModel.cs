@@ -154,10 +154,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
                 dataParameters = this.GetDataParameters();
             }
 
-            // The dates used for the query come from the report parameters, not from
-            // dataParameters, so an ACCOUNTID-only call still uses the stored range.
-            var fromDate = GetReportParameter("FROMDATE", DateUtility.GetFirstDayOfThisMonth(DateUtility.NowForClient()));
-            var toDate = GetReportParameter("TODATE", DateUtility.TodayForClient());
+            // The dates used for the query come from dataParameters when present, otherwise from
+            // the report parameters, so an ACCOUNTID-only call still uses the stored range.
+            var fromDate = (dataParameters.ContainsKey("FROMDATE") ? dataParameters["FROMDATE"] as DateTime? : null)
+                           ?? GetReportParameter("FROMDATE", DateUtility.GetFirstDayOfThisMonth(DateUtility.NowForClient()));
+            var toDate = (dataParameters.ContainsKey("TODATE") ? dataParameters["TODATE"] as DateTime? : null)
+                         ?? GetReportParameter("TODATE", DateUtility.TodayForClient());
 
             if (dataParameters.ContainsKey("ACCOUNTID"))
             {
