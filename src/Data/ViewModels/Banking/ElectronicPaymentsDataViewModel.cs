@@ -157,6 +157,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
             // Returns a new collection each time instead of the report's stored parameters.
             dataParms[ParamKeys.FromDate] = DateRangeFilter.From;
             dataParms[ParamKeys.ToDate] = DateRangeFilter.To;
+            var recordId = GetMyParamData(DataParameters).RecordId;
+            if (recordId != null)
+            {
+                dataParms["RECORDID"] = recordId;
+            }
 
             return dataParms;
         }
