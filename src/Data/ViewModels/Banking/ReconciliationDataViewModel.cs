@@ -177,8 +177,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
                     _dateFilter.AccountFilters = this.FilterPropertyProvider.AccountFilters;
 
                     // Any mode other than AsOfDate needs statement dates, taken from the first
-                    // selected account; this assumes the account list is not null or empty.
-                    if (mode != ReportAsOfDateReconcileFilter.DisplayMode.AsOfDate)
+                    // selected account when an account list has been assigned.
+                    if (mode != ReportAsOfDateReconcileFilter.DisplayMode.AsOfDate
+                        && this.FilterPropertyProvider.AccountFilters != null
+                        && this.FilterPropertyProvider.AccountFilters.Any())
                     {
                         _dateFilter.LoadRecordedStatementDates(this.FilterPropertyProvider.AccountFilters.First());
                     }
