@@ -130,6 +130,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
                     || !string.IsNullOrEmpty(this.UndepositedFundsFilterGroup.IDToFilter)
                     || this.UndepositedFundsFilterGroup.AmountFromFilter != null
                     || this.UndepositedFundsFilterGroup.AmountToFilter != null
+                    || this.UndepositedFundsFilterGroup.CardsFilter != null
                     || this.UndepositedFundsFilterGroup.JobsFilter != null
                     || this.UndepositedFundsFilterGroup.CategoriesFilter != null
                     || this.UndepositedFundsFilterGroup.Memo_PayeeFilter != null
