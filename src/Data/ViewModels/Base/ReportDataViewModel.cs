@@ -674,9 +674,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
                 }
             }
 
-            // The cast is unchecked here, so a primary filters view that is not IFilterAndReset
-            // throws, unlike the guarded check just above.
-            if (PrimaryFiltersRibbonView != null)
+            // A primary filters view that is not IFilterAndReset is skipped, as in the check
+            // just above.
+            if (PrimaryFiltersRibbonView != null && PrimaryFiltersRibbonView is IFilterAndReset)
             {
                 ((IFilterAndReset)PrimaryFiltersRibbonView).OnFiltersReset();
             }
