@@ -45,8 +45,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
 
         protected void RaiseCardTypeChangedEvent(CardType newValue)
         {
-            // Throws NullReferenceException when nothing has subscribed to CardTypeChanged.
-            this.CardTypeChanged(this, new CardTypeChangedEventArgs(newValue));
+            // Does nothing when nothing has subscribed to CardTypeChanged.
+            var handler = this.CardTypeChanged;
+            if (handler != null) handler(this, new CardTypeChangedEventArgs(newValue));
         }
 
         /// <summary>
