@@ -136,7 +136,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
         {
             // A "Cards" parameter preselects those cards both in the filter properties and in the
             // ribbon card selector.
-            if (dataParameters.ContainsKey("Cards"))
+            if (dataParameters != null && dataParameters.ContainsKey("Cards"))
             {
                 // The "as" cast leaves the card filter null when the value is not a sequence of
                 // ints, which turns card filtering off.
