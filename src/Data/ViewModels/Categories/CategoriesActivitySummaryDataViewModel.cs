@@ -110,9 +110,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
                     jobsFilter = this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.JobsFilter;
                     CardsFilter = this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.CardsFilter;
                     memo_Payee = this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.Memo_PayeeFilter;
-                    // Session dates are only passed when a start date is set; a lone end date is
-                    // ignored.
-                    if (this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.SessionFromFilter != null)
+                    // Session dates are passed when either a start or an end date is set.
+                    if (this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.SessionFromFilter != null
+                        || this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.SessionToFilter != null)
                     {
                         sessionFrom = this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.SessionFromFilter;
                         sessionTo = this._categoriesActivitySummaryFilterProperties.CategoriesActivitySummaryFilterGroup.SessionToFilter;
