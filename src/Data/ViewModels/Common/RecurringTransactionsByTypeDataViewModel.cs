@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 
@@ -46,7 +47,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common
                 dataParameters = GetDataParameters();
 
             // The ribbon is set to the type just queried so the display matches the data.
-            var txnTemplateType = GetReportParameter<int>("REPORTTYPE");
+            var txnTemplateType = Convert.ToInt32(dataParameters["REPORTTYPE"]);
             ((RecurringTransactionsByTypeFilterRibbonView)PrimaryFiltersRibbonView).SelectedTxnType = txnTemplateType;
 
             // Status is always passed as 0 in this report; only the template type varies.
