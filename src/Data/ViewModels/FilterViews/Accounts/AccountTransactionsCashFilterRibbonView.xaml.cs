@@ -27,7 +27,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 			: base(dvm)
 		{
 			InitializeComponent();
-			InitialiseFilterItems();
+			if (dvm != null)
+			{
+				InitialiseFilterItems();
+			}
 		}
 
 		private AccountTransactionsCashDataViewModel RptDataViewModel
