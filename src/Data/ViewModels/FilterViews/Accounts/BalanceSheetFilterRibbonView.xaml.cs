@@ -50,6 +50,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 
 		private void OnFiltersViewLoaded(object sender, RoutedEventArgs e)
 		{
+			if (BalanceSheetDVM == null)
+			{
+				return;
+			}
 			_notTriggerEvent = true;
 			// The flag keeps this programmatic selection from raising Period13OptionChanged.
 			cmbFilterByTransaction.SelectedPeriod13Option = BalanceSheetDVM.GetReportParameter<Period13Options>("13OPTION");
@@ -64,9 +68,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 			// Suppresses change handlers while the controls take their stored values; handlers are
 			// attached below.
 			_notTriggerEvent = true;
-			cmbFilterByLevel.SelectedValue = BalanceSheetDVM.FilterPropertyProvider.LevelFilter;
-			chkIncludeZeroBal.IsChecked = BalanceSheetDVM.FilterPropertyProvider.IncludeZeroBalance;
-			chkRoundDollar.IsChecked = BalanceSheetDVM.DataViewProperties.RoundToWholeDollar;
+			if (BalanceSheetDVM != null)
+			{
+				cmbFilterByLevel.SelectedValue = BalanceSheetDVM.FilterPropertyProvider.LevelFilter;
+				chkIncludeZeroBal.IsChecked = BalanceSheetDVM.FilterPropertyProvider.IncludeZeroBalance;
+				chkRoundDollar.IsChecked = BalanceSheetDVM.DataViewProperties.RoundToWholeDollar;
+			}
 			_notTriggerEvent = false;
 
 			cmbFilterByLevel.SelectionChanged += cmbFilterByLevel_SelectionChanged;
