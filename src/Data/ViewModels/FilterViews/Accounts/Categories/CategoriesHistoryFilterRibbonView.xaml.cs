@@ -17,8 +17,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts.Catego
         #region Constructor
 
         /// <summary>
-        /// Runs the main constructor with a null data view model, where InitialiseFilterItems reads
-        /// its filter properties before ResetFilters runs.
+        /// Runs the main constructor with a null data view model, where InitialiseFilterItems skips
+        /// the preselection before ResetFilters runs.
         /// </summary>
         public CategoriesHistoryFilterRibbonView()
             : this(null)
@@ -49,7 +49,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts.Catego
         private void InitialiseFilterItems()
         {
             // Seeds the selector with the categories already chosen for the history report.
-            this.categoriesSelControl.PreSelectedIds = CategoriesHistoryListDataViewModel.FilterPropertyProvider.CategoryFilter;
+            if (CategoriesHistoryListDataViewModel != null)
+                this.categoriesSelControl.PreSelectedIds = CategoriesHistoryListDataViewModel.FilterPropertyProvider.CategoryFilter;
             this.categoriesSelControl.EntitySelectionBrowseButtonClicked += new EventHandler(categoriesSelControl_EntitySelectionBrowseButtonClicked);
             this.categoriesSelControl.EntitySelectionChanged += new EntitySelectionChangedHandler(categoriesSelControl_EntitySelectionChanged);
         }
