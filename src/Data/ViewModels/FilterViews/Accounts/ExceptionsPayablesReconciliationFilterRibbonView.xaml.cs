@@ -43,7 +43,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 
         private void OnFiltersViewLoaded(object sender, RoutedEventArgs e)
         {
-            cmbFilterByTransaction.SelectedPeriod13Option = DataViewModel.GetReportParameter<Period13Options>("13OPTION");
+            if (DataViewModel != null)
+            {
+                cmbFilterByTransaction.SelectedPeriod13Option = DataViewModel.GetReportParameter<Period13Options>("13OPTION");
+            }
         }
 
         /// <summary>
