@@ -27,7 +27,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 
             // Unlike the category view, the period is restored here in the constructor, before the
             // handler is attached. Restoring it does not raise Period13OptionChanged.
-            cmbFilterByTransaction.SelectedPeriod13Option = ExceptionsReceivablesReconciliationDataViewModel.GetReportParameter<VALNEVIK.Huxley.API.Enums.Period13Options>("13OPTION");
+            if (ExceptionsReceivablesReconciliationDataViewModel != null)
+                cmbFilterByTransaction.SelectedPeriod13Option = ExceptionsReceivablesReconciliationDataViewModel.GetReportParameter<VALNEVIK.Huxley.API.Enums.Period13Options>("13OPTION");
             cmbFilterByTransaction.SelectionChanged += cmbFilterByTransaction_SelectionChanged;
         }
 
