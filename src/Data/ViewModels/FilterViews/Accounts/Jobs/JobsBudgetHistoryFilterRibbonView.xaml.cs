@@ -30,15 +30,16 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts.Jobs
         #region Initialization
 
         /// <summary>
-        /// Unlike the handlers, this dereferences DataViewModel with no null check, so the
-        /// parameterless constructor cannot complete here. Inactive jobs show unless
-        /// "SHOWINACTIVEJOBS" says otherwise.
+        /// Inactive jobs show unless "SHOWINACTIVEJOBS" says otherwise.
         /// </summary>
         private void InitialiseFilterItems()
         {
             jobsSelControl.ResetControl();
-            jobsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.JobFilter;
-            jobsSelControl.SetIsShowInactiveItems(DataViewModel.GetReportParameter("SHOWINACTIVEJOBS", true));
+            if (DataViewModel != null)
+            {
+                jobsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.JobFilter;
+                jobsSelControl.SetIsShowInactiveItems(DataViewModel.GetReportParameter("SHOWINACTIVEJOBS", true));
+            }
             // Events
             jobsSelControl.EntitySelectionBrowseButtonClicked += jobsSelControl_EntitySelectionBrowseButtonClicked;
             jobsSelControl.EntitySelectionChanged += jobsSelControl_EntitySelectionChanged;
