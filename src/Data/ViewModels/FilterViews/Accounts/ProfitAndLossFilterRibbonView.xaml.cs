@@ -49,7 +49,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 
             // The Loaded handler is only attached when the selector is shown. A hidden combo keeps
             // its own default.
-            if (showP13Option)
+            if (showP13Option && this.ProfitAndLossDVM != null)
             {
                 this.Loaded += this.OnFiltersViewLoaded;
             }
@@ -71,14 +71,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             chkRoundDollar.Visibility = showRoundToWholeDollar ? Visibility.Visible : Visibility.Collapsed;
 
             _notTriggerEvent = true;
-            cmbFilterByLevel.SelectedValue = this.ProfitAndLossDVM.FilterPropertyProvider.LevelFilter;
-            chkIncludeZeroBal.IsChecked = this.ProfitAndLossDVM.FilterPropertyProvider.IncludeZeroBalance;
-
-            // When hidden, the checkbox is left unset. Its default IsChecked of false then keeps
-            // it from counting in HasFilters and ResetFilters.
-            if (showRoundToWholeDollar)
+            if (this.ProfitAndLossDVM != null)
             {
-                chkRoundDollar.IsChecked = this.ProfitAndLossDVM.DataViewProperties.RoundToWholeDollar;
+                cmbFilterByLevel.SelectedValue = this.ProfitAndLossDVM.FilterPropertyProvider.LevelFilter;
+                chkIncludeZeroBal.IsChecked = this.ProfitAndLossDVM.FilterPropertyProvider.IncludeZeroBalance;
+
+                // When hidden, the checkbox is left unset. Its default IsChecked of false then keeps
+                // it from counting in HasFilters and ResetFilters.
+                if (showRoundToWholeDollar)
+                {
+                    chkRoundDollar.IsChecked = this.ProfitAndLossDVM.DataViewProperties.RoundToWholeDollar;
+                }
             }
             _notTriggerEvent = false;
 
