@@ -40,6 +40,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
 			// The cache is taken once here; with a null view model it stays null and the OK and
 			// Cancel handlers do nothing.
 			GetRFDataViewModelCache();
+
+			// Without any earlier OK there is no snapshot yet, so the state on opening is taken as
+			// the one a cancel returns to.
+			if (IsCacheAvail && !SFLCache.Keys.Any(k => k.StartsWith(DataParamKey_SFL_Org_Prefix)))
+				BackupChanges();
             
 			IsVisibleChanged += OnVisibleChanged;
 		}
