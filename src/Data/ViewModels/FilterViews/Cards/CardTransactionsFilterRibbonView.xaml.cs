@@ -96,10 +96,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards
             this.cardsSelControl.ResetControl();
             // The inactive-card option comes from the SHOWINACTIVECARDS report parameter, true
             // when it is not set.
-            cardsSelControl.SetIsShowInactiveItems(DataViewModel.GetReportParameter<bool>("SHOWINACTIVECARDS", true));
+            cardsSelControl.SetIsShowInactiveItems(DataViewModel == null || DataViewModel.GetReportParameter<bool>("SHOWINACTIVECARDS", true));
             // Restores previously chosen cards into the picker; it is reset first so no earlier
             // state remains.
-            this.cardsSelControl.PreSelectedIds = DataViewModel.FilterProperties.SelectedCards;
+            if (DataViewModel != null)
+                this.cardsSelControl.PreSelectedIds = DataViewModel.FilterProperties.SelectedCards;
             //Card
             this.cardsSelControl.EntitySelectionBrowseButtonClicked +=
                 cardsSelControl_EntitySelectionBrowseButtonClicked;
