@@ -43,8 +43,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
 
         /// <summary>
         /// Chains with a null view model and then calls ResetFilters. In this case
-        /// InitialiseFilterItems reads FilterPropertyProvider from a null view model before the
-        /// reset is reached.
+        /// InitialiseFilterItems skips reading FilterPropertyProvider.
         /// </summary>
         public CategoriesActivitySummaryFilterRibbonView()
             : this(null)
@@ -73,16 +72,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
         public override void OnFiltersReset()
         {
             this.acctsSelControl.ResetControl();
-            if (this.CategoriesActivitySummaryDataViewModel.FilterPropertyProvider.SourceJournal != null)
+            if (this.CategoriesActivitySummaryDataViewModel != null && this.CategoriesActivitySummaryDataViewModel.FilterPropertyProvider.SourceJournal != null)
            this.cmbFilterSourceJournal.SelectedIndex = (this.CategoriesActivitySummaryDataViewModel.FilterPropertyProvider.SourceJournal).Value;
         }
 
 
         private void InitialiseFilterItems()
         {
-            // The account control is pre-selected from CategoriesFilters here, while its browse
-            // handler later uses AccountFilters.
-            acctsSelControl.PreSelectedIds = this.CategoriesActivitySummaryDataViewModel.FilterPropertyProvider.CategoriesFilters;
+            // The account control is pre-selected from AccountFilters here, as its browse
+            // handler later does.
+            if (this.CategoriesActivitySummaryDataViewModel != null)
+                acctsSelControl.PreSelectedIds = this.CategoriesActivitySummaryDataViewModel.FilterPropertyProvider.AccountFilters;
             acctsSelControl.EntitySelectionBrowseButtonClicked += acctsSelControl_EntitySelectionBrowseButtonClicked;
 			acctsSelControl.EntitySelectionChanged += acctsSelControl_EntitySelectionChanged;
 			
