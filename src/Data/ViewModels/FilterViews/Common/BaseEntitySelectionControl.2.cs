@@ -48,6 +48,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 		#region Var
 
 		private bool _initiallySelectedAll;
+		private DictionaryEx _detachedCache;
 
 		#endregion
 
@@ -127,11 +128,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 			if (TxtLabel != null)
 			{
 				string displayText = IsSelectedValueNullable ? "Please select..." : "All";
-				// A cached display text wins over any count-based text; the fallback is set before
-				// this call because the out argument overwrites it even when the key is missing.
-				if (IsCacheAvail && SFLCache.GetValue(DataParamKey_SFL_DisplayText, out displayText))
+				// A cached display text wins over any count-based text; it is read into its own
+				// variable so that a missing key leaves the fallback in place.
+				string cachedDisplayText;
+				if (IsCacheAvail && SFLCache.GetValue(DataParamKey_SFL_DisplayText, out cachedDisplayText))
 				{
-					TxtLabel.Text = displayText;
+					displayText = cachedDisplayText;
 				}
 				else
 				{
@@ -172,6 +174,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 				// Seeding one entry makes IsCacheAvail true, because an empty cache counts as
 				// unavailable.
 				SFLCache = new DictionaryEx();
+				_detachedCache = SFLCache;
 				SFLCache.Add(DataParamKey_SFL_IsShowInactiveItems, true);
 			}
 			if (FilterParameters == null)
@@ -386,6 +389,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 			if (SFLCache == null)
 			{
 				SFLCache = new DictionaryEx();
+				_detachedCache = SFLCache;
 			}
 			if (SFLCache.ContainsKey(DataParamKey_SFL_IsShowInactiveItems))
 			{
@@ -431,7 +435,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 		/// </summary>
 		private void GetRFDataViewModelCache()
 		{
-			if (IsCacheAvail)
+			if (IsCacheAvail && (SFLCache != _detachedCache))
 			{
 				return;
 			}
@@ -456,7 +460,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 				}
 				if (dataViewModel != null)
 				{
+					bool? isShowInactiveItems;
+					if ((_detachedCache != null) && (dataViewModel.SFLCache != null)
+						&& !dataViewModel.SFLCache.ContainsKey(DataParamKey_SFL_IsShowInactiveItems)
+						&& _detachedCache.GetValue(DataParamKey_SFL_IsShowInactiveItems, out isShowInactiveItems))
+					{
+						dataViewModel.SFLCache[DataParamKey_SFL_IsShowInactiveItems] = isShowInactiveItems;
+					}
 					SFLCache = dataViewModel.SFLCache;
+					_detachedCache = null;
 					return;
 				}
 				if (!(current is FrameworkElement))
