@@ -240,7 +240,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             }
 
             Decimal result;
-            if (Decimal.TryParse(strParsedValue, out result))
+            if (Decimal.TryParse(strParsedValue, NumberStyles.Currency, NumberFormatInfo.CurrentInfo, out result))
             {
                 if (Math.Abs(Math.Truncate(result)).ToString().Length > MaxIntegerDigit)
                 {
