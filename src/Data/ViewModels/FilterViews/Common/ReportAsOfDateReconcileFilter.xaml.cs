@@ -80,9 +80,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         {
             this.ResetMessage();
 
-            // Only the date decides whether anything is reset; if the date is already the default,
-            // the account selection is left as it is and false is returned.
-            if (this.dtpAsOfdate.SelectedDate.SetTimeForDateToFilter().Equals(this.DefaultDate))
+            // If the date is already the default and no account filter is set, nothing is reset
+            // and false is returned.
+            if (this.dtpAsOfdate.SelectedDate.SetTimeForDateToFilter().Equals(this.DefaultDate) && this.AccountFilters == null)
             {
                 return false;
             }
@@ -92,6 +92,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             this.dtpAsOfdate.ChangeDateWithEventSuppressed(this.DefaultDate);
 
             this.IsSingleAccountSelected = false;
+            this.AccountFilters = null;
             this.acctsSelControl.ResetControl();
 
             // Listeners are told about the account change because clearing the selection control
