@@ -261,8 +261,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 var newDate = dtpAsOfDate.SelectedDate.Value.AddYears(dateOff);
                 dtpAsOfDate.ChangeDateWithEventSuppressed(newDate);
             }
-            // This is the only path that raises ReportFiscalDateChanged. A change of date alone
-            // only updates the year.
+            // Raises ReportFiscalDateChanged. A change of date alone updates the year and raises
+            // it from OnDateChanged.
             RaiseDateRangeChangedRoutedEvent(sender);
         }
 
@@ -274,6 +274,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         private void OnDateChanged(object sender, DateChangedRoutedEventArgs e)
         {
             AutoReflectFiscalYear();
+            RaiseDateRangeChangedRoutedEvent(sender);
         }
         
         /// <summary>
