@@ -303,7 +303,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 }
 
                 var newStartDate = new DateTime(newStartYear - yearOffset, dtpFromDate.SelectedDate.Value.Month,
-                    dtpFromDate.SelectedDate.Value.Day);
+                    Math.Min(dtpFromDate.SelectedDate.Value.Day,
+                        DateTime.DaysInMonth(newStartYear - yearOffset, dtpFromDate.SelectedDate.Value.Month)));
 
                 dtpFromDate.ChangeDateWithEventSuppressed(newStartDate);
 
