@@ -26,13 +26,21 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         public ReportFiscalDateRangeWithJobsPreFilter() : this(null) { }
 
         /// <summary>
-        /// The job control is assigned only after the chained constructor has run, so this
-        /// constructor's control is never the one AddJobFilterControl uses; that method has already
-        /// created a JobsSelectionControl.
+        /// The job control is assigned only after the chained constructor has run, so the
+        /// JobsSelectionControl that AddJobFilterControl has already created is removed and the
+        /// supplied control is added in its place.
         /// </summary>
         public ReportFiscalDateRangeWithJobsPreFilter(IReportDataViewModel reportDataViewModel, ISelectionControl jobSelectionControl) : this(reportDataViewModel, true)
         {
+            var defaultCombo = _jobsCombo;
+            defaultCombo.EntitySelectionBrowseButtonClicked -= OnCmbJobsBrowseButtonClicked;
+            defaultCombo.EntitySelectionChanged -= OnCmbJobsEntitySelectionChanged;
+            if (defaultCombo is UIElement) grdMain.Children.Remove((UIElement)defaultCombo);
+            var defaultLabel = grdMain.Children.OfType<TextBlock>().FirstOrDefault(t => t.Name == JobsComboLabelName);
+            if (defaultLabel != null) grdMain.Children.Remove(defaultLabel);
+            grdMain.RowDefinitions.RemoveAt(grdMain.RowDefinitions.Count - 1);
             _jobsCombo = jobSelectionControl;
+            AddJobFilterControl();
         }
 
         public ReportFiscalDateRangeWithJobsPreFilter(IReportDataViewModel reportDataViewModel, bool defaultToDateIsLastDayOfMonth = true)
