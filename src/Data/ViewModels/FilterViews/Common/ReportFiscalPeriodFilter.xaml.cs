@@ -52,9 +52,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             cbbAsOfMonth.SelectionChanged += cbbAsOfMonth_SelectionChanged;
 
             // Today's month in the current financial year, used as the reset target.
-            // SetDefaultDate falls back to the year start when this lands outside the financial
-            // year.
-            SetDefaultDate(new DateTime(RFDataViewModelFactory.CurrentFinancialYear, DateUtility.NowForClient().Month, 1));
+            SetDefaultDate(RFDataViewModelFactory.CurrentFinancialYearStartDate.AddMonths((DateUtility.NowForClient().Month - RFDataViewModelFactory.CurrentFinancialYearStartDate.Month + 12) % 12));
         }
 
         private void DetermineMonthAdjuster()
