@@ -107,8 +107,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         /// <param name="dateTo">The date to.</param>
         public ReportFiscalPeriodRangeFilter(IReportDataViewModel reportDataViewModel, bool isLastYearOptionEnabled, bool isThisYearOptionEnabled,
             DateTime? dateFrom, DateTime? dateTo, bool isReportSampling, bool isSevenFinacialYearEnabled)
-            : this(reportDataViewModel, isLastYearOptionEnabled, true, dateFrom, dateTo,
-            isReportSampling, false,false)
+            : this(reportDataViewModel, isLastYearOptionEnabled, isThisYearOptionEnabled, dateFrom, dateTo,
+            isReportSampling, isSevenFinacialYearEnabled,false)
         {
         }
         
@@ -365,7 +365,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                     dateFrom = RFDataViewModelFactory.CurrentFinancialYearStartDate;
                     if (useCurrentMonth)
                     {
-                        dateFrom = dateFrom.AddMonths(dateFrom.Month <= DateUtility.NowForClient().Month ? dateFrom.Month - DateUtility.NowForClient().Month : 12 - (dateFrom.Month - DateUtility.NowForClient().Month));
+                        dateFrom = dateFrom.AddMonths(dateFrom.Month <= DateUtility.NowForClient().Month ? DateUtility.NowForClient().Month - dateFrom.Month : 12 - (dateFrom.Month - DateUtility.NowForClient().Month));
                     }
 
                     // The default range always spans exactly the month that dateFrom lands in.
@@ -379,7 +379,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                     dateFrom = RFDataViewModelFactory.CurrentFinancialYearStartDate.AddYears(-1);
                     if (useCurrentMonth)
                     {
-                        dateFrom = dateFrom.AddMonths(dateFrom.Month <= DateUtility.NowForClient().Month ? dateFrom.Month - DateUtility.NowForClient().Month : 12 - (dateFrom.Month - DateUtility.NowForClient().Month));
+                        dateFrom = dateFrom.AddMonths(dateFrom.Month <= DateUtility.NowForClient().Month ? DateUtility.NowForClient().Month - dateFrom.Month : 12 - (dateFrom.Month - DateUtility.NowForClient().Month));
                     }
 
                     dateTo = DateUtility.GetLastDayOfThisMonth(dateFrom);
@@ -392,7 +392,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                     dateFrom = RFDataViewModelFactory.CurrentFinancialYearStartDate.AddYears(1);
                     if (useCurrentMonth)
                     {
-                        dateFrom = dateFrom.AddMonths(dateFrom.Month <= DateUtility.NowForClient().Month ? dateFrom.Month - DateUtility.NowForClient().Month : 12 - (dateFrom.Month - DateUtility.NowForClient().Month));
+                        dateFrom = dateFrom.AddMonths(dateFrom.Month <= DateUtility.NowForClient().Month ? DateUtility.NowForClient().Month - dateFrom.Month : 12 - (dateFrom.Month - DateUtility.NowForClient().Month));
                     }
 
                     dateTo = DateUtility.GetLastDayOfThisMonth(dateFrom);
@@ -434,7 +434,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                         fromDate = RFDataViewModelFactory.CurrentFinancialYearStartDate;
                         if (useCurrentMonth)
                         {
-                            fromDate = fromDate.AddMonths(fromDate.Month <= DateUtility.NowForClient().Month ? fromDate.Month - DateUtility.NowForClient().Month : 12 - (fromDate.Month - DateUtility.NowForClient().Month));
+                            fromDate = fromDate.AddMonths(fromDate.Month <= DateUtility.NowForClient().Month ? DateUtility.NowForClient().Month - fromDate.Month : 12 - (fromDate.Month - DateUtility.NowForClient().Month));
                         }
 
                         toDate = DateUtility.GetLastDayOfThisMonth(fromDate);
@@ -447,7 +447,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                         fromDate = RFDataViewModelFactory.CurrentFinancialYearStartDate.AddYears(-1);
                         if (useCurrentMonth)
                         {
-                            fromDate = fromDate.AddMonths(fromDate.Month <= DateUtility.NowForClient().Month ? fromDate.Month - DateUtility.NowForClient().Month : 12 - (fromDate.Month - DateUtility.NowForClient().Month));
+                            fromDate = fromDate.AddMonths(fromDate.Month <= DateUtility.NowForClient().Month ? DateUtility.NowForClient().Month - fromDate.Month : 12 - (fromDate.Month - DateUtility.NowForClient().Month));
                         }
 
                         toDate = DateUtility.GetLastDayOfThisMonth(fromDate);
@@ -460,7 +460,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                         fromDate = RFDataViewModelFactory.CurrentFinancialYearStartDate.AddYears(1);
                         if (useCurrentMonth)
                         {
-                            fromDate = fromDate.AddMonths(fromDate.Month <= DateUtility.NowForClient().Month ? fromDate.Month - DateUtility.NowForClient().Month : 12 - (fromDate.Month - DateUtility.NowForClient().Month));
+                            fromDate = fromDate.AddMonths(fromDate.Month <= DateUtility.NowForClient().Month ? DateUtility.NowForClient().Month - fromDate.Month : 12 - (fromDate.Month - DateUtility.NowForClient().Month));
                         }
 
                         toDate = DateUtility.GetLastDayOfThisMonth(fromDate);
