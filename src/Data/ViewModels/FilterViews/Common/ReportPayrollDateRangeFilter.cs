@@ -93,8 +93,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             Loaded += OnLoadedHandler;
 
             // With neither date given the range comes from InitialiseDateRanges, which also sets
-            // the pickers; otherwise only the reset defaults are recorded and the pickers stay as
-            // they are.
+            // the pickers; otherwise the pickers are set to the given range and it is recorded as
+            // the reset defaults.
             if (!startDate.HasValue && !endDate.HasValue)
             {
                 InitialiseDateRanges(DateUtility.GetFirstDayOfThisMonth(DateUtility.NowForClient()),
@@ -104,6 +104,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
             DateTime from = startDate.GetValueOrDefault(DateUtility.GetFirstDayOfThisMonth(DateUtility.NowForClient()));
             DateTime to = endDate.GetValueOrDefault(DateUtility.GetLastDayOfThisMonth(DateUtility.NowForClient()));
+            dtpFromDate.ChangeDateWithEventSuppressed(from);
+            dtpToDate.ChangeDateWithEventSuppressed(to);
+            AutoReflectPayrollYear();
             SetDefaultDates(from, to);
         }
 
