@@ -86,9 +86,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
             InitialiseCombos();
 
-            // An explicit period wins. Otherwise the period is guessed from the constructor dates,
-            // not from any stored range.
-            InitialisePeriod(period != null ? (PayrollReportPeriod)period : GetReportPeriod(startDate, endDate));
+            // An explicit period wins. Otherwise the period is guessed from the dates now in the
+            // pickers, which may come from a stored range or the fallback.
+            InitialisePeriod(period != null ? (PayrollReportPeriod)period : GetReportPeriod(dtpFromDate.SelectedDate, dtpToDate.SelectedDate));
 
             // This runs last so the defaults hold the final state, which IsDirty and ResetFilters
             // compare against.
@@ -601,8 +601,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
             ResetMessage();
 
-            RefreshPeriod();
             LimitDatesRange();
+            RefreshPeriod();
         }
 
         private void OnPeriodSelectionChanged(object sender, SelectionChangedEventArgs e)
