@@ -97,9 +97,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             // nothing to select. The change handlers are also attached here, so the date writes
             // above raise no range events.
             InitialiseCombos();
-            // With no explicit period, the period is inferred from the passed dates. For example,
+            // With no explicit period, the period is inferred from the dates now shown. For example,
             // 1 Oct to 31 Dec of the first half-year maps to SecondQuarter.
-            InitialisePeriod(!period.HasValue ? GetReportPeriod(startDate, endDate) : period.Value);
+            InitialisePeriod(!period.HasValue ? GetReportPeriod(dtpFromDate.SelectedDate, dtpToDate.SelectedDate) : period.Value);
 
             // Runs last so the captured defaults match what the user first sees. IsDirty and
             // ResetFilters compare against this snapshot.
