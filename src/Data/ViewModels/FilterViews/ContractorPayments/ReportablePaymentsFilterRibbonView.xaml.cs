@@ -13,16 +13,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.ContractorPayme
         IReportablePaymentsFilterRibbonView, IRibbonControl
     {
         /// <summary>
-        /// Throws when no view model is attached, so the parameterless constructor fails in
-        /// InitialiseFilterItems; null when the filter properties are not the reportable-payments
-        /// type.
+        /// Null when no view model is attached; null when the filter properties are not the
+        /// reportable-payments type.
         /// </summary>
         public IReportablePaymentsFilterProperties FilterProperties
         {
             get
             {
                 if (DataViewModel == null)
-                    throw new ArgumentNullException();
+                    return null;
                 return DataViewModel.ReportFilterProperties as IReportablePaymentsFilterProperties;
             }
         }
