@@ -224,9 +224,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
         {
             base.OnFiltersReset();
 
-            // Resets to the item with key 0, not the "All" item (-2); if no tax type has key 0 the
-            // selection becomes null.
-            cmbFilterByCode.SelectedItem = cmbFilterByCode.GetItems<ReportFilterComboItem>().SingleOrDefault(ci => ci.Key == 0);
+            // Resets to the "All" item (-2).
+            cmbFilterByCode.SelectedItem = cmbFilterByCode.GetItems<ReportFilterComboItem>().SingleOrDefault(ci => ci.Key == -2);
             selTaxCodes.ResetControl();
         }
     }
