@@ -54,7 +54,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             this.itemsSelControl.ResetControl();
 
             // Preselect Item filterItems
-            this.itemsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.ItemsFilters;
+            if (this.DataViewModel != null)
+                this.itemsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.ItemsFilters;
 
             // Subscribed here, once per instance; calling this method again would attach each
             // handler a second time.
