@@ -48,12 +48,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         {
             _notTriggerEvent = true;
 
-            itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.SelectedItemIds;
-            chkIncludeZeroQuantities.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroQuantities;
+            if (DataViewModel != null)
+            {
+                itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.SelectedItemIds;
+                chkIncludeZeroQuantities.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroQuantities;
+            }
 
             // Any value other than Item checks Location, so exactly one radio button is always set
             // when properties exist.
-            if (base.DataViewModel != null && DataViewModel.ReportDataViewProperties != null && DataViewModel.BaseDataViewProperties is AnalyseInventorySummaryDataViewProperties) 
+            if (DataViewModel != null && DataViewModel.ReportDataViewProperties != null && DataViewModel.BaseDataViewProperties is AnalyseInventorySummaryDataViewProperties) 
             {
                 if ((DataViewModel.BaseDataViewProperties as AnalyseInventorySummaryDataViewProperties).GroupBy == ItemGroupBy.Item)
                 {
