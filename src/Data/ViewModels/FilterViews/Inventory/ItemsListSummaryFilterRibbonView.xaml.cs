@@ -57,13 +57,16 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             InitializeComponent();
             // Grouping only matters with more than one location, so the group-by controls are
             // hidden otherwise.
-            Visibility isMultiLocationVisible = ItemListDataViewModel.HasMultipleLocations
+            Visibility isMultiLocationVisible = ItemListDataViewModel != null && ItemListDataViewModel.HasMultipleLocations
                 ? Visibility.Visible
                 : Visibility.Collapsed;
             rdGroupByText.Visibility = isMultiLocationVisible;
             rdGroupByItem.Visibility = isMultiLocationVisible;
             rdGroupByLocation.Visibility = isMultiLocationVisible;
-            InitialiseFilterItems();
+            if (ItemListDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         private void InitialiseFilterItems()
