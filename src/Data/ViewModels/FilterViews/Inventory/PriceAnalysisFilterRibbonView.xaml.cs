@@ -25,8 +25,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
 
         #region Constructors and Initialisation
         /// <summary>
-        /// Chains to the main constructor with null; InitialiseFilterItems then reads
-        /// DataViewModel.FilterPropertyProvider without a null check.
+        /// Chains to the main constructor with null; InitialiseFilterItems then skips the
+        /// view model reads while DataViewModel is null.
         /// </summary>
         public PriceAnalysisFilterRibbonView() : this(null)
         {
@@ -45,11 +45,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             // Unchecked.
             _notTriggerEvent = true;
 
-            //Bind Item Control
-            itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemsFilters;
+            if (DataViewModel != null)
+            {
+                //Bind Item Control
+                itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemsFilters;
 
-            // Bnd Include zero Checkbox
-            chkIncludeZero.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroPrice;
+                // Bnd Include zero Checkbox
+                chkIncludeZero.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroPrice;
+            }
 
             //Bind 
             if ((DataViewModel != null) && (DataViewModel.BaseDataViewProperties != null) &&
@@ -78,7 +81,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             rdCostBasicAvrCost.Checked += rdCostBasicAvrCost_Checked;
             rdCostBasicLastPrice.Checked += rdCostBasicLastPrice_Checked;
             // Restricts the item picker with the "OnlySoldItems" parameter.
-            itemsSelControl.FilterParameters = DataViewModel.GetItemSelectionFilterParam("OnlySoldItems");
+            if (DataViewModel != null)
+            {
+                itemsSelControl.FilterParameters = DataViewModel.GetItemSelectionFilterParam("OnlySoldItems");
+            }
             itemsSelControl.EntitySelectionBrowseButtonClicked += itemsSelControl_EntitySelectionBrowseButtonClicked;
             itemsSelControl.EntitySelectionChanged += itemsSelControl_EntitySelectionChanged;
         }
