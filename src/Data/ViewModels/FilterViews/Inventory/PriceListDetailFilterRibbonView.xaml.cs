@@ -51,14 +51,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         {
             _notTriggerEvent = true;
 
-            //Bind Item Control
-            itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemsFilters;
+            if (DataViewModel != null)
+            {
+                //Bind Item Control
+                itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemsFilters;
 
-            // Bind Price Level
-            cmbPriceLevel.SelectedIndex = (int)DataViewModel.FilterPropertyProvider.PriceLevel;
+                // Bind Price Level
+                cmbPriceLevel.SelectedIndex = (int)DataViewModel.FilterPropertyProvider.PriceLevel;
 
-            // Bind IncludeZeroBalance 
-            chkIncludeZeroBalance.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+                // Bind IncludeZeroBalance 
+                chkIncludeZeroBalance.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+            }
 
             _notTriggerEvent = false;
 
