@@ -42,7 +42,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
 
             JobListDataViewModel = jobListDataViewModel;
             
-            InitialiseFilterItems();
+            if (JobListDataViewModel != null)
+                InitialiseFilterItems();
         }
 
         #endregion Constructors
