@@ -38,7 +38,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
         {
             InitializeComponent();
 
-            InitialiseFilterItems();
+            if (jobProfitAndLossDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         #endregion Constructors
