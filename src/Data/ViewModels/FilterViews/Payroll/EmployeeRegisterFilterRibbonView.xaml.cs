@@ -34,7 +34,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         {
             InitializeComponent();
             // Called with a null view model through the parameterless constructor, this step
-            // dereferences the view model and throws.
+            // skips the preselection.
             InitialiseFilterView();
         }
         #endregion
@@ -50,7 +50,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
 		{
 			// Preselection is assigned before the handlers are attached, so it is not echoed back
 			// as a change.
-			sflEmployees.PreSelectedIds = EmployeeRegisterDataViewModel.FilterProperties.EmployeeIds;
+			if (EmployeeRegisterDataViewModel != null)
+				sflEmployees.PreSelectedIds = EmployeeRegisterDataViewModel.FilterProperties.EmployeeIds;
 			sflEmployees.EntitySelectionBrowseButtonClicked += OnEmployeesEntitySelectionBrowseButtonClicked;
 			sflEmployees.EntitySelectionChanged += OnEmployeesEntitySelectionChanged;
 		}
