@@ -55,6 +55,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         {
             base.OnFiltersReset();
 
+            if (this.DataViewModel == null) return;
+
             this.DataViewModel.FilterProperties.EmployeeIds = null;
             this.DataViewModel.FilterProperties.EntiltlementIds = null;
             this.DataViewModel.DataViewProperties.DisplayBy = EntitlementBalanceDataViewDisplayBy.Employee;
