@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             dtpFromDate.SelectedDateChanged += dtpFromDate_SelectedDateChanged;
             dtpToDate.SelectedDateChanged += dtpToDate_SelectedDateChanged;
             SetDefaultValues();
-            if (quarter != null && quarter >14 && quarter <= 17)
+            if (quarter != null && quarter >= 14 && quarter <= 17)
                 this.cmbDates.SelectedIndex = quarter.Value - 1;
             if(startDate.HasValue)
                 dtpFromDate.SelectedDate = startDate;
