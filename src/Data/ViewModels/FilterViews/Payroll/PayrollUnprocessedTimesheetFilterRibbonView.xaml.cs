@@ -52,11 +52,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         }
 
         /// <summary>
-        /// Unlike the employee handler, this does not check DataVM for null, so it relies on the
-        /// view model being set before any selection change fires.
+        /// Like the employee handler, this ignores the change when DataVM or its filter settings
+        /// are not set.
         /// </summary>
         void cmbProcessedStatus_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (DataVM == null || DataVM.FilterProperties == null) return;
             var processStatus = cmbProcessedStatus.SelectedValue;
             DataVM.FilterProperties.Status = processStatus;
             // Each change recomputes the data parameters at once, so a reset that touches all
@@ -66,6 +67,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
 
         void cmbPayFrequency_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (DataVM == null || DataVM.FilterProperties == null) return;
             var payFrequency = cmbPayFrequency.SelectedValue;
             DataVM.FilterProperties.FrequencyType = payFrequency;
             DataVM.GetDataParameters();
