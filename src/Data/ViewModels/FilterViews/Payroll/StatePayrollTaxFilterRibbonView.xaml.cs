@@ -126,12 +126,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
                     _rfDataModel = (RFStatePayrollTaxDataModel)dataModel;
                     if (_rfDataModel != null && _rfDataModel.StatePayrollTaxIntDataModel != null)
                     {
-                        // Only the controls are seeded here, not the backing fields. The
-                        // properties report 0 until an AmountChanged or LostFocus event copies the
-                        // control values across.
+                        // The controls are seeded here and the backing fields are copied from
+                        // them, so the properties report the saved amounts straight away.
                         amtFringeBenefits.Amount = _rfDataModel.StatePayrollTaxIntDataModel.FringeBenefits;
                         amtContractorsPayments.Amount = _rfDataModel.StatePayrollTaxIntDataModel.ContractorPayments;
                         amtOtherFees.Amount = _rfDataModel.StatePayrollTaxIntDataModel.OtherFees;
+                        _fringeBenefits = (decimal)(amtFringeBenefits.Amount ?? 0m);
+                        _contractorPayments = (decimal)(amtContractorsPayments.Amount ?? 0m);
+                        _otherFees = (decimal)(amtOtherFees.Amount ?? 0m);
                     }
                 }
             }
