@@ -17,6 +17,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         #region Constructors
         public SuperannuationFundsFilterRibbonView()
         {
+            InitializeComponent();
             ResetFilters();
         }
 
