@@ -56,9 +56,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
         {
             // Controls are filled from the provider before the handlers are attached, so loading
             // the saved values does not write them straight back to the provider.
-            itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemFilters;
-            chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
-            cmbAnalyseModeFilter.SelectedValue = DataViewModel.FilterPropertyProvider.AnalyseMode;
+            if (DataViewModel != null)
+            {
+                itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemFilters;
+                chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+                cmbAnalyseModeFilter.SelectedValue = DataViewModel.FilterPropertyProvider.AnalyseMode;
+            }
 
             //register to the events
             itemsSelControl.EntitySelectionBrowseButtonClicked += itemsSelControl_EntitySelectionBrowseButtonClicked;
