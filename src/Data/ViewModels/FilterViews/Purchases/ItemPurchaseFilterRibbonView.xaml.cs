@@ -32,7 +32,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 		{ get { return DataViewModel.ReportFilterProperties as IItemPurchaseFilterProperties; } }
 
 		public IReportDataViewProperties DataViewProperties
-		{ get { return DataViewModel.ReportDataViewProperties; } }
+		{ get { return DataViewModel == null ? null : DataViewModel.ReportDataViewProperties; } }
 
 		/// <summary>
 		/// Read straight from the combo box, so it reflects the UI rather than the stored report
