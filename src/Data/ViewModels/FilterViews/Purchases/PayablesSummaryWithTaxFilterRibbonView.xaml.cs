@@ -37,13 +37,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 		}
 
 		/// <summary>
-		/// Dereferences DataViewModel without a check, so the parameterless constructor, which
-		/// passes null, fails here.
+		/// Reads from DataViewModel only when it is set; the parameterless constructor passes null.
 		/// </summary>
 		private void InitialiseFilterItems()
 		{
-			this.cardsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.CardFilters;
-			this.txtIdentifier.Text = this.DataViewModel.FilterPropertyProvider.Identifier;
+			if (this.DataViewModel != null)
+			{
+				this.cardsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.CardFilters;
+				this.txtIdentifier.Text = this.DataViewModel.FilterPropertyProvider.Identifier;
+			}
 
  
 			this.cardsSelControl.EntitySelectionBrowseButtonClicked += this.cardsSelControl_EntitySelectionBrowseButtonClicked;
