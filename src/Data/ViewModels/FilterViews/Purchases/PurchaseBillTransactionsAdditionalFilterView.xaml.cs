@@ -49,8 +49,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 		{
 			InitializeComponent();
 
-            tabCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
-            tabCurrency.Visibility = (int)(RFDataViewModelFactory.ProductProfile.ProductCode) > 30 ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+            tabCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency && (int)(RFDataViewModelFactory.ProductProfile.ProductCode) > 30 ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 			// The promised date may be left empty, meaning no date filter.
 			this.promisedDateControl.DateValidator.IsValidEmpty = true;
 		}
