@@ -46,6 +46,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
         /// </summary>
         private void InitialiseFilterItems()
         {
+            if (DataViewModel == null) return;
             cardsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.CardFilters;
             rdOriginatingCurrency.IsChecked = DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency;
             // The local radio is always the inverse of the originating radio, so exactly one
