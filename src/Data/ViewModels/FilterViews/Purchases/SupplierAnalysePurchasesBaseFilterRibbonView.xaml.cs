@@ -34,6 +34,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 
         private void InitialiseFilterItems()
         {
+            if (DataViewModel == null)
+            {
+                return;
+            }
+
             //Preset
             cardsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.CardFilters;
             chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
