@@ -20,8 +20,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
         }
 
         /// <summary>
-        /// The parameterless constructor passes null, yet InitialiseFilterItems reads DataViewModel
-        /// immediately, so a view model is needed in practice.
+        /// The parameterless constructor passes null; InitialiseFilterItems then leaves the
+        /// filter controls unfilled.
         /// </summary>
         public SupplierPaymentsFilterRibbonView(ISupplierPaymentsDataViewModel purchaseViewModel)
             :base(purchaseViewModel) 
@@ -53,8 +53,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
         {
             // Filled before the handlers are attached, so setting the stored identifier does not
             // raise IdentifierChanged and write it back.
-            cardsSelControl.PreSelectedIds =      DataViewModel.FilterPropertyProvider.CardFilters;
-            txtIdentifier.Text =                  DataViewModel.FilterPropertyProvider.Identifier;
+            if (DataViewModel != null)
+            {
+                cardsSelControl.PreSelectedIds =      DataViewModel.FilterPropertyProvider.CardFilters;
+                txtIdentifier.Text =                  DataViewModel.FilterPropertyProvider.Identifier;
+            }
 
             cardsSelControl.EntitySelectionBrowseButtonClicked += cardsSelControl_EntitySelectionBrowseButtonClicked;
             cardsSelControl.EntitySelectionChanged += cardsSelControl_EntitySelectionChanged;
