@@ -233,7 +233,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Recurring
                     break;
             }
 
-            // No null check on DataViewModel here, unlike the status handler.
+            // DataViewModel is null when the view is built with the parameterless constructor.
+            if (this.DataViewModel == null) return;
             this.DataViewModel.FilterPropertyProvider.SelectedTxnType = selectedTransType;
         }
 
