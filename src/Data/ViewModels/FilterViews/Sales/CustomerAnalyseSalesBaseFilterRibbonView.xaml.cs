@@ -14,8 +14,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     public partial class CustomerAnalyseSalesBaseFilterRibbonView
     {
         /// <summary>
-        /// The parameterless constructor passes a null view model, yet InitialiseFilterItems reads
-        /// the filter provider straight away, so a view model is needed for construction to finish.
+        /// The parameterless constructor passes a null view model, so InitialiseFilterItems leaves
+        /// the controls at their defaults instead of reading the filter provider.
         /// </summary>
         public CustomerAnalyseSalesBaseFilterRibbonView() : this(null) {}
 
@@ -41,9 +41,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
         private void InitialiseFilterItems()
         {
-            cardsSelControl.PreSelectedIds = CustAnalSalesDataViewModel.FilterPropertyProvider.CardFilters;
-            chkIncludeZeroBal.IsChecked = CustAnalSalesDataViewModel.FilterPropertyProvider.IncludeZeroBalance;
-            txtIdentifier.Text = CustAnalSalesDataViewModel.FilterPropertyProvider.Identifier;
+            if (CustAnalSalesDataViewModel != null)
+            {
+                cardsSelControl.PreSelectedIds = CustAnalSalesDataViewModel.FilterPropertyProvider.CardFilters;
+                chkIncludeZeroBal.IsChecked = CustAnalSalesDataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+                txtIdentifier.Text = CustAnalSalesDataViewModel.FilterPropertyProvider.Identifier;
+            }
             cardsSelControl.EntitySelectionBrowseButtonClicked += cardsSelControl_EntitySelectionBrowseButtonClicked;
             cardsSelControl.EntitySelectionChanged += cardsSelControl_EntitySelectionChanged;
             chkIncludeZeroBal.Checked += chkIncludeZeroBal_Changed;
