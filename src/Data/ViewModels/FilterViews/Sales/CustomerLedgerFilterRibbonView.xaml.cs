@@ -30,12 +30,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
         private void InitialiseFilterItems()
         {
-            cardsSelControl.PreSelectedIds = CustomerLedgerDVM.FilterPropertyProvider.CardFilters;
-            // The "SHOWINACTIVECARDS" report parameter, defaulting to true, decides whether the
-            // card picker lists inactive cards.
-            cardsSelControl.SetIsShowInactiveItems(DataViewModel.GetReportParameter("SHOWINACTIVECARDS", true));
+            if (CustomerLedgerDVM != null)
+            {
+                cardsSelControl.PreSelectedIds = CustomerLedgerDVM.FilterPropertyProvider.CardFilters;
+                // The "SHOWINACTIVECARDS" report parameter, defaulting to true, decides whether the
+                // card picker lists inactive cards.
+                cardsSelControl.SetIsShowInactiveItems(DataViewModel.GetReportParameter("SHOWINACTIVECARDS", true));
 
-            txtIdentifier.Text = CustomerLedgerDVM.FilterPropertyProvider.Identifier;
+                txtIdentifier.Text = CustomerLedgerDVM.FilterPropertyProvider.Identifier;
+            }
 
             // Handlers are attached after the initial values are set, so loading the identifier
             // does not write it back into the provider.
