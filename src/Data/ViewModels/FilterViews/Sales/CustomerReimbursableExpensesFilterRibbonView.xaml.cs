@@ -11,8 +11,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
    /// </summary>
    public partial class CustomerReimbursableExpensesFilterRibbonView : ReportPrimaryFiltersView {
       /// <summary>
-      /// Null when no data view model was passed or it is of another type; every use below
-      /// dereferences it without a check.
+      /// Null when no data view model was passed or it is of another type; the event handlers below
+      /// dereference it without a check.
       /// </summary>
       private CustomerReimbursableExpensesDataViewModel CustomerReimbursableExpensesDataViewModel =>
          DataViewModel as CustomerReimbursableExpensesDataViewModel;
@@ -35,11 +35,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
       private void InitialiseFilterItems() {
          // The stored status is applied before the handler is attached, so restoring it does not
          // write straight back into the filter settings.
-         this.reImbursableSelControl.SelectedValue =
-            this.CustomerReimbursableExpensesDataViewModel.FilterPropertyProvider.ReimburseStatusFilter;
+         if ( this.CustomerReimbursableExpensesDataViewModel != null ) {
+            this.reImbursableSelControl.SelectedValue =
+               this.CustomerReimbursableExpensesDataViewModel.FilterPropertyProvider.ReimburseStatusFilter;
+         }
          this.reImbursableSelControl.SelectionChanged += this.OnReimbursableSelectionChanged;
 
-         this.customerSelControl.PreSelectedIds = this.CustomerReimbursableExpensesDataViewModel.FilterPropertyProvider.CardFilters;
+         if ( this.CustomerReimbursableExpensesDataViewModel != null ) {
+            this.customerSelControl.PreSelectedIds = this.CustomerReimbursableExpensesDataViewModel.FilterPropertyProvider.CardFilters;
+         }
          this.customerSelControl.EntitySelectionChanged += this.OnCustomerSelectionChanged;
          this.customerSelControl.EntitySelectionBrowseButtonClicked += this.OnCustomerSelectionBrowseButtonClicked;
       }
