@@ -28,7 +28,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         /// </summary>
         private CustomerSaleDetailDataViewProperties DataViewProperties
         {
-            get { return DataViewModel.ReportDataViewProperties as CustomerSaleDetailDataViewProperties; }
+            get { return DataViewModel?.ReportDataViewProperties as CustomerSaleDetailDataViewProperties; }
         }
 
         public SaleReportStatus SelectedStatus
