@@ -42,7 +42,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
             pnlCurrency.Visibility = RFDataModelsService.RFDataViewModelFactory.UseMultiCurrency
                                          ? Visibility.Visible
                                          : Visibility.Collapsed;
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
         #endregion
 
