@@ -31,12 +31,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
       }
 
       private void InitialiseFilterItems() {
-         this.referralSourceControl.PreSelectedIds =
-            this.ReferralSourceSummaryDataViewModel.FilterPropertyProvider.ReferralSourceFilters;
-         // The saved status is set before the handler is attached, so the initial value is not
-         // written back.
-         this.cmbFilterBySaleStatus.SelectedValue =
-            this.ReferralSourceSummaryDataViewModel.FilterPropertyProvider.SaleStatusFilter;
+         if ( this.ReferralSourceSummaryDataViewModel != null ) {
+            this.referralSourceControl.PreSelectedIds =
+               this.ReferralSourceSummaryDataViewModel.FilterPropertyProvider.ReferralSourceFilters;
+            // The saved status is set before the handler is attached, so the initial value is not
+            // written back.
+            this.cmbFilterBySaleStatus.SelectedValue =
+               this.ReferralSourceSummaryDataViewModel.FilterPropertyProvider.SaleStatusFilter;
+         }
          
          this.cmbFilterBySaleStatus.SelectionChanged += this.cmbFilterBySaleStatus_SelectionChanged;
          this.referralSourceControl.EntitySelectionChanged += this.referralSourceControl_EntitySelectionChanged;
