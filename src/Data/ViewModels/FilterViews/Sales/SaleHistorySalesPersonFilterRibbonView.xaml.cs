@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
    public partial class SaleHistorySalesPersonFilterRibbonView : ReportPrimaryFiltersView {
       /// <summary>
       /// Passes null to the typed constructor, whose initialisation reads the filter settings from
-      /// the view model.
+      /// the view model when one is set.
       /// </summary>
       public SaleHistorySalesPersonFilterRibbonView() : this( null ) {
 
@@ -24,7 +24,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
       }
 
       /// <summary>
-      /// Null when no view model of this type is set; only the event handlers check for that.
+      /// Null when no view model of this type is set; callers check for that.
       /// </summary>
       private ICardHistoryDataViewModel CardHistoryDVM => DataViewModel as ICardHistoryDataViewModel;
 
@@ -32,7 +32,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales {
          // Cleared before the stored ids are applied, so the control begins from the saved filter
          // alone.
          this.cardsSelControl.ResetControl();
-         this.cardsSelControl.PreSelectedIds = CardHistoryDVM.FilterPropertyProvider.CardFilters;
+         if ( CardHistoryDVM != null ) {
+            this.cardsSelControl.PreSelectedIds = CardHistoryDVM.FilterPropertyProvider.CardFilters;
+         }
          this.cardsSelControl.EntitySelectionBrowseButtonClicked += this.cardsSelControl_EntitySelectionBrowseButtonClicked;
          this.cardsSelControl.EntitySelectionChanged += this.cardsSelControl_EntitySelectionChanged;
       }
