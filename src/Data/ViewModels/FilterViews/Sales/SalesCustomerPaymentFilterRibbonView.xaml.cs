@@ -33,6 +33,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
             this.bdrCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
             this.pnlCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
 
+            if (this.DataViewModel == null)
+            {
+                return;
+            }
+
             this.cardsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.CardFilters;
             this.rdOriginatingCurrency.IsChecked = this.DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency;
             // Local is always the opposite of originating, so one of the two currency options
