@@ -68,9 +68,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
                 this.cmbFilterSourceJournal.Items.Add(new SourceJournalFilterItem() { Source = i, SourceName = sourceName });
             }
 
-            // All (Source 3) is selected before the SelectionChanged handler is attached, so this
-            // default is not written to the filter settings.
-            this.cmbFilterSourceJournal.SelectedItem = this.cmbFilterSourceJournal.GetItems<SourceJournalFilterItem>().FirstOrDefault(item => item.Source == 3);
+            // The stored source journal, or All (Source 3) when none is stored, is selected before the
+            // SelectionChanged handler is attached, so this selection is not written to the filter settings.
+            var storedSource = this.DataViewModel?.FilterPropertyProvider?.SelectedSourceJournal ?? 3;
+            this.cmbFilterSourceJournal.SelectedItem = this.cmbFilterSourceJournal.GetItems<SourceJournalFilterItem>().FirstOrDefault(item => item.Source == storedSource);
             this.cmbFilterSourceJournal.SelectionChanged += this.cmbFilterSourceJournal_SelectionChanged;
 
             this.invoicesSelControl.ResetControl();
