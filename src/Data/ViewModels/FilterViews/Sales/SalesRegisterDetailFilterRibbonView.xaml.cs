@@ -52,9 +52,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
       this.bdrCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
       this.pnlCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? Visibility.Visible : Visibility.Collapsed;
-      // Dereferences SRDDataViewModel without a null check, so the parameterless constructor needs
-      // a view model supplied through the base.
-      InitialiseFilterItems();
+      // Dereferences SRDDataViewModel without a null check, so it runs only when a view model
+      // is present.
+      if (SRDDataViewModel != null) {
+        InitialiseFilterItems();
+      }
     }
 
     private void InitialiseFilterItems() {
