@@ -85,8 +85,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 		private void cmbProcessedStatus_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
 		{
 			ProcessedStatus status = cmbProcessedStatus.SelectedValue;
-			// Unlike the employee handler, this one has no null check, so it relies on
-			// DataViewModel and FilterPropertyProvider being set whenever the selection changes.
+			if (this.DataViewModel == null || this.DataViewModel.FilterPropertyProvider == null)
+				return;
 			this.DataViewModel.FilterPropertyProvider.Status = status;
 			// Each change writes to the filter provider first and then rebuilds the data
 			// parameters, so the parameters always reflect the new value.
@@ -96,6 +96,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 		private void cmbPayFrequency_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
 		{
 			PayFrequency payFrequency = cmbPayFrequency.SelectedValue;
+			if (this.DataViewModel == null || this.DataViewModel.FilterPropertyProvider == null)
+				return;
 			this.DataViewModel.FilterPropertyProvider.FrequencyType = payFrequency;
 			this.DataViewModel.GetDataParameters();
 		}
