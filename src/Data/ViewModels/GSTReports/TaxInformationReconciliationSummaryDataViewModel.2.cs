@@ -69,8 +69,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
 
         public decimal GetExpectedAccountBalance(AccountType acctType, string accountIdentifier)
         {
-            decimal taxPaid = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).Sum(acct => acct.TaxCollected);
-            decimal taxCollected = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).Sum(acct => acct.TaxPaid);
+            decimal taxPaid = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).Sum(acct => acct.TaxPaid);
+            decimal taxCollected = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).Sum(acct => acct.TaxCollected);
 
             // Sales-side and liability accounts show the collected amount minus the paid amount,
             // and purchase-side accounts show the reverse. Any other account type leaves
