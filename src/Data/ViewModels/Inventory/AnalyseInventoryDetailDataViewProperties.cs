@@ -73,8 +73,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
         {
             get
             {
-                // Grouping by anything other than location counts as a filter here.
-                return GroupBy != ItemGroupBy.Location;
+                // Grouping by anything other than item counts as a filter here.
+                return GroupBy != ItemGroupBy.Item;
             }
         }
 
