@@ -55,11 +55,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs
         protected override ObservableCollection<RFJobTransactionsDataModel> GetDataModels(RFDataParameterCollection dataParameters)
         {
             // When the dates are missing, GetDataParameters fills them in from the date range
-            // filter and the ribbon before they are read below. A null dataParameters still
-            // reaches the ContainsKey calls further down.
+            // filter and the ribbon before they are read below.
             if (dataParameters == null || dataParameters.ContainsKey("FROMDATE") == false ||
                 dataParameters.ContainsKey("TODATE") == false)
-                GetDataParameters();
+                dataParameters = GetDataParameters();
 
             fromDate = GetReportParameter<DateTime>("FROMDATE");
             toDate = GetReportParameter<DateTime>("TODATE");
