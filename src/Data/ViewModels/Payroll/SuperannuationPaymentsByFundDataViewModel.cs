@@ -173,7 +173,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
         /// </summary>
         public override RFDataParameterCollection GetDataParameters()
         {
-            SetReportParameter("SUPRTPAYMENTTYPE", PaymentType);
+            SetReportParameter("SUPRTPAYMENTTYPE", FilterProperties.SuperPaymentsType);
             SetReportParameter("PERIOD", PeriodFilter.Period);
             SetReportParameter("FROMDATE", PeriodFilter.From);
             SetReportParameter("TODATE", PeriodFilter.To);
