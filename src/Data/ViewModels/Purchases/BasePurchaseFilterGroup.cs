@@ -79,7 +79,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
                     || PromisedDateFromFilter.HasValue
                     || PromisedDateToFilter.HasValue
                     || !string.IsNullOrEmpty(SupplierInvNoFromFilter)
-                    || !string.IsNullOrEmpty(SupplierInvNoToFilter);
+                    || !string.IsNullOrEmpty(SupplierInvNoToFilter)
+                    || CurrencyFilters != null;
             }
         }
 
