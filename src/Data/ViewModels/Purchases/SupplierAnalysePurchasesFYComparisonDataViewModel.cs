@@ -152,9 +152,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
         {
             get
             {
-                // Based on the fiscal year of the end date itself, so a range that spans two
-                // fiscal years can shift its two ends by different amounts.
-                int financialDiffYear = RFDataViewModelFactory.CurrentFinancialYear - RFDataViewModelFactory.GetFiscalYear(SelectedEndDate);
+                // Based on the fiscal year of the start date, so both ends of the range shift
+                // by the same amount.
+                int financialDiffYear = RFDataViewModelFactory.CurrentFinancialYear - RFDataViewModelFactory.GetFiscalYear(SelectedStartDate);
 
                 return SelectedEndDate.AddYears(financialDiffYear);
             }
