@@ -239,10 +239,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling {
 					} else {
 						// Any other grouping, such as the default Date, needs only the Date sort
 						// behind the identifier.
+						string oldSortProperty = this.oldSubTotalBy.Equals("Employee") ? "EmployeeDetails.Name" : this.oldSubTotalBy.Equals("Customer") ? "CustomerDetails.Name" : this.oldSubTotalBy.Equals("Job") ? "JobDetails.JobNo" : null;
+						if (oldSortProperty != null) {
+							var sortDescription = new SortDescription(oldSortProperty, ListSortDirection.Ascending);
+							if (this.DataCollectionView.SortDescriptions.IndexOf(sortDescription) > 0) {
+								/// Remove Old Sort (if any)
+								this.DataCollectionView.SortDescriptions.Remove(sortDescription);
+							}
+						}
 						if (!this.DataCollectionView.SortDescriptions.Any(s => s.PropertyName == "Date")) {
 							/// Insert new Sort at appropriate Index
 							this.DataCollectionView.SortDescriptions.Insert(1, new SortDescription("Date", ListSortDirection.Ascending));
 						}
+						this.oldSubTotalBy = string.Empty;
 					}
 				} else {
 					var sortDescriptionedDate = new SortDescription("Date", ListSortDirection.Ascending);
