@@ -107,8 +107,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
          if (ActivitiesFilter != null)
          {
             // Only a null list skips this step; an empty list matches no rows. A row with a null
-            // ActivityID throws when Value is read.
-            queryFilter = queryFilter.And(t => ActivitiesFilter.Contains(t.ActivityID.Value));
+            // ActivityID is skipped.
+            queryFilter = queryFilter.And(t => t.ActivityID.HasValue && ActivitiesFilter.Contains(t.ActivityID.Value));
          }
          if (EmployeesFilter != null)
          {
