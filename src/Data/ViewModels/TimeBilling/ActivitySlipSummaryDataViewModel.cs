@@ -104,8 +104,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
                 ret.BillableAmount = c.Sum(m => m.BillableAmount);
                 ret.BilledAmount = c.Sum(m => m.BilledAmount);
                 ret.BalanceAmount = c.Sum(m => m.BalanceAmount);
-                // Rate is summed like the other amounts, so two slips at a rate of 50 give 100.
-                ret.Rate = c.Sum(m => m.Rate);
+                // Rate is not summed; it comes from the group's first row, so two slips at a rate of 50 give 50.
+                ret.Rate = dm.Rate;
                 ret.Hours = c.Sum(m => m.Hours);
                 ret.AdjustHours = c.Sum(m => m.AdjustHours);
                 ret.BilledHours = c.Sum(m => m.BilledHours);
