@@ -90,10 +90,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
             {
                 this.GetDataParameters();
             }
-            // Swaps in the stored filter provider, or a blank one, replacing the instance the
-            // constructor may have filled in.
+            // Swaps in the stored filter provider, or keeps the current one (which the
+            // constructor may have filled in) when none is stored.
             _filterPropertyProvider = base.GetReportParameter("FilterPropertyProvider",
-                                                                     new CustomerSlipFilterProperties());
+                                                                     FilterProperties);
             // The grouping is worked out again before loading so that OnSorting sees a value that
             // matches the subtotal checkbox.
             TimeBillingDataViewProperties.SubtotalBy = GetSubtotalByGroup();
