@@ -97,10 +97,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 		{
 			var filters = base.BuildFilters();
 
-			if (CustomersFilter != null)
+			if (CustomersFilter != null && CustomersFilter.Any())
 			{
-				// A null list adds no condition, but an empty non-null list matches no rows. Slips
-				// with no customer are compared as 0.
+				// A null or empty list adds no condition. Slips with no customer are compared as 0.
 				filters = PredicateBuilder.And(filters, t => CustomersFilter.Contains(t.GroupCustomerID.GetValueOrDefault()));
 			}
 
