@@ -110,8 +110,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 		{
 			Expression<Func<RFActivityLogBaseDataModel, bool>> filters = base.BuildFilters();
 			
-			// A non-null but empty list still adds a Contains clause, which matches no slips.
-			if (EmployeeSuppliers != null)
+			// A null or empty list adds no clause, matching how HasFilters treats it.
+			if (EmployeeSuppliers != null && EmployeeSuppliers.Any())
 			{
 				filters = filters.And(t => EmployeeSuppliers.Contains(t.GroupEmpID));
 			}
