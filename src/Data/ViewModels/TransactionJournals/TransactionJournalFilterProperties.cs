@@ -25,6 +25,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TransactionJournals
         public TransactionJournalFilterProperties(TransactionJournalDataViewModel dataViewModel)
         {
             _dataViewModel = dataViewModel;
+            ResetFilters();
         }
 
         /// <summary>
