@@ -209,12 +209,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                 {
                     foreach (DataGridColumn dataGridColumn in columns)
                     {
-                        DataGridCell cell = ReportDocumentPaginator.GetCell(dataGrid, 1, dataGridColumn.DisplayIndex, item);
+                        DataGridCell cell = ReportDocumentPaginator.GetCell(dataGrid, 1, dataGrid.Columns.IndexOf(dataGridColumn), item);
                         if (cell != null)
                         {
                             // The cell content is cloned through XAML, so the printed TextBlock is
                             // separate from the one shown on screen.
                             TextBlock cellContent = XamlReader.Load(XmlReader.Create(new StringReader(System.Windows.Markup.XamlWriter.Save(cell.Content)))) as TextBlock;
+                            if (cellContent == null)
+                            {
+                                UIElement otherContent = cell.Content as UIElement;
+                                itemTableRow.Cells.Add(otherContent != null ? new TableCell(new BlockUIContainer(CloneUIElement(otherContent))) : new TableCell());
+                                continue;
+                            }
                             TableCell itemCell = new TableCell();
                             switch (cell.HorizontalContentAlignment)
                             {
@@ -366,7 +372,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
         }
 
         /// <summary>
-        /// Returns the cell at the given column display index for the item's row, or null when the
+        /// Returns the cell at the given index in Columns for the item's row, or null when the
         /// row has no container; the row argument is not used.
         /// </summary>
         private static DataGridCell GetCell(DataGrid dataGrid, int row, int column, object item)
