@@ -28,6 +28,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                 new VisualBrush(_viewHeaderContainer)
                 {
                     TileMode = TileMode.None,
+                    Stretch = Stretch.None,
                     AlignmentX = AlignmentX.Left,
                     AlignmentY = AlignmentY.Top
                 };
