@@ -140,9 +140,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                     FrameworkElement last= BodyUIElementsAboveDataGrid.Cast<FrameworkElement>().OrderByDescending(v => v.Margin.Top).Take(1).SingleOrDefault();
                     if (last != null)
                     {
-                        // This subtracts the element's height less its top margin, as the code
-                        // stands.
-                        height -= last.ActualHeight - last.Margin.Top;
+                        // This subtracts the element's height and its top margin.
+                        height -= last.ActualHeight + last.Margin.Top;
                     }
                 }
                 return height;
