@@ -231,6 +231,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
 
                     // _itemIndex is kept across calls, so each call continues from where the
                     // previous page stopped.
+                    int firstItemIndex = _itemIndex;
                     while (_itemIndex < PageDataList.Count)
                     {
                         PageItem item = PageDataList[_itemIndex];
@@ -244,11 +245,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                             RaisePrintingReportItemEvent(item);
                             height += item.Container.DesiredSize.Height;
 
-                            // The row that crosses the limit is taken back off this page and the
-                            // index is not advanced, so the same item opens the next page.
+                            // The row that crosses the limit is taken back off this page, unless it
+                            // is the first on the page, and the index is not advanced, so the same
+                            // item opens the next page.
                             // DataContainerOffset keeps 35 units of the data area in reserve, e.g.
                             // a 600 high area stops filling past 565.
-                            if (height > (dataSize.Height - DataContainerOffset) && currentAddedIndex >= 0)
+                            if (height > (dataSize.Height - DataContainerOffset) && currentAddedIndex >= 0 && _itemIndex > firstItemIndex)
                             {
                                 var pageDataItem = PageDataList[_itemIndex] as PageDataItem;
                                 if (pageDataItem != null)
@@ -305,6 +307,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
             catch
             {
                 e.HasMorePages = false;
+                throw;
             }
         }
 
@@ -547,9 +550,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
             {
                 _hasData = false;
             }
-            // Queued last, so it runs after every item callback queued above and marks the list as
-            // complete.
-            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,
+            // Queued at a lower priority, so it runs after every Background item callback, including
+            // those queued by other callbacks, and marks the list as complete.
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ContextIdle,
                     new Action(() => this.PageDataList.RaisePageItemAddOperationCompleted()));
 
 
