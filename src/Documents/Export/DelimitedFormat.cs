@@ -157,7 +157,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 
                                 var cell = sortedCells.FirstOrDefault(c => c.Visible && (c.ColumnIndex + (c.ColumnSpan - 1)) == i);
                                 
-                                if (cell != null && cell.Visible) builder.AppendText(cell.Content);
+                                if (cell != null && cell.Visible && (reportView.IsP13Data || !IsP13ColumnHeaders.Any(a => a.Key.HasValue && a.Key.Value == i))) builder.AppendText(cell.Content);
                             }
                         }
                         else
