@@ -209,7 +209,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                                 //repeat group summary info with header.
                                 foreach (Grid summaryGroupHeader in _groupHeaderCaches.Values)
                                 {
-                                    if (summaryGroupHeader != null)
+                                    if (summaryGroupHeader != null
+                                        && (summaryGroupHeader != groupHeader || groupLevel < _levelOfSeparated))
                                     {
                                         if (pageForHeader.CanAddDataVisual(summaryGroupHeader))
                                         {
