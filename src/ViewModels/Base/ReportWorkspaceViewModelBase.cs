@@ -60,6 +60,7 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
         private Double DocumentScrollViewer_VOffset;
         private bool _hasAsyncPrintViewPrepared;
         private IReportDataViewModel _reportDataViewModel;
+        private ScaleData _previewScaledData;
         #endregion
 
         #region Construction
@@ -184,10 +185,16 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
                                                          else
                                                          {
 
+                                                             if (_previewScaledData != null)
+                                                             {
+                                                                 ScaleViewRevert(this.ReportView, _previewScaledData);
+                                                                 _previewScaledData = null;
+                                                             }
                                                              ScaleData scaledData = null;
                                                              if (HasScaling)
                                                              {
                                                                  scaledData = ScaleView(this.ReportView);
+                                                                 _previewScaledData = scaledData;
                                                              }
 
                                                              if (this.ReportView is INonTableBasedReportView)
@@ -462,9 +469,10 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
                     success = false;
                 }
 
-                // ShowPreview only queues its work on the dispatcher, so IsDocumentLoaded reflects
-                // the previously loaded document at this point.
+                // ShowPreview only queues its work on the dispatcher, and the pages are added by
+                // further queued callbacks, so the queue is processed until the application is idle.
                 ShowPreview();
+                Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(() => { }));
                 if (this.PrintView != null && this.PrintView.IsDocumentLoaded == false)
                 {
                     MessageBoxAlert.ShowErrorMessage("Export process step 2 (ShowPreview) failed!");
@@ -1113,6 +1121,11 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
             };
             doc.PrintTicket = ticket;
 
+            if (scaledData != null)
+            {
+                ScaleViewRevert(reportView, scaledData);
+            }
+
             return doc;
         }
 
@@ -1147,7 +1160,10 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
                 if(_reportDataViewModel == null)
                 {
                     _reportDataViewModel = this.DataViewModel;
-                    ReportDataViewModel.RebindingNeeded += OnDataViewModel_RebindingNeeded;
+                    if (_reportDataViewModel != null)
+                    {
+                        _reportDataViewModel.RebindingNeeded += OnDataViewModel_RebindingNeeded;
+                    }
                 }
                 return _reportDataViewModel;
             }
