@@ -50,10 +50,15 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Cards
                 {
                     string defaultName = null;
 
+                    if (!DefaultCustomHeaders.ContainsKey(customFieldId))
+                    {
+                        DefaultCustomHeaders[customFieldId] = columnHeader.Header == null ? null : columnHeader.Header.ToString();
+                    }
+
                     if (e.NewValue == CardType.Customer)
                     {
-                        // Customer headers are read from this dictionary, which gets no entries
-                        // here, so the indexer throws KeyNotFoundException for any id it lacks.
+                        // Customer headers are read from this dictionary, which holds each
+                        // column's header as it was before the first card type change.
                         defaultName = DefaultCustomHeaders[customFieldId];
                     }
                     else
@@ -84,6 +89,11 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Cards
                 if (id != null && int.TryParse(id, out customFieldId))
                 {
                     string defaultName = null;
+
+                    if (!DefaultCustomHdrsField.ContainsKey(customFieldId))
+                    {
+                        DefaultCustomHdrsField[customFieldId] = columnHeader.Header == null ? null : columnHeader.Header.ToString();
+                    }
 
                     if (e.NewValue == CardType.Customer)
                     {
