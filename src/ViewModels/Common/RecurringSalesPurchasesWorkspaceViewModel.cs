@@ -35,10 +35,10 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Common
         public RecurringSalesPurchasesWorkspaceViewModel(IRFServiceContext context, RFDataParameterCollection dataParams)
             : base(context, dataParams, null)
         {
-            // The parameterless constructor passes null here, so this lookup needs a non-null
-            // parameter collection. When the key is absent, type stays 0, which matches no case
+            // The parameterless constructor passes null here, so the lookup is skipped when there
+            // is no parameter collection. When the key is absent, type stays 0, which matches no case
             // below and gives an empty name.
-            if (dataParams.ContainsKey("REPORTTYPE"))
+            if (dataParams != null && dataParams.ContainsKey("REPORTTYPE"))
             {
                 // int.Parse throws if the stored value's text is not a whole number, so the
                 // parameter must hold a plain integer.
