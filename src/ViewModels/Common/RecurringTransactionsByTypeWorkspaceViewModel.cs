@@ -33,10 +33,10 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Common
         public RecurringTransactionsByTypeWorkspaceViewModel(IRFServiceContext context, RFDataParameterCollection dataParams)
             : base(context, dataParams, null)
         {
-            // The parameterless constructor passes null here, so this lookup needs a non-null
+            // The parameterless constructor passes null here, so this lookup skips a null
             // parameter collection. When the key is missing, type stays 0, and the name and
             // description are empty unless the filter picks a type.
-            if (dataParams.ContainsKey("REPORTTYPE"))
+            if (dataParams != null && dataParams.ContainsKey("REPORTTYPE"))
             {
                 // int.Parse throws if the stored value's text is not a whole number.
                 this.type = int.Parse(dataParams["REPORTTYPE"].ToString());
