@@ -50,8 +50,8 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Common
             : base(context, dataParams, null)
         {
             // The type is read once here and the filter never changes it. The parameterless
-            // constructor passes null, so this lookup needs a non-null collection.
-            if (dataParams.ContainsKey("REPORTTYPE"))
+            // constructor passes null, so a null collection is skipped.
+            if (dataParams != null && dataParams.ContainsKey("REPORTTYPE"))
             {
                 // The numbering here is not the same as in the other recurring reports: 1 means
                 // sales and 2 means purchases.
