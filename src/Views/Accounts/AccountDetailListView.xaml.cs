@@ -163,8 +163,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 				case "TaxCode":
 				case "TaxDescription":
 					// Rows without a tax code must stop here because TaxCodeId.Value would throw;
-					// a non-header row with no tax code id still reaches that read.
-					if (drilledDownModel.IsHeader && !drilledDownModel.TaxCodeId.HasValue)
+					// header rows stop here as well.
+					if (drilledDownModel.IsHeader || !drilledDownModel.TaxCodeId.HasValue)
 					{
 						return;
 					}
