@@ -175,7 +175,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
             base.OnViewDataContextChanged(e);
             // Runs after the base handler so the typed DataViewModel reflects the new context
             // before the rounding flag is read.
-            this.roundToWholeDollar = this.DataViewModel.DataViewProperties.RoundToWholeDollar;
+            if (this.DataViewModel != null)
+                this.roundToWholeDollar = this.DataViewModel.DataViewProperties.RoundToWholeDollar;
         }
 
         #region "Protected"
@@ -232,7 +233,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
                 case "ViewBalance":
                     uiViewType = UIViewType.FindTransactionsEx;
                     selectedId = dataModel.Id;
-                    // SelectedDate is read without a HasValue check, unlike SetBaseReportFields.
+                    // With no selected date there is no range to search, so the drilldown is cancelled.
+                    if (!this.DataViewModel.FilterFiscalPeriod.SelectedDate.HasValue)
+                        return;
                     DateTime selectedDate = this.DataViewModel.FilterFiscalPeriod.SelectedDate.Value;
                     // Searches from the first of the selected month up to the selected date.
                     createParams = new object[] {
