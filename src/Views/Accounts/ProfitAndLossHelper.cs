@@ -38,9 +38,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
             if (dataRecord.IsHeader)
                 return (types & AcceptableType.HeaderAccount) == AcceptableType.HeaderAccount;
 
-            // Records reaching this line are never headers, so this always returns true whatever
-            // the acceptable types are.
-            return !dataRecord.IsHeader || (types & AcceptableType.DetailAccount) == AcceptableType.DetailAccount;
+            // Records reaching this line are detail records, so they are judged only by the
+            // DetailAccount flag.
+            return (types & AcceptableType.DetailAccount) == AcceptableType.DetailAccount;
         }
 
         public static bool IsCellDrilldownEnable(string columnName, object dataModel)
