@@ -30,6 +30,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
         private bool roundToWholeDollar;
 
         /// <summary>
+        /// The data view model whose DataFiltersChanged event this view is currently subscribed to.
+        /// </summary>
+        private ProfitAndLossLastYearAnalysisDataViewModel subscribedDataViewModel;
+
+        /// <summary>
         /// Null when the data context is another view model type, and the footer handlers
         /// dereference it without checking.
         /// </summary>
@@ -362,12 +367,23 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
             base.OnViewDataContextChanged(e);
 
             // The rounding flag is only copied when filters change, so footers use the last
-            // applied setting rather than reading it live. A new subscription is added each time
-            // the data context changes.
-            ProfitAndLossLastYearAnalysisDataViewModel.DataFiltersChanged += (sender, fe) =>
+            // applied setting rather than reading it live. Only the current data view model stays
+            // subscribed when the data context changes.
+            if (subscribedDataViewModel != null)
             {
-                roundToWholeDollar = ProfitAndLossLastYearAnalysisDataViewModel.DataViewProperties.RoundToWholeDollar;
-            };
+                subscribedDataViewModel.DataFiltersChanged -= OnDataFiltersChanged;
+            }
+
+            subscribedDataViewModel = ProfitAndLossLastYearAnalysisDataViewModel;
+            if (subscribedDataViewModel != null)
+            {
+                subscribedDataViewModel.DataFiltersChanged += OnDataFiltersChanged;
+            }
+        }
+
+        private void OnDataFiltersChanged(object sender, System.EventArgs fe)
+        {
+            roundToWholeDollar = subscribedDataViewModel.DataViewProperties.RoundToWholeDollar;
         }
 
         protected override void SetBaseReportFields()
