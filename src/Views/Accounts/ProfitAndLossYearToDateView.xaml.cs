@@ -357,10 +357,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 		{
             // The base call comes first so DataViewModel is set before PNLDataViewModel is read.
             base.OnViewDataContextChanged(e);
+			ProfitAndLossYearToDateDataViewModel viewModel = PNLDataViewModel;
+			if (null == viewModel) { return; }
 			// A new handler is added each time the data context changes.
-			PNLDataViewModel.DataFiltersChanged += (sender, fe) =>
+			viewModel.DataFiltersChanged += (sender, fe) =>
 			{
-				roundToWholeDollar = PNLDataViewModel.DataViewProperties.RoundToWholeDollar;
+				roundToWholeDollar = viewModel.DataViewProperties.RoundToWholeDollar;
 			};
 		}
 
