@@ -167,7 +167,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts.SBE
         protected override void OnViewDataContextChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnViewDataContextChanged(e);
-            this.roundToWholeDollar = PNLDataViewModel.DataViewProperties.RoundToWholeDollar;
+            if (PNLDataViewModel != null)
+                this.roundToWholeDollar = PNLDataViewModel.DataViewProperties.RoundToWholeDollar;
         }
 
         /// <summary>
