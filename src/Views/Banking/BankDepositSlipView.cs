@@ -73,9 +73,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Banking
                 return;
             }
 
-            // Calls ToString on the group name, so a null name throws here rather than falling
-            // back to the plain label.
-            if (string.IsNullOrEmpty(e.Group.Name.ToString()))
+            // A null or empty group name falls back to the plain label.
+            if (string.IsNullOrEmpty(e.Group.Name?.ToString()))
             {
                 // A group with an empty name still gets a total row, worded without the name.
                 e.CalculationOutput = $"Total Items:";
