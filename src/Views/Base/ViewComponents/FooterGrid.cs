@@ -46,16 +46,16 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 
 		private void AttachBinders(ReportDataGrid dataGrid)
 		{
-			// Old binders are dropped without Dispose and keep their WidthChanged handlers on the
-			// columns.
+			// Old binders are disposed, which detaches their handlers from the columns.
+			_newBinders.ForEach(b => b.Dispose());
 			_newBinders.Clear();
 			ColumnDefinitions.Clear();
 
 			var sortedReportColumns = dataGrid.Columns.OrderBy(c => c.DisplayIndex).OfType<ReportColumn>();
 			var footerItems = Children.OfType<FooterItem>();
 
-			// Rows are added on every rebuild without clearing RowDefinitions, so each reorder
-			// adds RowCount more rows.
+			// Rows are cleared first, so each rebuild keeps RowCount rows.
+			RowDefinitions.Clear();
 			for (int i = 0; i < RowCount; i++)
 			{
 				var rowDef = new RowDefinition();
