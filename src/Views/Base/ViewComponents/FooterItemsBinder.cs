@@ -93,9 +93,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 	    private bool _disposed;
 		protected virtual void Dispose(bool disposing)
 		{
-			// Only marks the object disposed; event subscriptions stay attached.
+			// Detaches the column event handlers and marks the object disposed.
 			if (!_disposed)
 			{
+				foreach (var reportColumn in FooterItems.Keys)
+				{
+					reportColumn.WidthChanged -= InvalidateColumnsWidth;
+					reportColumn.VisibilityChanged -= DisplayLeftMostCaption;
+				}
 				_disposed = true;
 			}
 		}
