@@ -89,8 +89,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 
                     // Matches the caption to the text column bound to the same path, so it shows
                     // and hides with that column. SingleOrDefault throws if two columns share the
-                    // path, and Cast throws for a non-text column.
-                    var column = ColumnsDef.Cast<DataGridTextColumn>().SingleOrDefault(c => c.Binding != null && string.Compare(((Binding) c.Binding).Path.Path, original.DataProperty) == 0);
+                    // path; columns that are not text columns, or have no Binding with a path,
+                    // are skipped.
+                    var column = ColumnsDef.OfType<DataGridTextColumn>().SingleOrDefault(c => c.Binding is Binding && ((Binding) c.Binding).Path != null && string.Compare(((Binding) c.Binding).Path.Path, original.DataProperty) == 0);
                     if (column != null)
                     {
                         ((FrameworkElement) fi).SetBinding(UIElement.VisibilityProperty, new Binding("Visibility") {Source = column});
