@@ -51,9 +51,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 
         private void AttachBinders(ReportDataGrid dataGrid)
         {
-            // Column definitions are rebuilt from scratch on each call.
+            // Column definitions are rebuilt from scratch on each call, and old binders are
+            // disposed, which detaches their handlers from the columns.
+            _newBinders.ForEach(b => b.Dispose());
             _newBinders.Clear();
             ColumnDefinitions.Clear();
+            RowDefinitions.Clear();
 
             var columns = dataGrid.Columns.OrderBy(c => c.DisplayIndex)
                 .OfType<ReportColumn>();
@@ -61,7 +64,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
             var placeholders = Children
                 .OfType<GroupHeaderItem>();
 
-            // Rows are added on every call and never cleared, so each rebuild adds RowCount more
+            // Rows are cleared above and re-added on every call, so each rebuild has RowCount
             // rows.
             for (var i = 0; i < RowCount; i++)
             {
