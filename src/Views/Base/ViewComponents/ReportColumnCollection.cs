@@ -44,20 +44,9 @@ public class ReportColumnCollection : ObservableCollection<ReportColumn>
 
     protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
     {
-        // Only Add and Remove subscribe or unsubscribe. Replace and Reset leave handlers attached
-        // to old columns and do not attach to new ones.
-        if (e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
-        {
-            foreach (var item in e.NewItems)
-            {
-                if (item is ReportColumn)
-                {
-                    (item as ReportColumn).VisibilityChanged += ColumnVisibilityChangedEventHandler;
-                    (item as ReportColumn).WidthChanged += ColumnWidthChangedEventHandler;
-                }
-            }
-        }
-        if (e.Action == NotifyCollectionChangedAction.Remove && e.OldItems != null)
+        // Only Add, Remove and Replace subscribe or unsubscribe, old columns first, so a column
+        // replaced by itself stays subscribed. Reset leaves handlers attached to old columns.
+        if ((e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Replace) && e.OldItems != null)
         {
             foreach (var item in e.OldItems)
             {
@@ -65,6 +54,17 @@ public class ReportColumnCollection : ObservableCollection<ReportColumn>
                 {
                     (item as ReportColumn).VisibilityChanged -= ColumnVisibilityChangedEventHandler;
                     (item as ReportColumn).WidthChanged -= ColumnWidthChangedEventHandler;
+                }
+            }
+        }
+        if ((e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Replace) && e.NewItems != null)
+        {
+            foreach (var item in e.NewItems)
+            {
+                if (item is ReportColumn)
+                {
+                    (item as ReportColumn).VisibilityChanged += ColumnVisibilityChangedEventHandler;
+                    (item as ReportColumn).WidthChanged += ColumnWidthChangedEventHandler;
                 }
             }
         }
