@@ -176,7 +176,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 					sum = 0;
 					foreach (var item in grp.Items)
 					{
-						var val = item.GetType().GetProperty(calcprop).GetValue(item, null);
+						var prop = TypeDescriptor.GetProperties(item)[calcprop];
+						var val = prop == null ? null : prop.GetValue(item);
 						tsum = 0;
 						double.TryParse(val == null ? null : val.ToString(), out tsum);
 						sum += tsum;
