@@ -268,7 +268,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 				// When a visibility binding exists, a hidden default wins; only a visible default
 				// defers to the column.
 				Visibility = DefaultVisibility;
-				if (DefaultVisibility == Visibility.Visible)
+				if (DefaultVisibility == Visibility.Visible
+					&& TaggingColumn != null)
 				{
 					Visibility = TaggingColumn.Visibility;
 				}
