@@ -292,9 +292,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
         // type.
         if( GetDrilldownCellDetails<RFCategoriesActivityDetailDataModel>(drillDownArgs, out column, out mDataModel) == false ) return;
 
-        // .Value throws when BusinessEventTypeID is null. It is read before the switch, so this
-        // applies even to category clicks.
-        var businessEventTypeID = mDataModel.BusinessEventTypeID.Value;
+        // BusinessEventTypeID may be null. Its .Value is read only where the source transaction
+        // is opened, so category clicks do not depend on it.
+        var businessEventTypeID = mDataModel.BusinessEventTypeID;
 
         switch( column )
         {
@@ -376,7 +376,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
 
               // Any other enabled column opens the source transaction for this row's business
               // event type.
-              VALNEVIK.Huxley.RF.Reports.App.RFDataViewModelFactory.ShowBusinessEventUIView(businessEventTypeID);
+              VALNEVIK.Huxley.RF.Reports.App.RFDataViewModelFactory.ShowBusinessEventUIView(businessEventTypeID.Value);
               break;
             }
         }
