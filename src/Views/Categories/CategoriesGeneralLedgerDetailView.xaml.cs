@@ -48,22 +48,23 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
         }
 
         /// <summary>
-        /// Ending balance = beginning balance + accumulated debits - the last group's credits. For
+        /// Ending balance = beginning balance + accumulated debits - accumulated credits. For
         /// example, a beginning balance of 100.00, debits of 50.00 and credits of 80.00 give 70.00.
         /// A result of -30.00 prints as the currency text for 30.00 followed by "cr".
         /// </summary>
         void totalEndingBalance_Calc(object sender, GroupFooterTextCalcEventArgs e)
         {
             decimal endBalace = 0;
-            endBalace = _netTotalBeginningBalance + _netTotalDebit - _sumTotalCredit;
+            endBalace = _netTotalBeginningBalance + _netTotalDebit - _netTotalCredit;
 
             #region Reset totals
 
             // Clears the running totals so the next category footer starts from zero.
-            // _netTotalCredit and _sumTotalDebit are not cleared here.
+            // _sumTotalDebit is not cleared here.
             _netTotalBeginningBalance = 0;
             _netTotalDebit = 0;
             _sumTotalCredit = 0;
+            _netTotalCredit = 0;
             #endregion
 
             // A negative balance is shown as a positive amount with a "cr" suffix, not with a
@@ -79,14 +80,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
         }
 
         /// <summary>
-        /// Net activity = accumulated debits - the credits of the most recent group. For example,
+        /// Net activity = accumulated debits - accumulated credits. For example,
         /// debits of 50.00 and credits of 80.00 give 30.00cr. Nothing is reset here, so the ending
         /// balance handler still sees the same totals.
         /// </summary>
         void totalNetActivity_Calc(object sender, GroupFooterTextCalcEventArgs e)
         {
             decimal netActivity = 0;
-            netActivity = _netTotalDebit - _sumTotalCredit;
+            netActivity = _netTotalDebit - _netTotalCredit;
 
             if (netActivity < 0)
             {
@@ -171,8 +172,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Categories
 
         /// <summary>
         /// Per-group credit footer. It has the same seeding rule as the debit footer.
-        /// _sumTotalCredit is overwritten here rather than accumulated, and that value is what the
-        /// net activity and ending balance handlers read.
+        /// _sumTotalCredit is overwritten here, and _netTotalCredit accumulates it for the
+        /// net activity and ending balance handlers.
         /// </summary>
         void totalCredit_Calc(object sender, GroupFooterTextCalcEventArgs e)
         {
