@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views
         {
             Binding bnd = localColumn.Binding as Binding;
             if (bnd != null && bnd.Path != null) {
-                return view.Columns.OfType<ReportColumn>().FirstOrDefault(c => ((Binding)c.Binding).Path.Path == bnd.Path.Path);
+                return view.Columns.OfType<ReportColumn>().FirstOrDefault(c => c.Binding is Binding && ((Binding)c.Binding).Path != null && ((Binding)c.Binding).Path.Path == bnd.Path.Path);
             }
             return localColumn;
         }
