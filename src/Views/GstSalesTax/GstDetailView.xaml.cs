@@ -417,10 +417,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
 			// currency.
 			if (grp.Items.Count > 0)
 			{
-				// The first item is cast directly to a detail record, so this assumes the group's
-				// direct items are records and not subgroups. The currency of the first record is
-				// used for the whole group.
-				currency = ((RFGstDetailDataModel)grp.Items[0]).Currency;
+				// When the first item is a subgroup, its currency is taken from that subgroup's first
+				// record. The currency of the first record is used for the whole group.
+				var subGroup = grp.Items[0] as CollectionViewGroup;
+				currency = subGroup != null
+					? GetCurrency(subGroup)
+					: ((RFGstDetailDataModel)grp.Items[0]).Currency;
 			}
 
 			return currency;
