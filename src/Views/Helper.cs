@@ -63,11 +63,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views
                             // Get the property of the object
                             field = objType.GetProperty(fld).GetValue(field, null);
 
-                            // This assumes that the property is not null; otherwise we'd need recursion
+                            // A null property ends the walk, so the item adds 0
                             if (field != null)
                             {
                                 // Get the type of the next property, so we'll get and set child properties if need be
                                 objType = field.GetType();
+                            }
+                            else
+                            {
+                                break;
                             }
                         }
                     }
