@@ -219,7 +219,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
                         {
                             uiView = UIViewType.LocationDetail;
                             ReferenceId = targetCell.Location.Id;
-                            DataModelContractType = typeof(IItem);
+                            DataModelContractType = typeof(ILocation);
                         }
                         else
                         {
