@@ -134,10 +134,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
 				}
 				if (index != 0)
 				{
-					if (args.TextBuilder.Length > 0)
-					{
-						args.TextBuilder.InsertDelimited(0);
-					}
+					args.TextBuilder.InsertDelimited(0);
 				}
 			}
 			args.TextBuilder.AppendLine();
