@@ -82,6 +82,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Jobs
             {
                 e.Row.Visibility = Visibility.Collapsed;
             }
+            else
+            {
+                e.Row.Visibility = Visibility.Visible;
+            }
         }
 
         public override void OnReportDataItemPrinting(PrintingReportItemEventArgs pe)
