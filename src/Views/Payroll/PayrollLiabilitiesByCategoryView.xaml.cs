@@ -130,16 +130,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
         {
             base.SetBaseReportFields();
 
-            if (DataViewModel != null)
+            if (PayrollDataViewModel != null)
             {
                 // The date range is set only when a data model exists.
                 SetReportDateRangeField(PayrollDataViewModel.StartDate, PayrollDataViewModel.EndDate);
-            }
 
-            // The title adds the liability type in brackets, for example "Name (Type)". This line
-            // reads PayrollDataViewModel without the null check used above.
-            ReportTitleField.Text = WorkspaceViewModel.Name +
-                                    " (" + PayrollDataViewModel.LiablityType + ")";
+                // The title adds the liability type in brackets, for example "Name (Type)".
+                ReportTitleField.Text = WorkspaceViewModel.Name +
+                                        " (" + PayrollDataViewModel.LiablityType + ")";
+            }
         }
 
         public override void OnExportTextRow(TextExportEventArgs args)
