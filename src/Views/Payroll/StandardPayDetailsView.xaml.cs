@@ -26,6 +26,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
                 // The existing text is discarded so the row holds only the visible cells,
                 // delimited below.
                 args.TextBuilder.Clear();
+                bool firstVisible = true;
 
                 foreach (Documents.Export.MatrixCell cell in args.Cells)
                 {
@@ -33,12 +34,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
                     {
                         // A delimiter goes before every visible cell except the first, so hidden
                         // cells leave no empty fields.
-                        if (args.TextBuilder.Length > 0)
+                        if (!firstVisible)
                         {
                             args.TextBuilder.AppendDelimited();
                         }
 
                         args.TextBuilder.AppendText(cell.Content);
+                        firstVisible = false;
                     }
                 }
                 // The line break is added even when no cell is visible, giving an empty line for
