@@ -31,9 +31,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
             // range fails.
             ReportDateRangeField.Visibility = Visibility.Visible;
 
-            // This assumes the view model is always this type with both dates set; another type or
-            // a null date throws here.
-            var model = DataViewModel as SuperannuationEmployeeAdviceDetailDataViewModel;
+            // The range is set only when the view model is this type with both dates set.
+            if (DataViewModel is not SuperannuationEmployeeAdviceDetailDataViewModel model ||
+                model.FromDate == null || model.ToDate == null)
+            {
+                return;
+            }
             SetReportDateRangeField(model.FromDate.Value, model.ToDate.Value);
         }
         private static void FooterLabel(object sender, GroupFooterTextCalcEventArgs e)
