@@ -22,7 +22,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 	{
 		/// <summary>
 		/// Null when the DataContext is not a PayablesAgeingDetailDataViewModel.
-		/// SetBaseReportFields checks for that, but OnViewDataContextChanged does not.
+		/// SetBaseReportFields and OnViewDataContextChanged both check for that.
 		/// </summary>
 		private PayablesAgeingDetailDataViewModel PayablesDataViewModel { get { return DataViewModel as PayablesAgeingDetailDataViewModel; } }
 
@@ -97,10 +97,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		{
 			if (e.Group == null)
 				return;
-			// Unlike the grand totals, this sums only the group's direct items and casts each one,
-			// so it assumes a leaf group whose items are all detail rows. A group whose items are
-			// subgroups would make the cast throw.
-			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period1Detail);
+			// Like the grand totals, this walks nested subgroups and sums every detail row beneath
+			// the group.
+			decimal totalOriginal = TotalPeriod1Calc(e.Group);
 
 			if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
@@ -128,7 +127,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		{
 			if (e.Group == null)
 				return;
-			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period2Detail);
+			decimal totalOriginal = TotalPeriod2Calc(e.Group);
 			if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				RFPayablesAgeingDetailDataModel rfPayablesAgeingDataModel = e.Group.Items.FirstOrDefault() as RFPayablesAgeingDetailDataModel;
@@ -149,7 +148,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		{
 			if (e.Group == null)
 				return;
-			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period3Detail);
+			decimal totalOriginal = TotalPeriod3Calc(e.Group);
 
 		    if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
@@ -171,7 +170,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		{
 			if (e.Group == null)
 				return;
-			decimal totalOriginal = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.Period4Detail); 
+			decimal totalOriginal = TotalPeriod4Calc(e.Group);
 
 		    if (global::VALNEVIK.Huxley.RF.Data.Models.DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
@@ -193,7 +192,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		{
 			if (e.Group == null)
 				return;
-			decimal amount = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.OriginalAmount);
+			decimal amount = OriginalAmountCalc(e.Group);
 			// Original amount and paid-to-date totals always use the "c" format in the current
 			// culture, even when multi-currency is on, unlike the period and balance columns.
 			e.CalculationOutput = amount.ToString("c");
@@ -203,7 +202,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 		{
 			if (e.Group == null)
 				return;
-			decimal amount = e.Group.Items.Cast<RFPayablesAgeingDetailDataModel>().Sum(a => a.PaidToDate);
+			decimal amount = PaidToDateCalc(e.Group);
 			e.CalculationOutput = amount.ToString("c");
 		}
 
@@ -620,7 +619,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
             base.OnViewDataContextChanged(e);
             // Group styles are refreshed only for this report's own properties type, so other
             // property sets leave the styles as they were.
-            if (PayablesDataViewModel.ReportDataViewProperties is PayablesAgeingDetailDataViewProperties)
+            if (PayablesDataViewModel?.ReportDataViewProperties is PayablesAgeingDetailDataViewProperties)
                 UpdateGroupStyles(false);
         }
 	}
