@@ -399,7 +399,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 
             // Group styles are refreshed only when the new data context carries ageing-summary
             // view properties.
-            if (PayablesDataViewModel.ReportDataViewProperties is PayablesAgeingSummaryDataViewProperties)
+            if (PayablesDataViewModel?.ReportDataViewProperties is PayablesAgeingSummaryDataViewProperties)
             {
                 UpdateGroupStyles(false);
             }
