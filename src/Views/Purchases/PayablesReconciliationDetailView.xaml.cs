@@ -62,10 +62,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                 return;
             }
 
-            // Every row that is loaded is switched back to the base currency. The footer handlers
-            // read this flag from the first record of a group, so after loading they format totals
-            // with a null currency rather than the record's own currency.
-            reconciliationDetail.IsUsingOriginalCurrency = false;
+            // Without multi-currency, every row that is loaded is switched back to the base
+            // currency. In multi-currency mode the record keeps its own setting, which the footer
+            // handlers read from the first record of a group.
+            if (!RFDataViewModelFactory.UseMultiCurrency)
+            {
+                reconciliationDetail.IsUsingOriginalCurrency = false;
+            }
         }
 
         protected override void SetBaseReportFields()
