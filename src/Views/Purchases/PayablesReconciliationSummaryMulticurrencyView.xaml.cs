@@ -17,6 +17,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
         private PayablesReconciliationSummaryDataViewModel PayablesDataViewModel =>
             DataViewModel as PayablesReconciliationSummaryDataViewModel;
 
+        private Thickness? originalDateRangeMargin;
+        private Thickness? shiftedDateRangeMargin;
+
         public PayablesReconciliationSummaryMulticurrencyView()
         {
             InitializeComponent();
@@ -85,16 +88,21 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                         subHeader.Text = $"Transactions shown in {currencyName} ({currencyCode})";
                     }
 
-                    var reportTop = ReportDateRangeField.Margin.Top;
-                    var reportBottom = ReportDateRangeField.Margin.Bottom;
-                    var subLeft = ReportDateRangeField.Margin.Left;
-                    var subRight = ReportDateRangeField.Margin.Right;
+                    if (ReportDateRangeField.Margin != shiftedDateRangeMargin)
+                    {
+                        originalDateRangeMargin = ReportDateRangeField.Margin;
+                    }
+                    var reportTop = originalDateRangeMargin.Value.Top;
+                    var reportBottom = originalDateRangeMargin.Value.Bottom;
+                    var subLeft = originalDateRangeMargin.Value.Left;
+                    var subRight = originalDateRangeMargin.Value.Right;
 
                     // Moves the date range down by 13 and puts the subheader 5 above the date
-                    // range's old top, so the subheader sits above the date range. Each layout
-                    // pass reads the current margin, so the offsets add up again if this runs more
-                    // than once.
+                    // range's old top, so the subheader sits above the date range. The unshifted
+                    // margin is kept while the field still has the margin set here, so repeated
+                    // layout passes do not shift it again.
                     ReportDateRangeField.Margin = new Thickness(ReportDateRangeField.Margin.Left, (reportTop + 13), ReportDateRangeField.Margin.Right, ReportDateRangeField.Margin.Bottom);
+                    shiftedDateRangeMargin = ReportDateRangeField.Margin;
                     subHeader.Margin = new Thickness(subLeft, reportTop - 5, subRight, reportBottom);
                 }
             }
