@@ -910,6 +910,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
         {
             base.OnViewDataContextChanged(e);
 
+            if (DataViewModel == null)
+            {
+                return;
+            }
+
             ActivitySaleDetailDataViewProperties _properties = DataViewModel.ReportDataViewProperties as ActivitySaleDetailDataViewProperties;
             if (_properties != null)
             {
