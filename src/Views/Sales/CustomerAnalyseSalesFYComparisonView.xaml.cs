@@ -167,8 +167,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 		/// <summary>
 		/// Only this total calls SetGroupVisibility, so this footer alone decides whether the
-		/// group's footer row is shown. In multi-currency mode a currency-formatted total returns
-		/// early and leaves the row's visibility as it was.
+		/// group's footer row is shown. It sets the row's visibility whichever format the
+		/// total uses.
 		/// </summary>
 		private void ThisYearTotalSales_Calc(object sender, GroupFooterTextCalcEventArgs e)
 		{
@@ -191,6 +191,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				if (firstItem != null && firstItem.Currency != null)
 				{
 					e.CalculationOutput = RFDataViewModelFactory.GetForeignCurrencyAmount(firstItem.Currency, sum);
+					SetGroupVisibility(e);
 					return;
 				}
 			}
