@@ -249,7 +249,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
         {
             // Grouping must be rebuilt before the base handler runs, so the groups match the
             // currency filter of the new data context.
-            SetReportGroup(DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency);
+            if (DataViewModel != null)
+                SetReportGroup(DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency);
             base.OnViewDataContextChanged(e);
         }
 
