@@ -188,8 +188,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                     case "CustomField3":
                         // Custom list and field cells open the customize list view for the
                         // supplier card. These columns pass the enable check from their own value,
-                        // so a row with no supplier would still reach this line.
-                        RFDataViewModelFactory.ShowCardDetailUIView(model.Supplier.Id, model.Supplier.Type, CardDetailType.CustomizeListUI);
+                        // so a row with no supplier is skipped here.
+                        if (model.Supplier != null)
+                            RFDataViewModelFactory.ShowCardDetailUIView(model.Supplier.Id, model.Supplier.Type, CardDetailType.CustomizeListUI);
                         break;
                     default:
                         // Every other enabled column opens the transaction for this row by its Id.
