@@ -103,6 +103,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                                                     ?? ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel;
                 if (data != null)
                 {
+                    // A group whose rows are in different original currencies has no single total,
+                    // so its footer stays blank.
+                    if (data.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, data))
+                    {
+                        return;
+                    }
                     // In original-currency mode the sum is formatted in the first row's currency.
                     // Otherwise a null currency is passed so the factory formats the amount in
                     // local currency.
@@ -129,6 +135,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                                                     ?? ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel;
                 if (data != null)
                 {
+                    if (data.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, data))
+                    {
+                        return;
+                    }
                     e.CalculationOutput = data.IsUsingOriginalCurrency ? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(data.Currency, tax) : DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount((IRptCurrency)null, tax);
                     return;
                 }
@@ -150,6 +160,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                                                     ?? ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel;
                 if (data != null)
                 {
+                    if (data.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, data))
+                    {
+                        return;
+                    }
                     e.CalculationOutput = data.IsUsingOriginalCurrency ? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(data.Currency, sale) : DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount((IRptCurrency)null, sale);
                     return;
                 }
@@ -195,6 +209,20 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                 }
             }
             return ret;
+        }
+
+        private bool HasSingleCurrency(CollectionViewGroup group, RFCustomerSaleSummaryDataModel first)
+        {
+            foreach (var item in group.Items)
+            {
+                CollectionViewGroup inner = item as CollectionViewGroup;
+                RFCustomerSaleSummaryDataModel row = item as RFCustomerSaleSummaryDataModel;
+                if ((inner != null && !HasSingleCurrency(inner, first)) || (row != null && !object.Equals(row.Currency, first.Currency)))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         internal override void OnReportDrilldown(ReportDrilldownEventArgs drillDownArgs)
