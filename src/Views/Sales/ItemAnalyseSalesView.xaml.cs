@@ -358,11 +358,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
             if (this.DataViewModel.CustomListDataModel != null)
             {
-                // Indexes 0 to 2 select the first three custom list labels of the ItemAnalyseSales
-                // type, in column order.
-                this.colCustomList1.Header = this.DataViewModel.CustomListDataModel.GetLabel(CustomListType.ItemAnalyseSales, 0);
-                this.colCustomList2.Header = this.DataViewModel.CustomListDataModel.GetLabel(CustomListType.ItemAnalyseSales, 1);
-                this.colCustomList3.Header = this.DataViewModel.CustomListDataModel.GetLabel(CustomListType.ItemAnalyseSales, 2);
+                // Indexes 0 to 2 select the first three item custom list labels, in column order.
+                this.colCustomList1.Header = this.DataViewModel.CustomListDataModel.GetLabel(CustomListType.Item, 0);
+                this.colCustomList2.Header = this.DataViewModel.CustomListDataModel.GetLabel(CustomListType.Item, 1);
+                this.colCustomList3.Header = this.DataViewModel.CustomListDataModel.GetLabel(CustomListType.Item, 2);
             }
 
             // Returning here skips only the custom field headers. The date range and custom list
