@@ -597,6 +597,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					}
 					break;
 
+				case "DiscountAmount":
+					break;
+
 				default:
 					// Any other column, including those not named in either handler, is never
 					// clickable.
@@ -633,7 +636,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 		{
 			base.OnViewDataContextChanged(e);
 
-			ItemSaleDetailDataViewProperties dataViewProperties = ISDDataViewModel.ReportDataViewProperties as ItemSaleDetailDataViewProperties;
+			ItemSaleDetailDataViewProperties dataViewProperties = ISDDataViewModel != null ? ISDDataViewModel.ReportDataViewProperties as ItemSaleDetailDataViewProperties : null;
 			if (dataViewProperties != null)
 			{
 				// Card headers and footers are shown together only when card totals are requested.
