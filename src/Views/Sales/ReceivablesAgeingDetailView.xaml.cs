@@ -615,7 +615,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // view properties are read.
             base.OnViewDataContextChanged(e);
 
-            var viewProperties = ReceivablesDataViewModel.ReportDataViewProperties as ReceivablesAgeingDetailDataViewProperties;
+            var viewProperties = ReceivablesDataViewModel == null
+                                     ? null
+                                     : ReceivablesDataViewModel.ReportDataViewProperties as ReceivablesAgeingDetailDataViewProperties;
             // When the view properties are not of the ageing type, the constructor's
             // multi-currency visibility stays in place.
             if (viewProperties != null)
