@@ -95,7 +95,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				// when grouping is nested; in that case the first row of that inner group is used.
 				// Currency is taken from that one row only.
 				var dataModel = e.Group.Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel ??
-				                ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
+				                ((e.Group.Items.FirstOrDefault() as CollectionViewGroup) ?? e.Group).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
 				if (dataModel != null)
 					e.CalculationOutput = dataModel.IsUsingOriginalCurrency
 						? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, value)
@@ -110,7 +110,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			if (DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				var dataModel = e.Group.Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel ??
-				                ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
+				                ((e.Group.Items.FirstOrDefault() as CollectionViewGroup) ?? e.Group).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
 				if (dataModel != null)
 					e.CalculationOutput = dataModel.IsUsingOriginalCurrency
 						? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, value)
@@ -125,7 +125,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			if (DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				var dataModel = e.Group.Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel ??
-				                ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
+				                ((e.Group.Items.FirstOrDefault() as CollectionViewGroup) ?? e.Group).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
 				if (dataModel != null)
 					e.CalculationOutput = dataModel.IsUsingOriginalCurrency
 						? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, value)
@@ -140,7 +140,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			if (DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				var dataModel = e.Group.Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel ??
-				                ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
+				                ((e.Group.Items.FirstOrDefault() as CollectionViewGroup) ?? e.Group).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
 				if (dataModel != null)
 					e.CalculationOutput = dataModel.IsUsingOriginalCurrency
 						? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, value)
@@ -155,7 +155,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			if (DataModelsService.RFDataViewModelFactory.UseMultiCurrency)
 			{
 				var dataModel = e.Group.Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel ??
-				                ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
+				                ((e.Group.Items.FirstOrDefault() as CollectionViewGroup) ?? e.Group).Items.FirstOrDefault() as RFReceivablesAgeingSummaryDataModel;
 				if (dataModel != null)
 					e.CalculationOutput = dataModel.IsUsingOriginalCurrency
 						? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, value)
@@ -333,6 +333,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// The base handler runs first, so ReceivablesDataViewModel reflects the new data
 			// context before its view properties are read.
 			base.OnViewDataContextChanged(e);
+			if (ReceivablesDataViewModel == null) return;
 			var viewProperties = ReceivablesDataViewModel.ReportDataViewProperties as
 				ReceivablesAgeingSummaryDataViewProperties;
 			if (viewProperties != null)
