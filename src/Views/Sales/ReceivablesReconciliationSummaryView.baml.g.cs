@@ -496,7 +496,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales {
         {
             base.OnViewDataContextChanged(e);
 
-            var viewDataProperties = ReceivablesDataViewModel.ReportDataViewProperties as VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales.ReceivablesReconciliationSummaryDataViewProperties;
+            var viewDataProperties = ReceivablesDataViewModel != null ? ReceivablesDataViewModel.ReportDataViewProperties as VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales.ReceivablesReconciliationSummaryDataViewProperties : null;
 
             if (viewDataProperties != null)
             {
