@@ -156,9 +156,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
             if (dataModel != null && dataModel.Currency != null)
             {
-              // Tax always uses the row currency and ignores IsUsingOriginalCurrency. The sale and
-              // paid totals do not.
-              e.CalculationOutput = RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, subTotal);
+              // Same currency choice as the sale and paid totals.
+              e.CalculationOutput = ((RFDataModel)dataModel).IsUsingOriginalCurrency
+                                      ? RFDataViewModelFactory.GetForeignCurrencyAmount(dataModel.Currency, subTotal)
+                                      : RFDataViewModelFactory.GetForeignCurrencyAmount((IRptCurrency)null, subTotal); // Pass null so the display currency will be the home currency.
               return;
             }
           }
