@@ -60,9 +60,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             int fiscalYearMonthNo = RFDataViewModelFactory.LastFiscalMonth + 1;
             // Wraps past December. Only 13 is ever reduced here, giving 1 (January).
             string firstMonthName = _monthTextMap[fiscalYearMonthNo > 12 ? fiscalYearMonthNo - 12 : fiscalYearMonthNo];
-            // With fiscalYearMonthNo 7 the last month is key 6, June. When the value is 13, key 13
-            // is used as it stands.
-            string lastMonthName = _monthTextMap[fiscalYearMonthNo > 12 ? fiscalYearMonthNo : fiscalYearMonthNo - 1];
+            // With fiscalYearMonthNo 7 the last month is key 6, June. When the value is 13, key 12
+            // (December) is used.
+            string lastMonthName = _monthTextMap[fiscalYearMonthNo - 1];
 
             // The header covers three fiscal years. For a FiscalYear of 2020 and a LastFiscalMonth
             // of 6, the range is "July 2018" to "June 2020".
