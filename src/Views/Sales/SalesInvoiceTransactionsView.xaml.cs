@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -37,19 +38,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             decimal? groupTotal = null;
             if (e.Group != null)
             {
-                // Every item must be a data model, since Cast throws on a nested
-                // CollectionViewGroup. Null Charges values are skipped by Sum. A group of only
-                // nulls totals 0, not null.
-                groupTotal = e.Group.Items.Cast<RFSalesInvoiceTransactionsDataModel>().Sum(a => a.Charges);
+                // Data models inside nested CollectionViewGroups are included. Null Charges
+                // values are skipped by Sum. A group of only nulls totals 0, not null.
+                groupTotal = GetGroupDataModels(e.Group.Items).Sum(a => a.Charges);
             }
 
-            if (RFDataViewModelFactory.UseMultiCurrency)
+            if (RFDataViewModelFactory.UseMultiCurrency && e.Group != null)
             {
                 // When no data model is directly in the group, this looks one level down, then two
                 // levels down, through the first item only. It assumes nested groups are
                 // CollectionViewGroups, and the cast throws if the first item is something else.
-                // With multi-currency on, e.Group is dereferenced here even when it was null
-                // above.
+                // A null group skips this lookup.
                 var usingDataModel = e.Group.Items.FirstOrDefault() as RFSalesInvoiceTransactionsDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFSalesInvoiceTransactionsDataModel ?? ((CollectionViewGroup)((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault()).Items.FirstOrDefault() as RFSalesInvoiceTransactionsDataModel);
                 if (usingDataModel != null)
                 {
@@ -79,12 +78,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             decimal? groupTotal = null;
             if (e.Group != null)
             {
-                // Every item must be a data model, since Cast throws on a nested
-                // CollectionViewGroup. Null Payments values are skipped by Sum.
-                groupTotal = e.Group.Items.Cast<RFSalesInvoiceTransactionsDataModel>().Sum(a => a.Payments);
+                // Data models inside nested CollectionViewGroups are included. Null Payments
+                // values are skipped by Sum.
+                groupTotal = GetGroupDataModels(e.Group.Items).Sum(a => a.Payments);
             }
 
-            if (RFDataViewModelFactory.UseMultiCurrency)
+            if (RFDataViewModelFactory.UseMultiCurrency && e.Group != null)
             {
                 // Same lookup as for charges: it searches up to two nested group levels through
                 // the first item, so the payments footer shows the same currency as the charges
@@ -102,6 +101,24 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 
             e.CalculationOutput = CurrencyConverter.Convert(groupTotal ?? 0);
+        }
+
+        private static IEnumerable<RFSalesInvoiceTransactionsDataModel> GetGroupDataModels(System.Collections.IEnumerable items)
+        {
+            foreach (var item in items)
+            {
+                if (item is CollectionViewGroup group)
+                {
+                    foreach (var model in GetGroupDataModels(group.Items))
+                    {
+                        yield return model;
+                    }
+                }
+                else
+                {
+                    yield return (RFSalesInvoiceTransactionsDataModel)item;
+                }
+            }
         }
 
         protected override void SetBaseReportFields()
