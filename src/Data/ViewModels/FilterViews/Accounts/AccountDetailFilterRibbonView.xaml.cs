@@ -53,16 +53,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
         {
         }
 
-        /// <summary>
-        /// Filter items are read from the view model here, so the parameterless constructor's null
-        /// view model makes InitialiseFilterItems fail on AccDetDataViewModel.
-        /// </summary>
         public AccountDetailFilterRibbonView(AccountDetailDataViewModel accountDataViewModel) :
             base(accountDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
-            Loaded += OnFiltersViewLoaded;
+            if (AccDetDataViewModel != null)
+            {
+                InitialiseFilterItems();
+                Loaded += OnFiltersViewLoaded;
+            }
         }
 
         #endregion constructors

@@ -33,7 +33,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             base(accountDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (AccountHistoryDVM != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         #endregion ctors

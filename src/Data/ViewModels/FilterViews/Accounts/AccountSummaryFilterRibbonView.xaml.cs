@@ -24,7 +24,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 			: base(accountDataViewModel)
 		{
 			InitializeComponent();
-			InitialiseFilterItems();
+			if (AcctSumDataViewModel != null)
+			{
+				InitialiseFilterItems();
+			}
 		}
 
 		private void InitialiseFilterItems()

@@ -39,7 +39,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 
             acctsSelControl.FilterParameters = parameters;
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         /// <summary>

@@ -31,8 +31,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
 			// category filter through this view model.
 			CategoryListDataViewModel = categoryDataViewModel;
 			InitializeComponent();
-			InitialiseFilterItems();
-			this.Loaded += OnFiltersViewLoaded;
+			if (DataViewModel != null)
+			{
+				InitialiseFilterItems();
+				this.Loaded += OnFiltersViewLoaded;
+			}
 		}
 
 		private void OnFiltersViewLoaded(object sender, System.Windows.RoutedEventArgs e)

@@ -12,8 +12,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
     public partial class CategoryTransactionsFilterRibbonView : ReportPrimaryFiltersView
     {
         /// <summary>
-        /// Used by the XAML designer. Passing null means any member that reads DataViewModel would
-        /// throw.
+        /// Used by the XAML designer.
         /// </summary>
         public CategoryTransactionsFilterRibbonView()
             : this(null)
@@ -26,10 +25,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             // Must run first, because InitialiseFilterItems reads the named controls that this
             // call creates.
             InitializeComponent();
-            InitialiseFilterItems();
-            // The period option is applied on Loaded and not in the constructor. The combo's own
-            // setup may not be finished yet when the constructor runs.
-            Loaded += OnFiltersViewLoaded;
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+                // The period option is applied on Loaded and not in the constructor. The combo's
+                // own setup may not be finished yet when the constructor runs.
+                Loaded += OnFiltersViewLoaded;
+            }
         }
 
         public CategoryTransactionsDataViewModel DataViewModel

@@ -49,7 +49,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             filterParams["ExcludeCurrentYearEarningAccount"] = true;
             acctsSelControl.FilterParameters = filterParams;
 
-            this.InitialiseFilterItems();
+            if (this.GeneralLedgerDetailDataViewModel != null)
+            {
+                this.InitialiseFilterItems();
+            }
         }
 
         private void InitialiseFilterItems()

@@ -31,8 +31,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             : base(ledgerSummaryDataViewModel)
         {
             this.InitializeComponent();
-            this.InitialiseFilterItems();
-            this.Loaded += this.OnFiltersViewLoaded;
+            if (this.GLDataViewModel != null)
+            {
+                this.InitialiseFilterItems();
+                this.Loaded += this.OnFiltersViewLoaded;
+            }
         }
 
         /// <summary>
@@ -49,8 +52,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
         #endregion
         /// <summary>
         /// Null when the view was built with the parameterless constructor or with another view
-        /// model type; initialisation dereferences it, so a GeneralLedgerSummaryDataViewModel is
-        /// needed.
+        /// model type; initialisation is then skipped.
         /// </summary>
         private GeneralLedgerSummaryDataViewModel GLDataViewModel { get { return DataViewModel as GeneralLedgerSummaryDataViewModel; } }
         #region Initialization

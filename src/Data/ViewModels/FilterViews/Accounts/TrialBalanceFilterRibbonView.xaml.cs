@@ -32,8 +32,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             : base(trialBalDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems(showRoundToWholeDollar);
-            this.Loaded += this.OnFiltersViewLoaded;
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems(showRoundToWholeDollar);
+                this.Loaded += this.OnFiltersViewLoaded;
+            }
         }
 
         /// <summary>

@@ -28,11 +28,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             UserAuditSummaryDataViewModel = model;
             
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
 
-            // SelectedUserIDs is loaded from the saved filters only once the view has loaded, not
-            // at construction.
-            Loaded += OnFiltersViewLoaded;
+                // SelectedUserIDs is loaded from the saved filters only once the view has loaded,
+                // not at construction.
+                Loaded += OnFiltersViewLoaded;
+            }
         }
 
         private void OnFiltersViewLoaded(object sender, RoutedEventArgs e)

@@ -18,7 +18,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
         {
             InitializeComponent();
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
                 
         public BankDepositSlipDataViewModel DataViewModel
@@ -31,8 +32,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
 
         private void InitialiseFilterItems()
         {
-            // Runs from the constructor, so a data view model is required; the parameterless
-            // constructor passes null and would fail here.
             acctsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.AccountFilters;
             acctsSelControl.SetIsShowInactiveItems(DataViewModel.GetReportParameter<bool>("SHOWINACTIVEACCOUNTS", true));
             paymentMethodSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.PaymentMethodFilter;

@@ -24,10 +24,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
             var accountTypes = new List<SubAccountType>() { SubAccountType.BankAccount, SubAccountType.CreditCard };
             RFDataParameterCollection parameters = new RFDataParameterCollection{ { "AccountTypeFilterIn", accountTypes } };
             sflAccts.FilterParameters = parameters;
-            // Dereferences the data view model, so the parameterless constructor path with null
-            // fails here.
-            sflAccts.PreSelectedIds = BankRegisterDataViewModel.FilterProperties.AccountFilters;
-            sflAccts.SetIsShowInactiveItems(DataViewModel.GetReportParameter<bool>("SHOWINACTIVEACCOUNTS", true));
+            if (BankRegisterDataViewModel != null)
+            {
+                sflAccts.PreSelectedIds = BankRegisterDataViewModel.FilterProperties.AccountFilters;
+                sflAccts.SetIsShowInactiveItems(DataViewModel.GetReportParameter<bool>("SHOWINACTIVEACCOUNTS", true));
+            }
             sflAccts.EntitySelectionBrowseButtonClicked += SflAcctsEntitySelectionBrowseButtonClicked;
             sflAccts.EntitySelectionChanged += SflAcctsEntitySelectionChanged;
         }

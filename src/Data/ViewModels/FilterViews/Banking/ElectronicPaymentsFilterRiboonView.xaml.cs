@@ -26,7 +26,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
 			// Must run before InitialiseFilterItems, which uses acctsSelControl created here.
 			InitializeComponent();
 			_electricPaymentDataViewModel = ElectricPaymentDataViewModel;
-			InitialiseFilterItems();
+			if (_electricPaymentDataViewModel != null)
+				InitialiseFilterItems();
 		}
 		#endregion
 

@@ -51,7 +51,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
 
             // Runs on Loaded rather than in the constructor, so the data view model's saved
             // "13OPTION" parameter is applied once the view is shown.
-            cmbFilterByTransaction.SelectedPeriod13Option = StatementOfCashFlowDataViewModel.GetReportParameter<Period13Options>("13OPTION");
+            if (StatementOfCashFlowDataViewModel != null)
+            {
+                cmbFilterByTransaction.SelectedPeriod13Option = StatementOfCashFlowDataViewModel.GetReportParameter<Period13Options>("13OPTION");
+            }
 
             _notTriggerEvent = false;
         }

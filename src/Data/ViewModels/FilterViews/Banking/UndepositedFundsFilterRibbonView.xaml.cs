@@ -24,7 +24,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
 			: base(fundsDataViewModel)
 	    {
 			InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
 		#endregion
 

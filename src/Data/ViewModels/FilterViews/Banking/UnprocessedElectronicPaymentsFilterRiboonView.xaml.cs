@@ -29,8 +29,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
             InitializeComponent();
             // Payment types must be filled before InitialiseFilterItems, which picks a saved
             // payment type from these items.
-            InitializeFilterPaymentTypes(unprocessElectricPaymentDataViewModel.InitialPyamentType);
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitializeFilterPaymentTypes(unprocessElectricPaymentDataViewModel.InitialPyamentType);
+                InitialiseFilterItems();
+            }
         }
         #endregion
 

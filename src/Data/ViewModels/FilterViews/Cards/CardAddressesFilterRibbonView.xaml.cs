@@ -43,7 +43,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards
             // rebuild CardFilters.
             _notTriggerEvent = true;
             this.InitializeComponent();
-            this.InitialiseFilterItems();
+            if (this.DataViewModel != null)
+                this.InitialiseFilterItems();
             _notTriggerEvent = false;
         }
 

@@ -36,7 +36,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Cards
             // saved filter values are not treated as user edits.
             _notTriggerEvent = true;
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
             _notTriggerEvent = false;
         }
 

@@ -27,8 +27,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
         public CategoriesActivityDetailFilterRibbonView() : this(null)
         {
             // The parameterless constructor passes a null view model to the base, then resets.
-            // InitialiseFilterItems still reads CatActDetDataViewModel, so DataViewModel must be
-            // set by then.
             ResetFilters();
         }
 
@@ -41,7 +39,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
         {
             InitializeComponent();
 
-            InitialiseFilterItems();
+            if (CatActDetDataViewModel != null)
+                InitialiseFilterItems();
         }
 
         #region ACCESSORS

@@ -30,8 +30,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
 		}
 
 		/// <summary>
-		/// Passes null through to the main constructor, whose InitialiseFilterItems reads the view
-		/// model and so throws unless the base supplies one.
+		/// Passes null through to the main constructor, which then skips InitialiseFilterItems.
 		/// </summary>
 		public CategoriesBalanceSheetFilterRibbonView() : this(null)
 		{
@@ -42,7 +41,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
 		{
 			InitializeComponent();
 
-			InitialiseFilterItems();
+			if (CategoriesBalanceSheetDataViewModel != null)
+				InitialiseFilterItems();
 		}
 
 		public override void OnFiltersReset()

@@ -32,7 +32,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
 		{
 			InitializeComponent();
 
-			InitialiseFilterItems();
+			if (CatGLDataViewModel != null)
+				InitialiseFilterItems();
 		}
 
 		/// <summary>

@@ -34,7 +34,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
             InitializeComponent();
             // Must follow InitializeComponent, because the named controls are null until the XAML
             // has loaded.
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
 
         public Period13Options Period13Option

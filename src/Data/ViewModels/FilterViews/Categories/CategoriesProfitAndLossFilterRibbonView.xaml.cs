@@ -32,7 +32,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Categories
             InitializeComponent();
             // Must follow InitializeComponent, because the named controls only exist after the
             // XAML loads.
-            InitialiseFilterItems();
+            if (CategoriesProfitAndLossDataViewModel != null)
+                InitialiseFilterItems();
         }
 
         private void InitialiseFilterItems()

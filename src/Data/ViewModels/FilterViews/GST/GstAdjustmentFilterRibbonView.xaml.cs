@@ -36,7 +36,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             if (!string.IsNullOrEmpty(taxCode))
                 txtTaxCode.Text = taxCode;
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
 
         private IGstBaseDataViewModel DataViewModel

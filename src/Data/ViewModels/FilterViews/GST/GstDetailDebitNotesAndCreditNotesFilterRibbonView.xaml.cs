@@ -32,11 +32,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
 			InitializeComponent();
 
 			txtTaxCode.Text = RFLocalisationUtil.GetRFLocalisedText("Report_TaxCodeList_Filter_TaxCodes_Text");
-			// DataViewModel is cast with 'as', so this throws when the view model is null or not
-			// an IGstBaseDataViewModel, including through the parameterless constructor.
-			_filterProperties = DataViewModel.CustomFilterProperties;
-			
-			InitialiseFilterItems();
+			if (DataViewModel != null)
+			{
+				_filterProperties = DataViewModel.CustomFilterProperties;
+				InitialiseFilterItems();
+			}
 		}
 
 		protected override void OnLoaded(object sender, RoutedEventArgs e)

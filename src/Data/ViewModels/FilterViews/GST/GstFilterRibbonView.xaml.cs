@@ -28,8 +28,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
 
         #region Constructors
         /// <summary>
-        /// Passes a null view model to the base, so GSTDataViewModel is null and the
-        /// CustomFilterProperties reads during initialisation would throw.
+        /// Passes a null view model to the base, so GSTDataViewModel is null and initialisation
+        /// is skipped.
         /// </summary>
         public GstFilterRibbonView() : this(null)
         {
@@ -43,7 +43,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             txtTaxCode.Content =
                 string.Format("{0}:",
                               VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText("Report_TaxCodeList_Filter_TaxCodes_Text"));
-            InitialiseFilterItems();
+            if (GSTDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
         #endregion
 

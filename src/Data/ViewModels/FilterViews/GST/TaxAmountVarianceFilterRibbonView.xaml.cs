@@ -52,7 +52,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             // Handlers are attached only after the initial values are assigned, so loading the
             // saved view type and period 13 option does not write back or raise
             // Period13OptionChanged.
-            InitialiseFilterItems();
+            if (TaxAmountVarianceDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
 
             var taxCodesLabel = VALNEVIK.Huxley.RF.Resources.Utilities.RFLocalisationUtil.GetRFLocalisedText("Report_TaxCodeList_Filter_TaxCodes_Text");
             // A missing localised string leaves the label empty instead of showing a lone colon.

@@ -81,7 +81,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             : base(taxCodeExceptionsCashDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
         #endregion
 

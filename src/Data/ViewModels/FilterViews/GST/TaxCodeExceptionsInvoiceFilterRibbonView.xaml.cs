@@ -62,9 +62,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
         }
 
         /// <summary>
-        /// Null when DataViewModel is not a TaxCodeExceptionsInvoiceDataViewModel; every handler
-        /// below dereferences it, so the parameterless constructor only works if the base supplies
-        /// a matching model.
+        /// Null when DataViewModel is not a TaxCodeExceptionsInvoiceDataViewModel; the filter
+        /// items and handlers are then not set up.
         /// </summary>
         public TaxCodeExceptionsInvoiceDataViewModel TCExceptionDataViewModel
         {
@@ -96,7 +95,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
         {
             InitializeComponent();
 
-            InitialiseFilterItems();
+            if (TCExceptionDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
     {
         /// <summary>
         /// Held with its specific interface type so FilterPropertyProvider is reachable; it is null
-        /// when the parameterless constructor is used, and InitialiseFilterItems then throws.
+        /// when the parameterless constructor is used, and the filter items are then not set up.
         /// </summary>
         private ITaxInformationReconciliationDataViewModel TaxInformationReconciliationDataViewModel { get; set; }
         public event EventHandler Period13OptionChanged;
@@ -39,10 +39,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             InitializeComponent();
             TaxInformationReconciliationDataViewModel = dataViewModel;
 
-            InitialiseFilterItems();
-            // The period-13 option is restored on Loaded, not in the constructor, because it is
-            // read from the report parameter "13OPTION" on DataViewModel.
-            Loaded += OnFiltersViewLoaded;
+            if (TaxInformationReconciliationDataViewModel != null)
+            {
+                InitialiseFilterItems();
+                // The period-13 option is restored on Loaded, not in the constructor, because it is
+                // read from the report parameter "13OPTION" on DataViewModel.
+                Loaded += OnFiltersViewLoaded;
+            }
         }
 
         private void InitialiseFilterItems()

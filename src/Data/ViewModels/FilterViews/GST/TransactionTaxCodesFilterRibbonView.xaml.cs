@@ -30,7 +30,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             // visibility.
             AccountRightBasicsNoVisibility = RFDataViewModelFactory.ProductProfile.ProductCode == ProductCode.AccountRightBasics ? Visibility.Collapsed : Visibility.Visible;
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         public TransactionTaxCodesDataViewModel DataViewModel

@@ -16,15 +16,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         {
         }
 
-        /// <summary>
-        /// The parameterless constructor passes null, but InitialiseFilterItems dereferences
-        /// DataViewModel, so the view must be built with a view model of this type.
-        /// </summary>
         public AutoBuildItemFilterRibbonView(AutoBuildItemDataViewModel autoBuildItemDataViewModel)
             : base(autoBuildItemDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         /// <summary>

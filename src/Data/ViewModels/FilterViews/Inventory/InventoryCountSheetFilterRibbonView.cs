@@ -46,13 +46,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             bdrLocation.Visibility = RFDataViewModelFactory.IsMultipleLocations ? Visibility.Visible : Visibility.Collapsed;
             pnlLocation.Visibility = RFDataViewModelFactory.IsMultipleLocations ? Visibility.Visible : Visibility.Collapsed;
 
-            this.InitialiseFilterItems();
+            if (this.DataViewModel != null)
+            {
+                this.InitialiseFilterItems();
+            }
         }
 
-        /// <summary>
-        /// Reads DataViewModel.FilterPropertyProvider before any null check, so a view built with
-        /// no model throws here; the later null check only guards the group-by block.
-        /// </summary>
         private void InitialiseFilterItems()
         {
             this._notTriggerEvent = true;

@@ -27,7 +27,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             : base(inventoryValueReconciliationDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         private void InitialiseFilterItems()

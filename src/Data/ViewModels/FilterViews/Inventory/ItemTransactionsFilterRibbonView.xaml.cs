@@ -26,7 +26,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             : base(itemTransViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         #region Properties
@@ -93,9 +96,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             // is pushed to the filter provider.
             cmbFilterSourceJournal.SelectionChanged += cmbFilterSourceJournal_SelectionChanged;
 
-            // Assumes DataViewModel is not null; the parameterless constructor passes null to the
-            // base. A stored value matching no entry leaves SelectedItem null, and the cast on the
-            // next line then fails.
+            // A stored value matching no entry leaves SelectedItem null, and the cast on the next
+            // line then fails.
             if (DataViewModel.DataParameters.ContainsKey("SOURCEJOURNAL"))
                 cmbFilterSourceJournal.SelectedItem = cmbFilterSourceJournal.GetItems<SourceJournalFilterItem>()
                .FirstOrDefault(item => item.Source == (int)DataViewModel.DataParameters["SOURCEJOURNAL"]);

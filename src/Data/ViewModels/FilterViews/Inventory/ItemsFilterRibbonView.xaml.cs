@@ -19,12 +19,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             base(itemsRegisterSummaryViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
 
         /// <summary>
-        /// Null when the base holds no items-register view model, and the parameterless constructor
-        /// passes null, so initialising then throws at FilterPropertyProvider.
+        /// Null when the base holds no items-register view model, as with the parameterless
+        /// constructor; initialising is then skipped.
         /// </summary>
         public IItemsRegisterSummaryDataViewModel DataViewModel => base.DataViewModel as IItemsRegisterSummaryDataViewModel;
 

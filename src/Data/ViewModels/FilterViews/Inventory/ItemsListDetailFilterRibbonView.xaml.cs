@@ -25,10 +25,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         /// </summary>
         private bool _notTriggerEvent;
 
-        /// <summary>
-        /// The parameterless constructor passes null, so DataViewModel is null and
-        /// InitialiseFilterItems will throw when it reads FilterPropertyProvider.
-        /// </summary>
         public ItemsListDetailFilterRibbonView()
             : this(null)
         {
@@ -53,7 +49,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             foreach (BuyPriceType buyPriceType in new[] { BuyPriceType.TaxInclusive, BuyPriceType.TaxExclusive })
                 cmbLastBuyPrice.Items.Add(buyPriceType);
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
 
         public new ItemsListDetailDataViewModel DataViewModel

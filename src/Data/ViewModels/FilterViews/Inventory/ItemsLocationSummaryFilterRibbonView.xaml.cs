@@ -17,7 +17,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
     {
         /// <summary>
         /// Null when the base model is not an ItemsLocationSummaryDataViewModel, in which case
-        /// initialisation will throw.
+        /// initialisation is skipped.
         /// </summary>
         public new ItemsLocationSummaryDataViewModel DataViewModel
         {
@@ -34,7 +34,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         {
             InitializeComponent();
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+                InitialiseFilterItems();
         }
 
         /// <summary>

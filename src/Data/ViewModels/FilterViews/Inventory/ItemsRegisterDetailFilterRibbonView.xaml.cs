@@ -17,7 +17,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
         public ItemsRegisterDetailFilterRibbonView(IItemsRegisterDetailDataViewModel itemsRegisterDetailViewModel) : base(itemsRegisterDetailViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
         #endregion
 

@@ -26,7 +26,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             base(priceListSummaryDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (PLSDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         private void InitialiseFilterItems()

@@ -21,8 +21,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
         bool _notTrigger = false;
 
         /// <summary>
-        /// Null if the base holds a view model of another type or none; every use below
-        /// dereferences it without a check.
+        /// Null if the base holds a view model of another type or none; filter setup is skipped
+        /// then, and every other use below dereferences it without a check.
         /// </summary>
         private JobActivityDetailDataViewModel JobActivityDataViewModel
         {
@@ -44,7 +44,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
         {
             InitializeComponent();
             // Runs after InitializeComponent because it uses the named controls.
-            InitialiseFilterItems();
+            if (JobActivityDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         #endregion

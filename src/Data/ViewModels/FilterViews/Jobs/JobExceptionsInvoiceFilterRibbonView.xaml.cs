@@ -13,8 +13,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
     public partial class JobExceptionsInvoiceFilterRibbonView
     {
         /// <summary>
-        /// Yields null when the base view holds no data view model or one of another type; every
-        /// caller below dereferences it without a check.
+        /// Yields null when the base view holds no data view model or one of another type; filter
+        /// setup is skipped then, and every other caller below dereferences it without a check.
         /// </summary>
         private JobExceptionsInvoiceDataViewModel JobExceptionsInvoiceDataViewModel
         {
@@ -26,16 +26,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
         {
         }
 
-        /// <summary>
-        /// The parameterless constructor passes null here, and InitialiseFilterItems reads
-        /// FilterPropertyProvider unguarded, so this view needs a JobExceptionsInvoiceDataViewModel
-        /// supplied.
-        /// </summary>
         public JobExceptionsInvoiceFilterRibbonView(IReportDataViewModel jobExceptionsInvoiceDataViewModel)
             : base(jobExceptionsInvoiceDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
+            if (JobExceptionsInvoiceDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         private void InitialiseFilterItems()

@@ -36,18 +36,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
         {
         }
 
-        /// <summary>
-        /// FilterPropertyProvider is read without a null check, so the parameterless constructor
-        /// only works if the base supplies a data view model.
-        /// </summary>
         public JobTransactionsFilterRibbonView(IReportDataViewModel jobTransViewModel)
             : base(jobTransViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems();
-            // Period-13, balance-sheet and consolidated values come from report parameters on
-            // Loaded rather than here, after the controls have been created and laid out.
-            Loaded += OnFiltersViewLoaded;
+            if (JobTransactionsDataViewModel != null)
+            {
+                InitialiseFilterItems();
+                // Period-13, balance-sheet and consolidated values come from report parameters on
+                // Loaded rather than here, after the controls have been created and laid out.
+                Loaded += OnFiltersViewLoaded;
+            }
         }
 
         private void OnFiltersViewLoaded(object sender, RoutedEventArgs e)

@@ -40,7 +40,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Jobs
             // Required to initialise variables
             InitializeComponent();
 
-            InitialiseFilterItems();
+            if (JobExceptionsCashDataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         #endregion Constructors

@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 			// The originating-currency checkbox and currency picker only show for the
 			// reconciliation summary, and only with multicurrency on. An exact type check is used,
 			// so a subclass of that view model takes the collapsed layout.
-			if (DataModelsService.RFDataViewModelFactory.IsMulticurrencyEnabled && purchaseViewModel.GetType() == typeof(PayablesReconciliationSummaryDataViewModel))
+			if (DataModelsService.RFDataViewModelFactory.IsMulticurrencyEnabled && purchaseViewModel?.GetType() == typeof(PayablesReconciliationSummaryDataViewModel))
 			{
 				this.chkShowOriginatingCurrency.Visibility = Visibility.Visible;
 				this.txtCurrencies.Visibility = Visibility.Visible;
@@ -45,7 +45,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 
 			// Runs after the layout choice, so the hidden currency controls are still filled from
 			// the provider.
-			this.InitialiseFilterItems();
+			if (this.DataViewModel != null)
+			{
+				this.InitialiseFilterItems();
+			}
 		}
 		public PayablesBaseFilterRibbonView() : this(null) { }
 

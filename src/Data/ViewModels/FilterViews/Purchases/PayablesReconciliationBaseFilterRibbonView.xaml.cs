@@ -55,7 +55,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
                 this.chkIncludeZeroBal.SetValue(Grid.RowProperty, 1);
             }
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
 
         }
 
@@ -64,7 +67,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
             // Exact type comparison, so a subclass of the detail view model does not get the
             // currency controls.
             return RF.Data.Models.DataModelsService.RFDataViewModelFactory.IsMulticurrencyEnabled &&
-                   purchaseViewModel.GetType() == typeof (Data.ViewModels.Purchases.PayablesReconciliationDetailDataViewModel);
+                   purchaseViewModel?.GetType() == typeof (Data.ViewModels.Purchases.PayablesReconciliationDetailDataViewModel);
         }
 
         #endregion

@@ -35,8 +35,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 
         private ICardHistoryDataViewModel CardHistoryDVM
         {
-            // This is null when the view is built with no view model, and InitialiseFilterItems
-            // then fails because it reads it without a check.
+            // This is null when the view is built with no view model.
             get { return DataViewModel as ICardHistoryDataViewModel; }
         }
 
@@ -49,7 +48,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
             // The control is reset before being seeded, so no earlier selection survives into the
             // new pre-selection.
             cardsSelControl.ResetControl();
-            cardsSelControl.PreSelectedIds = CardHistoryDVM.FilterPropertyProvider.CardFilters;
+            if (CardHistoryDVM != null)
+            {
+                cardsSelControl.PreSelectedIds = CardHistoryDVM.FilterPropertyProvider.CardFilters;
+            }
 
             //register to the events
             cardsSelControl.EntitySelectionBrowseButtonClicked += cardsSelControl_EntitySelectionBrowseButtonClicked;

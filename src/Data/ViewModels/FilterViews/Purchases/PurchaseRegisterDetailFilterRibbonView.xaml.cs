@@ -45,9 +45,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
             bdrCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             pnlCurrency.Visibility = RFDataViewModelFactory.UseMultiCurrency ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             // This runs after InitializeComponent because it uses the named controls. It reads
-            // DataViewModel without a null check, so the parameterless constructor (which passes
-            // null) relies on the base supplying a model.
-            InitialiseFilterItems();
+            // DataViewModel without a null check, so it runs only when a view model is present.
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         #region Model

@@ -54,8 +54,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 		/// </summary>
 		private void InitialiseFilterItems()
 		{
-			this.cardsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.CardFilters;
-			this.txtIdentifier.Text = this.DataViewModel.FilterPropertyProvider.Identifier;
+			if (this.DataViewModel != null)
+			{
+				this.cardsSelControl.PreSelectedIds = this.DataViewModel.FilterPropertyProvider.CardFilters;
+				this.txtIdentifier.Text = this.DataViewModel.FilterPropertyProvider.Identifier;
+			}
 
 
 			this.cardsSelControl.EntitySelectionBrowseButtonClicked += this.cardsSelControl_EntitySelectionBrowseButtonClicked;

@@ -22,8 +22,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
         }
 
         /// <summary>
-        /// The parameterless constructor passes null, but InitialiseFilterItems reads DataViewModel
-        /// straight away, so a view model must be supplied in practice.
+        /// The parameterless constructor passes null; InitialiseFilterItems then leaves the
+        /// filter controls unfilled.
         /// </summary>
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
         public SupplierPaymentHistoryFilterRibbonView(SupplierPaymentHistoryDataViewModel purchaseViewModel)
@@ -57,8 +57,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
         {
             // Controls are filled from the view model before the handlers are attached, so loading
             // the stored identifier does not raise IdentifierChanged and write it straight back.
-            cardsSelControl.PreSelectedIds =      DataViewModel.FilterPropertyProvider.CardFilters;
-            txtIdentifier.Text =                  DataViewModel.FilterPropertyProvider.Identifier;
+            if (DataViewModel != null)
+            {
+                cardsSelControl.PreSelectedIds =      DataViewModel.FilterPropertyProvider.CardFilters;
+                txtIdentifier.Text =                  DataViewModel.FilterPropertyProvider.Identifier;
+            }
 
             cardsSelControl.EntitySelectionBrowseButtonClicked += cardsSelControl_EntitySelectionBrowseButtonClicked;
             cardsSelControl.EntitySelectionChanged += cardsSelControl_EntitySelectionChanged;

@@ -80,7 +80,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 			
 			// Status is read from the report parameters before the model properties are
 			// re-announced, so bindings see both together.
-			SelectedStatus	= DataViewModel.GetReportParameter<PurchaseReportStatus>("STATUS");
+			if (DataViewModel != null)
+			{
+				SelectedStatus	= DataViewModel.GetReportParameter<PurchaseReportStatus>("STATUS");
+			}
 			NotifyModelPorpertyChanged();
 			
         }

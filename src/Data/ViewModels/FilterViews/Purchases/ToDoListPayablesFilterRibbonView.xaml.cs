@@ -34,7 +34,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
 	    {
             // The box is set before the handlers are attached, so loading the saved value does not
             // write it straight back to the provider.
-            chkIncludeOverdueOnly.IsChecked = _toDoListPayablesDataViewModel.FilterPropertyProvider.IncludeOverdueOnly;
+            if (_toDoListPayablesDataViewModel != null)
+            {
+                chkIncludeOverdueOnly.IsChecked = _toDoListPayablesDataViewModel.FilterPropertyProvider.IncludeOverdueOnly;
+            }
 
             chkIncludeOverdueOnly.Checked += chkIncludeOverdueOnly_Changed;
             chkIncludeOverdueOnly.Unchecked += chkIncludeOverdueOnly_Changed;

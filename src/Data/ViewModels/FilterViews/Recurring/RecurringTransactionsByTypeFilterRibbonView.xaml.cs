@@ -108,8 +108,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Recurring
                 return;
             }
 
-            // No null check on DataViewModel, so a view built without one fails on the first
-            // change.
+            // DataViewModel is null when the view is built with the parameterless constructor.
+            if (this.DataViewModel == null) return;
             this.DataViewModel.FilterPropertyProvider.SelectedTxnType = comboItem.Key;
         }        
     }

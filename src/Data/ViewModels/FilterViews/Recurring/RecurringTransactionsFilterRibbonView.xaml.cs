@@ -117,7 +117,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Recurring
 			// SelectedIndex is used as if it were a key, which only holds while the items keep map
 			// order and none before it is dropped; the simple edition drops only "Purchases", the
 			// last entry, so indexes 0-5 still line up.
-			cmbTransactionType.SelectedIndex = DataViewModel.FilterPropertyProvider.SelectedTxnType;
+			if (DataViewModel != null)
+			{
+				cmbTransactionType.SelectedIndex = DataViewModel.FilterPropertyProvider.SelectedTxnType;
+			}
 			// The handler is attached only after the stored selection is restored, so restoring it
 			// does not clear the status combos or write back to the provider.
 			cmbTransactionType.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbTransactionType_SelectionChanged);
@@ -147,7 +150,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Recurring
 			cmbSaleStatusType.SelectedItem = cmbSaleStatusType.GetItems<ReportFilterComboItem>().FirstOrDefault(item => item.Key == 0);
 			// The stored status index applies to this combo only when the stored type is Sales;
 			// otherwise it stays on "All Sales" and the panel stays hidden.
-			if (DataViewModel.FilterPropertyProvider.SelectedTxnType == SalesTransactionType)
+			if (DataViewModel != null && DataViewModel.FilterPropertyProvider.SelectedTxnType == SalesTransactionType)
 			{
 				cmbSaleStatusType.SelectedIndex = DataViewModel.FilterPropertyProvider.SelectedStatusType;
 				pnlSales.Visibility = System.Windows.Visibility.Visible;
@@ -180,7 +183,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Recurring
 			cmbPurchaseStatusType.SelectedItem = cmbPurchaseStatusType.GetItems<ReportFilterComboItem>().FirstOrDefault(item => item.Key == 0);
 			// Both status combos share SelectedStatusType in the provider, so it is restored only
 			// into the combo that matches the stored type.
-			if (DataViewModel.FilterPropertyProvider.SelectedTxnType == PurchasesTransactionType)
+			if (DataViewModel != null && DataViewModel.FilterPropertyProvider.SelectedTxnType == PurchasesTransactionType)
 			{
 				cmbPurchaseStatusType.SelectedIndex = DataViewModel.FilterPropertyProvider.SelectedStatusType;
 				pnlPurchases.Visibility = System.Windows.Visibility.Visible;
@@ -236,6 +239,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Recurring
 			this.pnlSales.Visibility = (selectedType == SalesTransactionType) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 			this.pnlPurchases.Visibility = selectedType == PurchasesTransactionType ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 
+			if (DataViewModel == null)
+			{
+				return;
+			}
 			DataViewModel.FilterPropertyProvider.SelectedTxnType = selectedType;
 		}
 

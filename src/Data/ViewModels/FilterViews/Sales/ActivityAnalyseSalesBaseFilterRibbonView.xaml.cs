@@ -39,8 +39,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         /// </summary>
         private void InitialiseFilterActivitys()
         {
-            activitiesSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ActivityFilters;
-            chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+            if (DataViewModel != null)
+            {
+                activitiesSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ActivityFilters;
+                chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+            }
 
             activitiesSelControl.EntitySelectionBrowseButtonClicked += activitiesSelControl_EntitySelectionBrowseButtonClicked;
             activitiesSelControl.EntitySelectionChanged += activitiesSelControl_EntitySelectionChanged;

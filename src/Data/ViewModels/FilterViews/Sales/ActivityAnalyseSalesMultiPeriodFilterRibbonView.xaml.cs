@@ -43,9 +43,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         /// </summary>
         private void InitialiseFilterActivitys()
         {
-            activitiesSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ActivityFilters;
-            chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
-            cmbAnalyseModeFilter.SelectedValue = DataViewModel.CustomFilterPropertyProvider.AnalyseMode;
+            if (DataViewModel != null)
+            {
+                activitiesSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ActivityFilters;
+                chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+                cmbAnalyseModeFilter.SelectedValue = DataViewModel.CustomFilterPropertyProvider.AnalyseMode;
+            }
 
             activitiesSelControl.EntitySelectionBrowseButtonClicked += activitiesSelControl_EntitySelectionBrowseButtonClicked;
             activitiesSelControl.EntitySelectionChanged += activitiesSelControl_EntitySelectionChanged;

@@ -56,7 +56,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
         public IReportDataViewProperties DataViewProperties
         {
-            get { return DataViewModel.ReportDataViewProperties; }
+            get { return DataViewModel == null ? null : DataViewModel.ReportDataViewProperties; }
         }
 
         public SaleReportStatus SelectedStatus

@@ -13,9 +13,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     public partial class ItemAnalyseSalesBaseFilterRibbonView
     {
         /// <summary>
-        /// Passes a null view model; InitialiseFilterItems reads
-        /// DataViewModel.FilterPropertyProvider, so construction needs a view model of the item
-        /// type.
+        /// Passes a null view model, so InitialiseFilterItems leaves the controls at their defaults.
         /// </summary>
         public ItemAnalyseSalesBaseFilterRibbonView() : this(null) {}
 
@@ -41,8 +39,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         /// </summary>
         private void InitialiseFilterItems()
         {
-            itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemFilters;
-            chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+            if (DataViewModel != null)
+            {
+                itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemFilters;
+                chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+            }
 
             itemsSelControl.EntitySelectionBrowseButtonClicked += itemsSelControl_EntitySelectionBrowseButtonClicked;
             itemsSelControl.EntitySelectionChanged += itemsSelControl_EntitySelectionChanged;

@@ -37,11 +37,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
 		private void InitialiseFilterItems()
 		{
-			// The provider values are read directly, so a view built without a multi-period model
-			// cannot get past this point.
-			this.itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemFilters;
-			this.chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
-			this.cmbAnalyseModeFilter.SelectedValue = DataViewModel.CustomFilterPropertyProvider.AnalyseMode;
+			if (this.DataViewModel != null)
+			{
+				this.itemsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.ItemFilters;
+				this.chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+				this.cmbAnalyseModeFilter.SelectedValue = DataViewModel.CustomFilterPropertyProvider.AnalyseMode;
+			}
 			this.itemsSelControl.EntitySelectionBrowseButtonClicked += itemsSelControl_EntitySelectionBrowseButtonClicked;
 			this.itemsSelControl.EntitySelectionChanged += itemsSelControl_EntitySelectionChanged;
 			this.chkIncludeZeroBal.Checked += chkIncludeZeroBal_Changed;

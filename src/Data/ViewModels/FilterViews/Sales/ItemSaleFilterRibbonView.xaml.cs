@@ -28,7 +28,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 
 		public IItemSaleFilterProperties FilterProperties => (DataViewModel.ReportFilterProperties as IItemSaleFilterProperties);
 
-		public IReportDataViewProperties DataViewProperties => DataViewModel.ReportDataViewProperties;
+		public IReportDataViewProperties DataViewProperties => DataViewModel?.ReportDataViewProperties;
 
 		public SaleReportStatus SelectedStatus => cmbFilterBySaleStatus.SelectedValue;
 

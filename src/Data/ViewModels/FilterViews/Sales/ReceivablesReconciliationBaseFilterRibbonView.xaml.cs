@@ -49,7 +49,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
             }
 
 
-            InitialiseFilterItems();
+            if (DataViewModel != null)
+            {
+                InitialiseFilterItems();
+            }
         }
 
         /// <summary>
@@ -59,7 +62,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         private bool IsDisplayMulticurrencySettings(IReceivablesReconciliationDataViewModel saleViewModel)
         {
             return (DataModelsService.RFDataViewModelFactory.IsMulticurrencyEnabled)
-                   && (saleViewModel.GetType() == typeof(ReceivablesReconciliationSummaryDataViewModel) || saleViewModel.GetType() == typeof(ReceivablesReconciliationDetailDataViewModel));
+                   && (saleViewModel?.GetType() == typeof(ReceivablesReconciliationSummaryDataViewModel) || saleViewModel?.GetType() == typeof(ReceivablesReconciliationDetailDataViewModel));
         }
 
         public IReceivablesReconciliationDataViewModel DataViewModel

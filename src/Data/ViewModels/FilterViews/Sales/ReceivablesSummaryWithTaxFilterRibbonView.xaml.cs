@@ -56,8 +56,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         /// </summary>
         private void InitialiseFilterItems()
         {            
-            this.cardsSelControl.PreSelectedIds = ReceivablesDVM.FilterPropertyProvider.CardFilters;
-            this.txtIdentifier.Text = ReceivablesDVM.FilterPropertyProvider.Identifier;
+            if (this.ReceivablesDVM != null)
+            {
+                this.cardsSelControl.PreSelectedIds = ReceivablesDVM.FilterPropertyProvider.CardFilters;
+                this.txtIdentifier.Text = ReceivablesDVM.FilterPropertyProvider.Identifier;
+            }
 
             // bind event
             this.cardsSelControl.EntitySelectionBrowseButtonClicked += cardsSelControl_EntitySelectionBrowseButtonClicked;
@@ -94,8 +97,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         }
 
         /// <summary>
-        /// Unlike the other handlers this has no null check on ReceivablesDVM; it only runs after
-        /// construction has already dereferenced it.
+        /// Unlike the other handlers this has no null check on ReceivablesDVM.
         /// </summary>
         private void IdentifierChanged(object sender, TextChangedEventArgs e)
         {

@@ -13,8 +13,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     public partial class SalesPersonAnalyseSalesBaseFilterRibbonView: ReportPrimaryFiltersView
     {
         /// <summary>
-        /// Passes a null view model, but InitialiseFilterItems needs DataViewModel, so construction
-        /// requires an IAnalyseSalesDataViewModel.
+        /// Passes a null view model, so InitialiseFilterItems leaves the controls at their defaults.
         /// </summary>
         public SalesPersonAnalyseSalesBaseFilterRibbonView() : this(null) {}
         
@@ -40,9 +39,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         /// </summary>
         private void InitialiseFilterItems()
         {
-            cardsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.CardFilters;
-            chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
-            txtIdentifier.Text = DataViewModel.FilterPropertyProvider.Identifier;
+            if (DataViewModel != null)
+            {
+                cardsSelControl.PreSelectedIds = DataViewModel.FilterPropertyProvider.CardFilters;
+                chkIncludeZeroBal.IsChecked = DataViewModel.FilterPropertyProvider.IncludeZeroBalance;
+                txtIdentifier.Text = DataViewModel.FilterPropertyProvider.Identifier;
+            }
             cardsSelControl.EntitySelectionBrowseButtonClicked += cardsSelControl_EntitySelectionBrowseButtonClicked;
             cardsSelControl.EntitySelectionChanged += cardsSelControl_EntitySelectionChanged;
             chkIncludeZeroBal.Checked += chkIncludeZeroBal_Changed;

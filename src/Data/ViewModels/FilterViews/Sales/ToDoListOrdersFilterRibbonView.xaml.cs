@@ -7,8 +7,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     public partial class ToDoListOrdersFilterRibbonView : ReportPrimaryFiltersView
     {
         /// <summary>
-        /// Every member below dereferences this, so the parameterless constructor that passes null
-        /// fails in InitialiseFilterItems.
+        /// Null when the view is built with the parameterless constructor.
         /// </summary>
         ToDoListOrdersDataViewModel _toDoListOrdersDataViewModel { get; set; }
 
@@ -32,7 +31,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         {
             // The handlers are attached after the initial value is set, so loading it does not
             // write back.
-            chkIncludeWithoutPromiseDate.IsChecked = _toDoListOrdersDataViewModel.FilterPropertyProvider.IncludeWithoutPromiseDate;
+            if (_toDoListOrdersDataViewModel != null)
+            {
+                chkIncludeWithoutPromiseDate.IsChecked = _toDoListOrdersDataViewModel.FilterPropertyProvider.IncludeWithoutPromiseDate;
+            }
             chkIncludeWithoutPromiseDate.Checked += chkIncludeWithoutPromiseDate_Changed;
             chkIncludeWithoutPromiseDate.Unchecked += chkIncludeWithoutPromiseDate_Changed;
         }

@@ -7,8 +7,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
     public partial class ToDoListReceivablesFilterRibbonView : ReportPrimaryFiltersView
     {
         /// <summary>
-        /// Every member below dereferences this, so the parameterless constructor that passes null
-        /// fails in InitialiseFilterItems.
+        /// Null when the view is built with the parameterless constructor.
         /// </summary>
         ToDoListReceivablesDataViewModel _toDoListReceivablesDataViewModel { get; set; }
 
@@ -32,7 +31,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
         {
             // The handlers are attached after the initial value is set, so loading it does not
             // write back.
-            chkIncludeOverdueOnly.IsChecked = _toDoListReceivablesDataViewModel.FilterPropertyProvider.IncludeOverdueOnly;
+            if (_toDoListReceivablesDataViewModel != null)
+            {
+                chkIncludeOverdueOnly.IsChecked = _toDoListReceivablesDataViewModel.FilterPropertyProvider.IncludeOverdueOnly;
+            }
             chkIncludeOverdueOnly.Checked += chkIncludeOverdueOnly_Changed;
             chkIncludeOverdueOnly.Unchecked += chkIncludeOverdueOnly_Changed;
         }

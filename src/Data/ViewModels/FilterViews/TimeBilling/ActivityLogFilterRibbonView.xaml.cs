@@ -63,6 +63,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 
         private void InitialiseFilterItems()
         {
+            if (this.DataViewModel == null)
+            {
+                return;
+            }
+
             // The handlers are attached after the stored values are applied, so loading does not
             // write them straight back.
             this.employeeSelControl.PreSelectedIds = this.FilterProperties.EmployeeSuppliersFilters;

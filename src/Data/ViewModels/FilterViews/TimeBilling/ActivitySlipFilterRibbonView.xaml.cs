@@ -103,6 +103,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 
 		private void InitialiseFilterItems()
 		{
+			if (this.DataViewModel == null)
+			{
+				return;
+			}
+
 			// FilterProperties is null when the view model's filter properties are not
 			// IActivitySlipFilterProperties.
 			if (this.FilterProperties != null)

@@ -61,9 +61,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 		/// </summary>
 		private void InitialiseFilterItems()
 		{
-			// The cast assumes the view model is a BaseTimeBillingDataViewModel whose provider is
-			// EmployeeSlipFilterProperties; a null view model or another provider type throws
-			// here.
+			if (EmployeeeSlipSummaryDataViewModel == null)
+			{
+				return;
+			}
+
+			// The cast assumes the view model's provider is EmployeeSlipFilterProperties; another
+			// provider type throws here.
 			var filterProperties = (EmployeeSlipFilterProperties)EmployeeeSlipSummaryDataViewModel.FilterPropertyProvider;
             
             // Seeds the picker with the saved employee selection before its change handler is

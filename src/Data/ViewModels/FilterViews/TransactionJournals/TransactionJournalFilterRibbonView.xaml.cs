@@ -27,7 +27,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TransactionJour
             : base(transactionJournalDataViewModel)
         {
             InitializeComponent();
-            InitialiseFilterItems(transactionJournalDataViewModel.InitialSource);
+            if (DataViewModel != null)
+                InitialiseFilterItems(transactionJournalDataViewModel.InitialSource);
         }
 
         public TransactionJournalDataViewModel DataViewModel

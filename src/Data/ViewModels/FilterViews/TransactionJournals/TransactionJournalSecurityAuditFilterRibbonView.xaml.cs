@@ -21,8 +21,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TransactionJour
     public partial class TransactionJournalSecurityAuditFilterRibbonView : ReportPrimaryFiltersView
     {
         /// <summary>
-        /// Chains with a null view model, and the next constructor reads InitialSource from it, so
-        /// this path throws a NullReferenceException.
+        /// Chains with a null view model, so the next constructor skips InitialiseFilterItems.
         /// </summary>
         public TransactionJournalSecurityAuditFilterRibbonView()
             : this(null)
@@ -36,7 +35,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TransactionJour
 
             // Selections are made before the SelectionChanged handlers are attached, so setting
             // them up does not write back into FilterProperties.
-            InitialiseFilterItems(transactionJournalDataViewModel.InitialSource);
+            if (DataViewModel != null)
+                InitialiseFilterItems(transactionJournalDataViewModel.InitialSource);
         }
 
         #region Properties
