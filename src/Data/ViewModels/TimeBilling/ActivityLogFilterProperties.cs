@@ -75,8 +75,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling {
 		#region Overrides TimeBillingFilterProperties<RFActivityLogBaseDataModel>
 
 		/// <summary>
-		/// An empty staff list counts as no filter here, but BuildFilters still applies it and
-		/// matches no row.
+		/// An empty staff list counts as no filter, here and in BuildFilters.
 		/// </summary>
 		public override bool HasFilters {
 			get {
@@ -94,8 +93,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling {
 			Expression<Func<RFActivityLogBaseDataModel, bool>> combinedFilters = base.BuildFilters();
 
 			//Primary
-			if (EmployeeSuppliersFilters != null) {
-				// A non-null but empty list keeps no rows at all; only null means every employee.
+			if (EmployeeSuppliersFilters != null && EmployeeSuppliersFilters.Any()) {
+				// A null or empty list means every employee.
 				combinedFilters = combinedFilters.And(t => EmployeeSuppliersFilters.Contains(t.GroupEmpID));
 			}
 			// The All value turns each of these clauses into a pass-through, so they are always

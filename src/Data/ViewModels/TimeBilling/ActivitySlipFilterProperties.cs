@@ -104,13 +104,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
       protected override Expression<Func<RFActivityLogBaseDataModel, bool>> BuildFilters()
       {
          var queryFilter = base.BuildFilters();
-         if (ActivitiesFilter != null)
+         if (ActivitiesFilter != null && ActivitiesFilter.Any())
          {
-            // Only a null list skips this step; an empty list matches no rows. A row with a null
+            // A null or empty list skips this step, as in HasFilters. A row with a null
             // ActivityID is skipped.
             queryFilter = queryFilter.And(t => t.ActivityID.HasValue && ActivitiesFilter.Contains(t.ActivityID.Value));
          }
-         if (EmployeesFilter != null)
+         if (EmployeesFilter != null && EmployeesFilter.Any())
          {
             queryFilter = queryFilter.And(t => EmployeesFilter.Contains(t.GroupEmpID));
          }
