@@ -125,6 +125,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
 						!String.IsNullOrEmpty(this.UnprocessElectronicPaymentFilterGroup.IDToFilter) ||
 						this.UnprocessElectronicPaymentFilterGroup.AmountFromFilter.HasValue ||
 						this.UnprocessElectronicPaymentFilterGroup.AmountToFilter.HasValue ||
+						this.UnprocessElectronicPaymentFilterGroup.CardsFilter != null ||
 						this.UnprocessElectronicPaymentFilterGroup.JobsFilter != null ||
 						this.UnprocessElectronicPaymentFilterGroup.CategoriesFilter != null ||
 						this.UnprocessElectronicPaymentFilterGroup.Memo_PayeeFilter != null ||
