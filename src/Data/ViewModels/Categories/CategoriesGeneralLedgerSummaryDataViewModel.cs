@@ -106,9 +106,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
                 cardsFilter = filterGroup.CardsFilter;
                 memoPayee = filterGroup.Memo_PayeeFilter;
 
-                // As with amounts, the session end date is used only together with a session start
-                // date.
-                if (filterGroup.SessionFromFilter.HasValue)
+                // Session dates are passed when either a start or an end date is set.
+                if (filterGroup.SessionFromFilter.HasValue || filterGroup.SessionToFilter.HasValue)
                 {
                     sessionFrom = filterGroup.SessionFromFilter;
                     sessionTo = filterGroup.SessionToFilter;
