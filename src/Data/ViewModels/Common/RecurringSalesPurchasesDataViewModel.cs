@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 
@@ -51,9 +52,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common
 
             // The ribbon is pushed the fetched values so that it shows what the data was actually
             // queried with.
-            var txnType = GetReportParameter<int>("REPORTTYPE");
+            var txnType = Convert.ToInt32(dataParameters["REPORTTYPE"]);
             ((RecurringSalesPurchasesFilterRibbonView)PrimaryFiltersRibbonView).SelectedTxnType = txnType;
-            var statusType = GetReportParameter<int>("STATUS");
+            var statusType = Convert.ToInt32(dataParameters["STATUS"]);
             ((RecurringSalesPurchasesFilterRibbonView)PrimaryFiltersRibbonView).SelectedStatusType = statusType;
 
             return new ObservableCollection<RFRecurringTransactionsDataModel>(RFDataViewModelFactory
