@@ -181,9 +181,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
 
         public override RFDataParameterCollection GetDataParameters()
         {
-            // PaymentType is written back unchanged from the parameters. The period and dates come
-            // from the ribbon.
-            SetReportParameter("SUPRTPAYMENTTYPE", PaymentType);
+            // The payment type comes from the filter properties; the period and dates from the
+            // ribbon.
+            SetReportParameter("SUPRTPAYMENTTYPE", FilterProperties.SuperPaymentsType);
             SetReportParameter("PERIOD", PeriodFilter.Period);
             SetReportParameter("FROMDATE", PeriodFilter.From);
             SetReportParameter("TODATE", PeriodFilter.To);
