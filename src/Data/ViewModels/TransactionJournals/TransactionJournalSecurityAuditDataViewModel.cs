@@ -298,6 +298,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TransactionJournals
         public TransactionJournalSecurityAuditFilterProperties(TransactionJournalSecurityAuditDataViewModel dataViewModel)
         {
             _dataViewModel = dataViewModel;
+            ResetFilters();
         }
 
         /// <summary>
