@@ -124,15 +124,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
             var showInactive = Convert.ToBoolean(dataParameters["ShowInActive"]);
             var cardSelCtrl = ((CardListSummaryFilterRibbonView)PrimaryFiltersRibbonView).cardsSelControl;
 
-            // The control's cache is created on demand. The key is overwritten when present and
-            // added otherwise, so repeated loads never add a duplicate key.
-            if (cardSelCtrl.SFLCache == null)
-              cardSelCtrl.SFLCache = new DictionaryEx();
-
-            if (cardSelCtrl.SFLCache.ContainsKey(cardSelCtrl.DataParamKey_SFL_IsShowInactiveItems))
-              cardSelCtrl.SFLCache[cardSelCtrl.DataParamKey_SFL_IsShowInactiveItems] = showInactive;
-            else
-              cardSelCtrl.SFLCache.Add(cardSelCtrl.DataParamKey_SFL_IsShowInactiveItems, showInactive);
+            // The control creates its cache on demand, so a cache made before the ribbon is shown
+            // still gives way to the report's cache later.
+            cardSelCtrl.SetIsShowInactiveItems(showInactive);
           }
         }        
                 
