@@ -73,8 +73,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 			}
 			else if (drilldownValue == "TaxCode")
 			{
-				// A header account with no tax code has nothing to open.
-				if (accountSummaryDataModel.IsHeader && !accountSummaryDataModel.TaxCodeId.HasValue)
+				// Header accounts and accounts with no tax code have nothing to open.
+				if (accountSummaryDataModel.IsHeader || !accountSummaryDataModel.TaxCodeId.HasValue)
 				{
 					return;
 				}
