@@ -256,9 +256,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
                 {
                     uiType = UIViewType.TransactionJournal;
                     itemId = dataModel.Id;
-                    // SelectedDate is read without a HasValue check, so a current-year drilldown
-                    // needs a selected period; SetBaseReportFields guards the same value but this
-                    // path does not.
+                    // With no selected date there is no range to search, so the drilldown is cancelled.
+                    if (!this.TBDataViewModel.FilterFiscalPeriod.SelectedDate.HasValue)
+                    {
+                        return;
+                    }
                     DateTime date = this.TBDataViewModel.FilterFiscalPeriod.SelectedDate.Value;
                     FindTransactionsSearchFilter searchFilter =
                         new FindTransactionsSearchFilter();
