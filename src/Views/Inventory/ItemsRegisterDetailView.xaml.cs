@@ -418,7 +418,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
 					// opens.
 					if (RFItemsRegisterDetailDataModel.LocationId > 0)
 					{
-						DataModelsService.RFDataViewModelFactory.ShowUIWindow(UIViewType.LocationCard, typeof(IItem), RFItemsRegisterDetailDataModel.LocationId, EditMode.ViewOnly);
+						DataModelsService.RFDataViewModelFactory.ShowUIWindow(UIViewType.LocationCard, typeof(ILocation), RFItemsRegisterDetailDataModel.LocationId, EditMode.ViewOnly);
 					}
 				}
 				else
