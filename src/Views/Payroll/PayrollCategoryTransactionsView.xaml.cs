@@ -51,11 +51,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
 			{
 				this.ReportDateRangeField.Visibility = Visibility.Visible;
 
-				// Assumes the view model is a PayrollCategoryTransactionsDataViewModel with both
-				// dates set; a different type or a null date throws here.
+				// The range is set only when the view model is this type with both dates set.
 				var viewModel = this.DataViewModel as PayrollCategoryTransactionsDataViewModel;
-
-				this.SetReportDateRangeField(viewModel.StartDate.Value, viewModel.EndDate.Value);
+				if (viewModel != null && viewModel.StartDate.HasValue && viewModel.EndDate.HasValue)
+				{
+					this.SetReportDateRangeField(viewModel.StartDate.Value, viewModel.EndDate.Value);
+				}
 			}
 		}
 
