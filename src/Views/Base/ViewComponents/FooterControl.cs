@@ -62,9 +62,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
                     newFooterItem.SetValue(TextBlock.TextProperty, footerItem.GetValue(TextBlock.TextProperty));
                 }                                              
                
-                // SingleOrDefault throws if two text columns bind the same path. Columns with no
-                // binding, or whose binding is not a Binding, are skipped or fail the cast.
-                DataGridTextColumn column = ColumnsDef.Cast<DataGridTextColumn>().SingleOrDefault(c => c.Binding != null && String.Compare(((Binding)c.Binding).Path.Path, footerItem.DataProperty) == 0);
+                // SingleOrDefault throws if two text columns bind the same path. Columns that are
+                // not text columns, or have no Binding with a path, are skipped.
+                DataGridTextColumn column = ColumnsDef.OfType<DataGridTextColumn>().SingleOrDefault(c => c.Binding is Binding && ((Binding)c.Binding).Path != null && String.Compare(((Binding)c.Binding).Path.Path, footerItem.DataProperty) == 0);
                 if (column != null)
                 {
                     // Visibility follows the matched column, so hiding a column hides its footer

@@ -85,6 +85,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
         {
             if (!_disposed)
             {
+                foreach (var column in GroupHeaderItems.Keys)
+                {
+                    column.WidthChanged -= InvalidateColumnsWidth;
+                    column.VisibilityChanged -= DisplayLeftMostCaption;
+                }
                 _disposed = true;
             }
         }
