@@ -32,6 +32,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
             get { return DataViewModel as PayablesReconciliationDetailDataViewModel; }
         }
 
+        private Thickness? originalDateRangeMargin;
+        private Thickness? shiftedDateRangeMargin;
+
         #endregion
 
         #region Constructors
@@ -601,11 +604,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 
                 if (headerEle != null)
                 {
-                    var reportDateMargin = ReportDateRangeField.Margin;
+                    if (ReportDateRangeField.Margin != shiftedDateRangeMargin)
+                    {
+                        originalDateRangeMargin = ReportDateRangeField.Margin;
+                    }
+                    var reportDateMargin = originalDateRangeMargin.Value;
                     // The date field is moved down 13 units to make room, and the subheader is
                     // placed 5 units above the original margin, both measured from the margin
-                    // captured before the change.
+                    // captured before the change. The unshifted margin is kept while the field
+                    // still has the margin set here, so repeated layout passes do not shift it
+                    // again.
                     ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(reportDateMargin, 0.0, 13.0, 0.0, 0);
+                    shiftedDateRangeMargin = ReportDateRangeField.Margin;
                     headerEle.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(PayablesDataViewModel.FilterPropertyProvider.ShowOriginatingCurrency, PayablesDataViewModel.LocalCurrencyFormat);
                     headerEle.Margin = MultiCurrencyViewHelper.IncreaseBounding(reportDateMargin, 0.0, -5, 0.0, 0);
                 }

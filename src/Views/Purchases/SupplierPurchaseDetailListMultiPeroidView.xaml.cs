@@ -32,6 +32,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
         /// </summary>
         private const string SubHeaderId = "TITLE_SUBHEADER";
 
+        private Thickness? originalDateRangeMargin;
+        private Thickness? shiftedDateRangeMargin;
+
         /// <summary>
         /// Null when the base data view model is not a SupplierPurchaseDetailDataViewModel. Callers
         /// other than SetBaseReportFields and AddGroups dereference it without checking.
@@ -170,9 +173,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 
             // Both new margins are derived from the field's margin as read here. The field moves
             // down by 13 on top, and the subheader sits 5 above that original top so it appears
-            // between the title and the date range.
-            var sourceMargin = this.ReportDateRangeField.Margin;
+            // between the title and the date range. The unshifted margin is kept while the field
+            // still has the margin set here, so repeated layout passes do not shift it again.
+            if (this.ReportDateRangeField.Margin != this.shiftedDateRangeMargin)
+            {
+                this.originalDateRangeMargin = this.ReportDateRangeField.Margin;
+            }
+            var sourceMargin = this.originalDateRangeMargin.Value;
             this.ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(sourceMargin, 0, 13, 0, 0);
+            this.shiftedDateRangeMargin = this.ReportDateRangeField.Margin;
             // Subheader text depends on whether amounts are shown in original currency or in the
             // local currency format.
             subHeader.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(((ISupplierPurchaseFilterProperties)this.DataViewModel.FilterPropertyProvider).IsUsingOriginalCurrency, this.DataViewModel.LocalCurrencyFormat);

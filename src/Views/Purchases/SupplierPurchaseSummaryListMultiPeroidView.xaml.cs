@@ -26,6 +26,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
     {
         private const string SubHeaderId = "TITLE_SUBHEADER";
 
+        private Thickness? originalDateRangeMargin;
+        private Thickness? shiftedDateRangeMargin;
+
         protected new SupplierPurchaseSummaryDataViewModel DataViewModel
         {
             get { return base.DataViewModel as SupplierPurchaseSummaryDataViewModel; }
@@ -113,9 +116,16 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
 
             // Both margins are derived from the original margin, read once. The date field grows
             // by 13 at the bottom, and the sub-header sits 5 higher than the date field's original
-            // bottom, so it fits into the gap that was made.
-            var borderMargin = this.ReportDateRangeField.Margin;
+            // bottom, so it fits into the gap that was made. The unshifted margin is kept while
+            // the field still has the margin set here, so repeated layout passes do not shift it
+            // again.
+            if (this.ReportDateRangeField.Margin != this.shiftedDateRangeMargin)
+            {
+                this.originalDateRangeMargin = this.ReportDateRangeField.Margin;
+            }
+            var borderMargin = this.originalDateRangeMargin.Value;
             this.ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(borderMargin, bottomDelta: 13);
+            this.shiftedDateRangeMargin = this.ReportDateRangeField.Margin;
             subHeader.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(this.DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency, this.DataViewModel.LocalCurrencyFormat);
             subHeader.Margin = MultiCurrencyViewHelper.IncreaseBounding(borderMargin, bottomDelta: -5);
         }

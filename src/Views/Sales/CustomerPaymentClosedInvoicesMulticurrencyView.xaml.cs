@@ -28,6 +28,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
         #endregion
 
+        private Thickness? originalDateRangeMargin;
+        private Thickness? shiftedDateRangeMargin;
+
         #region Properties
 
         protected new CustomerPaymentClosedInvoicesDataViewModel DataViewModel => base.DataViewModel as CustomerPaymentClosedInvoicesDataViewModel;
@@ -283,11 +286,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // is laid out if it was removed or the date range field is absent.
             var subHeader = HeaderItems.OfType<RFTextBlock>().FirstOrDefault(a => a.RFControlId == SubHeaderId);
             if (subHeader == null) return;
-            var thickness = ReportDateRangeField.Margin;
+            if (ReportDateRangeField.Margin != shiftedDateRangeMargin)
+            {
+                originalDateRangeMargin = ReportDateRangeField.Margin;
+            }
+            var thickness = originalDateRangeMargin.Value;
             // The date range is pushed down 13 units to make room for the currency sub-heading,
             // and the sub-heading reuses the original margin raised by 5, so it sits above the
-            // date range. Both offsets start from the margin read before it was changed.
+            // date range. Both offsets start from the margin read before it was changed. The
+            // unshifted margin is kept while the field still has the margin set here, so repeated
+            // layout passes do not shift it again.
             ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(thickness, 0, 13, 0, 0);
+            shiftedDateRangeMargin = ReportDateRangeField.Margin;
             subHeader.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(
                 DataViewModel.FilterPropertyProvider.IsUsingOriginalCurrency, DataViewModel.LocalCurrencyFormat);
             subHeader.Margin = MultiCurrencyViewHelper.IncreaseBounding(thickness, 0, -5, 0, 0);

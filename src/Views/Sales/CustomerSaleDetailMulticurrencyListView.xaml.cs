@@ -35,6 +35,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 	{
 		private const string SubHeaderId = "TITLE_SUBHEADER";
 
+		private Thickness? originalDateRangeMargin;
+		private Thickness? shiftedDateRangeMargin;
+
 		private CustomerSaleDetailDataViewModel CustomerSaleDetailDVM => DataViewModel as CustomerSaleDetailDataViewModel;
 
 		/// <summary>
@@ -787,9 +790,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 			// Both margins are derived from the date field's margin as captured here, before it is
 			// widened. For example, a right margin of 0 becomes 13 for the date field and -5 for
-			// the subheader.
-			var currentMargin = ReportDateRangeField.Margin;
+			// the subheader. The unshifted margin is kept while the field still has the margin set
+			// here, so repeated layout passes do not shift it again.
+			if (ReportDateRangeField.Margin != shiftedDateRangeMargin)
+			{
+				originalDateRangeMargin = ReportDateRangeField.Margin;
+			}
+			var currentMargin = originalDateRangeMargin.Value;
 			ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(currentMargin, rightDelta: 13);
+			shiftedDateRangeMargin = ReportDateRangeField.Margin;
 			// The subheader text depends on whether amounts are in original or local currency,
 			// using the local currency format.
 			subHeader.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(CustomerSaleDetailDVM.FilterPropertyProvider.IsUsingOriginalCurrency, CustomerSaleDetailDVM.LocalCurrencyFormat);

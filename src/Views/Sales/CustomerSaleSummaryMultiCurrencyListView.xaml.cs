@@ -37,6 +37,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
         private const string SubHeaderId = "TITLE_SUBHEADER";
 
+        private Thickness? originalDateRangeMargin;
+        private Thickness? shiftedDateRangeMargin;
+
         public CustomerSaleSummaryMultiCurrencyListView()
 			: base()
 		{
@@ -443,10 +446,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                 return;
 
             // The original margin is captured once. Both offsets below are taken from it, so the
-            // sub-header does not inherit the date field's shift.
-            var marginOrigin = ReportDateRangeField.Margin;
+            // sub-header does not inherit the date field's shift. The unshifted margin is kept
+            // while the field still has the margin set here, so repeated layout passes do not shift
+            // it again.
+            if (ReportDateRangeField.Margin != shiftedDateRangeMargin)
+            {
+                originalDateRangeMargin = ReportDateRangeField.Margin;
+            }
+            var marginOrigin = originalDateRangeMargin.Value;
             // text should move right
             ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(marginOrigin, 0d, 13d, 0d, 0d);
+            shiftedDateRangeMargin = ReportDateRangeField.Margin;
 
             // The sub-header text depends on whether amounts are shown in original currency or in
             // the local currency format.

@@ -42,6 +42,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 		private const string HighestInvoiceAmountPropertyName = "HighestInvoiceAmount";
 
+		private Thickness? originalDateRangeMargin;
+		private Thickness? shiftedDateRangeMargin;
+
 		private ReceivablesReconciliationDetailDataViewModel ReceivablesDataViewModel
 		{
 			get
@@ -143,10 +146,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			if (rFTextBlock != null)
 			{
 				// The original margin is captured before the date field is shifted down 13. The
-				// sub-header is then placed from that captured margin, 5 up, so it sits between
-				// the old and new positions of the date field.
-				Thickness margin = base.ReportDateRangeField.Margin;
+				// sub-header is then placed from that captured margin, 5 up, so it sits between the
+				// old and new positions of the date field. The unshifted margin is kept while the
+				// field still has the margin set here, so repeated layout passes do not shift it
+				// again.
+				if (base.ReportDateRangeField.Margin != shiftedDateRangeMargin)
+				{
+					originalDateRangeMargin = base.ReportDateRangeField.Margin;
+				}
+				Thickness margin = originalDateRangeMargin.Value;
 				base.ReportDateRangeField.Margin = MultiCurrencyViewHelper.IncreaseBounding(margin, 0.0, 13.0, 0.0, 0.0);
+				shiftedDateRangeMargin = base.ReportDateRangeField.Margin;
 				rFTextBlock.Text = MultiCurrencyViewHelper.CalcSubHeaderTextForCurrency(this.ReceivablesDataViewModel.FilterPropertyProvider.ShowOriginatingCurrency, this.ReceivablesDataViewModel.LocalCurrencyFormat);
 				rFTextBlock.Margin = MultiCurrencyViewHelper.IncreaseBounding(margin, 0.0, -5.0, 0.0, 0.0);
 			}

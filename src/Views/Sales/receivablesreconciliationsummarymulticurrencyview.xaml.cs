@@ -31,6 +31,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			get { return DataViewModel as ReceivablesReconciliationSummaryDataViewModel; }
 		}
 
+		private Thickness? originalDateRangeMargin;
+		private Thickness? shiftedDateRangeMargin;
+
 		public ReceivablesReconciliationSummaryMulticurrencyView()
 			:
 			base()
@@ -93,16 +96,21 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 						var localCurrencyName = ReceivablesDataViewModel.LocalCurrencyFormat.CurrencyName;
 						titleSubHeaderControl.Text = $"Transactions shown in {localCurrencyName} ({localCurrencyCode})";
 					}
-					double reportDateRangeFieldMarginTop = ReportDateRangeField.Margin.Top;
-					double reportDateRangeFieldMarginBottom = ReportDateRangeField.Margin.Bottom;
-					double reportDateRangeFieldMarginleft = ReportDateRangeField.Margin.Left;
-					double reportDateRangeFieldMarginRight = ReportDateRangeField.Margin.Right;
+					if (ReportDateRangeField.Margin != shiftedDateRangeMargin)
+					{
+						originalDateRangeMargin = ReportDateRangeField.Margin;
+					}
+					double reportDateRangeFieldMarginTop = originalDateRangeMargin.Value.Top;
+					double reportDateRangeFieldMarginBottom = originalDateRangeMargin.Value.Bottom;
+					double reportDateRangeFieldMarginleft = originalDateRangeMargin.Value.Left;
+					double reportDateRangeFieldMarginRight = originalDateRangeMargin.Value.Right;
 
-					// The date range field moves down 13 and the subheader sits 5 above the
-					// field's original top, so the subheader line fits between the title and the
-					// date range. Each call adds another 13, so running this more than once keeps
-					// moving the field down.
+					// The date range field moves down 13 and the subheader sits 5 above the field's
+					// original top, so the subheader line fits between the title and the date
+					// range. The unshifted margin is kept while the field still has the margin set
+					// here, so repeated layout passes do not shift it again.
 					ReportDateRangeField.Margin = new Thickness(ReportDateRangeField.Margin.Left, reportDateRangeFieldMarginTop + 13, ReportDateRangeField.Margin.Right, ReportDateRangeField.Margin.Bottom);
+					shiftedDateRangeMargin = ReportDateRangeField.Margin;
 					titleSubHeaderControl.Margin = new Thickness(reportDateRangeFieldMarginleft, reportDateRangeFieldMarginTop - 5, reportDateRangeFieldMarginRight, reportDateRangeFieldMarginBottom);
 				}
 			}
