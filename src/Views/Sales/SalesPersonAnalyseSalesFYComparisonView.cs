@@ -231,8 +231,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                 if (record != null && record.Currency != null)
                 {
                     e.CalculationOutput = RFDataViewModelFactory.GetForeignCurrencyAmount(record.Currency, totalSalesAmount);
-                    // Returning here skips SetGroupVisibility, so the panel keeps its last
-                    // visibility when a foreign currency amount is shown.
+                    SetGroupVisibility(e);
                     return;
                 }
             }
