@@ -76,6 +76,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					RFCustomerSaleSummaryDataModel rFCustomerSaleSummaryDataModel = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel);
 					if (rFCustomerSaleSummaryDataModel != null)
 					{
+						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
+						{
+							return;
+						}
 						e.CalculationOutput = (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency ? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rFCustomerSaleSummaryDataModel.Currency, num) : DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, num));
 						return;
 					}
@@ -94,6 +98,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					RFCustomerSaleSummaryDataModel rFCustomerSaleSummaryDataModel = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel);
 					if (rFCustomerSaleSummaryDataModel != null)
 					{
+						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
+						{
+							return;
+						}
 						e.CalculationOutput = (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency ? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rFCustomerSaleSummaryDataModel.Currency, num) : DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, num));
 						return;
 					}
@@ -112,6 +120,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					RFCustomerSaleSummaryDataModel rFCustomerSaleSummaryDataModel = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel);
 					if (rFCustomerSaleSummaryDataModel != null)
 					{
+						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
+						{
+							return;
+						}
 						e.CalculationOutput = (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency ? DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(rFCustomerSaleSummaryDataModel.Currency, num) : DataModelsService.RFDataViewModelFactory.GetForeignCurrencyAmount(null, num));
 						return;
 					}
@@ -139,6 +151,20 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				}
 			}
 			return num;
+		}
+
+		private bool HasSingleCurrency(CollectionViewGroup group, RFCustomerSaleSummaryDataModel first)
+		{
+			foreach (object item in group.Items)
+			{
+				CollectionViewGroup inner = item as CollectionViewGroup;
+				RFCustomerSaleSummaryDataModel row = item as RFCustomerSaleSummaryDataModel;
+				if ((inner != null && !HasSingleCurrency(inner, first)) || (row != null && !object.Equals(row.Currency, first.Currency)))
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		internal override void OnReportDrilldown(ReportDrilldownEventArgs drillDownArgs)
