@@ -440,6 +440,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
                         return false;
                     break;
 
+                case "DiscountAmount":
+                    break;
+
                 // Columns with no drill-down target are never clickable.
                 default:
                     return false;
