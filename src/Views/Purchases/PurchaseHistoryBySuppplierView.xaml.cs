@@ -14,8 +14,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
     public partial class PurchaseHistoryBySuppplierView : ReportView
     {
         /// <summary>
-        /// Key 13 covers a last fiscal month of 12, where the display range ends on a 13th period
-        /// instead of a calendar month.
+        /// Keys run from 1 to 13. Key 13 is for a thirteenth accounting period.
         /// </summary>
         private static readonly Dictionary<int, string> _monthTextMap = new Dictionary<int, string>
         {
@@ -55,9 +54,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
             var __month = _monthTextMap[__firstDisplayMonth];
             // The range covers three fiscal years, starting two years before FiscalYear.
             var __startYear = __month + " " + (DataViewModel.FiscalYear - 2).ToString();
-            // With a last fiscal month of 6 this ends in June; with 12 it ends at the "13th
-            // Period".
-            var __lastDisplayMonth = __lastFiscalMonth > 12 ? __lastFiscalMonth : __lastFiscalMonth - 1;
+            // With a last fiscal month of 6 this ends in June; with 12 it ends in December.
+            var __lastDisplayMonth = __lastFiscalMonth - 1;
             var __endmonth = _monthTextMap[__lastDisplayMonth];
             var __endYear = __endmonth + " " + DataViewModel.FiscalYear.ToString();
 
