@@ -211,7 +211,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             return ret;
         }
 
-        private bool HasSingleCurrency(CollectionViewGroup group, RFCustomerSaleSummaryDataModel first)
+        internal static bool HasSingleCurrency(CollectionViewGroup group, RFCustomerSaleSummaryDataModel first)
         {
             foreach (var item in group.Items)
             {

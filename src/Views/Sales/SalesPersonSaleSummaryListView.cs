@@ -76,7 +76,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					RFCustomerSaleSummaryDataModel rFCustomerSaleSummaryDataModel = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel);
 					if (rFCustomerSaleSummaryDataModel != null)
 					{
-						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
+						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !CustomerSaleSummaryListView.HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
 						{
 							return;
 						}
@@ -98,7 +98,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					RFCustomerSaleSummaryDataModel rFCustomerSaleSummaryDataModel = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel);
 					if (rFCustomerSaleSummaryDataModel != null)
 					{
-						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
+						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !CustomerSaleSummaryListView.HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
 						{
 							return;
 						}
@@ -120,7 +120,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					RFCustomerSaleSummaryDataModel rFCustomerSaleSummaryDataModel = e.Group.Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel ?? (((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleSummaryDataModel);
 					if (rFCustomerSaleSummaryDataModel != null)
 					{
-						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
+						if (rFCustomerSaleSummaryDataModel.IsUsingOriginalCurrency && !CustomerSaleSummaryListView.HasSingleCurrency(e.Group, rFCustomerSaleSummaryDataModel))
 						{
 							return;
 						}
@@ -151,20 +151,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				}
 			}
 			return num;
-		}
-
-		private bool HasSingleCurrency(CollectionViewGroup group, RFCustomerSaleSummaryDataModel first)
-		{
-			foreach (object item in group.Items)
-			{
-				CollectionViewGroup inner = item as CollectionViewGroup;
-				RFCustomerSaleSummaryDataModel row = item as RFCustomerSaleSummaryDataModel;
-				if ((inner != null && !HasSingleCurrency(inner, first)) || (row != null && !object.Equals(row.Currency, first.Currency)))
-				{
-					return false;
-				}
-			}
-			return true;
 		}
 
 		internal override void OnReportDrilldown(ReportDrilldownEventArgs drillDownArgs)
