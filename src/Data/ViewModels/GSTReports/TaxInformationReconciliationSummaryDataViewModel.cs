@@ -1,231 +1,151 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Windows.Controls;
-using Microsoft.Windows.Controls.Ribbon;
-using VALNEVIK.Huxley.API.Entities;
-using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.RF.API.Core.Models;
 using VALNEVIK.Huxley.RF.API.Core.ViewModels;
-using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
 using VALNEVIK.Huxley.RF.Data.Models.DataModels.GSTSalesTax;
 using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST;
-using VALNEVIK.Huxley.RF.Resources;
-using VALNEVIK.Huxley.UI.API;
-using VALNEVIK.Huxley.UI.Model;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using VALNEVIK.Huxley.API.Entities;
+using VALNEVIK.Huxley.API.Enums;
 using VALNEVIK.Huxley.Utilities;
-using VALNEVIK.Huxley.Utilities.Linq;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
 {
     /// <summary>
-    /// This is shared by the summary and detail reconciliation views. The date range comes from a
-    /// fiscal-period filter rather than a free date range.
+    /// Reconciliation summary for tax accounts. It keeps the last expected and actual balances
+    /// computed so that OutOfBalance can report the gap between them.
     /// </summary>
-    public abstract class TaxInformationReconciliationBaseDataViewModel<DM> : ReportDataViewModel<DM>,
-                                                                              ITaxInformationReconciliationDataViewModel
-        where DM : RFTaxInformationReconciliationSummaryDataModel
+    public class TaxInformationReconciliationSummaryDataViewModel : TaxInformationReconciliationBaseDataViewModel<RFTaxInformationReconciliationSummaryDataModel>
     {
-        #region Fields and events
-
+        public decimal ExpectedAccountBalance { get; set; }
+        public decimal ActualAccountBalance { get; set; }
         /// <summary>
-        /// Both dates default to the client's today. They are replaced only when both date keys
-        /// were passed in and the report is not sampling.
+        /// Positive when the expected balance exceeds the actual one. For example, expected 150.00
+        /// and actual 120.00 gives 30.00.
         /// </summary>
-        private DateTime fromDate = Huxley.Utilities.DateUtility.TodayForClient();
-        private DateTime toDate = Huxley.Utilities.DateUtility.TodayForClient();
-        #endregion
+        public decimal OutOfBalance {
+            get
+            {
+                return ExpectedAccountBalance - ActualAccountBalance;
+            }
+        }
+        /// <summary>
+        /// Filled by GetDataModels. The balance lookups below read this collection, so they depend
+        /// on the data having been loaded first.
+        /// </summary>
+        private IEnumerable<RFTaxInformationReconciliationSummaryDataModel> taxInformationReconciliationSummaryCollection;
 
-        public TaxInformationReconciliationBaseDataViewModel(
-            IRFServiceContext context,
-            RFDataParameterCollection dataParameters)
-            : base(context, dataParameters)
+        public TaxInformationReconciliationSummaryDataViewModel(IRFServiceContext context, RFDataParameterCollection taxInformationParams)
+            : base(context, taxInformationParams)
         {
-            // When sampling, the constructor skips reading the parameters, so the filter is built
-            // with today as both the start and the end.
-            if (PresumeReportIsSampling)
-            {
-                return;
-            }
-
-            if (dataParameters != null && dataParameters.ContainsKey(RFDataParameterCollection.TableKeyName.FROMDATE)
-                && dataParameters.ContainsKey(RFDataParameterCollection.TableKeyName.TODATE))
-            {
-                fromDate = GetReportParameter<DateTime>(RFDataParameterCollection.TableKeyName.FROMDATE);
-                toDate = GetReportParameter<DateTime>(RFDataParameterCollection.TableKeyName.TODATE);
-            }
         }
 
         /// <summary>
-        /// Unlike the variance report, this returns a new collection rather than updating
-        /// DataParameters.
+        /// Falls back to the view model's own parameters when the passed set is null or lacks any
+        /// of the three keys the query needs.
         /// </summary>
-        public override RFDataParameterCollection GetDataParameters()
+        protected override ObservableCollection<RFTaxInformationReconciliationSummaryDataModel> GetDataModels(RFDataParameterCollection dataParameters)
         {
-            var parameters = new RFDataParameterCollection();
-            parameters.Add(RFDataParameterCollection.TableKeyName.FROMDATE, StartDate);
-            parameters.Add(RFDataParameterCollection.TableKeyName.TODATE, EndDate);
-            parameters.Add("13OPTION", SelectedPeriod13Option);
-            return parameters;
-        }
-
-        public override IRibbonControl DateRangeFilterView
-        {
-            get
+            if (dataParameters == null ||
+                !dataParameters.ContainsKey("FROMDATE") ||
+                !dataParameters.ContainsKey("TODATE") ||
+                !dataParameters.ContainsKey("13OPTION"))
             {
-                return DateFilter;
+                dataParameters = this.GetDataParameters();
             }
+            
+            var fromDate = GetReportParameter<DateTime>("FROMDATE", DateUtility.GetFirstDayOfThisMonth(DateUtility.TodayForClient()));
+            var toDate = GetReportParameter<DateTime>("TODATE", DateUtility.TodayForClient());
+            // Read directly from the parameter set with no default value, so "13OPTION" must be
+            // present after the fallback above.
+            var period13Option = (Period13Options)dataParameters["13OPTION"];
+
+            taxInformationReconciliationSummaryCollection = RFDataViewModelFactory.GetTaxInformationReconciliationSummaryViewModels(fromDate, toDate, period13Option);
+
+            return new ObservableCollection<RFTaxInformationReconciliationSummaryDataModel>(taxInformationReconciliationSummaryCollection);
         }
 
-        #region Update Filter Panel
-
-        private ReportFiscalPeriodRangeFilter _DateFilter;
-        public ReportFiscalPeriodRangeFilter DateFilter
+        public decimal GetExpectedAccountBalance(AccountType acctType, string accountIdentifier)
         {
-            get
+            decimal taxPaid = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).Sum(acct => acct.TaxPaid);
+            decimal taxCollected = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).Sum(acct => acct.TaxCollected);
+
+            // Sales-side and liability accounts show the collected amount minus the paid amount,
+            // and purchase-side accounts show the reverse. Any other account type leaves
+            // ExpectedAccountBalance at its previous value.
+            switch (acctType)
             {
-                if (_DateFilter == null)
-                {
-                    // The dates captured at construction are used only on this first build. Later
-                    // changes to the fields have no effect.
-                    _DateFilter = new ReportFiscalPeriodRangeFilter(this, false, fromDate, toDate, PresumeReportIsSampling);
-                }
-                return _DateFilter;
+                case AccountType.Sales:
+                case AccountType.AccountsReceivable:
+                case AccountType.TaxObligation:
+                case AccountType.GST:
+                    {
+                        ExpectedAccountBalance = taxCollected - taxPaid;
+                    }
+                    break;
+                case AccountType.Purchases:
+                case AccountType.OtherExpenses:
+                case AccountType.AccountsPayable:
+                case AccountType.Equity:
+                    ExpectedAccountBalance = taxPaid - taxCollected;
+                    break;
             }
+            return ExpectedAccountBalance;
         }
-
-        #endregion Update Filter Panel
-
-        public DateTime StartDate
+        /// <summary>
+        /// Takes the balance from the first row that matches the account type and identifier. This
+        /// also overwrites ActualAccountBalance, which feeds OutOfBalance.
+        /// </summary>
+        public decimal GetActualAccountBalance(AccountType acctType, string accountIdentifier)
         {
-            get
-            {
-                return this.DateFilter.From;
-            }
+            ActualAccountBalance = taxInformationReconciliationSummaryCollection.Where(acct => acct.AccountType == acctType && acct.AccountIdentifier == accountIdentifier).FirstOrDefault().ActualAccountBalance;
+            return ActualAccountBalance;
         }
 
-        public DateTime EndDate
-        {
-            get
-            {
-                return this.DateFilter.To;
-            }
-        }
-
-        public Period13Options SelectedPeriod13Option
-        {
-            get
-            {
-                // This cast holds because PrimaryFiltersRibbonView below always creates a
-                // TaxInformationReconciliationFilterRibbonView.
-                return ((TaxInformationReconciliationFilterRibbonView)this.PrimaryFiltersRibbonView).
-                       SelectedPeriod13Option;
-            }
-        }
-
-        public FinancialYearTypes FinancialYearType
-        {
-            get { return DateFilter.SelectedFinancialYearType; }
-        }
-
-        #region Primary Filters
-
-        private Microsoft.Windows.Controls.Ribbon.IRibbonControl _primaryFilterView;
-
-        public override Microsoft.Windows.Controls.Ribbon.IRibbonControl PrimaryFiltersRibbonView
-        {
-            get
-            {
-                if (_primaryFilterView == null)
-                {
-                    _primaryFilterView = new TaxInformationReconciliationFilterRibbonView(this);
-                }
-
-                return _primaryFilterView;
-            }
-        }
-
-        #endregion Primary Filters
-
-    
-        private TaxInformationReconciliationFilterProperties<DM> _filterProperties;
-
-        public ITaxInformationReconciliationReportFilterProperties FilterPropertyProvider
-        {
-            get
-            {
-                if (_filterProperties == null)
-                {
-                    _filterProperties = new TaxInformationReconciliationFilterProperties<DM>();
-                }
-
-                return _filterProperties;
-            }
-        }
-
-        public override ReportFilterProperties<DM> BaseFilterProperties
-        {
-            get
-            {
-                // The provider is always the concrete generic type created above, so the as-cast
-                // does not produce null.
-                return this.FilterPropertyProvider as TaxInformationReconciliationFilterProperties<DM>;
-            }
-        }
-    }
-
-    [Serializable]
-    public class TaxInformationReconciliationFilterProperties<DM> : ReportFilterProperties<DM>,
-                                                                    ITaxInformationReconciliationReportFilterProperties
-        where DM : RFTaxInformationReconciliationSummaryDataModel
-    {
-        public TaxInformationReconciliationFilterProperties()
-        {
-            ResetFilters();
-        }
-
+        /// <summary>
+        /// Clears this report's filter values before the base class resets its own state.
+        /// </summary>
         public override void ResetFilters()
         {
-            AccountFilters = null;
-            IncludeZeroBalance = false;
+            FilterPropertyProvider.ResetFilters();
+            base.ResetFilters();
         }
 
-        public override bool HasFilters
+        public override SortDescriptionCollection GetDefaultSorting()
         {
-            get
-            {
-                return this.AccountFilters != null || this.IncludeZeroBalance;
-            }
+            return new SortDescriptionCollection
+                                    {
+                                        new SortDescription("AccountType", ListSortDirection.Ascending),
+                                        new SortDescription("AccountNumber", ListSortDirection.Ascending),
+                                        new SortDescription("Code", ListSortDirection.Ascending)
+                                    };
         }
 
-        protected override System.Linq.Expressions.Expression<Func<DM, bool>> BuildFilters()
+        /// <summary>
+        /// Keeps rows grouped by account type and account number whenever the user sorts by a
+        /// different leading column. With no sort set, it falls back to the default sorting.
+        /// </summary>
+        protected override void OnSorting()
         {
-            System.Linq.Expressions.Expression<Func<DM, bool>> f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.True<DM>();
-
-            // By default, rows whose collected plus paid tax sums to zero are hidden. Collected 10
-            // with paid -10 also sums to zero and is hidden.
-            if (IncludeZeroBalance == false)
+            if (DataCollectionView.SortDescriptions.Count > 0)
             {
-                f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.And(f, a => ((a.TaxCollected + a.TaxPaid) != 0.00M));
+                if (!DataCollectionView.SortDescriptions.Equals(GetDefaultSorting()))
+                {
+                    if (DataCollectionView.SortDescriptions[0].PropertyName != "AccountType")
+                    {
+                        // These are inserted at positions 0 and 1, so the user's chosen sort
+                        // becomes a tie-breaker within each account.
+                        DataCollectionView.SortDescriptions.Insert(0, new SortDescription("AccountType", ListSortDirection.Ascending));
+                        DataCollectionView.SortDescriptions.Insert(1, new SortDescription("AccountNumber", ListSortDirection.Ascending));
+                    }
+                }
             }
-
-            if (AccountFilters != null)
+            else
             {
-                // This reads AccountRecordID.Value, so any row with a null ID throws once an
-                // account filter is set.
-                f = Huxley.RF.Data.Models.Utilities.PredicateBuilder.And(f, a => AccountFilters.Contains(a.AccountRecordID.Value));
+                DefaultSortingWhenNoSorting();
             }
-
-            return f;
         }
-
-        [ReportFilterProperty(ReportFilterType.User)]
-        public System.Collections.Generic.IEnumerable<int> AccountFilters { get; set; }
-
-        [ReportFilterProperty(ReportFilterType.User)]
-        public bool IncludeZeroBalance { get; set; }
     }
 }

@@ -1,63 +1,58 @@
-using VALNEVIK.Huxley.API.Core;
-using VALNEVIK.Huxley.Data.Models.DataModels.Payroll;
-using VALNEVIK.Huxley.Data.Models.DataModels.PurchasesAndExpenses;
-using VALNEVIK.Huxley.RF.API.Reports.ViewModels;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases;
-using VALNEVIK.Huxley.Report.API.FilterProperties;
-using VALNEVIK.Huxley.RF.Data.Models.DataModelsService;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Common;
+using System.Linq.Expressions;
+using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base;
 using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base;
-using VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs;
-using VALNEVIK.Huxley.Report.API.ItemGroups;
-using VALNEVIK.Huxley.API.Core.Exceptions;
-using VALNEVIK.Huxley.Utilities.Linq;
+using Mappings = VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases.SupplierPaymentHistoryAdditionalFilterView.MappingKeys;
 
 namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 {
-	/// <summary>
-	/// Additional-filters window for the payment history, which maps each window field onto the
-	/// live filter group.
-	/// </summary>
-	public class SupplierPaymentHistoryAdditionalFilters :
-		AdditionalFiltersWindowViewModelBase<SupplierPaymentHistoryDataViewModel,
-		SupplierPaymentHistoryAdditionalFilterView>
-	{
-		public SupplierPaymentHistoryAdditionalFilters(SupplierPaymentHistoryDataViewModel dvm) : base(dvm) { }
+    // Declared here so that it is found before the namespace Data.ViewModels.Common.
+    using Common = VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common;
 
-		protected SupplierPaymentHistoryDataViewModel DataViewModel
-		{
-			get { return base.DataViewModel; }
-		}
+    /// <summary>
+    /// Filter window model for the supplier payment history report. It links each extra filter on
+    /// the report's filter group to the field key of its window.
+    /// </summary>
+    public class SupplierPaymentHistoryAdditionalFilters : AdditionalFiltersWindowViewModelBase<SupplierPaymentHistoryDataViewModel, FilterViews.Purchases.SupplierPaymentHistoryAdditionalFilterView>
+    {
+        public SupplierPaymentHistoryAdditionalFilters(SupplierPaymentHistoryDataViewModel dvm)
+            : base(dvm)
+        {
+        }
 
-		protected override ResultCommittingList DefineResultCommittingList()
-		{
-			var resultsCommittingList = new ResultCommittingList();
+        protected SupplierPaymentHistoryDataViewModel DataViewModel { get { return base.DataViewModel; } }
 
-			// The values are written into the group owned by the report's filter properties, and
-			// that group stores them in the FilterProperties passed to the data query.
-			var origFilterProperties = DataViewModel.FilterPropertyProvider.SupplierPaymentHistoryFilterGroup;
-			resultsCommittingList.Set(origFilterProperties, obj => obj.CategoryFilters, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.CategoryFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.IDFromFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.IDFromFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.IDToFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.IDToFilter);
-			// The payment-number window keys fill the supplier-invoice-number properties, so the
-			// names differ between the window and the filter group.
-			resultsCommittingList.Set(origFilterProperties, obj => obj.SupplierInvoiceNoFromFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.SupplierPaymentNoFromFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.SupplierInvoiceNoToFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.SupplierPaymentNoToFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.POFromFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.PoFromFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.POToFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.PoToFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.Memo, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.MemoFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.AmountFromFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.AmountFromFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.AmountToFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.AmountToFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.SessionDateFromFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.SessionDateFromFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.SessionDateToFilter, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.SessionDateToFilter);
+        /// <summary>
+        /// Builds the property-to-key list that lets the window read and commit filter values. A
+        /// filter with no entry here is never shown or committed by the window.
+        /// </summary>
+        protected override VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base.ResultCommittingList DefineResultCommittingList()
+        {
+            ResultCommittingList Mapping = new Data.ViewModels.FilterViews.Base.ResultCommittingList();
+            // Every mapping targets this one filter group instance, so window values are written
+            // straight into the report's stored filters.
+            SupplierPaymentHistoryFilterGroup filterGroup = DataViewModel.FilterPropertyProvider.SupplierPaymentHistoryFilterGroup;
 
-			// List filters such as currency and user are treated as unset only when null, matching
-			// the null checks in HasFilters.
-			resultsCommittingList.Set(origFilterProperties, obj => obj.CurrencyFilters, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.CurrencyFilter);
-			resultsCommittingList.Set(origFilterProperties, obj => obj.UserFilters, SupplierPaymentHistoryAdditionalFilterView.MappingKeys.UserFilter);
+            // Shared range and selection keys come from the common filter views. Only the PO,
+            // supplier invoice and memo keys belong to this report's own view.
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.IDFromFilter, Common.IDRangeFilter.MappingKeys.IDFrom);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.IDToFilter, Common.IDRangeFilter.MappingKeys.IDTo);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.AmountFromFilter, Common.AmountRangeFilter.MappingKeys.AmountFrom);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.AmountToFilter, Common.AmountRangeFilter.MappingKeys.AmountTo);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.CategoryFilters, Common.CategoriesSelectionWindow.MappingKeys.Categories);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.ShippingMethodFilters, Common.ShippingMethodSelectionWindow.MappingKeys.ShippingMethodIds);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.SessionDateFromFilter, Common.DateRangeFilter.MappingKeys.DateFrom);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.SessionDateToFilter, Common.DateRangeFilter.MappingKeys.DateTo);
+            // These keys come from the report's own filter view, so they must match the fields
+            // defined there.
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.POFromFilter, Mappings.POFrom);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.POToFilter, Mappings.POTo);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.SupplierInvoiceNoFromFilter, Mappings.SupplierInvoiceNoFrom);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.SupplierInvoiceNoToFilter, Mappings.SupplierInvoiceNoTo);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.Memo, Mappings.Memo);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.CurrencyFilters, Common.CurrencySelectionWindow.MappingKeys.CurrencyIDs);
+            Mapping.Set(filterGroup, (SupplierPaymentHistoryFilterGroup x) => x.UserFilters, Common.UserSelectionWindow.MappingKeys.UserIDs);
 
-			return resultsCommittingList;
-		}
-	}
+            return Mapping;
+        }
+    }
 }
