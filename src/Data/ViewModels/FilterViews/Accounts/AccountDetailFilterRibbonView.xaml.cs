@@ -186,8 +186,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             if (_notTriggerEvent) return;
             // An indeterminate checkbox counts as showing subtotals here, unlike the zero balance
             // and detail options below, where null counts as off.
-            bool setting = chkIncludeSubtotals.IsChecked == null || chkIncludeSubtotals.IsChecked.Value;
-            AccDetDataViewModel.DataViewProperties.ShowSubTotals = setting;
+            AccDetDataViewModel.DataViewProperties.ShowSubTotals = chkIncludeSubtotals.IsChecked == null || chkIncludeSubtotals.IsChecked.Value;
         }
 
         private void chkIncludeZeroBal_Changed(object sender, RoutedEventArgs e)

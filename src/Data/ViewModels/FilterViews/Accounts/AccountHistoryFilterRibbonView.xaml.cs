@@ -60,8 +60,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
             // Handlers are attached after seeding and this view has no suppression flag, so any
             // later programmatic change, including OnFiltersReset, writes back to the view model.
             cmbFilterByLevel.SelectionChanged += cmbFilterByLevel_SelectionChanged;
-            chkIncludeZeroBalance.Checked += chkIncludeInActive_Changed;
-            chkIncludeZeroBalance.Unchecked += chkIncludeInActive_Changed;
+            chkIncludeZeroBalance.Checked += chkIncludeZeroBalance_Changed;
+            chkIncludeZeroBalance.Unchecked += chkIncludeZeroBalance_Changed;
             accSelControl.EntitySelectionBrowseButtonClicked += accSelControl_EntitySelectionBrowseButtonClicked;
             accSelControl.EntitySelectionChanged += accSelControl_EntitySelectionChanged;
 
@@ -95,9 +95,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
         }
 
         /// <summary>
-        /// Despite its name, this handler sets the zero balance option; null counts as unchecked.
+        /// Sets the zero balance option; null counts as unchecked.
         /// </summary>
-        private void chkIncludeInActive_Changed(object sender, EventArgs e)
+        private void chkIncludeZeroBalance_Changed(object sender, EventArgs e)
         {
             AccountHistoryDVM.FilterPropertyProvider.IncludeZeroBalances =
               chkIncludeZeroBalance.IsChecked != null && chkIncludeZeroBalance.IsChecked.Value;

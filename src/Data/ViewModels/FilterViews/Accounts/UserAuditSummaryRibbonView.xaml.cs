@@ -50,19 +50,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Accounts
         {
             // Seeds the users control with the saved user id filter.
             userIdsSelControl.PreSelectedIds = DataViewModel.FilterProperties.UserId;
-            userIdsSelControl.EntitySelectionBrowseButtonClicked += categoriesSelControl_EntitySelectionBrowseButtonClicked;
-            userIdsSelControl.EntitySelectionChanged += categoriesSelControl_EntitySelectionChanged;
+            userIdsSelControl.EntitySelectionBrowseButtonClicked += userIdsSelControl_EntitySelectionBrowseButtonClicked;
+            userIdsSelControl.EntitySelectionChanged += userIdsSelControl_EntitySelectionChanged;
 
         }
       
       
-		private void categoriesSelControl_EntitySelectionBrowseButtonClicked(object sender, EventArgs e)
+		private void userIdsSelControl_EntitySelectionBrowseButtonClicked(object sender, EventArgs e)
 		{
 			// Re-seeds from the saved filters so the picker opens on the current selection.
 			userIdsSelControl.PreSelectedIds = UserAuditSummaryDataViewModel.FilterProperties.UserId;
 		}
 
-        private void categoriesSelControl_EntitySelectionChanged(object sender, EntitySelectionChangedEventArgs args)
+        private void userIdsSelControl_EntitySelectionChanged(object sender, EntitySelectionChangedEventArgs args)
         {
             UserAuditSummaryDataViewModel.FilterProperties.UserId = args.EntitySelection.SelectedEntityIds;
         }

@@ -183,10 +183,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Banking
             // here.
             if (e.AddedItems.Count == 0) return;
 
-            var selectedSourceJournalType = e.AddedItems[0] as SourcePaymentTypeFilterItem;
+            var selectedPaymentTypeItem = e.AddedItems[0] as SourcePaymentTypeFilterItem;
 
-            if (selectedSourceJournalType == null) return;
-            DataViewModel.FilterProperties.PaymentType = selectedSourceJournalType.PaymentType;
+            if (selectedPaymentTypeItem == null) return;
+            DataViewModel.FilterProperties.PaymentType = selectedPaymentTypeItem.PaymentType;
         }
         #endregion
     }

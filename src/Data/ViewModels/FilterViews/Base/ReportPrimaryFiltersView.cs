@@ -34,7 +34,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
 
 		private object _defaultP13Option;
 		private TransactionComboBox _comboBoxP13;
-        private bool _hasAppliedWorkaround11190;
+        private bool _hasAppliedWorkaround;
 		#endregion
 
 		#region Constructors
@@ -92,17 +92,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
 
 		#endregion
 
-		#region Workaround to fix 11190 / 11041 / 11624 etc
+		#region Workaround
 
 		private void OnLoaded_Workaround(object sender, RoutedEventArgs e)
 		{
 
             // The parent group box is measured again once after the first load so the ribbon lays
             // the strip out at its real size.
-            if (!_hasAppliedWorkaround11190 && Parent is Fluent.RibbonGroupBox)
+            if (!_hasAppliedWorkaround && Parent is Fluent.RibbonGroupBox)
             {
-			    (Parent as Fluent.RibbonGroupBox).InvalidateMeasure();//WORKAROUND 11190
-                _hasAppliedWorkaround11190 = true;
+			    (Parent as Fluent.RibbonGroupBox).InvalidateMeasure();
+                _hasAppliedWorkaround = true;
             }
 
             // OnLoaded runs once only, so the default selector option is captured from the first

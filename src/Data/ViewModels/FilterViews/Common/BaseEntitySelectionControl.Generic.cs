@@ -179,13 +179,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 			}
 			if (FilterParameters == null)
 			{
-				object win = Activator.CreateInstance(typeof(EntSelctionWindow), PreSelectedIds);
-				return win as BaseEntitySelectionWindow;
+				return Activator.CreateInstance(typeof(EntSelctionWindow), PreSelectedIds) as BaseEntitySelectionWindow;
 			}
 			else
 			{
-				object win = Activator.CreateInstance(typeof(EntSelctionWindow), PreSelectedIds, FilterParameters);
-				return win as BaseEntitySelectionWindow;
+				return Activator.CreateInstance(typeof(EntSelctionWindow), PreSelectedIds, FilterParameters) as BaseEntitySelectionWindow;
 			}
 		}
 
@@ -209,13 +207,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 				bool? isShowInactiveItems;
 				if (IsCacheAvail && SFLCache.GetValue(DataParamKey_SFL_IsShowInactiveItems, out isShowInactiveItems))
 				{
-					((BaseEntitySelectionWindow)win).IsShowInactiveItems = isShowInactiveItems;
+					win.IsShowInactiveItems = isShowInactiveItems;
 				}
 				// Hooks the callback only when the window has none, so a window that sets its own
 				// keeps it.
-				if (((BaseEntitySelectionWindow)win).StoreInactiveItemsDefaultChecked == null)
+				if (win.StoreInactiveItemsDefaultChecked == null)
 				{
-					((BaseEntitySelectionWindow)win).StoreInactiveItemsDefaultChecked
+					win.StoreInactiveItemsDefaultChecked
 						+= StoreInactiveItemsDefaultChecked;
 				}
 				if (IsCacheAvail)

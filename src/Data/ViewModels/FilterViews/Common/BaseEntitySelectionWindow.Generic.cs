@@ -504,7 +504,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         private bool FilterPredicate(object obj)
         {
             var entitySelectableWrapper = obj as SelectableEntityWrapper<T>;
-            var bIncludeInUIPredicate = FilterPredicate02(entitySelectableWrapper);
+            var bIncludeInUIPredicate = MatchesSearchAndInactiveFilter(entitySelectableWrapper);
             // Rows hidden by the search or the inactive filter are deselected as a side effect, so
             // narrowing the list also shrinks the selection and a hidden row can never be returned
             // as selected. Clearing the search does not restore those ticks.
@@ -520,7 +520,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             return new Dictionary<string,Func<string,string>>();
         }
 
-        private bool FilterPredicate02(SelectableEntityWrapper<T> objSt)
+        private bool MatchesSearchAndInactiveFilter(SelectableEntityWrapper<T> objSt)
         {
             // Items that are not wrappers, or wrap no entity, are always kept visible.
             if (objSt == null || objSt.Entity == null)
@@ -576,8 +576,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             try
             {
                 var assemblyName = Path.GetFileNameWithoutExtension(Assembly.GetExecutingAssembly().FullName);
-                var uri = new Uri("/" + assemblyName + ";component/" + path, UriKind.Relative);
-                return uri;
+                return new Uri("/" + assemblyName + ";component/" + path, UriKind.Relative);
             }
             catch (Exception ex)
             {
@@ -715,12 +714,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
         protected IEnumerable<int> GetSelectedItems()
         {
-            var selectedEntityList =
+            return
                 EntityCollectionView.OfType<SelectableEntityWrapper<T>>()
                                     .Where(i => i.EntityIsSelected)
                                     .Select(item => item.Entity.Id)
                                     .ToList();
-            return selectedEntityList;
         }
 
         public virtual IEnumerable<int> SelectedValues
@@ -950,7 +948,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         #region Mapping Values Related
         public object GetMappingKey()
         {
-            var mapType = getMappingKey();
+            var mapType = GetMappingKeysType();
             if (mapType==null)
             {
                 // Thrown when no type in the hierarchy declares the nested mapping type.
@@ -970,7 +968,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             return null;
         }
 
-        private Type getMappingKey()
+        private Type GetMappingKeysType()
         {
             var curCount = 1;
             var type = GetType();

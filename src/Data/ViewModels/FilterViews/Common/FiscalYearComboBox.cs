@@ -110,8 +110,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 return;
             }
 
-            var newFiscalPeriod = GetItems<FinancialYearFilterItem>().FirstOrDefault(item => item.Year == year.Value);
-            ChangeSelectionWithEventSupression(newFiscalPeriod);
+            var newFiscalYear = GetItems<FinancialYearFilterItem>().FirstOrDefault(item => item.Year == year.Value);
+            ChangeSelectionWithEventSupression(newFiscalYear);
         }
 
         public void ChangeYearWithEventSuppressed(FinancialYearTypes fiscalYearType)
@@ -125,8 +125,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             }
 
             // The enum values must equal the offsets stored in YearModifier.
-            var newFiscalPeriod = GetItems<FinancialYearFilterItem>().FirstOrDefault(item => item.YearModifier == (int)fiscalYearType);
-            ChangeSelectionWithEventSupression(newFiscalPeriod);
+            var newFiscalYear = GetItems<FinancialYearFilterItem>().FirstOrDefault(item => item.YearModifier == (int)fiscalYearType);
+            ChangeSelectionWithEventSupression(newFiscalYear);
         }
 
         public FinancialYearTypes SelectedFinancialYearType

@@ -40,10 +40,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 return;
             }
 
-            IEnumerable<int> cardIds = null;
             // Deferred; the ids are read again each time CardFilters is enumerated.
-            cardIds = filteredCards.Select(i => i.Id);
-            FilterProperties.CardFilters = cardIds;
+            FilterProperties.CardFilters = filteredCards.Select(i => i.Id);
         }
 
         public void CardType_SelectionChanged(ReportPrimaryFiltersView filterRibbonView, IGstBaseFilterProperties FilterProperties, IGstCardTypeComboBox cmbCardType, CardsSelectionControl sflCards)

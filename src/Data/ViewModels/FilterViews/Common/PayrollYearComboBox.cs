@@ -97,8 +97,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 ChangeSelectionWithEventSupression(null);
                 return;
             }
-            var newFiscalPeriod = GetItems<PayrollYearFilterItem>().Where(i => i.Year == year.Value).FirstOrDefault();
-            ChangeSelectionWithEventSupression(newFiscalPeriod);
+            var newPayrollYear = GetItems<PayrollYearFilterItem>().Where(i => i.Year == year.Value).FirstOrDefault();
+            ChangeSelectionWithEventSupression(newPayrollYear);
         }
 
         public void ChangeYearWithEventSuppressed(PayrollYearTypes payrollYearType)
@@ -112,8 +112,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             }
             // YearModifier holds the offset used to build the item, so the enum value must equal
             // that offset (for example LastYear = -1).
-            var newFiscalPeriod = GetItems<PayrollYearFilterItem>().Where(i => i.YearModifier == (int)payrollYearType).FirstOrDefault();
-            ChangeSelectionWithEventSupression(newFiscalPeriod);
+            var newPayrollYear = GetItems<PayrollYearFilterItem>().Where(i => i.YearModifier == (int)payrollYearType).FirstOrDefault();
+            ChangeSelectionWithEventSupression(newPayrollYear);
         }
 
         public PayrollYearTypes SelectedPayrollYearType

@@ -11,7 +11,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
     /// </summary>
     public class ReconciliationSelectedByComboBox : RFRibbonComboBox
 	{
-        private static readonly Dictionary<SelectedByMode, string> TransactionTextMap = new Dictionary<SelectedByMode, string>
+        private static readonly Dictionary<SelectedByMode, string> SelectedByTextMap = new Dictionary<SelectedByMode, string>
 		{
 			{SelectedByMode.EnteredStatementDate, "Entered Statement Date"},
 			{SelectedByMode.ListOfRecordedStatementDates, "List of Recorded Statement Dates"},
@@ -41,7 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
 			SelectedByItem defaultSelectedByItem = null;
 
-			foreach (var kvp in TransactionTextMap)
+			foreach (var kvp in SelectedByTextMap)
 			{
                  var item = new SelectedByItem
                 {

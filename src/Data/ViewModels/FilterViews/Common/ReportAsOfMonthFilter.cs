@@ -209,7 +209,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         private void RaiseDateChangedRoutedEvent(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             MyMonthItem oldItem;
-            var oldDate = false;
+            var hasOldDate = false;
             DateTime? oldDateTime = null;
             DateTime? newDate = null;
 
@@ -221,7 +221,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 if (oldItem != null)
                 {
                     oldDateTime = oldItem.Date;
-                    oldDate = true;
+                    hasOldDate = true;
                 }                
             }
             if (e.AddedItems != null && e.AddedItems.Count > 0)
@@ -240,7 +240,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             }
             // Falls back from sender to the event source, then to this filter, so the event always
             // has a source.
-            var args = oldDate ? new DateChangedRoutedEventArgs(ReportAsOfMonthFilter.DateChangedRoutedEvent, sender ?? e.Source ?? this, oldDateTime, newDate)
+            var args = hasOldDate ? new DateChangedRoutedEventArgs(ReportAsOfMonthFilter.DateChangedRoutedEvent, sender ?? e.Source ?? this, oldDateTime, newDate)
                                     : new DateChangedRoutedEventArgs(ReportAsOfMonthFilter.DateChangedRoutedEvent, sender ?? e.Source ?? this, newDate);
             this.RaiseEvent(args);
         }

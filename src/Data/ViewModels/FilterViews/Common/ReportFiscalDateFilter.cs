@@ -138,7 +138,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             // value passed in later is not clamped.
             if (!_initialisedDate)
             {
-                #region bug fix 206086
+                #region Initial date clamp
                 // Dates beyond next year's end go to the current year's end, and dates before last
                 // year's start go to the current year's start.
                 if (initialDate > RFDataViewModelFactory.NextFinancialYearEndDate)

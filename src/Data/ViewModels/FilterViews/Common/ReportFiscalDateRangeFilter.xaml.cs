@@ -29,7 +29,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         private DateTime? _defaultFrom;
         private DateTime? _defaultTo;
         private bool _initialisedDateRanges;
-        private DateTime? _previousFromDate;
+        private DateTime? _previousToDate;
         private DateTime? _previousStartDate;
         private DateTime? _startFinancialDate;
 
@@ -263,25 +263,25 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
         private void RaiseDateRangeChangedRoutedEvent()
         {
-            if (_previousStartDate == dtpFromDate.SelectedDate && _previousFromDate == dtpToDate.SelectedDate)
+            if (_previousStartDate == dtpFromDate.SelectedDate && _previousToDate == dtpToDate.SelectedDate)
             {
                 return;
             }
 
             _previousStartDate = dtpFromDate.SelectedDate;
-            _previousFromDate = dtpToDate.SelectedDate;
+            _previousToDate = dtpToDate.SelectedDate;
             if (_previousStartDate == null)
             {
                 return;
             }
 
-            if (_previousFromDate == null)
+            if (_previousToDate == null)
             {
                 return;
             }
 
             var eventArgs = new FiscalDateRangeChangedRoutedEventArgs(FiscalDateRangeChangedRoutedEvent,
-                                    _previousStartDate.Value, _previousFromDate.Value,
+                                    _previousStartDate.Value, _previousToDate.Value,
                                     GetFinancialYear(_previousStartDate.Value));
             RaiseEvent(eventArgs);
         }
@@ -410,12 +410,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
         private void ChangeDatePickerStartDate(int financialYear)
         {
-            var currentFinancialYear = DataModelsService.RFDataViewModelFactory.CurrentFinancialYearStartDate.AddYears(
+            var minimumDate = DataModelsService.RFDataViewModelFactory.CurrentFinancialYearStartDate.AddYears(
                 financialYear - DataModelsService.RFDataViewModelFactory.CurrentFinancialYear);
 
             if (dtpFromDate.SelectedDate == null)
             {
-                dtpFromDate.ChangeDateWithEventSuppressed(currentFinancialYear);
+                dtpFromDate.ChangeDateWithEventSuppressed(minimumDate);
                 return;
             }
 
@@ -438,21 +438,21 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 dtpFromDate.ChangeDateWithEventSuppressed(newDate);
             }
 
-            if (dtpFromDate.SelectedDate < currentFinancialYear)
+            if (dtpFromDate.SelectedDate < minimumDate)
             {
-                dtpFromDate.ChangeDateWithEventSuppressed(currentFinancialYear);
+                dtpFromDate.ChangeDateWithEventSuppressed(minimumDate);
             }
         }
 
         private void ChangeDatePickerEndDate(int financialYear)
         {
-            var currentFinancialYear =
+            var maximumDate =
                 DateUtility.GetLastDayOfThisMonth(new DateTime(financialYear,
                     DataModelsService.RFDataViewModelFactory.LastFiscalMonth, 1));
 
             if (dtpToDate.SelectedDate == null)
             {
-                dtpToDate.ChangeDateWithEventSuppressed(currentFinancialYear);
+                dtpToDate.ChangeDateWithEventSuppressed(maximumDate);
                 return;
             }
 
@@ -475,9 +475,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 dtpToDate.ChangeDateWithEventSuppressed(newDate);
             }
 
-            if (dtpToDate.SelectedDate > currentFinancialYear)
+            if (dtpToDate.SelectedDate > maximumDate)
             {
-                dtpToDate.ChangeDateWithEventSuppressed(currentFinancialYear);
+                dtpToDate.ChangeDateWithEventSuppressed(maximumDate);
             }
         }
 

@@ -506,9 +506,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
             _previousToDate = this.To;
 
             // Year is reported as 0 when none is selected.
-            var x = new FiscalDateRangeChangedRoutedEventArgs(FiscalDateRangeChangedRoutedEvent, 
+            var eventArgs = new FiscalDateRangeChangedRoutedEventArgs(FiscalDateRangeChangedRoutedEvent, 
                 _previousStartDate.Value, _previousToDate.Value, this.cmbFilterByYear.SelectedYear.HasValue ? this.cmbFilterByYear.SelectedYear.Value : 0);
-            this.RaiseEvent(x);
+            this.RaiseEvent(eventArgs);
         }
 
 

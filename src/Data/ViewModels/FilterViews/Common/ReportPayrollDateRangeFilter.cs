@@ -14,7 +14,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
     {
         private RoutedEventHandler OnLoadedHandler;
         private DateTime? _previousStartDate;
-        private DateTime? _previousFromDate;
+        private DateTime? _previousToDate;
         private DateTime? _defaultFrom;
         private DateTime? _defaultTo;
 
@@ -190,20 +190,20 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
         {
             // The event is raised only when the pair differs from the last one seen, so repeated
             // notifications for the same range reach the report once.
-            if (_previousStartDate == dtpFromDate.SelectedDate && _previousFromDate == dtpToDate.SelectedDate)
+            if (_previousStartDate == dtpFromDate.SelectedDate && _previousToDate == dtpToDate.SelectedDate)
                 return;
 
             _previousStartDate = dtpFromDate.SelectedDate;
-            _previousFromDate = dtpToDate.SelectedDate;
+            _previousToDate = dtpToDate.SelectedDate;
 
             // The remembered pair is updated even when a date is empty, so re-entering the same
             // dates after clearing one still counts as a change.
-            if (!_previousStartDate.HasValue || !_previousFromDate.HasValue)
+            if (!_previousStartDate.HasValue || !_previousToDate.HasValue)
                 return;
 
             var args = new PayrollDateRangeChangedRoutedEventArgs(PayrollDateRangeChangedRoutedEvent,
                                                                   _previousStartDate.Value,
-                                                                  _previousFromDate.Value,
+                                                                  _previousToDate.Value,
                                                                   GetPayrollYear(_previousStartDate.Value));
             RaiseEvent(args);
         }

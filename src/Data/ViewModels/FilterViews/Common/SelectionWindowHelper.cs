@@ -56,9 +56,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
                 _rowsSearchPool.Add(row, searchPool);
             }
 
-            var result = searchPool.Contains(templateStr);
-
-            return result;
+            return searchPool.Contains(templateStr);
         }
 
         private string BuildRowSearchPool(T tObj, IDictionary<string, Func<string, string>> formattedFields)

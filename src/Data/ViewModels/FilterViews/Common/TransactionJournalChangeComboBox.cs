@@ -52,12 +52,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common
 
             TransactionJournalChangeFilterItem allItem = null;
 
-            foreach (var orderType in TransactionJournalChangeTextMap)
+            foreach (var changeType in TransactionJournalChangeTextMap)
             {
-                var comboItem = new TransactionJournalChangeFilterItem { ChangeType = orderType.Key, ChangeName = orderType.Value};
+                var comboItem = new TransactionJournalChangeFilterItem { ChangeType = changeType.Key, ChangeName = changeType.Value};
                 Items.Add(comboItem);
 
-                if (orderType.Key == SecurityAuditJournalTransactionOperationType.All)
+                if (changeType.Key == SecurityAuditJournalTransactionOperationType.All)
                 {
                     allItem = comboItem;
                 }
