@@ -153,8 +153,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             if (args.EntitySelection.SelectedEntityIds == null && DataViewModel.FilterProperties.TaxType != null)
             {
 
-                var taxCodeList = RFDataViewModelFactory.GetTaxCodeIdsByType(DataViewModel.FilterProperties.TaxType.Value).ToList();
-                DataViewModel.FilterProperties.TaxCodes = taxCodeList;
+                DataViewModel.FilterProperties.TaxCodes = RFDataViewModelFactory.GetTaxCodeIdsByType(DataViewModel.FilterProperties.TaxType.Value).ToList();
                 return;
             }
 

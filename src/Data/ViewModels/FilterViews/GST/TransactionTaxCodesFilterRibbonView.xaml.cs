@@ -118,7 +118,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.GST
             }
 
             // A null source journal from the view model is shown as All.
-            var journalType = (int)(DataViewModel.FilterProperties.SourceJournal ?? (int)FilterSourceJournal.All);
+            var journalType = DataViewModel.FilterProperties.SourceJournal ?? (int)FilterSourceJournal.All;
 
             cmbFilterSourceJournal.SelectedItem = cmbFilterSourceJournal
                 .GetItems<SourceJournalFilterItem>()

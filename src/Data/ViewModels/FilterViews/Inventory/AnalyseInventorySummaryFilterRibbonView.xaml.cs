@@ -73,8 +73,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             // The flag is cleared before the handlers are attached; the IsChecked values set above
             // therefore raised no writes.
             _notTriggerEvent = false;
-            chkIncludeZeroQuantities.Checked += chkIncludeInActive_Changed;
-            chkIncludeZeroQuantities.Unchecked += chkIncludeInActive_Changed;
+            chkIncludeZeroQuantities.Checked += chkIncludeZeroQuantities_Changed;
+            chkIncludeZeroQuantities.Unchecked += chkIncludeZeroQuantities_Changed;
 
             // The reset comes after PreSelectedIds is set; reversing this order may change what
             // the control shows.
@@ -132,7 +132,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             itemsSelControl.ResetControl();
         }
 
-        private void chkIncludeInActive_Changed(object sender, RoutedEventArgs e)
+        private void chkIncludeZeroQuantities_Changed(object sender, RoutedEventArgs e)
         {
             if (_notTriggerEvent)
             {

@@ -262,9 +262,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
                 return;
             }
 
-            IncludeItems includeItems = (IncludeItems)cmbIncludeItems.SelectedIndex;
-            
-            ItemListDataViewModel.FilterPropertyProvider.IncludeItems = includeItems;
+            ItemListDataViewModel.FilterPropertyProvider.IncludeItems = (IncludeItems)cmbIncludeItems.SelectedIndex;
         }
 
         /// <summary>

@@ -67,8 +67,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
 
             //Event Handler
             cmbPriceLevel.SelectionChanged += cmbPriceLevel_SelectionChanged;
-            chkIncludeZeroBalance.Checked += chkIncludeInActive_Changed;
-            chkIncludeZeroBalance.Unchecked += chkIncludeInActive_Changed;
+            chkIncludeZeroBalance.Checked += chkIncludeZeroBalance_Changed;
+            chkIncludeZeroBalance.Unchecked += chkIncludeZeroBalance_Changed;
             itemsSelControl.EntitySelectionBrowseButtonClicked += itemsSelControl_EntitySelectionBrowseButtonClicked;
             itemsSelControl.EntitySelectionChanged += itemsSelControl_EntitySelectionChanged;
         }
@@ -101,11 +101,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
 
             // The combo index maps straight to PriceLevel; for example index 2, "Level B", is cast
             // to PriceLevel value 2.
-            PriceLevel level = (PriceLevel)cmbPriceLevel.SelectedIndex;
-            DataViewModel.FilterPropertyProvider.PriceLevel = level;
+            DataViewModel.FilterPropertyProvider.PriceLevel = (PriceLevel)cmbPriceLevel.SelectedIndex;
         }
 
-        private void chkIncludeInActive_Changed(object sender, RoutedEventArgs e)
+        private void chkIncludeZeroBalance_Changed(object sender, RoutedEventArgs e)
         {
             if (_notTriggerEvent)
             {

@@ -47,8 +47,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             _notTriggerEvent = false;
 
             cmbSellPriceType.SelectionChanged += cmbSellPriceType_SelectionChanged;
-            chkIncludeZeroBalance.Checked += chkIncludeInActive_Changed;
-            chkIncludeZeroBalance.Unchecked += chkIncludeInActive_Changed;
+            chkIncludeZeroBalance.Checked += chkIncludeZeroBalance_Changed;
+            chkIncludeZeroBalance.Unchecked += chkIncludeZeroBalance_Changed;
 
             itemsSelControl.FilterParameters = PLSDataViewModel.GetItemSelectionFilterParam("OnlySoldItems");
 
@@ -98,7 +98,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Inventory
             }
         }
 
-        private void chkIncludeInActive_Changed(object sender, RoutedEventArgs e)
+        private void chkIncludeZeroBalance_Changed(object sender, RoutedEventArgs e)
         {
             if (_notTriggerEvent)
                 return;

@@ -39,8 +39,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         {
             get
             {
-                var dataModel = base.DataViewModel as PayrollDeductionCategoryDataViewModel;
-                return dataModel;
+                return base.DataViewModel as PayrollDeductionCategoryDataViewModel;
             }
         }
 

@@ -82,8 +82,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             }
 
             var displayByInitialValue = this.DataViewModel.DataViewProperties.DisplayBy;
-            var initialvalue = this.cmbDisplayBy.GetItems<EntitlementBalanceDataViewDisplayBy>().FirstOrDefault(item => item == displayByInitialValue);
-            this.cmbDisplayBy.SelectedItem = initialvalue;
+            this.cmbDisplayBy.SelectedItem = this.cmbDisplayBy.GetItems<EntitlementBalanceDataViewDisplayBy>().FirstOrDefault(item => item == displayByInitialValue);
 
             // Subscribed after the initial selection so setting it does not write straight back to
             // the view model.
@@ -215,8 +214,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             {
                 return;
             }
-            var item = (EntitlementBalanceDataViewDisplayBy)e.AddedItems[0];
-            this.DataViewModel.DataViewProperties.DisplayBy = item;
+            this.DataViewModel.DataViewProperties.DisplayBy = (EntitlementBalanceDataViewDisplayBy)e.AddedItems[0];
 
         }
     }

@@ -41,12 +41,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             // also writes the same key back to the filter. If no item matches the stored key,
             // nothing is selected.
             this.cmbPayrollCategoryTypeControl.SelectionChanged += this.cmbPayrollCategoryTypeControl_SelectionChanged;
-            var item1 = (from r in this.cmbPayrollCategoryTypeControl.GetItems<CategoryTypeItem>()
+            var savedTypeItem = (from r in this.cmbPayrollCategoryTypeControl.GetItems<CategoryTypeItem>()
                          where r.Key == DataViewModel.FilterProperties.MarkedPayrollCategoryType
                          select r).FirstOrDefault();
-            if (item1 != null)
+            if (savedTypeItem != null)
             {
-                this.cmbPayrollCategoryTypeControl.SelectedItem = item1;
+                this.cmbPayrollCategoryTypeControl.SelectedItem = savedTypeItem;
             }
         }
 

@@ -39,8 +39,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             {
                 // The picker offers only the employees this report supplies, with the saved filter
                 // pre-ticked.
-                var employeesToDisplay = dataDVM.Employees;
-                selEmployees.EmployeesToDisplay = employeesToDisplay;
+                selEmployees.EmployeesToDisplay = dataDVM.Employees;
                 selEmployees.PreSelectedIds = DataVM.FilterProperties.Employees;
             }
 

@@ -39,12 +39,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
                 }
 
                 this.cmbPayrollCategoryTypeControl.SelectionChanged += this.cmbPayrollCategoryTypeControl_SelectionChanged;
-                var item1 = (from r in this.cmbPayrollCategoryTypeControl.GetItems<CategoryTypeItem>()
+                var savedTypeItem = (from r in this.cmbPayrollCategoryTypeControl.GetItems<CategoryTypeItem>()
                              where r.Key == DataViewModel.FilterProperties.PayrollCategoryType
                              select r).FirstOrDefault();
-                if (item1 != null)
+                if (savedTypeItem != null)
                 {
-                    this.cmbPayrollCategoryTypeControl.SelectedItem = item1;
+                    this.cmbPayrollCategoryTypeControl.SelectedItem = savedTypeItem;
                 }
 
                 foreach (var item in ispaiddict)
@@ -53,12 +53,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
                 }
 
                 this.cmbIsPaidStatusControl.SelectionChanged += this.cmbIsPaidStatusControl_SelectionChanged;
-                var item2 = (from r in this.cmbIsPaidStatusControl.GetItems<IsPaidStatusItem>()
+                var savedPaidStatusItem = (from r in this.cmbIsPaidStatusControl.GetItems<IsPaidStatusItem>()
                              where r.Key == DataViewModel.FilterProperties.IsPaidEntry
                              select r).FirstOrDefault();
-                if (item2 != null)
+                if (savedPaidStatusItem != null)
                 {
-                    this.cmbIsPaidStatusControl.SelectedItem = item2;
+                    this.cmbIsPaidStatusControl.SelectedItem = savedPaidStatusItem;
                 }
 
                 this.selPayrollCategoryControl.PreSelectedIds = DataViewModel.FilterProperties.PayrollCategoryIds;

@@ -36,9 +36,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
             // The combo box is made editable before it is filled.
             cmbPayrollCategoryType.IsEditable = true;
             
-            PayrollCategoryTypeInfo all = PayrollCategoryTypeInfo.All;
             // All always comes first; the other entries are added after it in DisplayIndex order.
-            cmbPayrollCategoryType.Items.Add(all);
+            cmbPayrollCategoryType.Items.Add(PayrollCategoryTypeInfo.All);
 
             //Get the Enum values excluding "WagesGroup" and "HourlyInformation".
             List<PayrollCategoryTypeInfo> payrollCategoryTypeInfos = new List<PayrollCategoryTypeInfo>();

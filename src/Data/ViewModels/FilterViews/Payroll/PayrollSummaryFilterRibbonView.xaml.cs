@@ -135,8 +135,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
     public class DateFilterItem
     {
         /// <summary>
-        /// These constants are Quarter codes, not calendar month numbers. Where they are passed as
-        /// a month, the code value is used as it stands.
+        /// These constants are Quarter codes, not calendar month numbers.
         /// </summary>
         private const int JULY = 2;
         private const int AUGUST = 3;
@@ -189,10 +188,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
                     break;
                 case QUARTER_2:
                     FromDate =
-                        new DateTime(CurrentFinancialYear - 1, MARCH, 1);
+                        new DateTime(CurrentFinancialYear - 1, 10, 1);
                     ToDate =
                         VALNEVIK.Huxley.Utilities.DateUtility.GetMonthEndDay(CurrentFinancialYear - 1,
-                                                                         MAY);
+                                                                         12);
                     break;
                 case QUARTER_3:
                     FromDate =
@@ -233,24 +232,24 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
                     break;
                 case OCTOBER:
                     FromDate =
-                        new DateTime(CurrentFinancialYear - 1, MARCH, 1);
+                        new DateTime(CurrentFinancialYear - 1, 10, 1);
                     ToDate =
                         VALNEVIK.Huxley.Utilities.DateUtility.GetMonthEndDay(CurrentFinancialYear - 1,
-                                                                         MARCH);
+                                                                         10);
                     break;
                 case NOVEMBER:
                     FromDate =
-                        new DateTime(CurrentFinancialYear - 1, APRIL, 1);
+                        new DateTime(CurrentFinancialYear - 1, 11, 1);
                     ToDate =
                         VALNEVIK.Huxley.Utilities.DateUtility.GetMonthEndDay(CurrentFinancialYear - 1,
-                                                                         APRIL);
+                                                                         11);
                     break;
                 case DECEMBER:
                     FromDate =
-                        new DateTime(CurrentFinancialYear - 1, MAY, 1);
+                        new DateTime(CurrentFinancialYear - 1, 12, 1);
                     ToDate =
                         VALNEVIK.Huxley.Utilities.DateUtility.GetMonthEndDay(CurrentFinancialYear - 1,
-                                                                         MAY);
+                                                                         12);
                     break;
                 case JANUARY:
                     FromDate =

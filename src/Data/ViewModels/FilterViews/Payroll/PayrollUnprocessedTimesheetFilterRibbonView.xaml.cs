@@ -58,8 +58,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         void cmbProcessedStatus_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (DataVM == null || DataVM.FilterProperties == null) return;
-            var processStatus = cmbProcessedStatus.SelectedValue;
-            DataVM.FilterProperties.Status = processStatus;
+            DataVM.FilterProperties.Status = cmbProcessedStatus.SelectedValue;
             // Each change recomputes the data parameters at once, so a reset that touches all
             // three controls recomputes them up to three times.
             DataVM.GetDataParameters();
@@ -68,8 +67,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         void cmbPayFrequency_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (DataVM == null || DataVM.FilterProperties == null) return;
-            var payFrequency = cmbPayFrequency.SelectedValue;
-            DataVM.FilterProperties.FrequencyType = payFrequency;
+            DataVM.FilterProperties.FrequencyType = cmbPayFrequency.SelectedValue;
             DataVM.GetDataParameters();
         }
 

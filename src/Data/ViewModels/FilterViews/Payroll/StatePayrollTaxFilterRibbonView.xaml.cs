@@ -131,9 +131,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
                         amtFringeBenefits.Amount = _rfDataModel.StatePayrollTaxIntDataModel.FringeBenefits;
                         amtContractorsPayments.Amount = _rfDataModel.StatePayrollTaxIntDataModel.ContractorPayments;
                         amtOtherFees.Amount = _rfDataModel.StatePayrollTaxIntDataModel.OtherFees;
-                        _fringeBenefits = (decimal)(amtFringeBenefits.Amount ?? 0m);
-                        _contractorPayments = (decimal)(amtContractorsPayments.Amount ?? 0m);
-                        _otherFees = (decimal)(amtOtherFees.Amount ?? 0m);
+                        _fringeBenefits = amtFringeBenefits.Amount ?? 0m;
+                        _contractorPayments = amtContractorsPayments.Amount ?? 0m;
+                        _otherFees = amtOtherFees.Amount ?? 0m;
                     }
                 }
             }
@@ -156,38 +156,32 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         private void OnFringeBenefitsAmountChanged(object sender, AmountChangedEventArgs e)
         {
             // A null control amount is stored as 0.
-            var amount = (decimal)(amtFringeBenefits.Amount ?? 0m);
-            FringeBenefits = amount;
+            FringeBenefits = amtFringeBenefits.Amount ?? 0m;
         }
 
         private void OnContractorsPaymentsAmountChanged(object sender, AmountChangedEventArgs e)
         {
-            var amount = (decimal)(amtContractorsPayments.Amount ?? 0m);
-            ContractorPayments = amount;
+            ContractorPayments = amtContractorsPayments.Amount ?? 0m;
         }
 
         private void OnOtherFeesAmountChanged(object sender, AmountChangedEventArgs e)
         {
-            var amount = (decimal)(amtOtherFees.Amount ?? 0m);
-            OtherFees = amount;
+            OtherFees = amtOtherFees.Amount ?? 0m;
         }
 
         private void AmtOtherFeesLostFocus(object sender, RoutedEventArgs e)
         {
-            var amount = (decimal)(amtOtherFees.Amount ?? 0m);
-            OtherFees = amount;
+            OtherFees = amtOtherFees.Amount ?? 0m;
         }
 
         private void AmtContractorsPaymentsLostFocus(object sender, RoutedEventArgs e)
         {
-            var amount = (decimal)(amtContractorsPayments.Amount ?? 0m);
-            ContractorPayments = amount;
+            ContractorPayments = amtContractorsPayments.Amount ?? 0m;
         }
 
         private void AmtFringeBenefitsLostFocus(object sender, RoutedEventArgs e)
         {
-            var amount = (decimal)(amtFringeBenefits.Amount ?? 0m);
-            FringeBenefits = amount;
+            FringeBenefits = amtFringeBenefits.Amount ?? 0m;
         }
 
         #region Overrides

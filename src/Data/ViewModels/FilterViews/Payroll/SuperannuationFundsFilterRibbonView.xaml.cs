@@ -67,9 +67,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll
         {
             if (dataViewModel == null) return;
 
-            var suerpIDList = args.EntitySelection.SelectedEntityIds;
             // Stores the selection exactly as given, whether it is null, empty or a list of funds.
-            dataViewModel.FilterProperties.SuperannuationFunds = suerpIDList;
+            dataViewModel.FilterProperties.SuperannuationFunds = args.EntitySelection.SelectedEntityIds;
         }
 
         void SelectedPaymentType_Changed(object sender, SelectionChangedEventArgs e)

@@ -73,10 +73,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Purchases
             }
 
             // A null stored journal falls back to 3, the 'All' entry added in the loop above.
-            int journalType2 = (this.DataViewModel != null ? this.DataViewModel.FilterPropertyProvider.SelectedSourceJournal : null) ?? 3;	// defaults to 'all'
+            int storedSource = (this.DataViewModel != null ? this.DataViewModel.FilterPropertyProvider.SelectedSourceJournal : null) ?? 3;	// defaults to 'all'
             // If no entry has the stored value, FirstOrDefault gives null and the combo box is
             // left with no selection.
-            this.cmbFilterSourceJournal.SelectedItem = this.cmbFilterSourceJournal.GetItems<SourceJournalFilterItem>().FirstOrDefault(item => item.Source == journalType2);
+            this.cmbFilterSourceJournal.SelectedItem = this.cmbFilterSourceJournal.GetItems<SourceJournalFilterItem>().FirstOrDefault(item => item.Source == storedSource);
             // The handler is attached after the initial selection is made, so setting it does not
             // write back to the provider.
             this.cmbFilterSourceJournal.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbFilterSourceJournal_SelectionChanged); 

@@ -109,7 +109,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 					ItemGroupBy groupBy = (DataViewProperties as ItemSaleSummaryDataViewProperties).GroupBy;
 					// Any GroupBy value other than zero maps to index 1, so the combo shows only
 					// two choices: index 0 and index 1.
-					cmbGroupByFilter.SelectedIndex = (int)groupBy == 0 ? 0 : 1;
+					cmbGroupByFilter.SelectedIndex = groupBy == ItemGroupBy.Item ? 0 : 1;
 				}
 			}
 
@@ -152,7 +152,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 			}
 			// Index 0 means Item and any other index means Location, the same mapping used when
 			// the combo is filled.
-			ItemGroupBy groupBy = (ItemGroupBy)(cmbGroupByFilter.SelectedIndex == 0 ? (int)ItemGroupBy.Item : (int)ItemGroupBy.Location);
+			ItemGroupBy groupBy = cmbGroupByFilter.SelectedIndex == 0 ? ItemGroupBy.Item : ItemGroupBy.Location;
 			// update filter properties
 			if (DataViewModel != null && DataViewProperties != null && this.DataViewProperties is ItemSaleSummaryDataViewProperties)
 			{
@@ -214,7 +214,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Sales
 				else if (this.DataViewProperties is ItemSaleSummaryDataViewProperties)
 				{
 					ItemGroupBy groupBy = (DataViewProperties as ItemSaleSummaryDataViewProperties).GroupBy;
-					cmbGroupByFilter.SelectedIndex = (int)groupBy == 0 ? 0 : 1;
+					cmbGroupByFilter.SelectedIndex = groupBy == ItemGroupBy.Item ? 0 : 1;
 				}
 			}
 		}

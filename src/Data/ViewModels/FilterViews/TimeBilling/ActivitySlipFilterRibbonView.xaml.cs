@@ -82,11 +82,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 			{
 				// An unchecked or indeterminate check box means no subtotal, whatever the combo
 				// box shows.
-				var subtotalBy = this.chkSubtotalby.IsChecked.GetValueOrDefault() == false
+				return this.chkSubtotalby.IsChecked.GetValueOrDefault() == false
 					? SubtotalBy.NoSubtotal
 					: this.cmbSubtotalBy.SelectedValue;
-
-				return subtotalBy;
 			}
 		}
 

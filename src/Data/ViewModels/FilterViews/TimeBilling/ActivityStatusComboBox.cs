@@ -46,13 +46,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 
 			ActivityStatusFilterItem selectedItem = null;
 
-			foreach (var activityType in this._activityStatusList)
+			foreach (var activityStatus in this._activityStatusList)
 			{
 				// The text shown comes from localisation of the enum value.
-				var filterItem = new ActivityStatusFilterItem { Status = activityType, Description = RFLocalisationUtil.GetRFLocalisedText(activityType) };
+				var filterItem = new ActivityStatusFilterItem { Status = activityStatus, Description = RFLocalisationUtil.GetRFLocalisedText(activityStatus) };
 				Items.Add(filterItem);
 
-				if (activityType == ActivityStatus.All)
+				if (activityStatus == ActivityStatus.All)
 				{
 					selectedItem = filterItem;
 				}

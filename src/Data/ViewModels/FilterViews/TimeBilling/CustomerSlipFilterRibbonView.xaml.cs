@@ -128,10 +128,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
 		/// </summary>
 		private void HandleSubtotalBySelectionChanged(object sender)
 		{
-			bool subtotalByIsChecked = this.chkSubtotalby.IsChecked.GetValueOrDefault();
-			this.DataViewProperties.IsSubtotalByChecked = subtotalByIsChecked;
-			var selectedValue = this.cmbSubtotalBy.SelectedValue;
-			this.DataViewProperties.SubtotalBy = selectedValue;
+			this.DataViewProperties.IsSubtotalByChecked = this.chkSubtotalby.IsChecked.GetValueOrDefault();
+			this.DataViewProperties.SubtotalBy = this.cmbSubtotalBy.SelectedValue;
 			this.DataViewModel.RaiseSortingEvent(sender);
 		}
 

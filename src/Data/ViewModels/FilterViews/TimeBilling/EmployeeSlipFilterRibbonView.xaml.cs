@@ -108,8 +108,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TimeBilling
         private void HandleSubtotalBySelectionChanged(object sender)
         {
             // A null (indeterminate) check state counts as unchecked.
-            bool isSubtotalByEnabled = chkSubtotalby.IsChecked.GetValueOrDefault();
-            DataViewProperties.IsSubtotalByChecked = isSubtotalByEnabled;
+            DataViewProperties.IsSubtotalByChecked = chkSubtotalby.IsChecked.GetValueOrDefault();
             DataViewProperties.SubtotalBy = cmbSubtotalBy.SelectedValue;
             // Each filter change raises the sorting event so the report re-reads the updated
             // properties.

@@ -30,8 +30,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Payroll.ARLive
             {
                 // The display list must be set before the pre-selection so the pre-selected ids
                 // can match items shown by the control.
-                var availableEmployees = dataDVM.Employees;
-                selEmployees.EmployeesToDisplay = availableEmployees;
+                selEmployees.EmployeesToDisplay = dataDVM.Employees;
                 selEmployees.PreSelectedIds = DataVM.FilterProperties.Employees;
             }
             selEmployees.EntitySelectionChanged += selEmployees_EntitySelectionChanged;
