@@ -61,8 +61,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
         {
             get
             {
-                bool result = PrintCardTotals;
-                return result;
+                return PrintCardTotals;
             }
         }
         

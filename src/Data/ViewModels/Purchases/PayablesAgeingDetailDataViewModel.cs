@@ -70,9 +70,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 			bool useBillTerms = FilterPropertyProvider.UseBillTerms;
 			// The zero-balance filter setting is passed on as the third argument of the ageing
 			// query.
-			bool includeOnlyDateFence = FilterPropertyProvider.IncludeZeroBalance;
+			bool includeZeroBalance = FilterPropertyProvider.IncludeZeroBalance;
 
-			return new ObservableCollection<RFPayablesAgeingDetailDataModel>(RFDataViewModelFactory.GetPayablesAgeingDetailDataModels(asOfDate, useBillTerms, includeOnlyDateFence));
+			return new ObservableCollection<RFPayablesAgeingDetailDataModel>(RFDataViewModelFactory.GetPayablesAgeingDetailDataModels(asOfDate, useBillTerms, includeZeroBalance));
 		}
 
 		public override RFDataParameterCollection GetDataParameters()

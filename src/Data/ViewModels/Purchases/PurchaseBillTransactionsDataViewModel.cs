@@ -157,7 +157,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
             // Order matters: purchase number is the primary key, then each later entry breaks ties
             // left by the ones before it.
             SortDescriptionCollection defaultSorting = new SortDescriptionCollection();
-            SortDescription paymentNoSort = new SortDescription("BillTransactionsGroup.PurchaseNo", ListSortDirection.Ascending);
+            SortDescription purchaseNoSort = new SortDescription("BillTransactionsGroup.PurchaseNo", ListSortDirection.Ascending);
             SortDescription dateSort = new SortDescription("DateOccurred", ListSortDirection.Ascending);
             SortDescription sourceJournalSort = new SortDescription("JournalType", ListSortDirection.Ascending);
             SortDescription eventIDSort = new SortDescription("EventId", ListSortDirection.Ascending);
@@ -166,7 +166,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
             // A.
             SortDescription billChargesSort = new SortDescription("ChargesString", ListSortDirection.Descending);
 
-            defaultSorting.Add(paymentNoSort);
+            defaultSorting.Add(purchaseNoSort);
             defaultSorting.Add(dateSort);
             defaultSorting.Add(sourceJournalSort);
             defaultSorting.Add(eventIDSort);

@@ -69,8 +69,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 					var supplier = (int) dataParameters["SUPPLIER"];
 					if (supplier != 0)
 					{
-						var notHardCodedCardListMaximumCount = new List<int> {supplier};
-						FilterPropertyProvider.CardFilters = notHardCodedCardListMaximumCount;
+						FilterPropertyProvider.CardFilters = new List<int> {supplier};
 					}
 				}
 			}

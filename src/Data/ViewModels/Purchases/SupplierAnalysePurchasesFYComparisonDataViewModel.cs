@@ -84,10 +84,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
             DateTime fromDate = (DateTime)dataParameters[SupplierAnalysePurchasesFYComparisonDataViewModel.ParamKey_FromDate];
             DateTime toDate = (DateTime)dataParameters[SupplierAnalysePurchasesFYComparisonDataViewModel.ParamKey_ToDate];
 
-            ObservableCollection<RFSupplierAnalysePurchasesFYComparisonDataModel> analyseSalesDataModel
-                = new ObservableCollection<RFSupplierAnalysePurchasesFYComparisonDataModel>(RFDataViewModelFactory.GetSupplierAnalysePurchasesFYComparisonViewModels(thisFromDate, thisToDate, fromDate, toDate));
-
-            return analyseSalesDataModel;
+            return new ObservableCollection<RFSupplierAnalysePurchasesFYComparisonDataModel>(RFDataViewModelFactory.GetSupplierAnalysePurchasesFYComparisonViewModels(thisFromDate, thisToDate, fromDate, toDate));
         }
 
         public override VALNEVIK.Huxley.RF.API.Core.ViewModels.RFDataParameterCollection GetDataParameters()

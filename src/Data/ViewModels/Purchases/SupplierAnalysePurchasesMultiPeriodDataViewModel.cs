@@ -62,10 +62,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
             DateTime fromDate = this.GetReportParameter(ReportParamKeys.FROMDATE, DateUtility.TodayForClient());
             DateTime toDate = this.GetReportParameter(ReportParamKeys.TODATE, DateUtility.TodayForClient());
 
-            ObservableCollection<RFSupplierAnalysePurchasesMultiPeriodDataModel> analyseSalesDataModel
-                = new ObservableCollection<RFSupplierAnalysePurchasesMultiPeriodDataModel>(RFDataViewModelFactory.GetSupplierAnalysePurchasesMultiPeriodViewModels(fromDate, toDate));
-
-            return analyseSalesDataModel;
+            return new ObservableCollection<RFSupplierAnalysePurchasesMultiPeriodDataModel>(RFDataViewModelFactory.GetSupplierAnalysePurchasesMultiPeriodViewModels(fromDate, toDate));
         }
 
         /// <summary>
@@ -146,7 +143,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
                 int finPeriod;
 
 
-                DateUtility.GetFinancialYearAndPeriod(this.StartDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, (int)RFDataViewModelFactory.CurrentFinancialYear, out finYear, out finPeriod);
+                DateUtility.GetFinancialYearAndPeriod(this.StartDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out finYear, out finPeriod);
 
                 return finPeriod;
             }
@@ -159,7 +156,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
                 int finPeriod;
 
 
-                DateUtility.GetFinancialYearAndPeriod(this.EndDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, (int)RFDataViewModelFactory.CurrentFinancialYear, out finYear, out finPeriod);
+                DateUtility.GetFinancialYearAndPeriod(this.EndDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out finYear, out finPeriod);
 
                 return finPeriod;
             }

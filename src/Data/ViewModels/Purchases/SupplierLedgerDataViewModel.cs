@@ -48,9 +48,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 			var fromDate = base.GetReportParameter<DateTime>("FROMDATE", DateUtility.GetFirstDayOfThisMonth(DateUtility.TodayForClient()));
 			var toDate = base.GetReportParameter<DateTime>("TODATE", DateUtility.TodayForClient());
 
-			var result = new ObservableCollection<RFSupplierLedgerDataModel>(RFDataViewModelFactory.GetSupplierLedgerViewModels(fromDate, toDate));
-
-			return result;
+			return new ObservableCollection<RFSupplierLedgerDataModel>(RFDataViewModelFactory.GetSupplierLedgerViewModels(fromDate, toDate));
 		}
 
 		public override RFDataParameterCollection GetDataParameters()

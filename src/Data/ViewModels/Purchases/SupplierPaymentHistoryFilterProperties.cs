@@ -47,9 +47,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Purchases
 		{
 			// No in-memory predicate is built, because filtering is done by the data query through
 			// FilterProperties.
-			var result = PredicateBuilder.True<RFSupplierPaymentHistoryDataModel>();
-
-			return result;
+			return PredicateBuilder.True<RFSupplierPaymentHistoryDataModel>();
 		}
 
 		#region Properties

@@ -18,10 +18,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         }
 
         /// <summary>
-        /// Hides the base property with a cast to the concrete type; it throws if the base holds
-        /// some other view model type.
+        /// Hides the base property under the same type.
         /// </summary>
-        protected TDVM DataViewModel => (TDVM)base.DataViewModel;
+        protected TDVM DataViewModel => base.DataViewModel;
 
         /// <summary>
         /// Each Set pairs a filter property with a window mapping key. A property left out of this
@@ -29,31 +28,31 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
         /// </summary>
         protected override ResultCommittingList DefineResultCommittingList()
         {
-            var targetPatternSet = new ResultCommittingList();
+            var resultCommittingList = new ResultCommittingList();
             var vmToEdit = DataViewModel.FilterPropertyProvider.SaleFilterGroup;
 
-            targetPatternSet.Set(vmToEdit, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
-            targetPatternSet.Set(vmToEdit, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);
-            targetPatternSet.Set(vmToEdit, obj => obj.AmountFromFilter, AmountRangeFilter.MappingKeys.AmountFrom);
-            targetPatternSet.Set(vmToEdit, obj => obj.AmountToFilter, AmountRangeFilter.MappingKeys.AmountTo);
-            targetPatternSet.Set(vmToEdit, obj => obj.CategoryFilters, CategoriesSelectionWindow.MappingKeys.Categories);
-            targetPatternSet.Set(vmToEdit, obj => obj.ReferralSourceFilters,
+            resultCommittingList.Set(vmToEdit, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
+            resultCommittingList.Set(vmToEdit, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);
+            resultCommittingList.Set(vmToEdit, obj => obj.AmountFromFilter, AmountRangeFilter.MappingKeys.AmountFrom);
+            resultCommittingList.Set(vmToEdit, obj => obj.AmountToFilter, AmountRangeFilter.MappingKeys.AmountTo);
+            resultCommittingList.Set(vmToEdit, obj => obj.CategoryFilters, CategoriesSelectionWindow.MappingKeys.Categories);
+            resultCommittingList.Set(vmToEdit, obj => obj.ReferralSourceFilters,
                 ReferralSourceSelectionWindow.MappingKeys.ReferralSourceIds);
-            targetPatternSet.Set(vmToEdit, obj => obj.ShippingMethodFilters,
+            resultCommittingList.Set(vmToEdit, obj => obj.ShippingMethodFilters,
                 ShippingMethodSelectionWindow.MappingKeys.ShippingMethodIds);
             // The generic date range keys feed the promised date, not the report's sale date
             // range.
-            targetPatternSet.Set(vmToEdit, obj => obj.PromisedDateFromFilter, DateRangeFilter.MappingKeys.DateFrom);
-            targetPatternSet.Set(vmToEdit, obj => obj.PromisedDateToFilter, DateRangeFilter.MappingKeys.DateTo);
+            resultCommittingList.Set(vmToEdit, obj => obj.PromisedDateFromFilter, DateRangeFilter.MappingKeys.DateFrom);
+            resultCommittingList.Set(vmToEdit, obj => obj.PromisedDateToFilter, DateRangeFilter.MappingKeys.DateTo);
             // The customer PO From/To keys map onto the ReferenceForCard range.
-            targetPatternSet.Set(vmToEdit, obj => obj.ReferenceForCardFromFilter,
+            resultCommittingList.Set(vmToEdit, obj => obj.ReferenceForCardFromFilter,
                 SaleAdditionalFilterView.MappingKeys.CustomerPOFrom);
-            targetPatternSet.Set(vmToEdit, obj => obj.ReferenceForCardToFilter,
+            resultCommittingList.Set(vmToEdit, obj => obj.ReferenceForCardToFilter,
                 SaleAdditionalFilterView.MappingKeys.CustomerPOTo);
-            targetPatternSet.Set(vmToEdit, obj => obj.IdentifierFilter, SaleAdditionalFilterView.MappingKeys.Identifiers);
-            targetPatternSet.Set(vmToEdit, obj => obj.CurrencyFilters, CurrencySelectionWindow.MappingKeys.CurrencyIDs);
+            resultCommittingList.Set(vmToEdit, obj => obj.IdentifierFilter, SaleAdditionalFilterView.MappingKeys.Identifiers);
+            resultCommittingList.Set(vmToEdit, obj => obj.CurrencyFilters, CurrencySelectionWindow.MappingKeys.CurrencyIDs);
 
-            return targetPatternSet;
+            return resultCommittingList;
         }
     }
 }

@@ -41,8 +41,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             DateTime from = GetReportParameter("FROMDATE", DateUtility.TodayForClient());
             DateTime to = GetReportParameter("TODATE", DateUtility.TodayForClient());
 
-            ObservableCollection<RFCustomerAnalyseSalesMultiPeriodDataModel> collection = new ObservableCollection<RFCustomerAnalyseSalesMultiPeriodDataModel>(RFDataViewModelFactory.GetCustomerAnalyseSalesMultiPeriodViewModels(from, to));
-            return collection;
+            return new ObservableCollection<RFCustomerAnalyseSalesMultiPeriodDataModel>(RFDataViewModelFactory.GetCustomerAnalyseSalesMultiPeriodViewModels(from, to));
         }
         public override RFDataParameterCollection GetDataParameters()
         {
@@ -108,7 +107,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
                 int year;
                 // The filter properties use this to choose which Periods entries to test, so a
                 // wrong period shifts which months count as zero balance.
-                DateUtility.GetFinancialYearAndPeriod(StartDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, (int)RFDataViewModelFactory.CurrentFinancialYear, out year, out period);
+                DateUtility.GetFinancialYearAndPeriod(StartDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out year, out period);
                 return period;
             }
         }
@@ -122,7 +121,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             {
                 int period;
                 int year;
-                DateUtility.GetFinancialYearAndPeriod(EndDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, (int)RFDataViewModelFactory.CurrentFinancialYear, out year, out period);
+                DateUtility.GetFinancialYearAndPeriod(EndDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out year, out period);
                 return period;
             }
         }

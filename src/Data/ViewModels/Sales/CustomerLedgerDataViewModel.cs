@@ -43,8 +43,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             var fromDate = this.GetReportParameter("FROMDATE", DateUtility.GetFirstDayOfThisMonth(DateUtility.TodayForClient()));
             var toDate = this.GetReportParameter("TODATE", DateUtility.TodayForClient());
 
-            var dataViewModels = new ObservableCollection<RFCustomerLedgerDataModel>(RFDataViewModelFactory.GetCustomerLedgerViewModels(fromDate, toDate));
-            return dataViewModels;
+            return new ObservableCollection<RFCustomerLedgerDataModel>(RFDataViewModelFactory.GetCustomerLedgerViewModels(fromDate, toDate));
         }
 
         public override RFDataParameterCollection GetDataParameters()

@@ -49,10 +49,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             // identifier never match.
             if (!string.IsNullOrEmpty(this.Identifier))
             {
-                string calen = this.Identifier;
-                for (int i = 0; i < calen.Length; i++)
+                string identifier = this.Identifier;
+                for (int i = 0; i < identifier.Length; i++)
                 {
-                    char myAlphabet = calen[i];
+                    char myAlphabet = identifier[i];
                     string searchCharacter = myAlphabet.ToString();
                     filter = filter.And(a => (!string.IsNullOrEmpty(a.Card.Identifier) && a.Card.Identifier.Contains(searchCharacter)));
                 }

@@ -15,22 +15,22 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 
         protected override ResultCommittingList DefineResultCommittingList()
         {
-            var targetPatternSet = base.DefineResultCommittingList();
+            var resultCommittingList = base.DefineResultCommittingList();
             // The cast assumes this report's filter provider always supplies an
             // ItemSaleFilterGroup; any other type throws.
             var vmToEdit = (ItemSaleFilterGroup<NewRFItemSaleSummaryDataModel>)DataViewModel.FilterPropertyProvider.SaleFilterGroup;
-            targetPatternSet.Set(vmToEdit, obj => obj.SalesPersonFilters,
+            resultCommittingList.Set(vmToEdit, obj => obj.SalesPersonFilters,
                     PayrollEmployeeSelectionWindow.MappingKeys.Employees);
             // Custom list values go to the provider's ItemFilterGroup, not to the sale filter
             // group.
             var itemGroupFilter = ((IItemSaleFilterProperties)DataViewModel.FilterPropertyProvider).ItemFilterGroup;
-            targetPatternSet.Set(itemGroupFilter, obj => obj.CustomListDesc1,
+            resultCommittingList.Set(itemGroupFilter, obj => obj.CustomListDesc1,
                     SaleAdditionalFilterView.MappingKeys.CustomList1);
-            targetPatternSet.Set(itemGroupFilter, obj => obj.CustomListDesc2,
+            resultCommittingList.Set(itemGroupFilter, obj => obj.CustomListDesc2,
                     SaleAdditionalFilterView.MappingKeys.CustomList2);
-            targetPatternSet.Set(itemGroupFilter, obj => obj.CustomListDesc3,
+            resultCommittingList.Set(itemGroupFilter, obj => obj.CustomListDesc3,
                     SaleAdditionalFilterView.MappingKeys.CustomList3);
-            return targetPatternSet;
+            return resultCommittingList;
         }
     }
 }

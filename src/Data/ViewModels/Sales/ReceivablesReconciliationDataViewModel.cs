@@ -148,11 +148,11 @@ where DM : RFReceivablesReconciliationBaseDataModel
         // any order.
         if ( !String.IsNullOrEmpty( Identifier ) )
         {
-            foreach (char raceAlphabet in Identifier)
+            foreach (char letter in Identifier)
             {
                 // The character is copied into a local string on each pass, so each lambda
                 // captures its own value instead of sharing the loop variable.
-                string myAlphabet = raceAlphabet.ToString();
+                string myAlphabet = letter.ToString();
                 predicate = predicate.And( a => a.Identifiers.Contains( myAlphabet ) );
             }
         }

@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
 		/// </summary>
 		protected new SalesCustomerPaymentDataViewModel DataViewModel {
 			get {
-				return (SalesCustomerPaymentDataViewModel)base.DataViewModel;
+				return base.DataViewModel;
 			}
 		}
 

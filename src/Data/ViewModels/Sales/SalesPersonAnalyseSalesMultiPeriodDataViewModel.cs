@@ -115,7 +115,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             {
                 int period, financialYear;
                 // Only the period is returned; the financial year output is discarded.
-                DateUtility.GetFinancialYearAndPeriod((DateTime?)StartDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, (int)RFDataViewModelFactory.CurrentFinancialYear, out financialYear, out period);
+                DateUtility.GetFinancialYearAndPeriod((DateTime?)StartDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out financialYear, out period);
                 return period;
             }
         }
@@ -125,7 +125,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Sales
             get
             {
                 int period, financialYear;
-                DateUtility.GetFinancialYearAndPeriod((DateTime?)EndDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, (int)RFDataViewModelFactory.CurrentFinancialYear, out financialYear, out period);
+                DateUtility.GetFinancialYearAndPeriod((DateTime?)EndDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out financialYear, out period);
                 return period;
             }
         }
