@@ -80,9 +80,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
         {
             // This returns an empty sort list, so rows stay in the order the factory returned
             // them.
-            var sorts = new SortDescriptionCollection();
-
-            return sorts;
+            return new SortDescriptionCollection();
         }
         #endregion
 

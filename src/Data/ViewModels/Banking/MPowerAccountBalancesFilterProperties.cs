@@ -32,10 +32,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
         {
             // This returns an always-true predicate, so every row passes no matter what
             // AccountFilters holds.
-            Expression<Func<RFMPowerAccountBalancesDataModel, bool>> accountFilter =
-                PredicateBuilder.True<RFMPowerAccountBalancesDataModel>();
-
-            return accountFilter;
+            return PredicateBuilder.True<RFMPowerAccountBalancesDataModel>();
         }
         #endregion
 

@@ -31,10 +31,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
         {
             // This returns an always-true predicate, so AccountFilters does not narrow the rows
             // here.
-            Expression<Func<RFMPowerBankStatementsDataModel, bool>> accountFilter =
-                PredicateBuilder.True<RFMPowerBankStatementsDataModel>();
-
-            return accountFilter;
+            return PredicateBuilder.True<RFMPowerBankStatementsDataModel>();
         }
         #endregion
 

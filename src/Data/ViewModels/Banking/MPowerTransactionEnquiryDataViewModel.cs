@@ -78,9 +78,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
         public override SortDescriptionCollection GetDefaultSorting()
         {
             // This returns an empty sort list, so rows keep the order the factory returned.
-            var sorts = new SortDescriptionCollection();
-
-            return sorts;
+            return new SortDescriptionCollection();
         }
         #endregion
 

@@ -659,8 +659,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
             var reset = DateRangeFilterViewEx;
             if (reset != null && reset.HasFilters)
             {
-                bool result = reset.ResetFilters();
-                hasDataChanged = result;
+                hasDataChanged = reset.ResetFilters();
             }
 
             //reset any filters PrimtaryFiltersRibbonView added to the report view.
@@ -669,8 +668,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
                 var primaryReset = PrimaryFiltersRibbonView as IFilterAndReset;
                 if (primaryReset.HasFilters)
                 {
-                    bool result = primaryReset.ResetFilters();
-                    hasDataChanged |= result;
+                    hasDataChanged |= primaryReset.ResetFilters();
                 }
             }
 

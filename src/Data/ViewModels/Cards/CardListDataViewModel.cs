@@ -86,9 +86,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
                 // A null card id list is passed on to the factory when no cards are selected.
                 cardIds = FilterProperties == null ? null : FilterProperties.CardSelectFilters;
             }
-            var liste=RFDataViewModelFactory.GetGISCardListViewModels(cardIds);
-            
-            return new ObservableCollection<RFGISCardDataModel>(liste);
+            return new ObservableCollection<RFGISCardDataModel>(RFDataViewModelFactory.GetGISCardListViewModels(cardIds));
         }
 
         public override IReportPreFiltersView ReportPreFiltersView

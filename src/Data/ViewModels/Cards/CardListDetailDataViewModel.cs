@@ -60,9 +60,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
       }
 
       // Only the card ids are kept from the filter result and are materialised into a list.
-      var cardFilter = retVal.Select(c => c.Id).ToList();      
-
-      return cardFilter;
+      return retVal.Select(c => c.Id).ToList();
     }
 
     #region instance data overrides

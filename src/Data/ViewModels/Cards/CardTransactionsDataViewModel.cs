@@ -77,7 +77,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
 
             // The ribbon journal choice is the default; a SOURCEJOURNAL parameter overrides it and
             // must parse as an integer, or int.Parse throws.
-            int? cardJournalType = (int)((CardTransactionsFilterRibbonView)PrimaryFiltersRibbonView).SelectedSourceJournal;
+            int? cardJournalType = ((CardTransactionsFilterRibbonView)PrimaryFiltersRibbonView).SelectedSourceJournal;
 
             if (dataParameters.ContainsKey("SOURCEJOURNAL"))
             {

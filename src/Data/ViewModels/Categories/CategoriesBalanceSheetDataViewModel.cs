@@ -63,9 +63,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
         public decimal GetNetAssets(int? categoryId, bool isConsolidated)
         {
             if (isConsolidated)
-                return this.DataCollectionView.SourceCollection.Cast<RFCategoriesBalanceSheetDataModel>().Sum(a => PredicateNetAssetsValues(a));
+                return this.DataCollectionView.SourceCollection.Cast<RFCategoriesBalanceSheetDataModel>().Sum(a => GetNetAssetsValue(a));
       
-            return this.DataCollectionView.SourceCollection.Cast<RFCategoriesBalanceSheetDataModel>().Where(a => a.CategoryID == categoryId).Sum(a => PredicateNetAssetsValues(a));
+            return this.DataCollectionView.SourceCollection.Cast<RFCategoriesBalanceSheetDataModel>().Where(a => a.CategoryID == categoryId).Sum(a => GetNetAssetsValue(a));
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Categories
         /// figures. For example, income 10.005 becomes 10.01 and expense 3.335 becomes -3.34,
         /// giving 6.67. Any account type other than income or expense adds nothing.
         /// </summary>
-        private decimal PredicateNetAssetsValues(RFCategoriesBalanceSheetDataModel model)
+        private decimal GetNetAssetsValue(RFCategoriesBalanceSheetDataModel model)
         {
             switch ((AccountType)model.AccountType)
             {

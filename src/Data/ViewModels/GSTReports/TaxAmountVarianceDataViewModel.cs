@@ -65,9 +65,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
             // The period 13 option is read under a plain string key rather than a TableKeyName
             // constant. The key must match the one written in GetDataParameters.
             var period13Option = GetReportParameter("13OPTION", Period13Options.Option1);
-            var coll = new ObservableCollection<RFTaxAmountVarianceDataModel>(
+            return new ObservableCollection<RFTaxAmountVarianceDataModel>(
                 RFDataViewModelFactory.GetTaxAmountVarianceViewModels(startDate, endDate, period13Option));
-            return coll;
         }
 
         /// <summary>

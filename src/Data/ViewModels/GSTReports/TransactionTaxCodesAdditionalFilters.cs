@@ -13,13 +13,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
         }
 
         /// <summary>
-        /// Overrides DataViewModel property with an explicit cast to the derived DataViewModel type.
+        /// Overrides DataViewModel property with the derived DataViewModel type.
         /// </summary>
         protected TransactionTaxCodesDataViewModel DataViewModel
         {
             get
             {
-                return (TransactionTaxCodesDataViewModel)base.DataViewModel;
+                return base.DataViewModel;
             }
         }
 

@@ -103,8 +103,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
                 };
             }
 
-            var items = new ObservableCollection<RFItemTransactionsDataModel>(GetItemTransactionsViewModels(fromDate, toDate, journalType, p13Option, itemsFilterGroup));
-            return items;
+            return new ObservableCollection<RFItemTransactionsDataModel>(GetItemTransactionsViewModels(fromDate, toDate, journalType, p13Option, itemsFilterGroup));
         }
 
         /// <summary>

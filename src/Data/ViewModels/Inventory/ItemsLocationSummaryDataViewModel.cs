@@ -54,8 +54,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
 
         public override RFDataParameterCollection GetDataParameters()
         {
-            RFDataParameterCollection parameters = new RFDataParameterCollection();
-            return parameters;
+            return new RFDataParameterCollection();
         }
 
         public override SortDescriptionCollection GetDefaultSorting()

@@ -106,8 +106,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs
 
             PreSetModelNetActivity(models);
 
-            var items = new ObservableCollection<RFJobTransactionsDataModel>(models);
-            return items;
+            return new ObservableCollection<RFJobTransactionsDataModel>(models);
         }
 
         private void PreSetModelNetActivity(IEnumerable<RFJobTransactionsDataModel> models)

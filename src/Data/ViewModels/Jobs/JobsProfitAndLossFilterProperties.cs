@@ -44,9 +44,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs
         /// </summary>
         protected override Expression<Func<RFJobProfitAndLossDataModel, bool>> BuildFilters()
         {
-            var predicate = PredicateBuilder.True<RFJobProfitAndLossDataModel>();
-
-            return predicate;
+            return PredicateBuilder.True<RFJobProfitAndLossDataModel>();
         }
 
         [ReportFilterProperty(ReportFilterType.Main)]

@@ -28,17 +28,17 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
             // All entries bind to the same TransactionGroup instance, taken once from the data
             // view model's current FilterProperties; replacing FilterProperties afterward leaves
             // this list on the old group.
-            var linker = DataViewModel.FilterProperties.TransactionGroup;
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, string>(linker, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, string>(linker, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, decimal?>(linker, obj => obj.AmountFrom, AmountRangeFilter.MappingKeys.AmountFrom);
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, decimal?>(linker, obj => obj.AmountTo, AmountRangeFilter.MappingKeys.AmountTo);
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, string>(linker, obj => obj.Payee, PayrollCategoryTransactionsAdditionalFilterView.MappingKeys.MemoPayee);
+            var transactionGroup = DataViewModel.FilterProperties.TransactionGroup;
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, string>(transactionGroup, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, string>(transactionGroup, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, decimal?>(transactionGroup, obj => obj.AmountFrom, AmountRangeFilter.MappingKeys.AmountFrom);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, decimal?>(transactionGroup, obj => obj.AmountTo, AmountRangeFilter.MappingKeys.AmountTo);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, string>(transactionGroup, obj => obj.Payee, PayrollCategoryTransactionsAdditionalFilterView.MappingKeys.MemoPayee);
             // The session from and to values use the general date range keys.
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, DateTime?>(linker, obj => obj.SessionFromFilter, DateRangeFilter.MappingKeys.DateFrom);
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, DateTime?>(linker, obj => obj.SessionToFilter, DateRangeFilter.MappingKeys.DateTo);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, DateTime?>(transactionGroup, obj => obj.SessionFromFilter, DateRangeFilter.MappingKeys.DateFrom);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, DateTime?>(transactionGroup, obj => obj.SessionToFilter, DateRangeFilter.MappingKeys.DateTo);
             // The user filter takes the set of user IDs chosen in the user selection window.
-            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, IEnumerable<int>>(linker, obj => obj.UserFilters, UserSelectionWindow.MappingKeys.UserIDs);
+            resultCommittingList.Set<PayrollCategoryTransactionFilterGroup, IEnumerable<int>>(transactionGroup, obj => obj.UserFilters, UserSelectionWindow.MappingKeys.UserIDs);
             return resultCommittingList;
         }
     }

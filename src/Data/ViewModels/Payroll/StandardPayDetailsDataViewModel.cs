@@ -206,7 +206,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Payroll
 
         protected StandardPayDetailsDataViewModel DataViewModel
         {
-            get { return (StandardPayDetailsDataViewModel)base.DataViewModel; }
+            get { return base.DataViewModel; }
         }
 
         /// <summary>

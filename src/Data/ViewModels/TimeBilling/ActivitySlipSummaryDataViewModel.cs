@@ -67,13 +67,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
                 activityLog.SubtotalbyType = subtotalBy; 
             }
 
-            var novas = from m in FilteredDataModels
-                        group m by new { m.ActivityID, m.SubGroupId } into g
-                        select g;
+            var groups = from m in FilteredDataModels
+                         group m by new { m.ActivityID, m.SubGroupId } into g
+                         select g;
 
             var index = 0;
             var sums = new ObservableCollection<RFActivityLogBaseDataModel>();
-            foreach (var c in novas)
+            foreach (var c in groups)
             {
                 // Fields that are not summed come from the group's first row only. Rows in one
                 // group that differ in those fields lose that difference.
@@ -122,8 +122,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
                 // Each slip's note becomes one entry, so notes "a", null and "b" join to "a;;b".
                 ret.Notes = string.Join(";", c.Select(m => m.Notes));
 
-                var v = new RFActivityLogBaseDataModel(ret);
-                sums.Add(v);
+                sums.Add(new RFActivityLogBaseDataModel(ret));
             }
 
             // This runs before base.UpdateViewData in UpdateViewData, so the base code works on

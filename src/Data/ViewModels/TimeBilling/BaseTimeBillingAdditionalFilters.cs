@@ -20,10 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 		{
 		}
 
-		/// <summary>
-		/// The cast assumes the base stored the same TDVM instance given to the constructor.
-		/// </summary>
-		protected TDVM DataViewModel { get { return (TDVM)base.DataViewModel; } }
+		protected TDVM DataViewModel { get { return base.DataViewModel; } }
 
 
 		#region Additional Filter Result mapping

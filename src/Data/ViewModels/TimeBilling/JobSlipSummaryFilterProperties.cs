@@ -16,8 +16,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
         protected override Expression<Func<RFActivityLogBaseDataModel, bool>> BuildFilters()
         {
             // An always-true predicate lets every row through.
-            var pred = PredicateBuilder.True<RFActivityLogBaseDataModel>();
-            return pred;
+            return PredicateBuilder.True<RFActivityLogBaseDataModel>();
         }
     }
 }

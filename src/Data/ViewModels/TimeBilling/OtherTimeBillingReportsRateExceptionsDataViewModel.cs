@@ -61,8 +61,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
             {
                 // An unset amount bound becomes 0 rather than null, so downstream filtering sees 0
                 // for both "no value" and an explicit zero.
-                filters.FromAmount = this._filterPropertyProvider.TimeBillingFilterGroup.AmountFromFilter.HasValue ? (decimal)this._filterPropertyProvider.TimeBillingFilterGroup.AmountFromFilter.Value : 0;
-                filters.ToAmount = this._filterPropertyProvider.TimeBillingFilterGroup.AmountToFilter.HasValue ? (decimal)this._filterPropertyProvider.TimeBillingFilterGroup.AmountToFilter.Value : 0;
+                filters.FromAmount = this._filterPropertyProvider.TimeBillingFilterGroup.AmountFromFilter.HasValue ? this._filterPropertyProvider.TimeBillingFilterGroup.AmountFromFilter.Value : 0;
+                filters.ToAmount = this._filterPropertyProvider.TimeBillingFilterGroup.AmountToFilter.HasValue ? this._filterPropertyProvider.TimeBillingFilterGroup.AmountToFilter.Value : 0;
                 filters.Notes = this._filterPropertyProvider.TimeBillingFilterGroup.SlipNotesFilter;
                 filters.FromId = this._filterPropertyProvider.TimeBillingFilterGroup.IDFromFilter;
                 filters.ToId = this._filterPropertyProvider.TimeBillingFilterGroup.IDToFilter;

@@ -411,7 +411,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TimeBilling
 
 		protected OtherTimeBillingReportsUnprocessedActivitySlipsDataViewModel DataViewModel
 		{
-			get { return ((OtherTimeBillingReportsUnprocessedActivitySlipsDataViewModel)base.DataViewModel); }
+			get { return base.DataViewModel; }
 		}
 
 		/// <summary>

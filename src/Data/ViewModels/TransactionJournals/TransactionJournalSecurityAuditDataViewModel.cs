@@ -109,11 +109,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TransactionJournals
 
             // Dates are read back through GetReportParameter, not the local dataParameters, so the
             // fields follow the stored report parameters.
-            _sessionFromDate = ((DateTime)GetReportParameter<DateTime>("SESSIONFROMDATE"));
-            _sessionToDate = ((DateTime)GetReportParameter<DateTime>("SESSIONTODATE"));
+            _sessionFromDate = GetReportParameter<DateTime>("SESSIONFROMDATE");
+            _sessionToDate = GetReportParameter<DateTime>("SESSIONTODATE");
 
-            _transactionFromDate = ((DateTime)GetReportParameter<DateTime>("FROMDATE"));
-            _transactionToDate = ((DateTime)GetReportParameter<DateTime>("TODATE"));
+            _transactionFromDate = GetReportParameter<DateTime>("FROMDATE");
+            _transactionToDate = GetReportParameter<DateTime>("TODATE");
 
             // No source key means the query gets a null source.
             if (dataParameters.ContainsKey("SOURCEJOURNAL"))
@@ -161,9 +161,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.TransactionJournals
         /// </summary>
         public override SortDescriptionCollection GetDefaultSorting()
         {
-            SortDescriptionCollection sds = new SortDescriptionCollection();
-
-            return sds;
+            return new SortDescriptionCollection();
         }
 
         #endregion

@@ -50,10 +50,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Exceptions
 			// empty result leaves it false.
 			IsAdjustmentTransactions = liabilitiesCollection.Where(l => l.IsAdjustment).Select(line => line).Any();
 			
-			var liabilities = new ObservableCollection<RFExceptionsPayrollLiabilitiesReconciliationDataModel>
+			return new ObservableCollection<RFExceptionsPayrollLiabilitiesReconciliationDataModel>
 					(liabilitiesCollection);
-
-			return liabilities;
 		}
 
 		public string PeriodString

@@ -60,9 +60,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.Jobs
         protected override ObservableCollection<RFJobsHistoryDataModel> GetDataModels(RFDataParameterCollection dataParameters)
         {
             // Ignores dataParameters; the factory call takes no arguments.
-            ObservableCollection<RFJobsHistoryDataModel> models = new ObservableCollection<RFJobsHistoryDataModel>(RFDataViewModelFactory.GetJobsHistoryViewModels());
-
-            return models;
+            return new ObservableCollection<RFJobsHistoryDataModel>(RFDataViewModelFactory.GetJobsHistoryViewModels());
         }
 
         public override SortDescriptionCollection GetDefaultSorting()

@@ -234,8 +234,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.ProfitAndLoss
                 int year, period;
                 DateUtility.GetFinancialYearAndPeriod(StartDate,
                     false,
-                    (int)RFDataViewModelFactory.LastFiscalMonth,
-                    (int)RFDataViewModelFactory.CurrentFinancialYear,
+                    RFDataViewModelFactory.LastFiscalMonth,
+                    RFDataViewModelFactory.CurrentFinancialYear,
                     out year, out period);
                 return period;
             }
@@ -248,8 +248,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.ProfitAndLoss
                 int year, period;
                 DateUtility.GetFinancialYearAndPeriod(EndDate,
                     false,
-                    (int)RFDataViewModelFactory.LastFiscalMonth,
-                    (int)RFDataViewModelFactory.CurrentFinancialYear,
+                    RFDataViewModelFactory.LastFiscalMonth,
+                    RFDataViewModelFactory.CurrentFinancialYear,
                     out year, out period);
 
                 return period;

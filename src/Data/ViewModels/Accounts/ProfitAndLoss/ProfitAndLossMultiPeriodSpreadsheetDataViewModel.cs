@@ -215,8 +215,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Accounts.ProfitAndLoss
     /// The start and end dates are mapped to fiscal periods using the factory's last fiscal month.
     /// Only the period number is used, and the year is discarded.
     /// </summary>
-    public int StartPeriod { get { DateUtility.GetFinancialYearAndPeriod(StartDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out int financialYear, out int period); return period; } }
-    public int EndPeriod { get { DateUtility.GetFinancialYearAndPeriod(EndDate, false, (int)RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out int financialYear, out int period); return period; } }
+    public int StartPeriod { get { DateUtility.GetFinancialYearAndPeriod(StartDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out int financialYear, out int period); return period; } }
+    public int EndPeriod { get { DateUtility.GetFinancialYearAndPeriod(EndDate, false, RFDataViewModelFactory.LastFiscalMonth, RFDataViewModelFactory.CurrentFinancialYear, out int financialYear, out int period); return period; } }
     public FinancialYearTypes SelectedFinancialYearType { get { return DateFilter.SelectedFinancialYearType; } }
     public int SelectedFinancialYear { get { return DateFilter.SelectedFinancialYear; } }
     public override Period13Options SelectedPeriod13Option
