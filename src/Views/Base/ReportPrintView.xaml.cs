@@ -161,8 +161,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
         {
             if (reportDocViewer != null && IsDocumentLoaded)
             {
-                byte[] xpsPages = reportDocViewer.GetXps(docPrintTicket as PrintTicket);
-                return xpsPages;
+                return reportDocViewer.GetXps(docPrintTicket as PrintTicket);
             }
             // Returns null when no document is loaded.
             return null;

@@ -347,7 +347,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
                 var addrArr = address.Trim().Split(new[] { System.Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
                 address = null;
 
-                //fix for 91828, wrongly calculated  content height when there to add extra empty line
+                //fix for wrongly calculated  content height when there to add extra empty line
                 foreach (var lin in addrArr)
                 {
                     if (address != null)
@@ -1036,9 +1036,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
                     ((IRFDataCollectionViewModel)DataViewModel).DataCollectionView.GroupDescriptions.Add(group);
                 }
                 group.Level = currentLevel;
-                var tmpGroupStyleGenerator = new GroupStyleGenerator();
-                var tmpGroupStyle = tmpGroupStyleGenerator.GetGroupStyle(this.ReportDataListView, group);
-                ReportDataListView.GroupStyle.Add(tmpGroupStyle);
+                ReportDataListView.GroupStyle.Add(new GroupStyleGenerator().GetGroupStyle(this.ReportDataListView, group));
                 currentLevel++;
             }
         }
@@ -1100,8 +1098,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
                     // is set as well, so other grids follow.
                     SolidColorBrush brush = new SolidColorBrush(new Color() { A = 255, R = 242, G = 242, B = 242 });
                     brush.Opacity = 0.65;
-                    var alternateRowsColor = brush;
-                    this.ReportDataListView.AlternatingRowBackground = alternateRowsColor;
+                    this.ReportDataListView.AlternatingRowBackground = brush;
                 }
                 else
                 {

@@ -47,15 +47,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Purchases
         {
             // One past the last fiscal month, which is the first month of the fiscal year; values
             // from 1 to 13.
-            var __lastFiscalMonth = RFDataViewModelFactory.LastFiscalMonth + 1;
+            var __firstFiscalMonth = RFDataViewModelFactory.LastFiscalMonth + 1;
             // For example, a last fiscal month of 6 gives 7, so the range starts in July; 12 gives
             // 13, which wraps to January.
-            var __firstDisplayMonth = __lastFiscalMonth > 12 ? __lastFiscalMonth - 12 : __lastFiscalMonth;
+            var __firstDisplayMonth = __firstFiscalMonth > 12 ? __firstFiscalMonth - 12 : __firstFiscalMonth;
             var __month = _monthTextMap[__firstDisplayMonth];
             // The range covers three fiscal years, starting two years before FiscalYear.
             var __startYear = __month + " " + (DataViewModel.FiscalYear - 2).ToString();
             // With a last fiscal month of 6 this ends in June; with 12 it ends in December.
-            var __lastDisplayMonth = __lastFiscalMonth - 1;
+            var __lastDisplayMonth = __firstFiscalMonth - 1;
             var __endmonth = _monthTextMap[__lastDisplayMonth];
             var __endYear = __endmonth + " " + DataViewModel.FiscalYear.ToString();
 

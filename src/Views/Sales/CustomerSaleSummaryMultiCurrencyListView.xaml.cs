@@ -258,7 +258,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                         var cardDetailType = columnName == Property<RFCustomerSaleSummaryDataModel>.Name.Card + "." + Property<RFCustomerSaleSummaryDataModel.RFCard>.Name.CardID
                                                          ? CardDetailType.CardDetails
                                                          : CardDetailType.CardCustomField;
-                        RFDataViewModelFactory.ShowCardDetailUIView((int)reportDM.CardId, CardType.Customer, cardDetailType);
+                        RFDataViewModelFactory.ShowCardDetailUIView(reportDM.CardId, CardType.Customer, cardDetailType);
                         return;
                 }
 
@@ -275,7 +275,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                 if (!GetDrilldownGroupHeader(drillDownArgs, out reportDM)) 
                     return;
 
-                RFDataViewModelFactory.ShowCardDetailUIView((int)reportDM.CardId, CardType.Customer, CardDetailType.CardDetails);
+                RFDataViewModelFactory.ShowCardDetailUIView(reportDM.CardId, CardType.Customer, CardDetailType.CardDetails);
             }
         }
 

@@ -179,9 +179,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// The percentage is this period's total over the BalanceDue total for the same group
 			// and currency mode. For example, 300 out of 1,200 gives 25%. Handling a zero
 			// BalanceDue total is left to CalculationUtility.CalcPercentage.
-			decimal d = this.CollectionViewGroupOriginatingTotalCalc(group, period);
-			decimal d2 = this.CollectionViewGroupOriginatingTotalCalc(group, "BalanceDue");
-			return CalculationUtility.CalcPercentage(d, d2);
+			decimal periodTotal = this.CollectionViewGroupOriginatingTotalCalc(group, period);
+			decimal balanceDueTotal = this.CollectionViewGroupOriginatingTotalCalc(group, "BalanceDue");
+			return CalculationUtility.CalcPercentage(periodTotal, balanceDueTotal);
 		}
 
 		private decimal CollectionViewGroupOriginatingTotalCalc(CollectionViewGroup group, string propertyName)
@@ -190,8 +190,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// example, "Period1Detail" becomes "Period1DetailOriginating". The XAML footers
 			// therefore always name the local property, and each one must have an Originating
 			// counterpart on the data model.
-			string propertyName2 = this.ReceivablesDataViewModel.FilterPropertyProvider.ShowOriginatingCurrency ? (propertyName + "Originating") : propertyName;
-			return this.CollectionViewGroupTotalCalc(group, propertyName2);
+			return this.CollectionViewGroupTotalCalc(group, this.ReceivablesDataViewModel.FilterPropertyProvider.ShowOriginatingCurrency ? (propertyName + "Originating") : propertyName);
 		}
 
 		private decimal CollectionViewGroupTotalCalc(CollectionViewGroup group, string propertyName)
@@ -277,9 +276,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// local currency: it calls CollectionViewGroupTotalCalc directly and skips the
 			// Originating suffix, since these footers are shown only when original currency is
 			// off.
-			decimal d = this.AmountBalanceCalc(e.Group);
-			decimal d2 = this.CollectionViewGroupTotalCalc(e.Group, "BalanceDue");
-			e.CalculationOutput = this.To2DigitsAmount(d2 - d);
+			decimal accountBalance = this.AmountBalanceCalc(e.Group);
+			decimal balanceDueTotal = this.CollectionViewGroupTotalCalc(e.Group, "BalanceDue");
+			e.CalculationOutput = this.To2DigitsAmount(balanceDueTotal - accountBalance);
 		}
 
 		protected override bool IsCellDrilldownEnable(string columnName, object dataModel)
@@ -289,8 +288,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			{
 				return false;
 			}
-			string text = columnName;
-			switch (text)
+			switch (columnName)
 			{
 			case "Invoice":
 				// A cell is drillable only when it has something to open: non-empty text, a set
@@ -400,15 +398,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 		{
 			if (drillDownArgs.DrilldownType == DrilldownType.DataRecord && drillDownArgs is ReportDataRecordDrilldownEventArgs)
 			{
-				string text;
+				string columnName;
 				RFReceivablesReconciliationDetailDataModel rFReceivablesReconciliationDetailDataModel;
 				// The cell's column name and row are resolved first. Drillability is then
 				// rechecked here, so a click on a disabled cell opens nothing.
-				if (!base.GetDrilldownCellDetails<RFReceivablesReconciliationDetailDataModel>(drillDownArgs, out text, out rFReceivablesReconciliationDetailDataModel))
+				if (!base.GetDrilldownCellDetails<RFReceivablesReconciliationDetailDataModel>(drillDownArgs, out columnName, out rFReceivablesReconciliationDetailDataModel))
 				{
 					return;
 				}
-				if (!this.IsCellDrilldownEnable(text, rFReceivablesReconciliationDetailDataModel))
+				if (!this.IsCellDrilldownEnable(columnName, rFReceivablesReconciliationDetailDataModel))
 				{
 					return;
 				}
@@ -418,8 +416,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				Type type = rFReceivablesReconciliationDetailDataModel.GetType();
 				int id = rFReceivablesReconciliationDetailDataModel.Id;
 				object[] args = null;
-				string text2 = text;
-				switch (text2)
+				switch (columnName)
 				{
 				case "Summary.VolumeDiscount":
 				case "Summary.Address1Phone1":
@@ -447,7 +444,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					// Customer-level columns open the customer card by CardId instead of the row
 					// Id. The second argument picks which part of the card is shown.
 					id = rFReceivablesReconciliationDetailDataModel.CardId;
-					if (text == "Summary.CustomerSince" || text == "Summary.AvgDaysToPay" || text == "Summary.LastSaleDate" || text == "Summary.LastPaymentDate" || text == "HighestInvoiceAmount" || text == "HighestReceivablesBalance")
+					if (columnName == "Summary.CustomerSince" || columnName == "Summary.AvgDaysToPay" || columnName == "Summary.LastSaleDate" || columnName == "Summary.LastPaymentDate" || columnName == "HighestInvoiceAmount" || columnName == "HighestReceivablesBalance")
 					{
 						args = new object[]
 						{
@@ -455,7 +452,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 							CardDetailType.Statistics
 						};
 					}
-					else if (text == "CustomList1" || text == "CustomList2" || text == "CustomList3" || text == "Summary.CustomField1" || text == "Summary.CustomField2" || text == "Summary.CustomField3")
+					else if (columnName == "CustomList1" || columnName == "CustomList2" || columnName == "CustomList3" || columnName == "Summary.CustomField1" || columnName == "Summary.CustomField2" || columnName == "Summary.CustomField3")
 					{
 						args = new object[]
 						{
@@ -463,7 +460,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 							CardDetailType.Self
 						};
 					}
-					else if (text == "Summary.TaxIdNumber")
+					else if (columnName == "Summary.TaxIdNumber")
 					{
 						args = new object[]
 						{
@@ -539,12 +536,12 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// detail page requested.
 			if (drillDownArgs.DrilldownType == DrilldownType.GroupHeader && drillDownArgs is ReportGroupHeaderDrilldownEventArgs)
 			{
-				RFReceivablesReconciliationDetailDataModel rFReceivablesReconciliationDetailDataModel2;
-				if (!base.GetDrilldownGroupHeader<RFReceivablesReconciliationDetailDataModel>(drillDownArgs, out rFReceivablesReconciliationDetailDataModel2))
+				RFReceivablesReconciliationDetailDataModel groupDataModel;
+				if (!base.GetDrilldownGroupHeader<RFReceivablesReconciliationDetailDataModel>(drillDownArgs, out groupDataModel))
 				{
 					return;
 				}
-				RFDataViewModelFactory.ShowUIWindow(UIViewType.Card, rFReceivablesReconciliationDetailDataModel2.GetType(), rFReceivablesReconciliationDetailDataModel2.CardId, EditMode.Update, new object[]
+				RFDataViewModelFactory.ShowUIWindow(UIViewType.Card, groupDataModel.GetType(), groupDataModel.CardId, EditMode.Update, new object[]
 				{
 					CardType.Customer
 				});
@@ -589,14 +586,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// Local-currency footers (totals, percentages, account balance, out-of-balance) and
 			// the per-currency footer are mutually exclusive. Amounts in different currencies
 			// cannot be summed or reconciled against one local account balance.
-			Visibility visibility = showOriginatingCurrency ? Visibility.Collapsed : Visibility.Visible;
-			Visibility visibility2 = showOriginatingCurrency ? Visibility.Visible : Visibility.Collapsed;
-			this.groupGrandTotal.GroupFooterVisiblity = visibility;
-			this.groupGrandPercent.GroupFooterVisiblity = visibility;
-			this.groupAccountBalance.GroupFooterVisiblity = visibility;
-			this.groupOutOfBalance.GroupFooterVisiblity = visibility;
-			this.groupTotal.GroupFooterVisiblity = visibility;
-			this.groupCurrency.GroupFooterVisiblity = visibility2;
+			Visibility localFootersVisibility = showOriginatingCurrency ? Visibility.Collapsed : Visibility.Visible;
+			Visibility currencyFooterVisibility = showOriginatingCurrency ? Visibility.Visible : Visibility.Collapsed;
+			this.groupGrandTotal.GroupFooterVisiblity = localFootersVisibility;
+			this.groupGrandPercent.GroupFooterVisiblity = localFootersVisibility;
+			this.groupAccountBalance.GroupFooterVisiblity = localFootersVisibility;
+			this.groupOutOfBalance.GroupFooterVisiblity = localFootersVisibility;
+			this.groupTotal.GroupFooterVisiblity = localFootersVisibility;
+			this.groupCurrency.GroupFooterVisiblity = currencyFooterVisibility;
 			base.OnViewDataContextChanged(e);
 			// Group styles are refreshed only for this report's own properties type, and only
 			// after the base has handled the new context.

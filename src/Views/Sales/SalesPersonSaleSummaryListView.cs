@@ -157,7 +157,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 		{
 			if (drillDownArgs.DrilldownType == DrilldownType.DataRecord && drillDownArgs is ReportDataRecordDrilldownEventArgs)
 			{
-				if (!GetDrilldownCellDetails<RFCustomerSaleSummaryDataModel>(drillDownArgs, out var item, out var cellData))
+				if (!GetDrilldownCellDetails<RFCustomerSaleSummaryDataModel>(drillDownArgs, out var columnName, out var cellData))
 				{
 					return;
 				}
@@ -165,7 +165,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				Type type = null;
 				UIViewType viewType = UIViewType.UNKNOWN;
 				object[] args = null;
-				switch (item)
+				switch (columnName)
 				{
 				case "EventId":
 				case "DueDate":
@@ -180,7 +180,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 				case "ReferralSource":
 				case "ShippingMethod":
 				case "AppliedAmountString":
-					if ((item == "DueDate" && !cellData.DueDate.HasValue) || (item == "DatePromised" && !cellData.DatePromised.HasValue) || (item == "ReferenceForCard" && string.IsNullOrEmpty(cellData.ReferenceForCard)) || (item == "ReferralSource" && string.IsNullOrEmpty(cellData.ReferralSource)) || (item == "ShippingMethod" && string.IsNullOrEmpty(cellData.ShippingMethod)))
+					if ((columnName == "DueDate" && !cellData.DueDate.HasValue) || (columnName == "DatePromised" && !cellData.DatePromised.HasValue) || (columnName == "ReferenceForCard" && string.IsNullOrEmpty(cellData.ReferenceForCard)) || (columnName == "ReferralSource" && string.IsNullOrEmpty(cellData.ReferralSource)) || (columnName == "ShippingMethod" && string.IsNullOrEmpty(cellData.ShippingMethod)))
 					{
 						return;
 					}
@@ -241,11 +241,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 					{
 						return;
 					}
-					if ((item == "SalePerson.CustomListValue1" && string.IsNullOrEmpty(cellData.SalePerson.CustomListValue1)) || (item == "SalePerson.CustomListValue2" && string.IsNullOrEmpty(cellData.SalePerson.CustomListValue2)) || (item == "SalePerson.CustomListValue3" && string.IsNullOrEmpty(cellData.SalePerson.CustomListValue3)) || (item == "SalePerson.CustomField1" && string.IsNullOrEmpty(cellData.SalePerson.CustomField1)) || (item == "SalePerson.CustomField2" && string.IsNullOrEmpty(cellData.SalePerson.CustomField2)) || (item == "SalePerson.CustomField3" && string.IsNullOrEmpty(cellData.SalePerson.CustomField3)))
+					if ((columnName == "SalePerson.CustomListValue1" && string.IsNullOrEmpty(cellData.SalePerson.CustomListValue1)) || (columnName == "SalePerson.CustomListValue2" && string.IsNullOrEmpty(cellData.SalePerson.CustomListValue2)) || (columnName == "SalePerson.CustomListValue3" && string.IsNullOrEmpty(cellData.SalePerson.CustomListValue3)) || (columnName == "SalePerson.CustomField1" && string.IsNullOrEmpty(cellData.SalePerson.CustomField1)) || (columnName == "SalePerson.CustomField2" && string.IsNullOrEmpty(cellData.SalePerson.CustomField2)) || (columnName == "SalePerson.CustomField3" && string.IsNullOrEmpty(cellData.SalePerson.CustomField3)))
 					{
 						return;
 					}
-					DataModelsService.RFDataViewModelFactory.ShowCardDetailUIView(cellData.SalePersonId, VALNEVIK.Huxley.API.Entities.CardType.SalesPerson, (!(item == "SalePerson.CardID")) ? CardDetailType.CustomDetail : CardDetailType.Details);
+					DataModelsService.RFDataViewModelFactory.ShowCardDetailUIView(cellData.SalePersonId, VALNEVIK.Huxley.API.Entities.CardType.SalesPerson, (!(columnName == "SalePerson.CardID")) ? CardDetailType.CustomDetail : CardDetailType.Details);
 					return;
 				}
 				DataModelsService.RFDataViewModelFactory.ShowUIWindow(viewType, type, recordId, EditMode.View, args);

@@ -154,13 +154,11 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
                     dict.Where(
                         foItem =>
                         {
-                            KeyValuePair<ReportColumn, IEnumerable<GroupHeaderItem>> x = foItem;
-                            return x.Value.Any(f => !f.IsLeftMostCaption);
+                            return foItem.Value.Any(f => !f.IsLeftMostCaption);
                         })
                     .Select(foItem =>
                     {
-                        KeyValuePair<ReportColumn, IEnumerable<GroupHeaderItem>> pair = foItem;
-                        return pair.Key;
+                        return foItem.Key;
                     }).Min(f => (int?) f.DisplayIndex);
 
                 foreach (var h in leftMostCaptions)

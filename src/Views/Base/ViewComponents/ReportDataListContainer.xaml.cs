@@ -20,7 +20,6 @@ public partial class ReportDataListContainer : UserControl
 
     private void heightThumb_DragDelta(object sender, DragDeltaEventArgs e)
     {
-        //.. R2BETA3 Bug-145
         double currentHeight = this.Height;
         // Height is NaN until it has been set once, so the first drag starts from the rendered
         // height.

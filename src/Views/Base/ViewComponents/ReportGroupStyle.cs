@@ -16,7 +16,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 	/// </summary>
 	public class ReportGroupStyle : GroupStyle
 	{
-		GridView reportDataGrid;
+		GridView reportGridView;
 		ListView LV;
 
 		public ReportGroupStyle()
@@ -33,7 +33,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 			// The handler is attached here but does nothing yet.
 			LV.DataContextChanged += new DependencyPropertyChangedEventHandler(LV_DataContextChanged);
 			GroupLevel = groupLevel;
-			reportDataGrid = mainListView.View as GridView;
+			reportGridView = mainListView.View as GridView;
 			
 
 			Style reportContainerStyle = StyleHelper.Instance.GetStyle("ReportGroupContainerStyle");
@@ -105,7 +105,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 			FrameworkElementFactory grvrpFactory = new FrameworkElementFactory(typeof(GridViewRowPresenter));
 			// Sharing the same column collection means column resizing and reordering also apply
 			// to the footer.
-			grvrpFactory.SetValue(GridViewRowPresenter.ColumnsProperty, reportDataGrid.Columns);
+			grvrpFactory.SetValue(GridViewRowPresenter.ColumnsProperty, reportGridView.Columns);
 			grvrpFactory.SetValue(FrameworkElement.MarginProperty, new Thickness(2, 0, 0, 0));
 			return grvrpFactory;
 		}

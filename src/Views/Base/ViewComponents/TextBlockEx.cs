@@ -12,7 +12,6 @@ using VALNEVIK.Huxley.UI.Framework.Integration.Controls;
 
 namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 {
-	//        Pagination By Request(INV042)        
 	public class TextBlockEx : TextBlock, IDisposable
 	{
 		RoutedEventHandler HandlerOnLoaded;
@@ -120,8 +119,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 
 					if (cvg.ItemCount > 0)
 					{
-						object va = cvg.Items[0];
-						_textBinding.Source = va;
+						_textBinding.Source = cvg.Items[0];
 					}
 				}
 
@@ -147,8 +145,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 
 					if (cvg.ItemCount > 0)
 					{
-						object va = cvg.Items[0];
-						_visibilityBinding.Source = va;
+						_visibilityBinding.Source = cvg.Items[0];
 					}
 				}
 
@@ -252,7 +249,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base.ViewComponents
 				&& TaggingColumn == null)
 				return;
 
-			//Pagination By Request(INV042)
 			//DefaultVisibility - use visibility on report definition
 			//_visibilityBinding - define binding source in report definition
 			//TaggingColumn.Visibility - check columnsetting where forecaster saved
