@@ -215,8 +215,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 			VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.RFAccountSummaryDataModel account = dataModel as VALNEVIK.Huxley.RF.Data.Models.DataModels.Account.RFAccountSummaryDataModel;
 			if (account != null)
 			{
-				string columnName2 = columnName;
-				switch (columnName2)
+				switch (columnName)
 				{
 				case "FormattedAccountNumber":
 				case "AccountName":

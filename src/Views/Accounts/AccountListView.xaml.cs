@@ -27,7 +27,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 		public AccountListView()
 		{
 			InitializeComponent();
-			// SPR 4687 - Tax code has been changed to Service Fee Code for New Zealand users. Retrieve the appropriate name.
+			// Tax code has been changed to Service Fee Code for New Zealand users. Retrieve the appropriate name.
 			string serviceFeeCodeTranslation = RFLocalisationUtil.GetRFLocalisedText("Report_TaxCodeList_Column_TaxCode_Text");
 			if (!string.IsNullOrEmpty(serviceFeeCodeTranslation))
 			{

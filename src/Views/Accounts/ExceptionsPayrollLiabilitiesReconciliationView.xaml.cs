@@ -166,8 +166,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 			// open anything.
 			if (account != null && account.EventId != null)
 			{
-				string columnName2 = columnName;
-				switch (columnName2)
+				switch (columnName)
 				{
 				case "JobNumber":
 				case "EventMemo":

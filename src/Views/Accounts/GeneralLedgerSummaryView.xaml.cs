@@ -37,10 +37,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
         {
             // Uses the localised header when one exists; an empty lookup keeps the header set in
             // XAML.
-            var reportTextXMap = RFLocalisationUtil.GetRFLocalisedText("Report_TaxCode_String");
-            if (!string.IsNullOrEmpty(reportTextXMap))
+            var localisedText = RFLocalisationUtil.GetRFLocalisedText("Report_TaxCode_String");
+            if (!string.IsNullOrEmpty(localisedText))
             {
-                taxColumn.Header = reportTextXMap;
+                taxColumn.Header = localisedText;
             }
         }
         private void OnSumTotalDebit(object sender, GroupFooterTextCalcEventArgs e)

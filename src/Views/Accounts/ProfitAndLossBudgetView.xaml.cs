@@ -196,13 +196,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
                 }
 
                 // Draw border line at sub total amount cell
-                var isSubTotal = pe.ReportDataItem as RFProfitAndLossBudgetSubTotalModel;
-                if (isSubTotal != null)
+                var subTotalModel = pe.ReportDataItem as RFProfitAndLossBudgetSubTotalModel;
+                if (subTotalModel != null)
                 {
                     var container = pe.Container as Border;
                     if (container != null)
                     {
-                        StyleHelper.Instance.DrawSubTotalBorderLineToPrintPreview(container, isSubTotal.Level);
+                        StyleHelper.Instance.DrawSubTotalBorderLineToPrintPreview(container, subTotalModel.Level);
                     }
                 }
             }

@@ -61,7 +61,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 			RFProfitAndLossYearToDateDataModel item = e.Row.Item as RFProfitAndLossYearToDateDataModel;
 			if (null == item) { return; }
 
-			// PM-23797 Hide header/footer when related detail is hidden
+			// Hide header/footer when related detail is hidden
 			if (ProfitAndLossHelper.AutoHandleHideHeaderOrFooter(PNLDataViewModel, item))
 			{
 				// A hidden header or footer returns at once, so it also gets no subtotal line or
@@ -91,7 +91,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts
 		/// </summary>
 		public override void OnReportDataItemPrinting(PrintingReportItemEventArgs pe)
 		{
-			// PM-20765, PM-23797 Hide header or footer while printing
+			// Hide header or footer while printing
 			if (pe.ReportDataItemType == ReportDataItemType.ReportDataListView)
 			{
 				// Same hide and subtotal rules as ReportDataListView_LoadingRow, applied to the

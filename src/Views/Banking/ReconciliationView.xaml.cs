@@ -51,7 +51,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Banking
             if (e.Group.Name is RFReconciliationAccountGroupingDataModel)
             {
                 var accountGroup = (RFReconciliationAccountGroupingDataModel)e.Group.Name;
-                e.CalculationOutput = GetAccountType((short)accountGroup.AccountType, 0);
+                e.CalculationOutput = GetFooterLabel((short)accountGroup.AccountType, 0);
             }
         }
 
@@ -60,7 +60,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Banking
             if (e.Group.Name is RFReconciliationAccountGroupingDataModel)
             {
                 var accountGroup = (RFReconciliationAccountGroupingDataModel)e.Group.Name;
-                e.CalculationOutput = GetAccountType((short)accountGroup.AccountType, 1);
+                e.CalculationOutput = GetFooterLabel((short)accountGroup.AccountType, 1);
             }
         }
 
@@ -149,7 +149,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Banking
         /// labels and arithmetic must be changed together. Any other FooterType yields an empty
         /// label.
         /// </summary>
-        private string GetAccountType(short accountType, int FooterType)
+        private string GetFooterLabel(short accountType, int FooterType)
         {
             switch (FooterType)
             {

@@ -130,19 +130,19 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Cards
                 switch ((CardType)value)
                 {
                     case CardType.Customer:
-                        if (((string[])CUSTOMER_FIELDS).Contains((string)parameter))
+                        if (CUSTOMER_FIELDS.Contains((string)parameter))
                             return System.Windows.Visibility.Visible;
                         break;
                     case CardType.Supplier:
-                        if (((string[])SUPPLIER_FIELDS).Contains((string)parameter))
+                        if (SUPPLIER_FIELDS.Contains((string)parameter))
                             return System.Windows.Visibility.Visible;
                         break;
                     case CardType.Employee:
-                        if (((string[])EMPLOYEE_FIELDS).Contains((string)parameter))
+                        if (EMPLOYEE_FIELDS.Contains((string)parameter))
                             return System.Windows.Visibility.Visible;
                         break;
                     case CardType.PersonalCreditCard:
-                        if (((string[])PERSONAL_FIELDS).Contains((string)parameter))
+                        if (PERSONAL_FIELDS.Contains((string)parameter))
                             return System.Windows.Visibility.Visible;
                         break;
                 }

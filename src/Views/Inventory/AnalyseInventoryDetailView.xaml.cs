@@ -336,8 +336,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Inventory
                     return (rfDataModel.Job == null)? false:!String.IsNullOrEmpty(rfDataModel.Job.Description);
 
                 case "Job.Contact":
-                    var result = (rfDataModel.Job == null)? false:!String.IsNullOrEmpty(rfDataModel.Job.Contact);
-                    return result;
+                    return (rfDataModel.Job == null)? false:!String.IsNullOrEmpty(rfDataModel.Job.Contact);
 
                 case "Job.Manager":
                     return (rfDataModel.Job == null)? false:!String.IsNullOrEmpty(rfDataModel.Job.Manager);

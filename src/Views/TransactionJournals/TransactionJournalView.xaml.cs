@@ -86,9 +86,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.TransactionJournals
         /// </summary>
         public override void OnColumnRemoved()
         {
-            // True when both amount columns are collapsed, despite the name.
-            bool anyVisible = this.clmCredit.Visibility == Visibility.Collapsed && this.clmDebit.Visibility == Visibility.Collapsed;
-            this.SetGroupVisibility(!anyVisible, "GrandFooter");
+            // True when both amount columns are collapsed.
+            bool bothCollapsed = this.clmCredit.Visibility == Visibility.Collapsed && this.clmDebit.Visibility == Visibility.Collapsed;
+            this.SetGroupVisibility(!bothCollapsed, "GrandFooter");
         }
 
         /// <summary>

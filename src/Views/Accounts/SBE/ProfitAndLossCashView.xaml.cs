@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Accounts.SBE
             {
                 //Auto hide header if there is no detail records
                 if (ProfitAndLossHelper.AutoHandleHideHeaderOrFooter(PNLDataViewModel,
-                    dataModel as RFProfitAndLossAccrualDataModel))
+                    dataModel))
                 {
                     e.Row.Visibility = Visibility.Collapsed;//this dataModel shoud not be showed
                     return;
