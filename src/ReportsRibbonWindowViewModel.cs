@@ -360,8 +360,8 @@ namespace VALNEVIK.Huxley.RF.Reports
                 var printTicket = new System.Printing.PrintTicket { PageOrientation = view.Orientation, PageMediaSize = view.PageMediaSize };
                 var xpsArray = RFPrintView.GetXps(printTicket);
 
-                var exportManager = new PdfManager();
-                exportManager.ConvertFromXPS(xpsArray, fileName);
+                var pdfManager = new PdfManager();
+                pdfManager.ConvertFromXPS(xpsArray, fileName);
             }
         }
 
@@ -940,11 +940,11 @@ namespace VALNEVIK.Huxley.RF.Reports
             {
                 // Select does not remove duplicates, so this count equals the number of selected
                 // page numbers, not the number of different formats.
-                var distinctPageNumberFormats =
+                var pageNumberFormats =
                     selectedPageNumbers.Cast<RFPageNumber>().Select(p => p.PageNumberFormat);
-                if (distinctPageNumberFormats.Count() == 1)
+                if (pageNumberFormats.Count() == 1)
                 {
-                    format = distinctPageNumberFormats.First();
+                    format = pageNumberFormats.First();
                 }
 
             }

@@ -24,8 +24,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
         {
             get
             {
-                var headerHeight = _pageSizeInfo.HeaderHeight + _pageSizeInfo.FooterHeight;
-                return new Size(_pageSizeInfo.ContentArea.Width, _pageSizeInfo.ContentArea.Height - headerHeight);
+                var headerAndFooterHeight = _pageSizeInfo.HeaderHeight + _pageSizeInfo.FooterHeight;
+                return new Size(_pageSizeInfo.ContentArea.Width, _pageSizeInfo.ContentArea.Height - headerAndFooterHeight);
             }
         }
 

@@ -36,7 +36,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                                             - (
                                                 RptPageSizeInfo.PageMargin.Top
                                                 + RptPageSizeInfo.HeaderHeight
-                                                + 10
+                                                + ReportPageSizeInfo.ColumnHeadersMarginBottom
                                                 + RptPageSizeInfo.FooterHeight
                                                 + RptPageSizeInfo.PageMargin.Bottom
                                               );
@@ -244,7 +244,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                 // gap reserved in the constructor.
                 if (data is DataGridColumnHeadersPresenter)
                 {
-                    height += 10;
+                    height += ReportPageSizeInfo.ColumnHeadersMarginBottom;
                 }
                 control.Height = height;
                 control.Margin = data.Margin;

@@ -55,7 +55,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                 XElement xRef = null;
                 // A fresh header clone is needed per page, because an element cannot sit in two
                 // visual trees and each page has its own page number.
-                Grid headerContainer = RFViewSerializer.CloneHeaderContainer((ReportView)ReportView, ref xRef);
+                Grid headerContainer = RFViewSerializer.CloneHeaderContainer(ReportView, ref xRef);
                 IEnumerable<RFPageNumber> list = headerContainer.Children.OfType<RFPageNumber>();
                 if (list.Count() > 0)
                 {

@@ -782,7 +782,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents
                 var cellContainer = new Border
                     {
                         Width=isAsync ? column.ActualWidth: column.Width.DesiredValue,
-                        Padding = new Thickness(4, 0, 4, 0), 
+                        Padding = new Thickness(PADDING_LEFT_RIGHT, 0, PADDING_LEFT_RIGHT, 0), 
                         SnapsToDevicePixels = true,
                     };
                 var textBlock = new DataTextBlock

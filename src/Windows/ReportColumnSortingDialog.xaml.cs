@@ -181,23 +181,23 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
 
                         if (reportColumn.Visibility == System.Windows.Visibility.Visible || reportColumn.MustShowUpInSortDialog)
                         {
-                            var reportColumnIsReady = reportColumn.BindingPathName;
+                            var sortPropertyName = reportColumn.BindingPathName;
 
                             if (reportColumn.IsEnabled || reportColumn.MustShowUpInSortDialog)
                             {
                                 // A non-blank UseThisFieldForSorting replaces the binding path as
                                 // the sort key.
                                 if (!reportColumn.UseThisFieldForSorting.IsBlank())
-                                    reportColumnIsReady = reportColumn.UseThisFieldForSorting;
+                                    sortPropertyName = reportColumn.UseThisFieldForSorting;
 
                                 var columnToAdd = new ColumnEntry()
                                 {
                                     ColumnText = (column.Header != null) ? column.Header.ToString() : string.Empty,
-                                    ColumnPropName = reportColumnIsReady
+                                    ColumnPropName = sortPropertyName
                                 }; 
 
                                 AllColumns.Add(columnToAdd);
-                                strList.Add(reportColumnIsReady);
+                                strList.Add(sortPropertyName);
                             }
                         }
                     }
@@ -294,15 +294,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
             if (presenter == null || !(presenter is ContentPresenter))
                 return;
 
-            var periodPresenter = presenter as ContentPresenter;
+            var contentPresenter = presenter as ContentPresenter;
 
             // The template's elements can only be found once the template has been applied to the
             // container, which the child count shows. Until then the message is left as it is.
-            if (periodPresenter.ContentTemplate == null || VisualTreeHelper.GetChildrenCount(periodPresenter) == 0)
+            if (contentPresenter.ContentTemplate == null || VisualTreeHelper.GetChildrenCount(contentPresenter) == 0)
                 return;
 
-            var contentTemplate = periodPresenter.ContentTemplate;
-            var messageBox = contentTemplate.FindName("bmError", periodPresenter);
+            var contentTemplate = contentPresenter.ContentTemplate;
+            var messageBox = contentTemplate.FindName("bmError", contentPresenter);
 
             if (messageBox == null || !(messageBox is RFBlinkyMessage))
                 return;

@@ -97,7 +97,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
         /// Each hideable column's visibility when the dialog opened, used by Undo. Add throws on a
         /// column already recorded, so SetReportView must run only once per dialog.
         /// </summary>
-        private readonly Dictionary<ReportColumn, Visibility> _originalIndexes =
+        private readonly Dictionary<ReportColumn, Visibility> _originalVisibilities =
           new Dictionary<ReportColumn, Visibility>();
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
             {
                 // Only columns the user can toggle are recorded. Restricted and disabled columns
                 // are never touched by Undo.
-                this._originalIndexes.Add(rc, rc.Visibility);
+                this._originalVisibilities.Add(rc, rc.Visibility);
             }
          
             // Set the active column collection
@@ -200,7 +200,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
         private void Undo()
         {
             // Restores every recorded column, whatever number of moves was made.
-            foreach (KeyValuePair<ReportColumn, Visibility> pair in this._originalIndexes)
+            foreach (KeyValuePair<ReportColumn, Visibility> pair in this._originalVisibilities)
             {
                 pair.Key.Visibility = pair.Value;
             }
@@ -363,7 +363,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
             }
 
             // Check if mandatory column is missing
-            bool hasMissingMandatoryColumn = false;
+            bool hasMandatoryColumn = false;
 
             // Reads the report's own columns, not the dialog lists, so columns outside the lists
             // also count.
@@ -371,14 +371,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Windows
             {
                 if (dataColumn is ReportColumn && !(dataColumn is ReportP13Column) && ((ReportColumn)dataColumn).Binding != null)
                 {
-                    hasMissingMandatoryColumn = true;
+                    hasMandatoryColumn = true;
                     break;
                 }
             }
 
-            this.btnOk.IsEnabled = hasMissingMandatoryColumn;
+            this.btnOk.IsEnabled = hasMandatoryColumn;
 
-            if (!hasMissingMandatoryColumn)
+            if (!hasMandatoryColumn)
             {
                 this.SetCustomMsg01(true);
             }

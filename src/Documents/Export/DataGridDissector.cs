@@ -301,7 +301,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 				return false;
 			}
 
-			var isTelerikTextblock = false;
+			var isColumnVisible = false;
 			var parentObject = VisualTreeHelper.GetParent(uiObj);
 			if (parentObject != null && parentObject is Grid)
 			{
@@ -319,18 +319,18 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 					{
 						if (parentGrid.ColumnDefinitions.Count - 1 >= i)
 						{
-							isTelerikTextblock = parentGrid.ColumnDefinitions[i].ActualWidth > 0;
+							isColumnVisible = parentGrid.ColumnDefinitions[i].ActualWidth > 0;
 						}
-						if (i > columnIndex && isTelerikTextblock)
+						if (i > columnIndex && isColumnVisible)
 						{
 							groupHeaderMemberItem.ColumnIndex = i;
 							groupHeaderMemberItem.ColumnSpan = groupHeaderMemberItem.ColumnSpan - (i - columnIndex);
 						}
-						if (isTelerikTextblock) break;
+						if (isColumnVisible) break;
 					}
 					// False only when every spanned column that exists in the grid has zero width,
 					// in which case the item is left out of the export.
-					return isTelerikTextblock;
+					return isColumnVisible;
 				}
 				else
 				{
@@ -353,7 +353,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 				return false;
 			}
 
-			var isTelerikTextblock = false;
+			var isColumnVisible = false;
 			var parentObject = VisualTreeHelper.GetParent(uiObj);
 			if (parentObject != null && parentObject is Grid)
 			{
@@ -369,20 +369,20 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 					{
 						if (parentGrid.ColumnDefinitions.Count - 1 >= i)
 						{
-							isTelerikTextblock = parentGrid.ColumnDefinitions[i].ActualWidth > 0;
+							isColumnVisible = parentGrid.ColumnDefinitions[i].ActualWidth > 0;
 						}
-						if (i > columnIndex && isTelerikTextblock)
+						if (i > columnIndex && isColumnVisible)
 						{
 							footerItem.ColumnIndex = i;
 							footerItem.ColumnSpan = footerItem.ColumnSpan - (i - columnIndex);
 						}
-						else if (i == columnIndex && (i > 0) && isTelerikTextblock)
+						else if (i == columnIndex && (i > 0) && isColumnVisible)
 						{
 							footerItem.ColumnSpan = footerItem.ColumnSpan - 1;
 						}
-						if (isTelerikTextblock) break;
+						if (isColumnVisible) break;
 					}
-					return isTelerikTextblock;
+					return isColumnVisible;
 				}
 				else
 				{

@@ -376,7 +376,7 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Base
 
                         if (scaledData != null)
                         {
-                            ((RFPrintPage) page).LayoutTransform = new ScaleTransform(scaledData.ScaleX,
+                            page.LayoutTransform = new ScaleTransform(scaledData.ScaleX,
                                                                                       scaledData.ScaleY);
                         }
 

@@ -137,7 +137,7 @@ namespace VALNEVIK.Huxley.RF.Reports.ViewModels.Accounts.Jobs
                 rfView.Columns[index].DisplayIndex = index;
             }
 
-            for (int index = 1; index <= CY_PERIOD; index++)
+            for (int index = START_INDEX; index <= CY_PERIOD; index++)
             {
                 // Cache slots 0 to 12 hold the last-year columns in fiscal order.
                 var lyColumn = _columnCaches[index - 1]; // LY
