@@ -13,7 +13,7 @@ using VALNEVIK.Huxley.RF.Resources.Languages;
 namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 {
     /// <summary>
-    ///     Interaction logic for CustomerAnalyse_SalesView.xaml
+    ///     Interaction logic for CustomerAnalyseSalesView.xaml
     /// </summary>
     public partial class CustomerAnalyseSalesView : ReportView
     {
