@@ -21,7 +21,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
 		protected override ResultCommittingList DefineResultCommittingList()
 		{
 			var output = new ResultCommittingList();
-			var filt = aeg.FilterProperties.ElectronicPaymentFilterGroup;
+			var filt = dataViewModel.FilterProperties.ElectronicPaymentFilterGroup;
 			// Each Set pairs one group property with one control key; a property left out here is
 			// not copied back when the window commits.
 			output.Set(filt, f => f.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);

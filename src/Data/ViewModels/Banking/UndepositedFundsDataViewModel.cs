@@ -30,7 +30,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Banking
         protected override ResultCommittingList DefineResultCommittingList()
         {
             ResultCommittingList rcl = new ResultCommittingList();
-            var f = this.aeg.FilterProperties.UndepositedFundsFilterGroup;
+            var f = this.dataViewModel.FilterProperties.UndepositedFundsFilterGroup;
             rcl.Set(f, obj => obj.IDFromFilter, VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common.IDRangeFilter.MappingKeys.IDFrom);
             rcl.Set(f, obj => obj.IDToFilter, VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common.IDRangeFilter.MappingKeys.IDTo);
             rcl.Set(f, obj => obj.AmountFromFilter, VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Common.AmountRangeFilter.MappingKeys.AmountFrom);

@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Cards
             var list = new ResultCommittingList();
             // Binds to the group instance held by the view model, so committed values feed
             // BuildFilters directly.
-            var f = aeg.FilterPropertyProvider.CardFilterGroup;
+            var f = dataViewModel.FilterPropertyProvider.CardFilterGroup;
 
             list.Set( f, obj => obj.CustomListDesc1, CardHistoryAdditionalFilterView.MappingKeys.CustomList1 );
             list.Set( f, obj => obj.CustomListDesc2, CardHistoryAdditionalFilterView.MappingKeys.CustomList2 );

@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var committingList = new ResultCommittingList();
-            var filterGroup = aeg.FilterProperties.TransTaxCodesFilterGroup;
+            var filterGroup = dataViewModel.FilterProperties.TransTaxCodesFilterGroup;
 
             committingList.Set(filterGroup, obj => obj.IDFromFilter, IDRangeFilter.MappingKeys.IDFrom);
             committingList.Set(filterGroup, obj => obj.IDToFilter, IDRangeFilter.MappingKeys.IDTo);

@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
             var resultCommittingList = new ResultCommittingList();
             // Committed values are written into the same group instance that HasFilters and
             // ResetFilters read.
-            AnalyseInventoryDetailFilterGroup itemFilterGroup = aeg.FilterPropertyProvider.ItemFilterGroup;
+            AnalyseInventoryDetailFilterGroup itemFilterGroup = dataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
             // Each custom-list description is bound to its own mapping key in the filter view; the
             // three pairs must stay matched.

@@ -26,7 +26,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var rcl = new ResultCommittingList();
-            var filters = aeg.FilterPropertyProvider.ItemFilterGroup;
+            var filters = dataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
             rcl.Set(filters, obj => obj.CustomListDesc1, ItemsAdditionalFilterView.MappingKeys.CustomList1);
             rcl.Set(filters, obj => obj.CustomListDesc2, ItemsAdditionalFilterView.MappingKeys.CustomList2);

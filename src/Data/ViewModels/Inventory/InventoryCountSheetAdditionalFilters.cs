@@ -20,7 +20,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
             var resultCommittingList = new ResultCommittingList();
             // Values are committed into the count sheet's item filter group owned by the data view
             // model.
-            InventoryCountSheetFilterGroup itemFilterGroup = aeg.FilterPropertyProvider.ItemFilterGroup;
+            InventoryCountSheetFilterGroup itemFilterGroup = dataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
             // Each description maps to its own key; changing one side without the other misroutes
             // the value.

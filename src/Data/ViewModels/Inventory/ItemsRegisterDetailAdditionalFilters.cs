@@ -22,7 +22,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var list = new ResultCommittingList();
-            var itemFilterGroup = aeg.FilterPropertyProvider.ItemFilterGroup;
+            var itemFilterGroup = dataViewModel.FilterPropertyProvider.ItemFilterGroup;
 
             list.Set(itemFilterGroup, obj => obj.CustomListDesc1, ItemsAdditionalFilterView.MappingKeys.CustomList1);
             list.Set(itemFilterGroup, obj => obj.CustomListDesc2, ItemsAdditionalFilterView.MappingKeys.CustomList2);

@@ -15,7 +15,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
             // Each Set links a property of the item filter group to a key of the additional filter
             // view. The tax choices committed here decide which price and cost columns
             // PresetModelValues reads.
-            var priceAnalysisFilterGroup = aeg.FilterPropertyProvider.ItemFilterGroup;
+            var priceAnalysisFilterGroup = dataViewModel.FilterPropertyProvider.ItemFilterGroup;
             // The three custom list descriptions write through to the wrapped price list filter
             // group.
             resultCommittingList.Set(priceAnalysisFilterGroup, obj => obj.CustomListDesc1, PriceAnalysisAdditionalFilterView.MappingKeys.CustomList1);

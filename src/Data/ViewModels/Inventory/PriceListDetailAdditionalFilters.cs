@@ -18,7 +18,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Inventory
             var resultCommittingList = new ResultCommittingList();
             // The values are written to the filter properties' ItemFilterGroup, which the data
             // view model exposes through FilterPropertyProvider.
-            var priceListDetailsFilterGroup = aeg.FilterPropertyProvider.ItemFilterGroup;
+            var priceListDetailsFilterGroup = dataViewModel.FilterPropertyProvider.ItemFilterGroup;
             resultCommittingList.Set(priceListDetailsFilterGroup, obj => obj.CustomListDesc1, PriceListDetailAdditionalFilterView.MappingKeys.CustomList1);
             resultCommittingList.Set(priceListDetailsFilterGroup, obj => obj.CustomListDesc2, PriceListDetailAdditionalFilterView.MappingKeys.CustomList2);
             resultCommittingList.Set(priceListDetailsFilterGroup, obj => obj.CustomListDesc3, PriceListDetailAdditionalFilterView.MappingKeys.CustomList3);

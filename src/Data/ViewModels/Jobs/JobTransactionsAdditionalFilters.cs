@@ -24,9 +24,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Jobs
         protected override ResultCommittingList DefineResultCommittingList()
         {
             var rcl = new ResultCommittingList();
-            // aeg names the data view model passed to the constructor; the filters are read from
-            // its provider on each call, so they always reflect its current filter group.
-            var filters = aeg.FilterPropertyProvider.JobFilterGroup;
+            // The filters are read from the data view model's provider on each call, so they always
+            // reflect its current filter group.
+            var filters = dataViewModel.FilterPropertyProvider.JobFilterGroup;
 
             // From and To for ID, amount and date are bound separately, so each end of a range can
             // be set or cleared alone.

@@ -269,7 +269,7 @@ where DM : RFReceivablesReconciliationBaseDataModel
 
         // This takes the live group instance, so values committed from the window are written
         // straight into the filter properties.
-        var filterCardFilterGroup = aeg.FilterPropertyProvider.CardFilterGroup;
+        var filterCardFilterGroup = dataViewModel.FilterPropertyProvider.CardFilterGroup;
         result.Set(filterCardFilterGroup, grp => grp.CustomListDesc1, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList1);
         result.Set(filterCardFilterGroup, grp => grp.CustomListDesc2, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList2);
         result.Set(filterCardFilterGroup, grp => grp.CustomListDesc3, AnalyseSalesBaseAdditionalFilterView.MappingKeys.CustomList3);

@@ -33,10 +33,10 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
 
         #region Protected Field
 
-        protected TDvm aeg;
+        protected TDvm dataViewModel;
 
-        /// <summary>The data view model held in aeg, under the name the subclasses read.</summary>
-        protected TDvm DataViewModel { get { return aeg; } }
+        /// <summary>The data view model passed to the constructor.</summary>
+        protected TDvm DataViewModel { get { return dataViewModel; } }
 
         protected TUi CustomControlHost;
 
@@ -54,7 +54,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.Base
         /// </summary>
         protected AdditionalFiltersWindowViewModelBase(TDvm dvm)
         {
-            aeg = dvm;
+            dataViewModel = dvm;
 
             CustomControlHost = new TUi();
 
