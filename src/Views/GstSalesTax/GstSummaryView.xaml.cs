@@ -75,9 +75,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
       /// </summary>
       protected override void OnReportDataLoadCompleted()
       {
-         // This is 0.1, a decimal with scale 1. It is the fallback sizing value when there are no
-         // rows or a row has no values at all.
-         decimal maxCurrencyLength = new decimal(0, 0, 0, false, 1);
+         // Zero is the fallback sizing value when there are no rows or a row has no values at
+         // all.
+         decimal maxCurrencyLength = 0.0m;
 
          if (GSTDataViewModel.DataModels.Any())
          {
@@ -101,7 +101,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.GstSalesTax
                   return valueList.Max(v => v.Value);
                }
 
-               return new decimal(0, 0, 0, false, 1);
+               return 0.0m;
             });
          }
 
