@@ -166,7 +166,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
             XElement xColDef = xTableDef.Element("ReportColumnsDef");
             if (xColDef != null)
             {
-                object obj = System.Windows.Markup.XamlReader.Parse(xColDef.Value);
+                object obj = System.Windows.Markup.XamlReader.Load(new ColumnsXamlReader(xColDef.Value));
                 rView.Columns.Clear();
                 if (obj != null && obj is ReportColumnCollection)
                 {
@@ -298,7 +298,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
                 {
                     memStream.Position = 0;
 
-                    System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new ReportSettingsBinder() };
                     returnProp = formatter.Deserialize(memStream) as IReportFilterProperties;
                 }
             }
@@ -382,7 +382,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
                 using (System.IO.MemoryStream memStream = new System.IO.MemoryStream(Convert.FromBase64String(dataViewPropsNode.Value)))
                 {
                     memStream.Position = 0;
-                    System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new ReportSettingsBinder() };
                     rdvp = formatter.Deserialize(memStream) as VALNEVIK.Huxley.RF.API.Reports.ViewModels.IReportDataViewProperties;
                 }
             }
@@ -410,6 +410,87 @@ namespace VALNEVIK.Huxley.RF.Reports.Serialization
                         }
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Types a saved report's filter and data view settings may hold: the program's own types,
+        /// enums, plain values and the standard collections of them. Any other type in a saved
+        /// report is refused, as the program never writes one.
+        /// </summary>
+        private static bool IsReportSettingsType(Type type)
+        {
+            if (type.IsArray)
+            {
+                return IsReportSettingsType(type.GetElementType());
+            }
+            if (type.IsGenericType && !type.GetGenericArguments().All(IsReportSettingsType))
+            {
+                return false;
+            }
+            string ns = type.Namespace ?? string.Empty;
+            return ns.StartsWith("VALNEVIK.Huxley.", StringComparison.Ordinal) || type.IsPrimitive || type.IsEnum
+                || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)
+                || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
+                || ns == "System.Collections" || ns == "System.Collections.Generic" || ns == "System.Collections.ObjectModel";
+        }
+
+        /// <summary>
+        /// Binds only the types IsReportSettingsType allows when the filter and data view settings
+        /// of a saved report are read back.
+        /// </summary>
+        private sealed class ReportSettingsBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsReportSettingsType(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException("A saved report cannot hold the type " + typeName + ".");
+                }
+                return type;
+            }
+        }
+
+        /// <summary>
+        /// Reads the saved columns' XAML, allowing only the objects a saved column holds: the
+        /// program's own types, plain values and WPF's, but no data provider, resource dictionary
+        /// or other object that loads or runs what it names, and no factory method.
+        /// </summary>
+        private sealed class ColumnsXamlReader : System.Xaml.XamlXmlReader
+        {
+            public ColumnsXamlReader(string xaml)
+                : base(System.Xml.XmlReader.Create(new StringReader(xaml)), System.Windows.Markup.XamlReader.GetWpfSchemaContext())
+            {
+            }
+
+            public override bool Read()
+            {
+                bool read = base.Read();
+                if ((NodeType == System.Xaml.XamlNodeType.StartObject && !IsColumnType(Type.UnderlyingType))
+                    || (NodeType == System.Xaml.XamlNodeType.StartMember && Member == System.Xaml.XamlLanguage.FactoryMethod))
+                {
+                    throw new System.Windows.Markup.XamlParseException("A saved report's columns cannot hold " + (Type != null ? Type.Name : Member.Name) + ".");
+                }
+                return read;
+            }
+
+            private static bool IsColumnType(Type type)
+            {
+                if (type == null)
+                {
+                    return false;
+                }
+                if (IsReportSettingsType(type))
+                {
+                    return true;
+                }
+                Assembly assembly = type.Assembly;
+                return (assembly == typeof(System.Windows.FrameworkElement).Assembly || assembly == typeof(System.Windows.UIElement).Assembly
+                        || assembly == typeof(System.Windows.DependencyObject).Assembly || assembly == typeof(System.Windows.Markup.MarkupExtension).Assembly)
+                    && !typeof(DataSourceProvider).IsAssignableFrom(type) && !typeof(System.Windows.ResourceDictionary).IsAssignableFrom(type)
+                    && !typeof(System.Windows.Controls.Frame).IsAssignableFrom(type) && !typeof(System.Windows.Controls.WebBrowser).IsAssignableFrom(type)
+                    && !typeof(System.Windows.Window).IsAssignableFrom(type);
             }
         }
 

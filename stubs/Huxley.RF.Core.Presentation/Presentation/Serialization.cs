@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -91,7 +92,7 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
             {
                 using (var parametersStream = new MemoryStream(Convert.FromBase64String(viewElement.Element("DataParameters").Value)))
                 {
-                    foreach (var pair in (Dictionary<string, object>)new BinaryFormatter().Deserialize(parametersStream))
+                    foreach (var pair in (Dictionary<string, object>)new BinaryFormatter { Binder = new ParametersBinder() }.Deserialize(parametersStream))
                     {
                         ((IReportDataViewModel)view.DataViewModel).DataParameters[pair.Key] = pair.Value;
                     }
@@ -109,6 +110,40 @@ namespace VALNEVIK.Huxley.RF.Core.Presentation.Serialization
 
         protected virtual void LoadBodyItems(RFViewBase view, XElement bodyContainerElement)
         {
+        }
+
+        /// <summary>
+        /// Binds only what report parameters hold: the program's types, enums, plain values, arrays
+        /// and the standard collections; a saved report holding any other type is refused.
+        /// </summary>
+        private sealed class ParametersBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsParameterType(type))
+                {
+                    throw new SerializationException("A saved report cannot hold the type " + typeName + ".");
+                }
+                return type;
+            }
+
+            private static bool IsParameterType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsParameterType(type.GetElementType());
+                }
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsParameterType))
+                {
+                    return false;
+                }
+                string ns = type.Namespace ?? string.Empty;
+                return ns.StartsWith("VALNEVIK.Huxley.", StringComparison.Ordinal) || type.IsPrimitive || type.IsEnum
+                    || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)
+                    || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
+                    || ns == "System.Collections" || ns == "System.Collections.Generic" || ns == "System.Collections.ObjectModel";
+            }
         }
     }
 }
