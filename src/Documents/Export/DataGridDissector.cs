@@ -157,14 +157,15 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 			FrameworkElement headerContainer = groupHeaderItem.HeaderContainer;
 			var isControlTemplate = groupHeaderItem.HasControlTemplate;
 			var headerGrid = headerContainer.GetChildByType<Grid>(true);
-			// With a control template, each grid row is written at the current row index and the
-			// index moves on only after the row is done. The next item therefore starts one row
-			// below the last header row.
+			// With a control template, the index moves on before each grid row is written, so the
+			// header rows start directly below the previous item.
 			if (isControlTemplate && headerGrid != null)
 			{
 
 				foreach (KeyValuePair<int, List<TextBlock>> kvp in GetTextBlocksFromGrid(headerGrid).OrderBy(c => c.Key))
 				{
+					_rowIndex++;
+
 					foreach (TextBlock textBlock in kvp.Value)
 					{
 						if (ProcessGroupHeaderItem(textBlock))
@@ -179,7 +180,6 @@ namespace VALNEVIK.Huxley.RF.Reports.Documents.Export
 							Cells.Add(cell);
 						}
 					}
-					_rowIndex++;
 				}
 			}
 			else if (headerGrid != null)

@@ -194,9 +194,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
 
             this.DataLoadWorker.RunWorkerCompleted += (sender, e) =>
             {
-                // When no handler is attached to DataLoadCompleted, this handler returns at once.
-                // In that case HasLoaded stays false and the filter is not copied again.
-                if (DataLoadCompleted == null || CollectionView == null) return;
+                // HasLoaded is set even when no handler is attached yet, so a handler attached later
+                // can see that the load has already finished.
+                if (CollectionView == null) return;
 
                 // Any row still pending from AddNewItem is committed before CancelNew and
                 // CancelEdit run. This leaves the view out of add and edit mode before filters and
@@ -219,7 +219,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
                 // follow the source's current sort order.
                 UpdateSorting();
 
-                DataLoadCompleted(this, EventArgs.Empty);
+                DataLoadCompleted?.Invoke(this, EventArgs.Empty);
             };
 
             this.DataLoadWorker.RunWorkerAsync();
@@ -280,7 +280,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
 
             if (worker == null) return;
 
-            while (skip < totalRecordCountCollectionView)
+            while (skip < totalRecordCountCollectionView && !worker.CancellationPending)
             {
                 // Compute the percentage of loaded items to the total
                 double progress = (skip / (double)totalRecordCountCollectionView) * 100;
@@ -305,8 +305,8 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.Base
         {
             if (DataLoadWorker == null) return;
 
-            // Cancellation is only requested once. LoadDataAsync does not read
-            // CancellationPending, so a page insert already under way still finishes.
+            // Cancellation is only requested once. LoadDataAsync reads CancellationPending
+            // between pages, so a page insert already under way still finishes.
             if (!DataLoadWorker.CancellationPending) DataLoadWorker.CancelAsync();
         }
 

@@ -107,7 +107,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.GSTReports
                 !dataParameters.ContainsKey("TODATE")
                 )
             {
-                this.GetDataParameters();
+                this.DataParameters = this.GetDataParameters();
             }
 
             // Dates default to the period from the first of the current month to today when they
