@@ -124,7 +124,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TransactionJour
         }
 
         /// <summary>
-        /// This uses the raw stored value as the index, without the We1 mapping applied in
+        /// The stored value is turned into the combo index with the same We1 mapping as
         /// InitialiseFilterItems.
         /// </summary>
         public override void OnFiltersReset()
@@ -133,7 +133,32 @@ namespace VALNEVIK.Huxley.RF.Reports.Data.ViewModels.FilterViews.TransactionJour
 
             if (DataViewModel.FilterProperties.SourceJournal.HasValue)
             {
-                cmbFilterSourceJournal.SelectedIndex = DataViewModel.FilterProperties.SourceJournal.Value;
+                var sourceIndex = DataViewModel.FilterProperties.SourceJournal.Value;
+
+                if (DataModelsService.RFDataViewModelFactory.ProductProfile.ProductCode == ProductCode.We1)
+                {
+                    switch ((SourceJournalType)sourceIndex)
+                    {
+                        case SourceJournalType.CashReceipt:
+                            sourceIndex = 1;
+                            break;
+                        case SourceJournalType.Processing:
+                            sourceIndex = 2;
+                            break;
+                        case SourceJournalType.EFT:
+                            sourceIndex = 3;
+                            break;
+                        case SourceJournalType.AccountingFormsAndSystemSetup:
+                            sourceIndex = 4;
+                            break;
+                        case SourceJournalType.SalesInvoice:
+                        default:
+                            sourceIndex = 0;
+                            break;
+                    }
+                }
+
+                cmbFilterSourceJournal.SelectedIndex = sourceIndex;
             }
         }
 
