@@ -76,6 +76,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
         protected override void OnLoaded(RoutedEventArgs e)
         {
             base.OnLoaded(e);
+            if (DataViewModel is EntitlementBalanceDetailDataViewModel) return;
             var employeeGroup = Resources["groupByEmployee"] as ReportGroup;
             var entitlementGroup = Resources["groupByEntitlement"] as ReportGroup;
             // Employee grouping is the default on load, before Display By is known.
@@ -93,9 +94,9 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Payroll
             // if the grouping of more than one table is different to the Display By option switch the grouping
             var employeeGroup = Resources["groupByEmployee"] as ReportGroup;
             var entitlementGroup = Resources["groupByEntitlement"] as ReportGroup;
-            // A direct cast. A null or different DataViewModel throws when DataViewProperties is
-            // read.
-            var currentDataModel = (EntitlementBalanceDetailDataViewModel)DataViewModel;
+            // A null or different DataViewModel leaves the grouping as it is.
+            var currentDataModel = DataViewModel as EntitlementBalanceDetailDataViewModel;
+            if (currentDataModel == null) return;
             // Only Employee puts the employee group outside. Every other Display By value groups
             // by entitlement first.
             switch (currentDataModel.DataViewProperties.DisplayBy)

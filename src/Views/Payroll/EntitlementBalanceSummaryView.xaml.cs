@@ -51,9 +51,10 @@ public partial class EntitlementBalanceSummaryView  : Base.ReportView
     protected override void OnLoaded(RoutedEventArgs e)
     {
         base.OnLoaded(e);
+        if (EntitlementBalanceDataViewModel != null) return;
 
-        // Grouping starts by employee when the view loads, and the data context handler may change
-        // it later.
+        // Grouping starts by employee when the view loads before a data context is set; the data
+        // context handler chooses it from then on, so a load never overrides that choice.
         ReportGroup newGroup = this.Resources["groupByEmployee"] as ReportGroup;
         ChangeGrouping(newGroup);
         colDynamic.Header = "Entitlement";
@@ -61,16 +62,17 @@ public partial class EntitlementBalanceSummaryView  : Base.ReportView
     protected override void OnViewDataContextChanged(DependencyPropertyChangedEventArgs e)
     {
         base.OnViewDataContextChanged(e);
+        if (EntitlementBalanceDataViewModel == null) return;
 
         ReportGroup byEmployeeGroup = this.Resources["groupByEmployee"] as ReportGroup;
         ReportGroup byEntitlementGroup = this.Resources["groupByEntitlement"] as ReportGroup;
 
 
 
-        // Showing by entitlement uses the by-employee group, with the entitlement in the dynamic
+        // Showing by employee uses the by-employee group, with the entitlement in the dynamic
         // column. Otherwise rows are grouped by entitlement and the employee name goes in the
         // dynamic column.
-        if(EntitlementBalanceDataViewModel.DataViewProperties.DisplayBy == EntitlementBalanceDataViewDisplayBy.Entitlement)
+        if(EntitlementBalanceDataViewModel.DataViewProperties.DisplayBy == EntitlementBalanceDataViewDisplayBy.Employee)
         {
             ChangeGrouping(byEmployeeGroup);
             colDynamic.Header = "Entitlement";
