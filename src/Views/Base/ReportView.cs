@@ -1644,14 +1644,14 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Base
         private void HandleP13Footnote()
         {
             // The check runs once per data context change, in print mode only. The flag is cleared
-            // before scanning, so later layout passes do nothing until the next change.
+            // when items exist to scan, so later layout passes do nothing until the next change.
             if (!AutoShowP13Footnote || !ToRunHandleP13Footnote || this.Mode != ViewMode.Print)
             {
                 return;
             }
-            ToRunHandleP13Footnote = false;
             if (this.ReportDataListView.Items != null && this.ReportDataListView.Items.Count > 0)
             {
+                ToRunHandleP13Footnote = false;
                 // First flat items are checked. If none are flagged and the view is grouped,
                 // second-level groups whose Name is an RFDataModel are checked, and the scan stops
                 // at the first one flagged.

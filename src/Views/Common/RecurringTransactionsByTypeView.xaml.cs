@@ -114,7 +114,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Common
                 return;
             }
             // The selected schedules doesn't exist anymore, will open a new form to create a new one instead.
-            RFDataViewModelFactory.ShowUIWindow(UIViewType.EnterSales, typeof(ISaleEvent), 0, EditMode.View, null);
+            RFDataViewModelFactory.ShowUIWindow(UIViewType.EnterSales, typeof(ISaleEvent), 0, EditMode.Update, null);
         }
     }
 }

@@ -1249,7 +1249,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 		/// </summary>
 		protected override void OnViewDataContextChanged(DependencyPropertyChangedEventArgs e)
 		{
-			RF.Reports.Data.ViewModels.Sales.CustomerSaleDetailDataViewProperties dataView = CustomerSaleDetailDVM.ReportDataViewProperties
+			RF.Reports.Data.ViewModels.Sales.CustomerSaleDetailDataViewProperties dataView = CustomerSaleDetailDVM?.ReportDataViewProperties
 				as RF.Reports.Data.ViewModels.Sales.CustomerSaleDetailDataViewProperties;
 			if (dataView != null)
 			{

@@ -707,7 +707,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 		{
 			// CustomerSaleDetailDVM is dereferenced here without a check, so this runs only when
 			// the data context is this report's data view model.
-			var customerSaleDataView = CustomerSaleDetailDVM.ReportDataViewProperties as CustomerSaleDetailDataViewProperties;
+			var customerSaleDataView = CustomerSaleDetailDVM?.ReportDataViewProperties as CustomerSaleDetailDataViewProperties;
 			if (customerSaleDataView == null)
 			{
 				return;

@@ -389,7 +389,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
         protected override void OnViewDataContextChanged(DependencyPropertyChangedEventArgs e)
         {
-            var filter = CustomerSaleSummaryDVM.ReportDataViewProperties as CustomerSaleSummaryDataViewProperties;
+            var filter = CustomerSaleSummaryDVM?.ReportDataViewProperties as CustomerSaleSummaryDataViewProperties;
             if (filter == null)
             {
                 return;

@@ -470,7 +470,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             {
                 return;
             }
-            CustomerSaleSummaryDataViewProperties reportProperties = CustomerSaleSummaryDVM.ReportDataViewProperties as CustomerSaleSummaryDataViewProperties;
+            CustomerSaleSummaryDataViewProperties reportProperties = CustomerSaleSummaryDVM?.ReportDataViewProperties as CustomerSaleSummaryDataViewProperties;
             if (reportProperties != null)
             {
                 // SingleOrDefault throws if more than one group is named GrandTotal.

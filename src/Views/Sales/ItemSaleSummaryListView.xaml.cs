@@ -373,7 +373,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             base.OnViewDataContextChanged(e);
 
             // SaleDataViewModel is used here without a null check, unlike in SetBaseReportFields.
-            var config = SaleDataViewModel.ReportDataViewProperties as ItemSaleSummaryDataViewProperties;
+            var config = SaleDataViewModel?.ReportDataViewProperties as ItemSaleSummaryDataViewProperties;
 
             // Only acts when more than two groups exist. In the single-location case the
             // constructor removes the Location group, so this branch never reorders Item and

@@ -553,7 +553,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			// Currency mode decides the grouping, the column bindings and which footers are
 			// visible. All of this is set before the base call so the base applies it when it
 			// rebuilds.
-			bool showOriginatingCurrency = this.ReceivablesDataViewModel.FilterPropertyProvider.ShowOriginatingCurrency;
+			bool showOriginatingCurrency = this.ReceivablesDataViewModel?.FilterPropertyProvider.ShowOriginatingCurrency == true;
 			if (showOriginatingCurrency)
 			{
 				// The check keeps the currency group from being added twice when the data context
@@ -597,7 +597,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 			base.OnViewDataContextChanged(e);
 			// Group styles are refreshed only for this report's own properties type, and only
 			// after the base has handled the new context.
-			if (this.ReceivablesDataViewModel.ReportDataViewProperties is ReceivablesReconciliationDetailDataViewProperties)
+			if (this.ReceivablesDataViewModel?.ReportDataViewProperties is ReceivablesReconciliationDetailDataViewProperties)
 			{
 				base.UpdateGroupStyles(false);
 			}

@@ -862,7 +862,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
             // ReceivablesDataViewModel is dereferenced here without the null check used in
             // SetBaseReportFields, so the DataContext must already be the receivables data view
             // model.
-            var reportArguments = ReceivablesDataViewModel.ReportDataViewProperties as ReceivablesReconciliationDetailDataViewProperties;
+            var reportArguments = ReceivablesDataViewModel?.ReportDataViewProperties as ReceivablesReconciliationDetailDataViewProperties;
             if (reportArguments != null)
             {
                 // This runs after the constructor, so for the grand total and percentage footers

@@ -575,7 +575,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
 			// Only properties of this type carry HideFooterTotal. With any other type the footers
 			// and bindings keep their earlier settings.
-			var view = ReceivablesDataViewModel.ReportDataViewProperties as ReceivablesReconciliationSummaryDataViewProperties;
+			var view = ReceivablesDataViewModel?.ReportDataViewProperties as ReceivablesReconciliationSummaryDataViewProperties;
 			if (view == null)
 			{
 				return;

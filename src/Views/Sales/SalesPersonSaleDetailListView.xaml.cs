@@ -169,13 +169,13 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
                 if (RFDataViewModelFactory.UseMultiCurrency)
                 {
                     // The first item can be a nested group and not a row. In that case the first
-                    // row of that subgroup is used to get the currency. The fallback only goes
-                    // down one level.
+                    // row of that subgroup is used. The fallback only goes down one level. The
+                    // total is a unit count, so it is shown as a quantity in either currency mode.
                     RFCustomerSaleDetailDataModel model = e.Group.Items.FirstOrDefault() as RFCustomerSaleDetailDataModel ??
                                                            ((CollectionViewGroup)e.Group.Items.FirstOrDefault()).Items.FirstOrDefault() as RFCustomerSaleDetailDataModel;
                     if (model != null)
                     {
-                        e.CalculationOutput = model.IsUsingOriginalCurrency ? RFDataViewModelFactory.GetForeignCurrencyAmount(model.Currency, totalQty) : QuantityConverter.Convert(totalQty, null);
+                        e.CalculationOutput = QuantityConverter.Convert(totalQty, null);
                         return;
                     }
                 }
@@ -811,7 +811,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 
             // Footer visibility is changed only when the report properties are of this report's
             // type.
-            var viewModel = this.DataViewModel.ReportDataViewProperties as SalesPersonSaleDetailDataViewProperties;
+            var viewModel = this.DataViewModel != null ? this.DataViewModel.ReportDataViewProperties as SalesPersonSaleDetailDataViewProperties : null;
             if (viewModel != null)
             {
                 // Grand Total

@@ -324,7 +324,7 @@ namespace VALNEVIK.Huxley.RF.Reports.Views.Sales
 		protected override void OnViewDataContextChanged(DependencyPropertyChangedEventArgs e)
 		{
 			base.OnViewDataContextChanged(e);
-			if (!DataModelsService.RFDataViewModelFactory.UseMultiCurrency || !(SalesPersonSaleSummaryDataViewModel.ReportDataViewProperties is SalesPersonSaleSummaryDataViewProperties salesPersonSaleSummaryDataViewProperties))
+			if (!DataModelsService.RFDataViewModelFactory.UseMultiCurrency || !(SalesPersonSaleSummaryDataViewModel?.ReportDataViewProperties is SalesPersonSaleSummaryDataViewProperties salesPersonSaleSummaryDataViewProperties))
 			{
 				return;
 			}
